@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEditor;
+
+using EasyRoads3Dv3;
+
+namespace EasyRoads3Dv3Editor{
+    [CustomEditor(typeof(ERModularRoad))]
+    public class ERModularRoadGUI : Editor {
+
+        
+        public ERModularRoad scr;
+        public void OnEnable()
+        {
+            scr = (ERModularRoad)target;
+            if (scr.transform.parent){
+                parentName = scr.transform.parent.name;
+                if (scr.transform.parent.parent){
+                    baseScript = scr.transform.parent.parent.GetComponent<ERModularBase>();
+                }
+            }
+        }
+
+        public ERModularBase baseScript = null;
+        public int sel = -1;
+        public string parentName = "";
+        public override void OnInspectorGUI() {
+            GUILayout.Space(15);
+            if (baseScript != null) {
+                sel = GUILayout.Toolbar(sel, baseScript.menuTexs, GUILayout.Height(30));
+                if (sel != -1) {
+                    Selection.activeGameObject = baseScript.gameObject;
+                    baseScript.toolbarInt = sel;
+                }
+            }
+            GUILayout.Space(10);
+            EditorGUILayout.HelpBox("\n  This script is used by EasyRoads3D,\n\n  Please do not remove! \n", MessageType.Info, true);
+            GUILayout.Space(50);
+        }
+
+
+
+    }
+
+}

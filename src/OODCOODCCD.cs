@@ -1,0 +1,50 @@
+using EasyRoads3Dv3;
+using UnityEngine;
+using UnityEditor;
+
+#region EasyRoads3D Modular Network Editor
+
+namespace EasyRoads3Dv3Editor
+{
+[CustomEditor(typeof(ERModularRoad))]
+public class OODCOODCCD : Editor 
+{
+	public ERModularRoad scr;
+	public int sel = -1;
+	public string parentName = "";
+	public ERModularBase baseScript = null;
+	
+	public void OnEnable()
+	{
+		scr = (ERModularRoad)target;
+		if(scr.transform.parent)
+		{
+			parentName = scr.transform.parent.name;
+			if(scr.transform.parent.parent)
+			{
+				baseScript = scr.transform.parent.parent.GetComponent<ERModularBase>();
+			}
+		}
+	}
+	
+	public override void OnInspectorGUI() 
+	{	
+		GUILayout.Space(15);
+		
+		if(baseScript != null)
+		{
+			sel = GUILayout.Toolbar(sel, baseScript.menuTexs, GUILayout.Height(30));
+			if(sel != -1)
+			{
+				Selection.activeGameObject = baseScript.gameObject;
+				baseScript.toolbarInt = sel;
+			}
+		}
+				
+		GUILayout.Space(10);
+		EditorGUILayout.HelpBox("\n  This script is used by EasyRoads3D,\n\n  Please do not remove! \n", MessageType.Info, true);		
+		GUILayout.Space(50);
+	}
+}
+}
+#endregion
