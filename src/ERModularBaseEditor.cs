@@ -7,7 +7,7 @@ using EasyRoads3Dv3;
 
 namespace EasyRoads3Dv3Editor
 {
-    public partial class ERModularBaseEditor : Editor
+    public partial class OCODQODCOO : Editor
     {
         public override void OnInspectorGUI()
         {
@@ -33,7 +33,7 @@ namespace EasyRoads3Dv3Editor
                 foreach (Transform child in scr.transform.Find("Temp Crossing Prefabs"))
                 {
                     Selection.activeGameObject = child.gameObject;
-                    returnFlag = true;
+                    ga = true;
                     Debug.LogError("EasyRoads3Dv3: A source prefab is still in the scene." +
                     "Please Save / Delete this prefab first before continuing work on the road network itself.");
                     GUIUtility.ExitGUI();
@@ -73,21 +73,21 @@ namespace EasyRoads3Dv3Editor
 
             if (m_SerObj.targetObject != null) m_SerObj.Update();
 
-            if (scr.selectedRoad != null)
+            if (scr.OQODDCQDQQ != null)
             {
                 if (m_SerRoad != null)
                 {
                     try {
                         if (m_SerRoad.targetObject != null) m_SerRoad.Update();
-                        else { SetSerializedRoad(scr.selectedRoad, scr.selectedMarker); m_SerRoad.Update(); }
-                    } catch { SetSerializedRoad(scr.selectedRoad, scr.selectedMarker); }
+                        else { SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ); m_SerRoad.Update(); }
+                    } catch { SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ); }
                 }
                 if (m_SerMarker != null)
                 {
                     try {
                         if (m_SerMarker.targetObject != null) m_SerMarker.Update();
-                        else { SetSerializedRoad(scr.selectedRoad, scr.selectedMarker); m_SerMarker.Update(); }
-                    } catch { SetSerializedRoad(scr.selectedRoad, scr.selectedMarker); }
+                        else { SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ); m_SerMarker.Update(); }
+                    } catch { SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ); }
                 }
                 if (m_serERSOMarker != null)
                 {
@@ -116,7 +116,7 @@ namespace EasyRoads3Dv3Editor
 
             if (tempToolInt != m_toolbarInt.intValue)
             {
-                if (roadNetworkBuilt.boolValue && m_toolbarInt.intValue != 3)
+                if (m_terrainDone.boolValue && m_toolbarInt.intValue != 3)
                 {
                     // set back to terrain tab
                     m_toolbarInt.intValue = 3;
@@ -130,17 +130,17 @@ namespace EasyRoads3Dv3Editor
                         // restore terrain
                         EditorUtility.DisplayProgressBar("Restore Terrain...", "...", 0);
                         scr.RestoreTerrainData(true);
-                        roadNetworkBuilt.boolValue = false;
+                        m_terrainDone.boolValue = false;
                         EditorUtility.ClearProgressBar();
                     }
 
-                    toolbarChangedRecentlyFlag = -1;
-                    markerChangedRecentlyFlag = -1;
+                    OQDODCQDOOElement = -1;
+                    OCDQQOCDDO = -1;
                     editingJustFinished = true;
 
                     if (tempToolInt == 4)
                     {
-                        ERIntegrationsEditor.ApplyChanges(scr);
+                        ERODOCDDQQOQEditor.OCDOODDCQO(scr);
                     }
 
                     if (m_toolbarInt.intValue == 5)
@@ -161,7 +161,7 @@ namespace EasyRoads3Dv3Editor
             {
 
                 EditorGUILayout.Space();
-                TopBanner(" Scene Control", "", scr.menuTexs[0]);
+                OQCOQQCOOO(" Scene Control", "", scr.menuTexs[0]);
                 GUILayout.Space(20);
 
                 if (meshBridgeFlag)
@@ -175,12 +175,12 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (GUILayout.Button("Align Secondary Road Height to Bridge"))
                         {
-                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 0, true, false, false);
+                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 0, true, false, false);
                         }
 
                         if (GUILayout.Button("Align Bridge height to Secondary road"))
                         {
-                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 1, true, false, false);
+                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 1, true, false, false);
                         }
                     }
 
@@ -188,7 +188,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (GUILayout.Button("Match Bridge Length"))
                         {
-                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 1, false, true, false);
+                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 1, false, true, false);
                         }
                     }
 
@@ -196,7 +196,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (GUILayout.Button("Align Secondary Road With Bridge"))
                         {
-                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 1, false, false, true);
+                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 1, false, false, true);
                         }
                     }
 
@@ -207,13 +207,13 @@ namespace EasyRoads3Dv3Editor
                         if (GUILayout.Button("Apply All (Secondary Road Height to Bridge)"))
                         {
                             // height:0, length:1, align road:0
-                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 0, true, true, true);
+                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 0, true, true, true);
                         }
 
                         if (GUILayout.Button("Apply All (Bridge height to Secondary road)"))
                         {
                             // height:1, length:1, align road:1
-                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 1, true, true, true);
+                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 1, true, true, true);
                         }
                     }
 
@@ -237,11 +237,11 @@ namespace EasyRoads3Dv3Editor
                             }
                         }
 
-                        ERRoadTools.AlignMarkers(scr.selectedObjects, 0);
-                        scr.selectedRoad.UpdateRoad(false, false);
-                        EREditorUtility.UpdateSideObjectsInScene(scr);
-                        scr.selectedRoad = null;
-                        scr.selectedMarker = -1;
+                        ODCDOQOCOO.AlignMarkers(scr.selectedObjects, 0);
+                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                        scr.OQODDCQDQQ = null;
+                        scr.OCQQOOQCDQ = -1;
                     }
 
                     if (GUILayout.Button("Align XZ - Snap to Terrain"))
@@ -254,11 +254,11 @@ namespace EasyRoads3Dv3Editor
                             }
                         }
 
-                        ERRoadTools.AlignMarkers(scr.selectedObjects, 1);
-                        scr.selectedRoad.UpdateRoad(false, false);
-                        EREditorUtility.UpdateSideObjectsInScene(scr);
-                        scr.selectedRoad = null;
-                        scr.selectedMarker = -1;
+                        ODCDOQOCOO.AlignMarkers(scr.selectedObjects, 1);
+                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                        scr.OQODDCQDQQ = null;
+                        scr.OCQQOOQCDQ = -1;
                     }
 
                     if (GUILayout.Button("Distribute Y Evenly"))
@@ -271,11 +271,11 @@ namespace EasyRoads3Dv3Editor
                             }
                         }
 
-                        ERRoadTools.AlignMarkers(scr.selectedObjects, 2);
-                        scr.selectedRoad.UpdateRoad(false, false);
-                        EREditorUtility.UpdateSideObjectsInScene(scr);
-                        scr.selectedRoad = null;
-                        scr.selectedMarker = -1;
+                        ODCDOQOCOO.AlignMarkers(scr.selectedObjects, 2);
+                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                        scr.OQODDCQDQQ = null;
+                        scr.OCQQOOQCDQ = -1;
                     }
 
                 }
@@ -294,12 +294,12 @@ namespace EasyRoads3Dv3Editor
                     }
 
                 }
-                else if (scr.selectedRoad != null)
+                else if (scr.OQODDCQDQQ != null)
                 {
 
-                    if (scr.selectedRoad.soDataExt.Count != scr.sideObjects.Count)
+                    if (scr.OQODDCQDQQ.soDataExt.Count != scr.sideObjects.Count)
                     {
-                        EREditorUtility.ResetSideObjectsOnRoad(scr, scr.selectedRoad);
+                        ODDODQQQDO.ResetSideObjectsOnRoad(scr, scr.OQODDCQDQQ);
                     }
 
                     // road object edit fields
@@ -308,21 +308,21 @@ namespace EasyRoads3Dv3Editor
                     GUILayout.Space(-32);
                     EditorGUILayout.BeginHorizontal();
                     GUILayout.Space(15);
-                    if (!scr.selectedRoad.isSideObject) GUILayout.Label(scr.selRoadTexture);
+                    if (!scr.OQODDCQDQQ.isSideObject) GUILayout.Label(scr.selRoadTexture);
                     else GUILayout.Label(scr.menuTexs[5]);
-                    GUILayout.Label(scr.selectedRoad.gameObject.name);
+                    GUILayout.Label(scr.OQODDCQDQQ.gameObject.name);
                     GUILayout.FlexibleSpace();
                     GUIStyle roadLockBtnStyle = new GUIStyle(GUI.skin.label);
                     roadLockBtnStyle.contentOffset = new Vector2(0, 3);
 
-                    if (r_locked == null) SetSerializedRoad(scr.selectedRoad, scr.selectedMarker);
+                    if (r_locked == null) SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
                     if (r_locked.boolValue == true)
                     {
 
                         if (GUILayout.Button(scr.lockedTexture, roadLockBtnStyle, GUILayout.Width(19), GUILayout.Height(19)))
                         {
                             r_locked.boolValue = false;
-                            roadScripts = EREditorUtility.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, scr.selectedRoad, false);
+                            roadScripts = ODDODQQQDO.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, scr.OQODDCQDQQ, false);
                         }
 
                     }
@@ -338,7 +338,7 @@ namespace EasyRoads3Dv3Editor
                                 isHiddenMessageFlag = true;
                             }
 
-                            roadScripts = EREditorUtility.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, scr.selectedRoad, true);
+                            roadScripts = ODDODQQQDO.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, scr.OQODDCQDQQ, true);
                         }
 
                     }
@@ -354,24 +354,24 @@ namespace EasyRoads3Dv3Editor
                     EditorGUILayout.EndHorizontal();
                     GUILayout.Space(10);
 
-                    if (!scr.selectedRoad.isSideObject)
+                    if (!scr.OQODDCQDQQ.isSideObject)
                     {
                         EditorGUILayout.BeginHorizontal();
                         GUILayout.FlexibleSpace();
-                        GUILayout.Label("Total Length: " + scr.selectedRoad.totalDistanceString + ", " + scr.selectedRoad.vertsStats + " verts, " + scr.selectedRoad.trisStats + " tris    ");
+                        GUILayout.Label("Total Length: " + scr.OQODDCQDQQ.totalDistanceString + ", " + scr.OQODDCQDQQ.vertsStats + " verts, " + scr.OQODDCQDQQ.trisStats + " tris    ");
                         EditorGUILayout.EndHorizontal();
                     }
                     else
                     {
                         EditorGUILayout.BeginHorizontal();
                         GUILayout.FlexibleSpace();
-                        GUILayout.Label("Total Length: " + scr.selectedRoad.totalDistanceString);
+                        GUILayout.Label("Total Length: " + scr.OQODDCQDQQ.totalDistanceString);
                         EditorGUILayout.EndHorizontal();
                     }
 
                     EditorGUILayout.Space();
 
-                    if (scr.selectedRoad.markersExt.Count == 0)
+                    if (scr.OQODDCQDQQ.markersExt.Count == 0)
                     {
 
                         EditorGUILayout.HelpBox("\n  New Road: Use Shift + click to add markers\n", MessageType.None, true);
@@ -381,50 +381,50 @@ namespace EasyRoads3Dv3Editor
 
                         if (r_locked.boolValue) GUI.enabled = false;
 
-                        bool tempFoldout = showRoadObjectProperties.boolValue;
-                        showRoadObjectProperties.boolValue = DrawFoldout(showRoadObjectProperties.boolValue, " Road Settings", "http://www.docs-site.example/EasyRoads3D/v3/html/scene.html#roadProperties");
-                        if (tempFoldout != showRoadObjectProperties.boolValue && tempFoldout != false && e.shift)
+                        bool tempFoldout = m_roadOptions.boolValue;
+                        m_roadOptions.boolValue = ODOQOQODOO(m_roadOptions.boolValue, " Road Settings", "http://www.docs-site.example/EasyRoads3D/v3/html/scene.html#roadProperties");
+                        if (tempFoldout != m_roadOptions.boolValue && tempFoldout != false && e.shift)
                         {
-                            showRoadControls.boolValue = showRoadObjectProperties.boolValue; showMarkerPosition.boolValue = showRoadObjectProperties.boolValue; showMarkerProperties.boolValue = showRoadObjectProperties.boolValue; showMarkerSideObjects.boolValue = showRoadObjectProperties.boolValue; showTerrainSplatmapSettings.boolValue = showRoadObjectProperties.boolValue;
+                            m_showRoadSideObjects.boolValue = m_roadOptions.boolValue; m_camFlyOver.boolValue = m_roadOptions.boolValue; m_markerOptions.boolValue = m_roadOptions.boolValue; m_markerSOOptions.boolValue = m_roadOptions.boolValue; m_roadTerrainOptions.boolValue = m_roadOptions.boolValue;
                         }
 
-                        if (showRoadObjectProperties.boolValue)
+                        if (m_roadOptions.boolValue)
                         {
                             GUILayout.Space(20);
 
-                            string oldName = scr.selectedRoad.roadName;
-                            roadName.stringValue = EditorGUILayout.TextField(" Road Name: ", roadName.stringValue);
+                            string oldName = scr.OQODDCQDQQ.roadName;
+                            at.stringValue = EditorGUILayout.TextField(" Road Name: ", at.stringValue);
 
                             // update the object name
-                            if (oldName != roadName.stringValue)
+                            if (oldName != at.stringValue)
                             {
-                                scr.selectedRoad.gameObject.name = roadName.stringValue;
+                                scr.OQODDCQDQQ.gameObject.name = at.stringValue;
                             }
 
-                            if (scr.selectedRoad.startPrefabScript != null)
+                            if (scr.OQODDCQDQQ.startPrefabScript != null)
                             {
-                                if (!scr.selectedRoad.startPrefabScript.isIConnector) GUI.enabled = false;
+                                if (!scr.OQODDCQDQQ.startPrefabScript.isIConnector) GUI.enabled = false;
                             }
-                            if (scr.selectedRoad.endPrefabScript != null)
+                            if (scr.OQODDCQDQQ.endPrefabScript != null)
                             {
-                                if (!scr.selectedRoad.endPrefabScript.isIConnector) GUI.enabled = false;
+                                if (!scr.OQODDCQDQQ.endPrefabScript.isIConnector) GUI.enabled = false;
                             }
 
-                            int tempInt = roadType.intValue;
-                            roadType.intValue = EditorGUILayout.Popup(" Road Type", roadType.intValue, ERRoadTypes.RoadNames(scr.roadTypes));
-                            if (tempInt != roadType.intValue)
+                            int tempInt = m_selectedRoadRoadType.intValue;
+                            m_selectedRoadRoadType.intValue = EditorGUILayout.Popup(" Road Type", m_selectedRoadRoadType.intValue, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+                            if (tempInt != m_selectedRoadRoadType.intValue)
                             {
-                                Undo.RecordObject(scr.selectedRoad, "Road Type Change");
+                                Undo.RecordObject(scr.OQODDCQDQQ, "Road Type Change");
 
-                                foreach (var marker in scr.selectedRoad.markersExt)
+                                foreach (var marker in scr.OQODDCQDQQ.markersExt)
                                 {
                                     Undo.RecordObject(marker, "Road Type Change");
                                 }
 
                                 scr.selectedMarkerSONode = scr.selectedMarkerNode = -1;
                                 roadTypeChanged = true;
-                                ERRoadTools.UpdateRoadType(scr, roadType.intValue);
-                                isUpdated.boolValue = true;
+                                ODCDOQOCOO.UpdateRoadType(scr, m_selectedRoadRoadType.intValue);
+                                m_roadUpdated.boolValue = true;
 
                             }
 
@@ -432,56 +432,56 @@ namespace EasyRoads3Dv3Editor
                             if (r_locked.boolValue) GUI.enabled = false;
 
                             // disable if prefab is attached
-                            if (((scr.selectedRoad.startPrefabScript != null) && !scr.selectedRoad.startPrefabScript.isIConnector) || ((scr.selectedRoad.endPrefabScript != null) && !scr.selectedRoad.endPrefabScript.isIConnector))
+                            if (((scr.OQODDCQDQQ.startPrefabScript != null) && !scr.OQODDCQDQQ.startPrefabScript.isIConnector) || ((scr.OQODDCQDQQ.endPrefabScript != null) && !scr.OQODDCQDQQ.endPrefabScript.isIConnector))
                                 GUI.enabled = false;
 
-                            float tmpWidth = roadWidth.floatValue;
-                            if (!scr.selectedRoad.isSideObject)
+                            float tmpWidth = au.floatValue;
+                            if (!scr.OQODDCQDQQ.isSideObject)
                             {
-                                if (scr.selectedRoad.isCustomRoad) GUI.enabled = false;
-                                roadWidth.floatValue = EditorGUILayout.FloatField(" Road Width: ", roadWidth.floatValue);
+                                if (scr.OQODDCQDQQ.isCustomRoad) GUI.enabled = false;
+                                au.floatValue = EditorGUILayout.FloatField(" Road Width: ", au.floatValue);
                                 if (!r_locked.boolValue) GUI.enabled = true;
                             }
 
                             // road width
-                            if (tmpWidth != roadWidth.floatValue || roadWidth.floatValue == 0)
+                            if (tmpWidth != au.floatValue || au.floatValue == 0)
                             {
-                                if (roadWidth.floatValue <= 0) roadWidth.floatValue = 5;
+                                if (au.floatValue <= 0) au.floatValue = 5;
 
                                 // default prefab settings
 
-                                if ((scr.selectedRoad.startPrefabScript == null || scr.selectedRoad.startPrefabScript.isIConnector == true) ||
-                                    (scr.selectedRoad.endPrefabScript == null || scr.selectedRoad.endPrefabScript.isIConnector == true))
+                                if ((scr.OQODDCQDQQ.startPrefabScript == null || scr.OQODDCQDQQ.startPrefabScript.isIConnector == true) ||
+                                    (scr.OQODDCQDQQ.endPrefabScript == null || scr.OQODDCQDQQ.endPrefabScript.isIConnector == true))
                                 {
 
-                                    isUpdated.boolValue = true;
+                                    m_roadUpdated.boolValue = true;
                                     updateRoadWidthFlag = true;
                                 }
 
                             }
 
 
-                            int tmpSubSegments = subSegments.intValue;
+                            int tmpSubSegments = av.intValue;
 
-                            if (!scr.selectedRoad.isSideObject)
+                            if (!scr.OQODDCQDQQ.isSideObject)
                             {
                                 // disable if prefab is attached
                                 if (!(
-                                    !scr.selectedRoad.isCustomRoad &&
-                                    ((scr.selectedRoad.startPrefabScript == null || scr.selectedRoad.startPrefabScript.isIConnector == true) &&
-                                    (scr.selectedRoad.endPrefabScript == null || scr.selectedRoad.endPrefabScript.isIConnector == true))
+                                    !scr.OQODDCQDQQ.isCustomRoad &&
+                                    ((scr.OQODDCQDQQ.startPrefabScript == null || scr.OQODDCQDQQ.startPrefabScript.isIConnector == true) &&
+                                    (scr.OQODDCQDQQ.endPrefabScript == null || scr.OQODDCQDQQ.endPrefabScript.isIConnector == true))
                                 ))
                                     GUI.enabled = false;
 
-                                subSegments.intValue = EditorGUILayout.IntField(" Sub Segments: ", subSegments.intValue);
+                                av.intValue = EditorGUILayout.IntField(" Sub Segments: ", av.intValue);
                                 GUI.enabled = true;
                             }
 
 
 
-                            if (tmpSubSegments != subSegments.intValue)
+                            if (tmpSubSegments != av.intValue)
                             {
-                                isUpdated.boolValue = true;
+                                m_roadUpdated.boolValue = true;
                                 updateRoadWidthFlag = true;
                             }
 
@@ -489,37 +489,37 @@ namespace EasyRoads3Dv3Editor
                             else GUI.enabled = false;
 
 
-                            float oldYResolution = resolution.floatValue;
-                            resolution.floatValue = EditorGUILayout.FloatField(" Resolution: ", resolution.floatValue);
-                            if (oldYResolution != resolution.floatValue || resolution.floatValue == 0)
+                            float oldYResolution = B1AAA.floatValue;
+                            B1AAA.floatValue = EditorGUILayout.FloatField(" Resolution: ", B1AAA.floatValue);
+                            if (oldYResolution != B1AAA.floatValue || B1AAA.floatValue == 0)
                             {
-                                if (resolution.floatValue <= 0) resolution.floatValue = 2f;
-                                if (resolution.floatValue > 5 && followTerrainContours.boolValue) resolution.floatValue = 5f;
-                                isUpdated.boolValue = true;
+                                if (B1AAA.floatValue <= 0) B1AAA.floatValue = 2f;
+                                if (B1AAA.floatValue > 5 && aw.boolValue) B1AAA.floatValue = 5f;
+                                m_roadUpdated.boolValue = true;
                             }
 
 
-                            oldYResolution = angle.floatValue;
-                            angle.floatValue = EditorGUILayout.FloatField(" Angle Threshold: ", angle.floatValue);
-                            if (oldYResolution != angle.floatValue)
+                            oldYResolution = C1AA0.floatValue;
+                            C1AA0.floatValue = EditorGUILayout.FloatField(" Angle Threshold: ", C1AA0.floatValue);
+                            if (oldYResolution != C1AA0.floatValue)
                             {
-                                if (angle.floatValue < 0) angle.floatValue = 5f;
-                                else if (angle.floatValue < -1) angle.floatValue = 1f;
-                                isUpdated.boolValue = true;
+                                if (C1AA0.floatValue < 0) C1AA0.floatValue = 5f;
+                                else if (C1AA0.floatValue < -1) C1AA0.floatValue = 1f;
+                                m_roadUpdated.boolValue = true;
                             }
 
 
-                            showBanking.boolValue = EditorGUILayout.Foldout(showBanking.boolValue, " Road Smoothness");
-                            if (showBanking.boolValue)
+                            bo.boolValue = EditorGUILayout.Foldout(bo.boolValue, " Road Smoothness");
+                            if (bo.boolValue)
                             {
-                                float newRandomYMin = randomMinYPosition.floatValue;
-                                float newRandomYMax = randomMaxYPosition.floatValue;
-                                EREditorUtility.ERMinMaxSlider("     Bumpiness Y Offset", currentViewWidth, ref newRandomYMin, ref newRandomYMax, -1f, 1f);
-                                if (newRandomYMin != randomMinYPosition.floatValue || randomMaxYPosition.floatValue != newRandomYMax)
+                                float newRandomYMin = B3AAA.floatValue;
+                                float newRandomYMax = C3AA0.floatValue;
+                                ODDODQQQDO.ERMinMaxSlider("     Bumpiness Y Offset", currentViewWidth, ref newRandomYMin, ref newRandomYMax, -1f, 1f);
+                                if (newRandomYMin != B3AAA.floatValue || C3AA0.floatValue != newRandomYMax)
                                 {
-                                    foreach (ERMarkerExt m in scr.selectedRoad.markersExt)
+                                    foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
                                     {
-                                        if (m.randomMinYPosition == randomMinYPosition.floatValue && m.randomMaxYPosition == randomMaxYPosition.floatValue)
+                                        if (m.randomMinYPosition == B3AAA.floatValue && m.randomMaxYPosition == C3AA0.floatValue)
                                         {
                                             Undo.RecordObject(m, "Road Smoothness");
                                             m.randomMinYPosition = newRandomYMin;
@@ -527,8 +527,8 @@ namespace EasyRoads3Dv3Editor
                                         }
                                     }
 
-                                    randomMinYPosition.floatValue = newRandomYMin;
-                                    randomMaxYPosition.floatValue = newRandomYMax;
+                                    B3AAA.floatValue = newRandomYMin;
+                                    C3AA0.floatValue = newRandomYMax;
                                     updateFlag = true;
                                     updateTime = (float)EditorApplication.timeSinceStartup;
                                 }
@@ -538,19 +538,19 @@ namespace EasyRoads3Dv3Editor
                                     if (delay > 0.100f)
                                     {
                                         updateFlag = false;
-                                        isUpdated.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
                                     }
                                 }
 
-                                float newRandomYDistanceMin = minRandomYPositionDistance.floatValue;
-                                float newRandomYDistanceMax = maxRandomYPositionDistance.floatValue;
-                                EREditorUtility.ERMinMaxSlider("     Bumpiness Distance", currentViewWidth, ref newRandomYDistanceMin, ref newRandomYDistanceMax, 1f, 100f);
-                                if (newRandomYDistanceMin != minRandomYPositionDistance.floatValue || maxRandomYPositionDistance.floatValue != newRandomYDistanceMax)
+                                float newRandomYDistanceMin = bs.floatValue;
+                                float newRandomYDistanceMax = bt.floatValue;
+                                ODDODQQQDO.ERMinMaxSlider("     Bumpiness Distance", currentViewWidth, ref newRandomYDistanceMin, ref newRandomYDistanceMax, 1f, 100f);
+                                if (newRandomYDistanceMin != bs.floatValue || bt.floatValue != newRandomYDistanceMax)
                                 {
 
-                                    foreach (ERMarkerExt m in scr.selectedRoad.markersExt)
+                                    foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
                                     {
-                                        if (m.minRandomYPositionDistance == minRandomYPositionDistance.floatValue && m.maxRandomYPositionDistance == maxRandomYPositionDistance.floatValue)
+                                        if (m.minRandomYPositionDistance == bs.floatValue && m.maxRandomYPositionDistance == bt.floatValue)
                                         {
                                             Undo.RecordObject(m, "Road Smoothness");
                                             m.minRandomYPositionDistance = newRandomYDistanceMin;
@@ -558,8 +558,8 @@ namespace EasyRoads3Dv3Editor
                                         }
                                     }
 
-                                    minRandomYPositionDistance.floatValue = newRandomYDistanceMin;
-                                    maxRandomYPositionDistance.floatValue = newRandomYDistanceMax;
+                                    bs.floatValue = newRandomYDistanceMin;
+                                    bt.floatValue = newRandomYDistanceMax;
                                     updateFlag = true;
                                     updateTime = (float)EditorApplication.timeSinceStartup;
                                 }
@@ -569,18 +569,18 @@ namespace EasyRoads3Dv3Editor
                                     if (delay > 0.100f)
                                     {
                                         updateFlag = false;
-                                        isUpdated.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
                                     }
                                 }
 
-                                float newRandomRotMin = randomMinRotation.floatValue;
-                                float newRandomRotMax = randomMaxRotation.floatValue;
-                                EREditorUtility.ERMinMaxSlider("     Random Tilting Angle", currentViewWidth, ref newRandomRotMin, ref newRandomRotMax, -10f, 10f);
-                                if (newRandomRotMin != randomMinRotation.floatValue || randomMaxRotation.floatValue != newRandomRotMax)
+                                float newRandomRotMin = bu.floatValue;
+                                float newRandomRotMax = bv.floatValue;
+                                ODDODQQQDO.ERMinMaxSlider("     Random Tilting Angle", currentViewWidth, ref newRandomRotMin, ref newRandomRotMax, -10f, 10f);
+                                if (newRandomRotMin != bu.floatValue || bv.floatValue != newRandomRotMax)
                                 {
-                                    foreach (ERMarkerExt m in scr.selectedRoad.markersExt)
+                                    foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
                                     {
-                                        if (m.randomMinRotation == randomMinRotation.floatValue && m.randomMaxRotation == randomMaxRotation.floatValue)
+                                        if (m.randomMinRotation == bu.floatValue && m.randomMaxRotation == bv.floatValue)
                                         {
                                             Undo.RecordObject(m, "Road Smoothness");
                                             m.randomMinRotation = newRandomRotMin;
@@ -588,8 +588,8 @@ namespace EasyRoads3Dv3Editor
                                         }
                                     }
 
-                                    randomMinRotation.floatValue = newRandomRotMin;
-                                    randomMaxRotation.floatValue = newRandomRotMax;
+                                    bu.floatValue = newRandomRotMin;
+                                    bv.floatValue = newRandomRotMax;
                                     updateFlag = true;
                                     updateTime = (float)EditorApplication.timeSinceStartup;
                                 }
@@ -599,18 +599,18 @@ namespace EasyRoads3Dv3Editor
                                     if (delay > 0.100f)
                                     {
                                         updateFlag = false;
-                                        isUpdated.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
                                     }
                                 }
 
-                                float newRandomRotationDistanceMin = minRandomRotationDistance.floatValue;
-                                float newRandomRotationDistanceMax = maxRandomRotationDistance.floatValue;
-                                EREditorUtility.ERMinMaxSlider("     Tilting Distance", currentViewWidth, ref newRandomRotationDistanceMin, ref newRandomRotationDistanceMax, 0, 100f);
-                                if (newRandomRotationDistanceMin != minRandomRotationDistance.floatValue || maxRandomRotationDistance.floatValue != newRandomRotationDistanceMax)
+                                float newRandomRotationDistanceMin = bw.floatValue;
+                                float newRandomRotationDistanceMax = bx.floatValue;
+                                ODDODQQQDO.ERMinMaxSlider("     Tilting Distance", currentViewWidth, ref newRandomRotationDistanceMin, ref newRandomRotationDistanceMax, 0, 100f);
+                                if (newRandomRotationDistanceMin != bw.floatValue || bx.floatValue != newRandomRotationDistanceMax)
                                 {
-                                    foreach (ERMarkerExt m in scr.selectedRoad.markersExt)
+                                    foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
                                     {
-                                        if (m.minRandomRotationDistance == minRandomRotationDistance.floatValue && m.maxRandomRotationDistance == maxRandomRotationDistance.floatValue)
+                                        if (m.minRandomRotationDistance == bw.floatValue && m.maxRandomRotationDistance == bx.floatValue)
                                         {
                                             Undo.RecordObject(m, "Road Smoothness");
                                             m.minRandomRotationDistance = newRandomRotationDistanceMin;
@@ -618,8 +618,8 @@ namespace EasyRoads3Dv3Editor
                                         }
                                     }
 
-                                    minRandomRotationDistance.floatValue = newRandomRotationDistanceMin;
-                                    maxRandomRotationDistance.floatValue = newRandomRotationDistanceMax;
+                                    bw.floatValue = newRandomRotationDistanceMin;
+                                    bx.floatValue = newRandomRotationDistanceMax;
 
                                     updateFlag = true;
                                     updateTime = (float)EditorApplication.timeSinceStartup;
@@ -630,7 +630,7 @@ namespace EasyRoads3Dv3Editor
                                     if (delay > 0.100f)
                                     {
                                         updateFlag = false;
-                                        isUpdated.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
                                     }
                                 }
 
@@ -639,18 +639,18 @@ namespace EasyRoads3Dv3Editor
                                 string updateAllMarkersStr = "Reset All Markers";
                                 if (GUILayout.Button(updateAllMarkersStr, GUILayout.Width(200)))
                                 {
-                                    foreach (ERMarkerExt m in scr.selectedRoad.markersExt)
+                                    foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
                                     {
                                         Undo.RecordObject(m, "Road Smoothness");
-                                        m.randomMinYPosition = randomMinYPosition.floatValue;
-                                        m.randomMaxYPosition = randomMaxYPosition.floatValue;
-                                        m.minRandomYPositionDistance = minRandomYPositionDistance.floatValue;
-                                        m.maxRandomYPositionDistance = maxRandomYPositionDistance.floatValue;
-                                        m.randomMinRotation = randomMinRotation.floatValue;
-                                        m.randomMaxRotation = randomMaxRotation.floatValue;
-                                        m.minRandomRotationDistance = minRandomRotationDistance.floatValue;
-                                        m.maxRandomRotationDistance = maxRandomRotationDistance.floatValue;
-                                        isUpdated.boolValue = true;
+                                        m.randomMinYPosition = B3AAA.floatValue;
+                                        m.randomMaxYPosition = C3AA0.floatValue;
+                                        m.minRandomYPositionDistance = bs.floatValue;
+                                        m.maxRandomYPositionDistance = bt.floatValue;
+                                        m.randomMinRotation = bu.floatValue;
+                                        m.randomMaxRotation = bv.floatValue;
+                                        m.minRandomRotationDistance = bw.floatValue;
+                                        m.maxRandomRotationDistance = bx.floatValue;
+                                        m_roadUpdated.boolValue = true;
                                     }
                                 }
 
@@ -658,131 +658,131 @@ namespace EasyRoads3Dv3Editor
                             }
 
 
-                            bool tempTerrainContours = followTerrainContours.boolValue;
+                            bool tempTerrainContours = aw.boolValue;
 
-                            if (!scr.selectedRoad.isSideObject)
-                                followTerrainContours.boolValue = EditorGUILayout.Toggle(" Follow Terrain Contours: ", followTerrainContours.boolValue);
+                            if (!scr.OQODDCQDQQ.isSideObject)
+                                aw.boolValue = EditorGUILayout.Toggle(" Follow Terrain Contours: ", aw.boolValue);
 
 
-                            if (tempTerrainContours != followTerrainContours.boolValue)
+                            if (tempTerrainContours != aw.boolValue)
                             {
-                                if (resolution.floatValue > 5 && followTerrainContours.boolValue)
-                                    resolution.floatValue = 5f;
+                                if (B1AAA.floatValue > 5 && aw.boolValue)
+                                    B1AAA.floatValue = 5f;
 
                                 List<UnityEngine.Object> undoObjects = new List<UnityEngine.Object>();
-                                undoObjects.Add(scr.selectedRoad);
-                                for (int i = 0; i < scr.selectedRoad.markersExt.Count; i++)
+                                undoObjects.Add(scr.OQODDCQDQQ);
+                                for (int i = 0; i < scr.OQODDCQDQQ.markersExt.Count; i++)
                                 {
-                                    undoObjects.Add(scr.selectedRoad.markersExt[i]);
+                                    undoObjects.Add(scr.OQODDCQDQQ.markersExt[i]);
                                 }
                                 Undo.RecordObjects(undoObjects.ToArray(), "Follow Terrain Contours");
 
-                                for (int i = 0; i < scr.selectedRoad.markersExt.Count; i++)
+                                for (int i = 0; i < scr.OQODDCQDQQ.markersExt.Count; i++)
                                 {
-                                    scr.selectedRoad.markersExt[i].followTerrainContours = followTerrainContours.boolValue;
+                                    scr.OQODDCQDQQ.markersExt[i].followTerrainContours = aw.boolValue;
 
-                                    if (followTerrainContours.boolValue)
+                                    if (aw.boolValue)
                                     {
                                         // snap road to terrain
-                                        Vector3 tmpV3 = scr.selectedRoad.markersExt[i].position;
-                                        scr.FloatMarkerToGround(ref tmpV3);
-                                        scr.selectedRoad.markersExt[i].position = tmpV3;
+                                        Vector3 tmpV3 = scr.OQODDCQDQQ.markersExt[i].position;
+                                        scr.ODOOCODDCC(ref tmpV3);
+                                        scr.OQODDCQDQQ.markersExt[i].position = tmpV3;
                                     }
                                 }
 
-                                isUpdated.boolValue = true;
+                                m_roadUpdated.boolValue = true;
                             }
 
-                            if (!followTerrainContours.boolValue)
+                            if (!aw.boolValue)
                                 GUI.enabled = false;
 
 
-                            float oldContourThreshold = contourThreshold.floatValue;
+                            float oldContourThreshold = ax.floatValue;
 
-                            if (!scr.selectedRoad.isSideObject)
-                                contourThreshold.floatValue = EditorGUILayout.Slider(" Contour Threshold: ", contourThreshold.floatValue, 1, 30);
+                            if (!scr.OQODDCQDQQ.isSideObject)
+                                ax.floatValue = EditorGUILayout.Slider(" Contour Threshold: ", ax.floatValue, 1, 30);
 
-                            if (oldContourThreshold != contourThreshold.floatValue)
+                            if (oldContourThreshold != ax.floatValue)
                             {
-                                isUpdated.boolValue = true;
+                                m_roadUpdated.boolValue = true;
                             }
 
                             if (!r_locked.boolValue) GUI.enabled = true;
 
-                            int tmpSelectedMat = selectedMaterial.intValue;
+                            int tmpSelectedMat = m_selectedMaterial.intValue;
 
-                            Material tmpRoadMat = roadMat.objectReferenceValue as Material;
+                            Material tmpRoadMat = ba.objectReferenceValue as Material;
 
-                            if (!scr.selectedRoad.isSideObject)
+                            if (!scr.OQODDCQDQQ.isSideObject)
                             {
-                                selectedMaterial.intValue = EditorGUILayout.Popup(" Road Material", selectedMaterial.intValue, scr.roadMaterials);
+                                m_selectedMaterial.intValue = EditorGUILayout.Popup(" Road Material", m_selectedMaterial.intValue, scr.roadMaterials);
                             }
 
-                            if (tmpSelectedMat != selectedMaterial.intValue)
+                            if (tmpSelectedMat != m_selectedMaterial.intValue)
                             {
-                                roadMat.objectReferenceValue = Resources.Load("Materials/roads/" + scr.roadMaterials[selectedMaterial.intValue]) as Material;
+                                ba.objectReferenceValue = Resources.Load("Materials/roads/" + scr.roadMaterials[m_selectedMaterial.intValue]) as Material;
 
-                                mats = scr.selectedRoad.gameObject.GetComponent<MeshRenderer>().sharedMaterials;
+                                mats = scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>().sharedMaterials;
                                 if (mats == null) mats = new Material[1];
 
-                                mats[0] = roadMat.objectReferenceValue as Material;
+                                mats[0] = ba.objectReferenceValue as Material;
 
-                                Undo.RecordObject(scr.selectedRoad, "Assign Road Material");
+                                Undo.RecordObject(scr.OQODDCQDQQ, "Assign Road Material");
 
-                                scr.selectedRoad.gameObject.GetComponent<MeshRenderer>().sharedMaterials = mats;
+                                scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>().sharedMaterials = mats;
                                 rebuildMaterialListFlag = true;
                             }
 
-                            if (!scr.selectedRoad.isSideObject)
+                            if (!scr.OQODDCQDQQ.isSideObject)
                             {
-                                roadMat.objectReferenceValue = EditorGUILayout.ObjectField(" ", roadMat.objectReferenceValue, typeof(Material), false) as Material;
+                                ba.objectReferenceValue = EditorGUILayout.ObjectField(" ", ba.objectReferenceValue, typeof(Material), false) as Material;
                             }
 
-                            if (tmpRoadMat != (roadMat.objectReferenceValue as Material))
+                            if (tmpRoadMat != (ba.objectReferenceValue as Material))
                             {
-                                mats = scr.selectedRoad.gameObject.GetComponent<MeshRenderer>().sharedMaterials;
+                                mats = scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>().sharedMaterials;
                                 if (mats == null) mats = new Material[1];
 
-                                mats[0] = roadMat.objectReferenceValue as Material;
+                                mats[0] = ba.objectReferenceValue as Material;
 
-                                Undo.RecordObject(scr.selectedRoad, "Assign Road Material");
-                                scr.selectedRoad.roadMaterials[0] = roadMat.objectReferenceValue as Material;
-                                scr.selectedRoad.gameObject.GetComponent<MeshRenderer>().sharedMaterials = mats;
+                                Undo.RecordObject(scr.OQODDCQDQQ, "Assign Road Material");
+                                scr.OQODDCQDQQ.roadMaterials[0] = ba.objectReferenceValue as Material;
+                                scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>().sharedMaterials = mats;
                                 rebuildMaterialListFlag = true;
                             }
 
 
-                            float tmpUvTiling = uvTiling.floatValue;
+                            float tmpUvTiling = ay.floatValue;
 
-                            if (!scr.selectedRoad.isSideObject)
+                            if (!scr.OQODDCQDQQ.isSideObject)
                             {
                                 EditorGUILayout.BeginHorizontal();
-                                uvTiling.floatValue = EditorGUILayout.Slider(" UV Tiling: ", uvTiling.floatValue, 0.1f, 10f);
-                                if (scr.selectedRoad.roadType != 0)
+                                ay.floatValue = EditorGUILayout.Slider(" UV Tiling: ", ay.floatValue, 0.1f, 10f);
+                                if (scr.OQODDCQDQQ.roadType != 0)
                                 {
-                                    if (!showRoadTypeUVTilingButton) GUI.enabled = false;
+                                    if (!gm) GUI.enabled = false;
 
                                     if (GUILayout.Button("Update Road Type"))
                                     {
 
-                                        ERRoadTypes.UpdateUVTiling(scr.roadTypes, scr.selectedRoad.roadType, uvTiling.floatValue);
-                                        showRoadTypeUVTilingButton = false;
+                                        QDQDOOQQDQODD.UpdateUVTiling(scr.roadTypes, scr.OQODDCQDQQ.roadType, ay.floatValue);
+                                        gm = false;
                                     }
                                 }
                                 EditorGUILayout.EndHorizontal();
 
                                 if (!r_locked.boolValue) GUI.enabled = true;
 
-                                int tmpUVScaleType = selUVScaleType.intValue;
-                                selUVScaleType.intValue = EditorGUILayout.Popup(" Additional UV Data", selUVScaleType.intValue, uv4Strings);
+                                int tmpUVScaleType = bz.intValue;
+                                bz.intValue = EditorGUILayout.Popup(" Additional UV Data", bz.intValue, uv4Strings);
 
-                                if (tmpUVScaleType != selUVScaleType.intValue) isUpdated.boolValue = true;
+                                if (tmpUVScaleType != bz.intValue) m_roadUpdated.boolValue = true;
 
-                                if (selUVScaleType.intValue == 1)
+                                if (bz.intValue == 1)
                                 {
-                                    float temp = uv4TileDistance.floatValue;
-                                    uv4TileDistance.floatValue = EditorGUILayout.FloatField("   Tile Distance: ", uv4TileDistance.floatValue);
-                                    if (temp != uv4TileDistance.floatValue) isUpdated.boolValue = true;
+                                    float temp = ca.floatValue;
+                                    ca.floatValue = EditorGUILayout.FloatField("   Tile Distance: ", ca.floatValue);
+                                    if (temp != ca.floatValue) m_roadUpdated.boolValue = true;
                                 }
 
                             }
@@ -790,109 +790,109 @@ namespace EasyRoads3Dv3Editor
 
                             if (!r_locked.boolValue) GUI.enabled = true;
 
-                            if (tmpUvTiling != uvTiling.floatValue)
+                            if (tmpUvTiling != ay.floatValue)
                             {
-                                isUpdated.boolValue = true;
-                                showRoadTypeUVTilingButton = true;
+                                m_roadUpdated.boolValue = true;
+                                gm = true;
                             }
 
 
-                            if (!scr.selectedRoad.isSideObject)
+                            if (!scr.OQODDCQDQQ.isSideObject)
                             {
 
                                 EditorGUILayout.BeginHorizontal();
                                 if (GUILayout.Button("Flip Road Texture / UVs"))
                                 {
-                                    mats = scr.selectedRoad.gameObject.GetComponent<MeshRenderer>().sharedMaterials;
+                                    mats = scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>().sharedMaterials;
                                     int roadMatInt = 0;
 
                                     for (int i = 0; i < mats.Length; i++)
                                     {
-                                        if (mats[i] == scr.selectedRoad.roadMaterial)
+                                        if (mats[i] == scr.OQODDCQDQQ.roadMaterial)
                                         {
                                             roadMatInt = i;
                                             break;
                                         }
                                     }
 
-                                    Undo.RecordObject(scr.selectedRoad, "Flip Road Texture");
+                                    Undo.RecordObject(scr.OQODDCQDQQ, "Flip Road Texture");
 
                                     if (mats.Length > 1)
                                     {
-                                        for (int i = 0; i < scr.selectedRoad.roadShapeUVs.Count; i++)
+                                        for (int i = 0; i < scr.OQODDCQDQQ.roadShapeUVs.Count; i++)
                                         {
-                                            if (scr.selectedRoad.roadShapeMaterialInts[i] == roadMatInt)
+                                            if (scr.OQODDCQDQQ.roadShapeMaterialInts[i] == roadMatInt)
                                             {
-                                                scr.selectedRoad.roadShapeUVs[i] = 1f - scr.selectedRoad.roadShapeUVs[i];
-                                                scr.selectedRoad.roadShapeUVs2[i] = 1f - scr.selectedRoad.roadShapeUVs2[i];
+                                                scr.OQODDCQDQQ.roadShapeUVs[i] = 1f - scr.OQODDCQDQQ.roadShapeUVs[i];
+                                                scr.OQODDCQDQQ.roadShapeUVs2[i] = 1f - scr.OQODDCQDQQ.roadShapeUVs2[i];
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        ERRoadUtility.ReverseUVs(ref scr.selectedRoad.roadShapeUVs, ref scr.selectedRoad.roadShapeUVs2);
+                                        OQDDDDQCCO.ReverseUVs(ref scr.OQODDCQDQQ.roadShapeUVs, ref scr.OQODDCQDQQ.roadShapeUVs2);
                                     }
 
-                                    scr.selectedRoad.UpdateRoad(false, false);
-                                    EREditorUtility.UpdateSideObjectsInScene(scr);
+                                    scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                    ODDODQQQDO.UpdateSideObjectsInScene(scr);
 
                                 }
 
                                 if (GUILayout.Button("Flip Normals"))
                                 {
-                                    flipNormals.boolValue = !flipNormals.boolValue;
-                                    isUpdated.boolValue = true;
+                                    az.boolValue = !az.boolValue;
+                                    m_roadUpdated.boolValue = true;
                                 }
 
                                 EditorGUILayout.EndHorizontal();
                             }
 
 
-                            if ((scr.selectedRoad.startPrefabScript != null) || (scr.selectedRoad.endPrefabScript != null))
+                            if ((scr.OQODDCQDQQ.startPrefabScript != null) || (scr.OQODDCQDQQ.endPrefabScript != null))
                             {
                                 GUI.enabled = false;
-                                scr.selectedRoad.closedTrack = false;
+                                scr.OQODDCQDQQ.closedTrack = false;
                             }
 
 
-                            bool tempToggle = scr.selectedRoad.snapToTerrain;
+                            bool tempToggle = scr.OQODDCQDQQ.snapToTerrain;
 
-                            if (scr.selectedRoad.isSideObject)
-                                scr.selectedRoad.snapToTerrain = EditorGUILayout.Toggle(" Snap to Terrain: ", scr.selectedRoad.snapToTerrain);
+                            if (scr.OQODDCQDQQ.isSideObject)
+                                scr.OQODDCQDQQ.snapToTerrain = EditorGUILayout.Toggle(" Snap to Terrain: ", scr.OQODDCQDQQ.snapToTerrain);
 
-                            if (tempToggle != scr.selectedRoad.snapToTerrain)
+                            if (tempToggle != scr.OQODDCQDQQ.snapToTerrain)
                             {
-                                scr.selectedRoad.UpdateRoad(false, false);
+                                scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                             }
 
 
-                            tempToggle = scr.selectedRoad.closedTrack;
-                            closedTrack.boolValue = EditorGUILayout.Toggle(" Closed Track: ", closedTrack.boolValue);
+                            tempToggle = scr.OQODDCQDQQ.closedTrack;
+                            bc.boolValue = EditorGUILayout.Toggle(" Closed Track: ", bc.boolValue);
 
-                            if (tempToggle != closedTrack.boolValue)
+                            if (tempToggle != bc.boolValue)
                             {
-                                isUpdated.boolValue = true;
+                                m_roadUpdated.boolValue = true;
                             }
 
                             if (!r_locked.boolValue) GUI.enabled = true;
 
-                            tempToggle = roadTerrainDeformation.boolValue;
-                            roadTerrainDeformation.boolValue = EditorGUILayout.Toggle(" Terrain Deformation: ", roadTerrainDeformation.boolValue);
-                            if (tempToggle != roadTerrainDeformation.boolValue)
+                            tempToggle = bd.boolValue;
+                            bd.boolValue = EditorGUILayout.Toggle(" Terrain Deformation: ", bd.boolValue);
+                            if (tempToggle != bd.boolValue)
                             {
-                                isUpdated.boolValue = true;
+                                m_roadUpdated.boolValue = true;
                             }
 
-                            bool tmpCastShadows = roadCastShadows.boolValue;
-                            roadCastShadows.boolValue = EditorGUILayout.Toggle(" Cast Shadows", roadCastShadows.boolValue);
+                            bool tmpCastShadows = be.boolValue;
+                            be.boolValue = EditorGUILayout.Toggle(" Cast Shadows", be.boolValue);
 
-                            if (tmpCastShadows != roadCastShadows.boolValue)
+                            if (tmpCastShadows != be.boolValue)
                             {
 
-                                if (scr.selectedRoad.gameObject.GetComponent<MeshRenderer>())
+                                if (scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>())
                                 {
 
-                                    scr.selectedRoad.gameObject.GetComponent<MeshRenderer>().castShadows = roadCastShadows.boolValue;
+                                    scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>().castShadows = be.boolValue;
 
                                 }
 
@@ -905,13 +905,13 @@ namespace EasyRoads3Dv3Editor
                             {
                                 if (EditorUtility.DisplayDialog("Delete Object", "Are you sure you want to delete the selected object?", "yes", "no"))
                                 {
-                                    ERCrossingPrefabs tmpStartPrefab = scr.selectedRoad.startPrefabScript;
-                                    ERCrossingPrefabs tmpEndPrefab = scr.selectedRoad.endPrefabScript;
+                                    ERCrossingPrefabs tmpStartPrefab = scr.OQODDCQDQQ.startPrefabScript;
+                                    ERCrossingPrefabs tmpEndPrefab = scr.OQODDCQDQQ.endPrefabScript;
 
                                     Undo.RecordObject(scr, "Delete Object");
-                                    Undo.DestroyObjectImmediate(scr.selectedRoad.gameObject);
-                                    scr.selectedRoad = null;
-                                    scr.selectedMarker = scr.selectedRoadSOMarker = scr.selectedMarkerNode = -1;
+                                    Undo.DestroyObjectImmediate(scr.OQODDCQDQQ.gameObject);
+                                    scr.OQODDCQDQQ = null;
+                                    scr.OCQQOOQCDQ = scr.selectedRoadSOMarker = scr.selectedMarkerNode = -1;
                                     scr.selectedMarkerNodes.Clear();
                                     scr.selectedMarkerSONodes.Clear();
                                     scr.selectedObjects.Clear();
@@ -922,7 +922,7 @@ namespace EasyRoads3Dv3Editor
                                     {
                                         if (tmpStartPrefab.isIConnector)
                                         {
-                                            if (tmpStartPrefab.gameObject.GetComponent<ERIConnector>()) tmpStartPrefab.gameObject.GetComponent<ERIConnector>().RefreshConnections(null);
+                                            if (tmpStartPrefab.gameObject.GetComponent<ERIConnector>()) tmpStartPrefab.gameObject.GetComponent<ERIConnector>().ODDQOOCQDC(null);
                                         }
                                     }
 
@@ -930,7 +930,7 @@ namespace EasyRoads3Dv3Editor
                                     {
                                         if (tmpEndPrefab.isIConnector)
                                         {
-                                            if (tmpEndPrefab.gameObject.GetComponent<ERIConnector>()) tmpEndPrefab.gameObject.GetComponent<ERIConnector>().RefreshConnections(null);
+                                            if (tmpEndPrefab.gameObject.GetComponent<ERIConnector>()) tmpEndPrefab.gameObject.GetComponent<ERIConnector>().ODDQOOCQDC(null);
                                         }
                                     }
 
@@ -944,27 +944,27 @@ namespace EasyRoads3Dv3Editor
 
                             if (GUILayout.Button("Select Object in Hierarchy"))
                             {
-                                Selection.activeGameObject = scr.selectedRoad.gameObject;
+                                Selection.activeGameObject = scr.OQODDCQDQQ.gameObject;
                             }
 
                             if (GUILayout.Button("Duplicate Object"))
                             {
-                                scr.selectedRoad = ERRoadDuplicator.DuplicateObject(scr.selectedRoad);
+                                scr.OQODDCQDQQ = OQODCOQDCQ.DuplicateObject(scr.OQODDCQDQQ);
 
                                 Undo.RecordObject(scr, "Duplicate Object");
 
-                                Undo.RegisterCreatedObjectUndo(scr.selectedRoad.gameObject, "Duplicate object");
+                                Undo.RegisterCreatedObjectUndo(scr.OQODDCQDQQ.gameObject, "Duplicate object");
 
-                                if (scr.selectedRoad != null)
+                                if (scr.OQODDCQDQQ != null)
                                 {
-                                    SetSerializedRoad(scr.selectedRoad, 0);
-                                    roadScripts.Add(scr.selectedRoad);
+                                    SetSerializedRoad(scr.OQODDCQDQQ, 0);
+                                    roadScripts.Add(scr.OQODDCQDQQ);
                                     scr.selectedObjects.Clear();
 
-                                    int from = 0; int to = scr.selectedRoad.markersExt.Count - 1;
+                                    int from = 0; int to = scr.OQODDCQDQQ.markersExt.Count - 1;
                                     for (int m = from; m <= to; ++m)
                                     {
-                                        EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.selectedRoad, m, ref joinRoadsFlag, ref alignMarkersFlag);
+                                        ODDODQQQDO.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, m, ref joinRoadsFlag, ref alignMarkersFlag);
                                     }
                                 }
 
@@ -973,7 +973,7 @@ namespace EasyRoads3Dv3Editor
 
                             if (GUILayout.Button("Export Object"))
                             {
-                                EREditorUtility.ExportObject(scr.selectedRoad.gameObject);
+                                ODDODQQQDO.ODCCDDQOQC(scr.OQODDCQDQQ.gameObject);
                             }
 
 
@@ -984,13 +984,13 @@ namespace EasyRoads3Dv3Editor
                         }
 
 
-                        RoadObjectPropertiesGUI(e);
+                        ODQQDCDODO(e);
 
                         string selMarkStr = "None: Use Shift + click to add markers";
 
-                        if (!(scr.selectedMarker == -1))
+                        if (!(scr.OCQQOOQCDQ == -1))
                         {
-                            int tInt = scr.selectedMarker + 1;
+                            int tInt = scr.OCQQOOQCDQ + 1;
                             selMarkStr = tInt.ToString();
                         }
 
@@ -1000,12 +1000,12 @@ namespace EasyRoads3Dv3Editor
                         EditorGUILayout.BeginHorizontal();
                         GUILayout.Space(24);
 
-                        tempFoldout = showMarkerProperties.boolValue;
-                        showMarkerProperties.boolValue = EditorGUILayout.Foldout(showMarkerProperties.boolValue, " Selected Road Marker: " + selMarkStr + " of " + scr.selectedRoad.markersExt.Count);
+                        tempFoldout = m_markerOptions.boolValue;
+                        m_markerOptions.boolValue = EditorGUILayout.Foldout(m_markerOptions.boolValue, " Selected Road Marker: " + selMarkStr + " of " + scr.OQODDCQDQQ.markersExt.Count);
 
-                        if (showMarkerProperties.boolValue != tempFoldout && tempFoldout != false && e.shift)
+                        if (m_markerOptions.boolValue != tempFoldout && tempFoldout != false && e.shift)
                         {
-                            showRoadControls.boolValue = showRoadObjectProperties.boolValue; showMarkerPosition.boolValue = showRoadObjectProperties.boolValue; showMarkerProperties.boolValue = showRoadObjectProperties.boolValue; showMarkerSideObjects.boolValue = showRoadObjectProperties.boolValue; showTerrainSplatmapSettings.boolValue = showRoadObjectProperties.boolValue;
+                            m_showRoadSideObjects.boolValue = m_roadOptions.boolValue; m_camFlyOver.boolValue = m_roadOptions.boolValue; m_markerOptions.boolValue = m_roadOptions.boolValue; m_markerSOOptions.boolValue = m_roadOptions.boolValue; m_roadTerrainOptions.boolValue = m_roadOptions.boolValue;
                         }
 
                         GUILayout.FlexibleSpace();
@@ -1021,25 +1021,25 @@ namespace EasyRoads3Dv3Editor
 
                         GUILayout.Space(12);
 
-                        if (scr.selectedRoad.markersExt.Count >= scr.selectedMarker && scr.selectedMarker != -1)
+                        if (scr.OQODDCQDQQ.markersExt.Count >= scr.OCQQOOQCDQ && scr.OCQQOOQCDQ != -1)
                         {
 
-                            if (slMarkPos == null)
+                            if (cy == null)
                             {
-                                SetSerializedMarker(scr.selectedRoad, scr.selectedMarker);
+                                SetSerializedMarker(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
                                 m_SerMarker.Update();
                             }
 
-                            if (showMarkerProperties.boolValue)
+                            if (m_markerOptions.boolValue)
                             {
 
 
                                 EditorGUILayout.BeginHorizontal();
                                 GUILayout.FlexibleSpace();
 
-                                if (scr.selectedMarker < scr.selectedRoad.markersExt.Count)
+                                if (scr.OCQQOOQCDQ < scr.OQODDCQDQQ.markersExt.Count)
                                 {
-                                    GUILayout.Label("Segment Length: " + scr.selectedRoad.markersExt[scr.selectedMarker].totalDistanceString + ", Avg Angle: " + scr.selectedRoad.markersExt[scr.selectedMarker].angleString + ", Avg Grade: " + scr.selectedRoad.markersExt[scr.selectedMarker].gradeString);
+                                    GUILayout.Label("Segment Length: " + scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].totalDistanceString + ", Avg Angle: " + scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].angleString + ", Avg Grade: " + scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].gradeString);
                                 }
 
                                 EditorGUILayout.EndHorizontal();
@@ -1048,144 +1048,144 @@ namespace EasyRoads3Dv3Editor
                                 EditorGUILayout.Space();
 
                                 // slMarkPos - position
-                                Vector3 temp6 = slMarkPos.vector3Value;
-                                slMarkPos.vector3Value = EditorGUILayout.Vector3Field("Position", slMarkPos.vector3Value);
-                                if (temp6 != slMarkPos.vector3Value)
+                                Vector3 temp6 = cy.vector3Value;
+                                cy.vector3Value = EditorGUILayout.Vector3Field("Position", cy.vector3Value);
+                                if (temp6 != cy.vector3Value)
                                 {
 
-                                    if (Vector3.Distance(temp6, slMarkPos.vector3Value) > 500)
+                                    if (Vector3.Distance(temp6, cy.vector3Value) > 500)
                                     {
-                                        slMarkPos.vector3Value = temp6;
+                                        cy.vector3Value = temp6;
                                     }
                                     else
                                     {
-                                        UpdateSelectedObjects(scr, 0, (slMarkPos.vector3Value - temp6), 0, false, 0, Color.black);
-                                        isUpdated.boolValue = true;
+                                        UpdateSelectedObjects(scr, 0, (cy.vector3Value - temp6), 0, false, 0, Color.black);
+                                        m_roadUpdated.boolValue = true;
                                     }
                                 }
 
                                 // selMarkerTilt - road tilt from road direction
-                                float oldMarkerTilt = slMarkTilt.floatValue;
-                                if (scr.selectedRoad.terrainDeformation)
-                                    slMarkTilt.floatValue = EditorGUILayout.Slider("Tilting", slMarkTilt.floatValue, -30f, 30f);
+                                float oldMarkerTilt = cz.floatValue;
+                                if (scr.OQODDCQDQQ.terrainDeformation)
+                                    cz.floatValue = EditorGUILayout.Slider("Tilting", cz.floatValue, -30f, 30f);
                                 else
-                                    slMarkTilt.floatValue = EditorGUILayout.Slider("Tilting", slMarkTilt.floatValue, -360, 360);
+                                    cz.floatValue = EditorGUILayout.Slider("Tilting", cz.floatValue, -360, 360);
 
-                                if (oldMarkerTilt != slMarkTilt.floatValue)
+                                if (oldMarkerTilt != cz.floatValue)
                                 {
-                                    UpdateSelectedObjects(scr, 1, Vector3.zero, slMarkTilt.floatValue, false, 0, Color.black);
-                                    isUpdated.boolValue = true;
+                                    UpdateSelectedObjects(scr, 1, Vector3.zero, cz.floatValue, false, 0, Color.black);
+                                    m_roadUpdated.boolValue = true;
                                 }
 
                                 // selMarkerTiltCenter - point of rotation for the road
-                                oldMarkerTilt = slMarkTiltCenter.floatValue;
+                                oldMarkerTilt = da.floatValue;
 
-                                if (!scr.selectedRoad.isSideObject)
-                                    slMarkTiltCenter.floatValue = EditorGUILayout.Slider("Tilting Center", slMarkTiltCenter.floatValue, 0f, 1);
+                                if (!scr.OQODDCQDQQ.isSideObject)
+                                    da.floatValue = EditorGUILayout.Slider("Tilting Center", da.floatValue, 0f, 1);
 
-                                if (oldMarkerTilt != slMarkTiltCenter.floatValue)
+                                if (oldMarkerTilt != da.floatValue)
                                 {
-                                    UpdateSelectedObjects(scr, 2, Vector3.zero, slMarkTiltCenter.floatValue, false, 0, Color.black);
+                                    UpdateSelectedObjects(scr, 2, Vector3.zero, da.floatValue, false, 0, Color.black);
                                 }
 
                                 GUILayout.Space(5);
 
                                 // selMarkerControl
-                                int tmpControl = spControlType.intValue;
-                                spControlType.intValue = EditorGUILayout.Popup("Control Type", spControlType.intValue, controlTypeStrings);
-                                if (tmpControl != spControlType.intValue)
+                                int tmpControl = db.intValue;
+                                db.intValue = EditorGUILayout.Popup("Control Type", db.intValue, OQOQQOQDCO);
+                                if (tmpControl != db.intValue)
                                 {
-                                    if (spControlType.intValue == 3)
+                                    if (db.intValue == 3)
                                     {
                                         bool adjacentCircular = false;
-                                        if (scr.selectedMarker > 0)
+                                        if (scr.OCQQOOQCDQ > 0)
                                         {
-                                            if (scr.selectedRoad.markersExt[scr.selectedMarker - 1].controlType == (int)ERMarkerExt.ControlType.Circular) adjacentCircular = true;
+                                            if (scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ - 1].controlType == (int)ERMarkerExt.ControlType.Circular) adjacentCircular = true;
                                         }
-                                        if (scr.selectedMarker < scr.selectedRoad.markersExt.Count - 1)
+                                        if (scr.OCQQOOQCDQ < scr.OQODDCQDQQ.markersExt.Count - 1)
                                         {
-                                            if (scr.selectedRoad.markersExt[scr.selectedMarker + 1].controlType == (int)ERMarkerExt.ControlType.Circular) adjacentCircular = true;
+                                            if (scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ + 1].controlType == (int)ERMarkerExt.ControlType.Circular) adjacentCircular = true;
                                         }
 
                                         if (adjacentCircular)
                                         {
-                                            spControlType.intValue = tmpControl;
+                                            db.intValue = tmpControl;
                                             Debug.LogError("EasyRoads3Dv3 Alert: Adjacent markers cannot both use the Circular Control Type");
                                         }
 
-                                        if (scr.selectedRoad.markersExt.Count <= 2 && scr.selectedMarker == 0)
+                                        if (scr.OQODDCQDQQ.markersExt.Count <= 2 && scr.OCQQOOQCDQ == 0)
                                         {
-                                            spControlType.intValue = tmpControl;
+                                            db.intValue = tmpControl;
                                             Debug.LogError("EasyRoads3Dv3 Alert: The Circular Control Type cannot be used on the first marker of a two marker road");
                                         }
 
-                                        if (scr.selectedMarker == scr.selectedRoad.markersExt.Count - 1)
+                                        if (scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count - 1)
                                         {
-                                            spControlType.intValue = tmpControl;
+                                            db.intValue = tmpControl;
                                             Debug.LogError("EasyRoads3Dv3 Alert: The Circular Control Type cannot be used on the last marker");
                                         }
                                     }
 
-                                    isUpdated.boolValue = true;
+                                    m_roadUpdated.boolValue = true;
                                 }
 
 
                                 // curve strength
-                                if (spControlType.intValue == 0)
+                                if (db.intValue == 0)
                                 {
                                     // curved
-                                    if (spCurveStrength.floatValue == 0.0f) spCurveStrength.floatValue = 0.5f;
+                                    if (dc.floatValue == 0.0f) dc.floatValue = 0.5f;
 
-                                    float tmpPercOfInfluence = spCurveStrength.floatValue;
-                                    spCurveStrength.floatValue = EditorGUILayout.Slider("Curve Strength", spCurveStrength.floatValue, 0.01f, 1f);
-                                    if (tmpPercOfInfluence != spCurveStrength.floatValue)
+                                    float tmpPercOfInfluence = dc.floatValue;
+                                    dc.floatValue = EditorGUILayout.Slider("Curve Strength", dc.floatValue, 0.01f, 1f);
+                                    if (tmpPercOfInfluence != dc.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 5, Vector3.zero, spCurveStrength.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 5, Vector3.zero, dc.floatValue, false, 0, Color.black);
                                     }
                                 }
 
-                                showMarkerSmoothness.boolValue = EditorGUILayout.Foldout(showMarkerSmoothness.boolValue, " Segment Smoothness");
-                                if (showMarkerSmoothness.boolValue)
+                                dw.boolValue = EditorGUILayout.Foldout(dw.boolValue, " Segment Smoothness");
+                                if (dw.boolValue)
                                 {
                                     // smooth sliders
-                                    float newRandomYMin = slRandomMinYPosition.floatValue;
-                                    float newRandomYMax = slRandomMaxYPosition.floatValue;
-                                    EREditorUtility.ERMinMaxSlider("     Bumpiness Y Offset", currentViewWidth, ref newRandomYMin, ref newRandomYMax, -1, 1);
-                                    if (newRandomYMin != slRandomMinYPosition.floatValue || slRandomMaxYPosition.floatValue != newRandomYMax)
+                                    float newRandomYMin = dy.floatValue;
+                                    float newRandomYMax = dz.floatValue;
+                                    ODDODQQQDO.ERMinMaxSlider("     Bumpiness Y Offset", currentViewWidth, ref newRandomYMin, ref newRandomYMax, -1, 1);
+                                    if (newRandomYMin != dy.floatValue || dz.floatValue != newRandomYMax)
                                     {
-                                        slRandomMinYPosition.floatValue = newRandomYMin;
-                                        slRandomMaxYPosition.floatValue = newRandomYMax;
-                                        isUpdated.boolValue = true;
+                                        dy.floatValue = newRandomYMin;
+                                        dz.floatValue = newRandomYMax;
+                                        m_roadUpdated.boolValue = true;
                                     }
 
-                                    float newRandomYDistanceMin = slMinRandomYPositionDistance.floatValue;
-                                    float newRandomYDistanceMax = slMaxRandomYPositionDistance.floatValue;
-                                    EREditorUtility.ERMinMaxSlider("     Bumpiness Distance", currentViewWidth, ref newRandomYDistanceMin, ref newRandomYDistanceMax, 1, 100);
-                                    if (newRandomYDistanceMin != slMinRandomYPositionDistance.floatValue || slMaxRandomYPositionDistance.floatValue != newRandomYDistanceMax)
+                                    float newRandomYDistanceMin = ea.floatValue;
+                                    float newRandomYDistanceMax = eb.floatValue;
+                                    ODDODQQQDO.ERMinMaxSlider("     Bumpiness Distance", currentViewWidth, ref newRandomYDistanceMin, ref newRandomYDistanceMax, 1, 100);
+                                    if (newRandomYDistanceMin != ea.floatValue || eb.floatValue != newRandomYDistanceMax)
                                     {
-                                        slMinRandomYPositionDistance.floatValue = newRandomYDistanceMin;
-                                        slMaxRandomYPositionDistance.floatValue = newRandomYDistanceMax;
-                                        isUpdated.boolValue = true;
+                                        ea.floatValue = newRandomYDistanceMin;
+                                        eb.floatValue = newRandomYDistanceMax;
+                                        m_roadUpdated.boolValue = true;
                                     }
 
-                                    float newRandomRotMin = slRandomMinRotation.floatValue;
-                                    float newRandomRotMax = slRandomMaxRotation.floatValue;
-                                    EREditorUtility.ERMinMaxSlider("     Random Tilting Angle", currentViewWidth, ref newRandomRotMin, ref newRandomRotMax, -10f, 10f);
-                                    if (newRandomRotMin != slRandomMinRotation.floatValue || slRandomMaxRotation.floatValue != newRandomRotMax)
+                                    float newRandomRotMin = ec.floatValue;
+                                    float newRandomRotMax = B9AAA.floatValue;
+                                    ODDODQQQDO.ERMinMaxSlider("     Random Tilting Angle", currentViewWidth, ref newRandomRotMin, ref newRandomRotMax, -10f, 10f);
+                                    if (newRandomRotMin != ec.floatValue || B9AAA.floatValue != newRandomRotMax)
                                     {
-                                        slRandomMinRotation.floatValue = newRandomRotMin;
-                                        slRandomMaxRotation.floatValue = newRandomRotMax;
-                                        isUpdated.boolValue = true;
+                                        ec.floatValue = newRandomRotMin;
+                                        B9AAA.floatValue = newRandomRotMax;
+                                        m_roadUpdated.boolValue = true;
                                     }
 
-                                    float newRandomRotationDistanceMin = slMinRandomRotationDistance.floatValue;
-                                    float newRandomRotationDistanceMax = slMaxRandomRotationDistance.floatValue;
-                                    EREditorUtility.ERMinMaxSlider("     Tilting Distance", currentViewWidth, ref newRandomRotationDistanceMin, ref newRandomRotationDistanceMax, 0, 100f);
-                                    if (newRandomRotationDistanceMin != slMinRandomRotationDistance.floatValue || slMaxRandomRotationDistance.floatValue != newRandomRotationDistanceMax)
+                                    float newRandomRotationDistanceMin = C9AA0.floatValue;
+                                    float newRandomRotationDistanceMax = ed.floatValue;
+                                    ODDODQQQDO.ERMinMaxSlider("     Tilting Distance", currentViewWidth, ref newRandomRotationDistanceMin, ref newRandomRotationDistanceMax, 0, 100f);
+                                    if (newRandomRotationDistanceMin != C9AA0.floatValue || ed.floatValue != newRandomRotationDistanceMax)
                                     {
-                                        slMinRandomRotationDistance.floatValue = newRandomRotationDistanceMin;
-                                        slMaxRandomRotationDistance.floatValue = newRandomRotationDistanceMax;
-                                        isUpdated.boolValue = true;
+                                        C9AA0.floatValue = newRandomRotationDistanceMin;
+                                        ed.floatValue = newRandomRotationDistanceMax;
+                                        m_roadUpdated.boolValue = true;
                                     }
 
                                     EditorGUILayout.BeginHorizontal();
@@ -1196,220 +1196,220 @@ namespace EasyRoads3Dv3Editor
 
                                     if (GUILayout.Button(revertToDefaultStr, GUILayout.Width(200)))
                                     {
-                                        slRandomMinYPosition.floatValue = randomMinYPosition.floatValue;
-                                        slRandomMaxYPosition.floatValue = randomMaxYPosition.floatValue;
-                                        slMinRandomYPositionDistance.floatValue = minRandomYPositionDistance.floatValue;
-                                        slMaxRandomYPositionDistance.floatValue = maxRandomYPositionDistance.floatValue;
-                                        slRandomMinRotation.floatValue = randomMinRotation.floatValue;
-                                        slRandomMaxRotation.floatValue = randomMaxRotation.floatValue;
-                                        slMinRandomRotationDistance.floatValue = minRandomRotationDistance.floatValue;
-                                        slMaxRandomRotationDistance.floatValue = maxRandomRotationDistance.floatValue;
-                                        isUpdated.boolValue = true;
+                                        dy.floatValue = B3AAA.floatValue;
+                                        dz.floatValue = C3AA0.floatValue;
+                                        ea.floatValue = bs.floatValue;
+                                        eb.floatValue = bt.floatValue;
+                                        ec.floatValue = bu.floatValue;
+                                        B9AAA.floatValue = bv.floatValue;
+                                        C9AA0.floatValue = bw.floatValue;
+                                        ed.floatValue = bx.floatValue;
+                                        m_roadUpdated.boolValue = true;
                                     }
 
                                     EditorGUILayout.EndHorizontal();
                                 }
 
-                                if (!scr.selectedRoad.isSideObject)
+                                if (!scr.OQODDCQDQQ.isSideObject)
                                 {
-                                    float oldIndent = slLeftIndent.floatValue;
-                                    slLeftIndent.floatValue = EditorGUILayout.Slider("Left Indent", slLeftIndent.floatValue, scr.minIndent, 50f);
-                                    if (oldIndent != slLeftIndent.floatValue)
+                                    float oldIndent = dd.floatValue;
+                                    dd.floatValue = EditorGUILayout.Slider("Left Indent", dd.floatValue, scr.minIndent, 50f);
+                                    if (oldIndent != dd.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 6, Vector3.zero, slLeftIndent.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 6, Vector3.zero, dd.floatValue, false, 0, Color.black);
                                     }
 
-                                    int oldAlignment = slLeftIndentAlignment.intValue;
-                                    slLeftIndentAlignment.intValue = EditorGUILayout.Popup("Left Indent Alignment", slLeftIndentAlignment.intValue, indentOptionStrings);
-                                    if (oldAlignment != slLeftIndentAlignment.intValue)
+                                    int oldAlignment = de.intValue;
+                                    de.intValue = EditorGUILayout.Popup("Left Indent Alignment", de.intValue, indentOptionStrings);
+                                    if (oldAlignment != de.intValue)
                                     {
-                                        UpdateSelectedObjects(scr, 7, Vector3.zero, 0, false, slLeftIndentAlignment.intValue, Color.black);
-                                        isUpdated.boolValue = true;
+                                        UpdateSelectedObjects(scr, 7, Vector3.zero, 0, false, de.intValue, Color.black);
+                                        m_roadUpdated.boolValue = true;
                                     }
 
-                                    oldIndent = slLeftSurrounding.floatValue;
-                                    slLeftSurrounding.floatValue = EditorGUILayout.Slider("Left Surrounding", slLeftSurrounding.floatValue, scr.minSurrounding, 50f);
-                                    if (oldIndent != slLeftSurrounding.floatValue)
+                                    oldIndent = dh.floatValue;
+                                    dh.floatValue = EditorGUILayout.Slider("Left Surrounding", dh.floatValue, scr.minSurrounding, 50f);
+                                    if (oldIndent != dh.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 10, Vector3.zero, slLeftSurrounding.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 10, Vector3.zero, dh.floatValue, false, 0, Color.black);
                                     }
 
-                                    oldIndent = slRightIndent.floatValue;
-                                    slRightIndent.floatValue = EditorGUILayout.Slider("Right Indent", slRightIndent.floatValue, scr.minIndent, 50f);
-                                    if (oldIndent != slRightIndent.floatValue)
+                                    oldIndent = df.floatValue;
+                                    df.floatValue = EditorGUILayout.Slider("Right Indent", df.floatValue, scr.minIndent, 50f);
+                                    if (oldIndent != df.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 8, Vector3.zero, slRightIndent.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 8, Vector3.zero, df.floatValue, false, 0, Color.black);
                                     }
 
-                                    oldAlignment = slRightIndentAlignment.intValue;
-                                    slRightIndentAlignment.intValue = EditorGUILayout.Popup("Right Indent Alignment", slRightIndentAlignment.intValue, indentOptionStrings);
-                                    if (oldAlignment != slRightIndentAlignment.intValue)
+                                    oldAlignment = dg.intValue;
+                                    dg.intValue = EditorGUILayout.Popup("Right Indent Alignment", dg.intValue, indentOptionStrings);
+                                    if (oldAlignment != dg.intValue)
                                     {
-                                        UpdateSelectedObjects(scr, 9, Vector3.zero, 0, false, slRightIndentAlignment.intValue, Color.black);
-                                        isUpdated.boolValue = true;
+                                        UpdateSelectedObjects(scr, 9, Vector3.zero, 0, false, dg.intValue, Color.black);
+                                        m_roadUpdated.boolValue = true;
                                     }
 
-                                    oldIndent = slRightSurrounding.floatValue;
-                                    slRightSurrounding.floatValue = EditorGUILayout.Slider("Right Surrounding", slRightSurrounding.floatValue, scr.minSurrounding, 50f);
-                                    if (oldIndent != slRightSurrounding.floatValue)
+                                    oldIndent = B7AAA.floatValue;
+                                    B7AAA.floatValue = EditorGUILayout.Slider("Right Surrounding", B7AAA.floatValue, scr.minSurrounding, 50f);
+                                    if (oldIndent != B7AAA.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 11, Vector3.zero, slRightSurrounding.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 11, Vector3.zero, B7AAA.floatValue, false, 0, Color.black);
                                     }
                                 }
 
 
-                                if (scr.selectedRoad.followTerrainContours == false)
+                                if (scr.OQODDCQDQQ.followTerrainContours == false)
                                     GUI.enabled = false;
 
 
-                                bool tmpSelMarkerFollowTerrainContours = slMarkFollowTerrainContours.boolValue;
+                                bool tmpSelMarkerFollowTerrainContours = C7AA0.boolValue;
 
-                                if (!scr.selectedRoad.isSideObject)
-                                    slMarkFollowTerrainContours.boolValue = EditorGUILayout.Toggle("Follow Terrain Contours", slMarkFollowTerrainContours.boolValue);
+                                if (!scr.OQODDCQDQQ.isSideObject)
+                                    C7AA0.boolValue = EditorGUILayout.Toggle("Follow Terrain Contours", C7AA0.boolValue);
 
 
-                                if (tmpSelMarkerFollowTerrainContours != slMarkFollowTerrainContours.boolValue)
+                                if (tmpSelMarkerFollowTerrainContours != C7AA0.boolValue)
                                 {
-                                    Vector3 tmpV3 = slMarkPos.vector3Value;
-                                    scr.FloatMarkerToGround(ref tmpV3);
-                                    slMarkPos.vector3Value = tmpV3;
-                                    UpdateSelectedObjects(scr, 12, Vector3.zero, 0, slMarkFollowTerrainContours.boolValue, 0, Color.black);
+                                    Vector3 tmpV3 = cy.vector3Value;
+                                    scr.ODOOCODDCC(ref tmpV3);
+                                    cy.vector3Value = tmpV3;
+                                    UpdateSelectedObjects(scr, 12, Vector3.zero, 0, C7AA0.boolValue, 0, Color.black);
                                 }
 
                                 if (!r_locked.boolValue) GUI.enabled = true;
 
-                                if (!scr.selectedRoad.isSideObject)
+                                if (!scr.OQODDCQDQQ.isSideObject)
                                 {
-                                    tmpSelMarkerFollowTerrainContours = slNoTerrainDeformation.boolValue;
+                                    tmpSelMarkerFollowTerrainContours = di.boolValue;
 
-                                    slNoTerrainDeformation.boolValue = EditorGUILayout.Toggle("No Terrain Deformation", slNoTerrainDeformation.boolValue);
+                                    di.boolValue = EditorGUILayout.Toggle("No Terrain Deformation", di.boolValue);
 
-                                    if (tmpSelMarkerFollowTerrainContours != slNoTerrainDeformation.boolValue)
+                                    if (tmpSelMarkerFollowTerrainContours != di.boolValue)
                                     {
-                                        isUpdated.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
                                     }
 
-                                    if (!slNoTerrainDeformation.boolValue || !scr.selectedRoad.terrainDeformation || scr.selectedRoad.isSideObject)
+                                    if (!di.boolValue || !scr.OQODDCQDQQ.terrainDeformation || scr.OQODDCQDQQ.isSideObject)
                                     {
                                         GUI.enabled = false;
                                     }
-                                    else if (scr.selectedMarker > 0)
+                                    else if (scr.OCQQOOQCDQ > 0)
                                     {
-                                        if (scr.selectedRoad.markersExt[scr.selectedMarker - 1].bridgeObject)
+                                        if (scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ - 1].bridgeObject)
                                         {
                                             GUI.enabled = false;
                                         }
                                     }
 
-                                    float oldYResolution = slStartDeform.floatValue;
-                                    slStartDeform.floatValue = EditorGUILayout.Slider("  Start Level Distance", slStartDeform.floatValue, 0, 50);
-                                    if (oldYResolution != slStartDeform.floatValue)
+                                    float oldYResolution = dj.floatValue;
+                                    dj.floatValue = EditorGUILayout.Slider("  Start Level Distance", dj.floatValue, 0, 50);
+                                    if (oldYResolution != dj.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 10, Vector3.zero, slLeftSurrounding.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 10, Vector3.zero, dh.floatValue, false, 0, Color.black);
                                     }
 
-                                    if (scr.selectedMarker < scr.selectedRoad.markersExt.Count - 1)
+                                    if (scr.OCQQOOQCDQ < scr.OQODDCQDQQ.markersExt.Count - 1)
                                     {
-                                        if (scr.selectedRoad.markersExt[scr.selectedMarker + 1].bridgeObject)
+                                        if (scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ + 1].bridgeObject)
                                         {
                                             GUI.enabled = false;
                                         }
-                                        else if (scr.selectedRoad.markersExt[scr.selectedMarker].bridgeObject)
+                                        else if (scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].bridgeObject)
                                         {
                                             GUI.enabled = true;
                                         }
                                     }
 
-                                    oldYResolution = slEndDeform.floatValue;
-                                    slEndDeform.floatValue = EditorGUILayout.Slider("  End Level Distance", slEndDeform.floatValue, 0, 50);
-                                    if (oldYResolution != slEndDeform.floatValue)
+                                    oldYResolution = dk.floatValue;
+                                    dk.floatValue = EditorGUILayout.Slider("  End Level Distance", dk.floatValue, 0, 50);
+                                    if (oldYResolution != dk.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 10, Vector3.zero, slLeftSurrounding.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 10, Vector3.zero, dh.floatValue, false, 0, Color.black);
                                     }
                                 }
 
                                 if (!r_locked.boolValue) GUI.enabled = true;
 
-                                if (slMarkBridge.boolValue)
+                                if (dl.boolValue)
                                 {
-                                    int tmpSlBridgeExitType = slBridgeExitType.intValue;
-                                    slBridgeExitType.intValue = EditorGUILayout.Popup("   Lane Type", slBridgeExitType.intValue, exitTypeStrings);
-                                    if (tmpSlBridgeExitType != slBridgeExitType.intValue)
+                                    int tmpSlBridgeExitType = dm.intValue;
+                                    dm.intValue = EditorGUILayout.Popup("   Lane Type", dm.intValue, exitTypeStrings);
+                                    if (tmpSlBridgeExitType != dm.intValue)
                                     {
-                                        scr.selectedRoad.UpdateRoad(false, false);
-                                        EREditorUtility.UpdateSideObjectsInScene(scr);
+                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    if (scr.selectedRoad.markersExt[scr.selectedMarker].exitRoadType > scr.roadTypes.Count)
+                                    if (scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].exitRoadType > scr.roadTypes.Count)
                                     {
-                                        slBridgeDefaultRoadType.intValue = 0;
+                                        dn.intValue = 0;
                                     }
 
-                                    int tmpSlBridgeDefaultRoadType = slBridgeDefaultRoadType.intValue;
-                                    slBridgeDefaultRoadType.intValue = EditorGUILayout.Popup("   Road Type", slBridgeDefaultRoadType.intValue, ERRoadTypes.RoadNames(scr.roadTypes));
-                                    if (tmpSlBridgeDefaultRoadType != slBridgeDefaultRoadType.intValue)
+                                    int tmpSlBridgeDefaultRoadType = dn.intValue;
+                                    dn.intValue = EditorGUILayout.Popup("   Road Type", dn.intValue, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+                                    if (tmpSlBridgeDefaultRoadType != dn.intValue)
                                     {
-                                        scr.selectedRoad.UpdateRoad(false, false);
-                                        EREditorUtility.UpdateSideObjectsInScene(scr);
+                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    tmpSlBridgeExitType = slBridgeGeometry.intValue;
-                                    slBridgeGeometry.intValue = EditorGUILayout.Popup("   Geometry Type", slBridgeGeometry.intValue, exitGeometryStrings);
-                                    if (tmpSlBridgeExitType != slBridgeGeometry.intValue)
+                                    tmpSlBridgeExitType = dp.intValue;
+                                    dp.intValue = EditorGUILayout.Popup("   Geometry Type", dp.intValue, exitGeometryStrings);
+                                    if (tmpSlBridgeExitType != dp.intValue)
                                     {
-                                        scr.selectedRoad.UpdateRoad(false, false);
-                                        EREditorUtility.UpdateSideObjectsInScene(scr);
+                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    float temp = slBridgeOffset.floatValue;
+                                    float temp = dq.floatValue;
 
-                                    slBridgeOffset.floatValue = EditorGUILayout.FloatField("   Start Offset", slBridgeOffset.floatValue);
-                                    if (temp != slBridgeOffset.floatValue)
+                                    dq.floatValue = EditorGUILayout.FloatField("   Start Offset", dq.floatValue);
+                                    if (temp != dq.floatValue)
                                     {
-                                        scr.selectedRoad.UpdateRoad(false, false);
-                                        EREditorUtility.UpdateSideObjectsInScene(scr);
+                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    tmpSlBridgeExitType = slBridgeExtrusionType.intValue;
-                                    slBridgeExtrusionType.intValue = EditorGUILayout.Popup("   Extrusion Type", slBridgeExtrusionType.intValue, extrusionTypeStrings);
-                                    if (tmpSlBridgeExitType != slBridgeExtrusionType.intValue)
+                                    tmpSlBridgeExitType = dr.intValue;
+                                    dr.intValue = EditorGUILayout.Popup("   Extrusion Type", dr.intValue, extrusionTypeStrings);
+                                    if (tmpSlBridgeExitType != dr.intValue)
                                     {
-                                        scr.selectedRoad.UpdateRoad(false, false);
-                                        EREditorUtility.UpdateSideObjectsInScene(scr);
+                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    temp = slBridgeExtrusionDistance.floatValue;
-                                    slBridgeExtrusionDistance.floatValue = EditorGUILayout.FloatField("   Extrusion Distance", slBridgeExtrusionDistance.floatValue);
-                                    if (temp != slBridgeExtrusionDistance.floatValue)
+                                    temp = ds.floatValue;
+                                    ds.floatValue = EditorGUILayout.FloatField("   Extrusion Distance", ds.floatValue);
+                                    if (temp != ds.floatValue)
                                     {
-                                        scr.selectedRoad.UpdateRoad(false, false);
-                                        EREditorUtility.UpdateSideObjectsInScene(scr);
+                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    temp = slFixedTurnDistance.floatValue;
-                                    slFixedTurnDistance.floatValue = EditorGUILayout.FloatField("   Fixed Distance", slFixedTurnDistance.floatValue);
-                                    if (temp != slFixedTurnDistance.floatValue)
+                                    temp = B8AAA.floatValue;
+                                    B8AAA.floatValue = EditorGUILayout.FloatField("   Fixed Distance", B8AAA.floatValue);
+                                    if (temp != B8AAA.floatValue)
                                     {
-                                        scr.selectedRoad.UpdateRoad(false, false);
-                                        EREditorUtility.UpdateSideObjectsInScene(scr);
+                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    temp = slFinalTurnAngle.floatValue;
-                                    slFinalTurnAngle.floatValue = EditorGUILayout.FloatField("   Connection Angle", slFinalTurnAngle.floatValue);
-                                    if (temp != slFinalTurnAngle.floatValue)
+                                    temp = C8AA0.floatValue;
+                                    C8AA0.floatValue = EditorGUILayout.FloatField("   Connection Angle", C8AA0.floatValue);
+                                    if (temp != C8AA0.floatValue)
                                     {
-                                        if (slFinalTurnAngle.floatValue < 10f) slFinalTurnAngle.floatValue = 10f;
-                                        if (slFinalTurnAngle.floatValue > 180f) slFinalTurnAngle.floatValue = 180f;
-                                        scr.selectedRoad.UpdateRoad(false, false);
-                                        EREditorUtility.UpdateSideObjectsInScene(scr);
+                                        if (C8AA0.floatValue < 10f) C8AA0.floatValue = 10f;
+                                        if (C8AA0.floatValue > 180f) C8AA0.floatValue = 180f;
+                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    temp = slFinalTurnDistance.floatValue;
-                                    slFinalTurnDistance.floatValue = EditorGUILayout.FloatField("   Connection Radius", slFinalTurnDistance.floatValue);
-                                    if (temp != slFinalTurnDistance.floatValue)
+                                    temp = dt.floatValue;
+                                    dt.floatValue = EditorGUILayout.FloatField("   Connection Radius", dt.floatValue);
+                                    if (temp != dt.floatValue)
                                     {
-                                        scr.selectedRoad.UpdateRoad(false, false);
-                                        EREditorUtility.UpdateSideObjectsInScene(scr);
+                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                     }
 
                                 }
@@ -1417,52 +1417,52 @@ namespace EasyRoads3Dv3Editor
                                 if (!r_locked.boolValue) GUI.enabled = true;
 
 
-                                if (!scr.selectedRoad.isSideObject)
+                                if (!scr.OQODDCQDQQ.isSideObject)
                                 {
-                                    if (scr.selectedMarker == 0 && !scr.selectedRoad.closedTrack)
+                                    if (scr.OCQQOOQCDQ == 0 && !scr.OQODDCQDQQ.closedTrack)
                                     {
 
-                                        float oldIn = FadeIn.floatValue;
-                                        FadeIn.floatValue = EditorGUILayout.Slider("Fade In Distance", FadeIn.floatValue, 0, 30);
-                                        if (oldIn != FadeIn.floatValue)
+                                        float oldIn = bk.floatValue;
+                                        bk.floatValue = EditorGUILayout.Slider("Fade In Distance", bk.floatValue, 0, 30);
+                                        if (oldIn != bk.floatValue)
                                         {
                                             Debug.Log("updated......");
-                                            scr.selectedRoad.UpdateRoad(false, false);
-                                            EREditorUtility.UpdateSideObjectsInScene(scr);
+                                            scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                            ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                         }
                                     }
 
-                                    if (scr.selectedMarker == scr.selectedRoad.markersExt.Count - 1 && !scr.selectedRoad.closedTrack)
+                                    if (scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count - 1 && !scr.OQODDCQDQQ.closedTrack)
                                     {
 
-                                        float oldOut = FadeOut.floatValue;
-                                        FadeOut.floatValue = EditorGUILayout.Slider("Fade Out Distance", FadeOut.floatValue, 0, 30);
-                                        if (oldOut != FadeOut.floatValue)
+                                        float oldOut = bm.floatValue;
+                                        bm.floatValue = EditorGUILayout.Slider("Fade Out Distance", bm.floatValue, 0, 30);
+                                        if (oldOut != bm.floatValue)
                                         {
-                                            scr.selectedRoad.UpdateRoad(false, false);
-                                            EREditorUtility.UpdateSideObjectsInScene(scr);
+                                            scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                            ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                         }
 
                                     }
                                 }
 
-                                Color tmpselMarkerColor = selMarkerColor.colorValue;
+                                Color tmpselMarkerColor = ee.colorValue;
 
                                 EditorGUILayout.BeginHorizontal();
                                 GUILayout.Label("Custom Vertex Color");
-                                selMarkerColor.colorValue = EditorGUILayout.ColorField(selMarkerColor.colorValue, GUILayout.Width(50));
+                                ee.colorValue = EditorGUILayout.ColorField(ee.colorValue, GUILayout.Width(50));
                                 EditorGUILayout.EndHorizontal();
 
-                                if (tmpselMarkerColor != selMarkerColor.colorValue)
+                                if (tmpselMarkerColor != ee.colorValue)
                                 {
-                                    UpdateSelectedObjects(scr, 14, Vector3.zero, 0, slMarkFollowTerrainContours.boolValue, 0, selMarkerColor.colorValue);
+                                    UpdateSelectedObjects(scr, 14, Vector3.zero, 0, C7AA0.boolValue, 0, ee.colorValue);
                                 }
 
 
                                 EditorGUILayout.Space();
 
 
-                                if (scr.selectedRoad != null && scr.selectedMarker != -1 && scr.selectedMarkerNode != -1 && scr.selectedMarker < scr.selectedRoad.markersExt.Count && !scr.selectedRoad.isSideObject)
+                                if (scr.OQODDCQDQQ != null && scr.OCQQOOQCDQ != -1 && scr.selectedMarkerNode != -1 && scr.OCQQOOQCDQ < scr.OQODDCQDQQ.markersExt.Count && !scr.OQODDCQDQQ.isSideObject)
                                 {
                                     EditorGUILayout.Space();
 
@@ -1477,38 +1477,38 @@ namespace EasyRoads3Dv3Editor
                                         {
                                             scr.selectedMarkerNode = scr.selectedMarkerNodes[i];
                                             SetSerializedMarkerShapeNode();
-                                            m_markerShapeNode.vector2Value = scr.selectedRoad.roadShape[scr.selectedMarkerNode];
+                                            dv.vector2Value = scr.OQODDCQDQQ.roadShape[scr.selectedMarkerNode];
 
                                         }
 
-                                        isUpdated.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
                                     }
 
                                     if (GUILayout.Button("Reset All"))
                                     {
-                                        for (int i = 0; i < scr.selectedRoad.markersExt[scr.selectedMarker].roadShape.Count; i++)
+                                        for (int i = 0; i < scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].roadShape.Count; i++)
                                         {
                                             scr.selectedMarkerNode = i;
                                             SetSerializedMarkerShapeNode();
-                                            m_markerShapeNode.vector2Value = scr.selectedRoad.roadShape[i];
+                                            dv.vector2Value = scr.OQODDCQDQQ.roadShape[i];
                                         }
-                                        isUpdated.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
                                     }
 
                                     EditorGUILayout.EndHorizontal();
 
-                                    if (scr.selectedMarkerNode >= scr.selectedRoad.roadShape.Count)
+                                    if (scr.selectedMarkerNode >= scr.OQODDCQDQQ.roadShape.Count)
                                     {
                                         return;
                                     }
 
-                                    Vector2 tmpRoadShapeNode = scr.selectedRoad.markersExt[scr.selectedMarker].roadShape[scr.selectedMarkerNode];
+                                    Vector2 tmpRoadShapeNode = scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].roadShape[scr.selectedMarkerNode];
                                     Vector2 tmpMarkerShapeNode = EditorGUILayout.Vector2Field("Node Offset values", tmpRoadShapeNode);
 
-                                    if (scr.selectedRoad.markersExt[scr.selectedMarker].roadShape[scr.selectedMarkerNode] != tmpMarkerShapeNode)
+                                    if (scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].roadShape[scr.selectedMarkerNode] != tmpMarkerShapeNode)
                                     {
 
-                                        tmpRoadShapeNode = scr.selectedRoad.markersExt[scr.selectedMarker].roadShape[scr.selectedMarkerNode];
+                                        tmpRoadShapeNode = scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].roadShape[scr.selectedMarkerNode];
 
                                         int tmpInt2 = scr.selectedMarkerNode;
 
@@ -1518,50 +1518,50 @@ namespace EasyRoads3Dv3Editor
 
                                             SetSerializedMarkerShapeNode();
 
-                                            Vector2 tmpRoadNode = m_markerShapeNode.vector2Value;
+                                            Vector2 tmpRoadNode = dv.vector2Value;
                                             if (tmpRoadShapeNode.x != tmpMarkerShapeNode.x) tmpRoadNode.x = tmpMarkerShapeNode.x;
                                             else tmpRoadNode.y = tmpMarkerShapeNode.y;
-                                            m_markerShapeNode.vector2Value = tmpRoadNode;
+                                            dv.vector2Value = tmpRoadNode;
                                         }
 
-                                        isUpdated.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
 
                                         scr.selectedMarkerNode = tmpInt2;
 
                                     }
 
-                                    if (scr.selectedMarker > 0 || scr.selectedRoad.closedTrack)
+                                    if (scr.OCQQOOQCDQ > 0 || scr.OQODDCQDQQ.closedTrack)
                                     {
 
-                                        if (scr.selectedMarker > 0) SetSerializedMarker2(scr.selectedRoad, scr.selectedMarker - 1);
-                                        else SetSerializedMarker2(scr.selectedRoad, scr.selectedRoad.markersExt.Count - 1);
+                                        if (scr.OCQQOOQCDQ > 0) SetSerializedMarker2(scr.OQODDCQDQQ, scr.OCQQOOQCDQ - 1);
+                                        else SetSerializedMarker2(scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt.Count - 1);
 
                                         m_SerMarker2.Update();
 
-                                        float newPreviousControl0final = slEaseOut.floatValue;
-                                        float newPreviousControl1final = sl2EaseIn.floatValue;
-                                        EREditorUtility.ERMinMaxSlider("Ease In", currentViewWidth, ref newPreviousControl0final, ref newPreviousControl1final, 0, 1f);
-                                        if (newPreviousControl0final != slEaseOut.floatValue || sl2EaseIn.floatValue != newPreviousControl1final)
+                                        float newPreviousControl0final = fm.floatValue;
+                                        float newPreviousControl1final = fn.floatValue;
+                                        ODDODQQQDO.ERMinMaxSlider("Ease In", currentViewWidth, ref newPreviousControl0final, ref newPreviousControl1final, 0, 1f);
+                                        if (newPreviousControl0final != fm.floatValue || fn.floatValue != newPreviousControl1final)
                                         {
-                                            slEaseOut.floatValue = newPreviousControl0final;
-                                            sl2EaseIn.floatValue = newPreviousControl1final;
-                                            isUpdated.boolValue = true;
+                                            fm.floatValue = newPreviousControl0final;
+                                            fn.floatValue = newPreviousControl1final;
+                                            m_roadUpdated.boolValue = true;
                                         }
 
                                         if (m_SerMarker2.targetObject != null) m_SerMarker2.ApplyModifiedProperties();
                                     }
 
-                                    if (scr.selectedMarker < scr.selectedRoad.markersExt.Count - 1 || scr.selectedRoad.closedTrack)
+                                    if (scr.OCQQOOQCDQ < scr.OQODDCQDQQ.markersExt.Count - 1 || scr.OQODDCQDQQ.closedTrack)
                                     {
 
-                                        float newPreviousControl0final = slEaseIn.floatValue;
-                                        float newPreviousControl1final = sl2EaseOut.floatValue;
-                                        EREditorUtility.ERMinMaxSlider("Ease Out", currentViewWidth, ref newPreviousControl0final, ref newPreviousControl1final, 0, 1f);
-                                        if (newPreviousControl0final != slEaseIn.floatValue || sl2EaseOut.floatValue != newPreviousControl1final)
+                                        float newPreviousControl0final = ef.floatValue;
+                                        float newPreviousControl1final = eg.floatValue;
+                                        ODDODQQQDO.ERMinMaxSlider("Ease Out", currentViewWidth, ref newPreviousControl0final, ref newPreviousControl1final, 0, 1f);
+                                        if (newPreviousControl0final != ef.floatValue || eg.floatValue != newPreviousControl1final)
                                         {
-                                            slEaseIn.floatValue = newPreviousControl0final;
-                                            sl2EaseOut.floatValue = newPreviousControl1final;
-                                            isUpdated.boolValue = true;
+                                            ef.floatValue = newPreviousControl0final;
+                                            eg.floatValue = newPreviousControl1final;
+                                            m_roadUpdated.boolValue = true;
                                         }
                                     }
                                 }
@@ -1569,7 +1569,7 @@ namespace EasyRoads3Dv3Editor
                                 EditorGUILayout.Space();
                                 EditorGUILayout.Space();
 
-                                if (scr.selectedMarker == 0 || scr.selectedMarker == scr.selectedRoad.markersExt.Count - 1) GUI.enabled = false;
+                                if (scr.OCQQOOQCDQ == 0 || scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count - 1) GUI.enabled = false;
                                 if (GUILayout.Button("Split Road at Selected Marker"))
                                 {
                                     showEditorTerrain = true;
@@ -1579,8 +1579,8 @@ namespace EasyRoads3Dv3Editor
                                 EditorGUILayout.Space();
 
 
-                                if ((scr.selectedMarker == 0 && scr.selectedRoad.startPrefabScript != null)
-                                    || ((scr.selectedMarker == scr.selectedRoad.markersExt.Count - 1) && scr.selectedRoad.endPrefabScript != null))
+                                if ((scr.OCQQOOQCDQ == 0 && scr.OQODDCQDQQ.startPrefabScript != null)
+                                    || ((scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count - 1) && scr.OQODDCQDQQ.endPrefabScript != null))
                                 {
                                     GUI.enabled = false;
                                 }
@@ -1601,79 +1601,79 @@ namespace EasyRoads3Dv3Editor
                                 GUI.enabled = true;
                             }
 
-                            if (scr.selectedRoad.soDataExt.Count == 0)
+                            if (scr.OQODDCQDQQ.soDataExt.Count == 0)
                             {
-                                if (scr.selectedRoad.markersExt[scr.selectedMarker].soData.Count != 0)
-                                    scr.selectedRoad.markersExt[scr.selectedMarker].soData.Clear();
+                                if (scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData.Count != 0)
+                                    scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData.Clear();
                             }
 
 
-                            bool tmpIsUpdated = isUpdated.boolValue;
+                            bool tmpIsUpdated = m_roadUpdated.boolValue;
 
-                            RoadObjectDefinitionsGUI(ref tmpIsUpdated, e);
+                            ODDQCOQDQD(ref tmpIsUpdated, e);
 
-                            isUpdated.boolValue = tmpIsUpdated;
+                            m_roadUpdated.boolValue = tmpIsUpdated;
 
                         }
                         else
                         {
-                            scr.selectedRoadSOMarker = scr.selectedMarker = -1;
+                            scr.selectedRoadSOMarker = scr.OCQQOOQCDQ = -1;
                             scr.selectedObjects.Clear();
                         }
 
-                        if (!(scr.selectedMarker == -1))
+                        if (!(scr.OCQQOOQCDQ == -1))
                         {
-                            if (scr.selectedMarker == 0 && scr.selectedRoad.startPrefabScript)
+                            if (scr.OCQQOOQCDQ == 0 && scr.OQODDCQDQQ.startPrefabScript)
                             {
                                 EditorGUILayout.Space();
-                                GUILayout.Label("Connected to: " + scr.selectedRoad.startPrefabScript.gameObject.name);
+                                GUILayout.Label("Connected to: " + scr.OQODDCQDQQ.startPrefabScript.gameObject.name);
                                 EditorGUILayout.Space();
                                 if (GUILayout.Button("Undo Connection"))
                                 {
 
-                                    Undo.RecordObject(scr.selectedRoad, " Undo Connection");
-                                    ERRoadUtility.UndoStartConnection(scr, scr.selectedRoad, scr.selectedMarker + 1, scr.selectedMarker, scr.selectedMarker);
-                                    EREditorUtility.UpdateSideObjectsInScene(scr);
+                                    Undo.RecordObject(scr.OQODDCQDQQ, " Undo Connection");
+                                    OQDDDDQCCO.OCQDDCCDOQ(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ + 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
+                                    ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                 }
 
                                 if (GUILayout.Button("Select Connected Object"))
                                 {
-                                    Selection.activeGameObject = scr.selectedRoad.startPrefabScript.gameObject;
-                                    scr.selectedRoad.startPrefabScript.selectedConnection = scr.selectedRoad.startConnectionSegment;
+                                    Selection.activeGameObject = scr.OQODDCQDQQ.startPrefabScript.gameObject;
+                                    scr.OQODDCQDQQ.startPrefabScript.selectedConnection = scr.OQODDCQDQQ.startConnectionSegment;
                                 }
 
                                 if (GUILayout.Button("Delete Connected Object"))
                                 {
-                                    DestroyImmediate(scr.selectedRoad.startPrefabScript.gameObject);
-                                    scr.selectedRoad.startPrefabScript = null;
-                                    scr.selectedRoad.startConnectionSegment = -1;
+                                    DestroyImmediate(scr.OQODDCQDQQ.startPrefabScript.gameObject);
+                                    scr.OQODDCQDQQ.startPrefabScript = null;
+                                    scr.OQODDCQDQQ.startConnectionSegment = -1;
                                 }
 
 
                             }
 
-                            if ((scr.selectedMarker == scr.selectedRoad.markersExt.Count - 1) && scr.selectedRoad.endPrefabScript)
+                            if ((scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count - 1) && scr.OQODDCQDQQ.endPrefabScript)
                             {
                                 EditorGUILayout.Space();
-                                GUILayout.Label("Connected to: " + scr.selectedRoad.endPrefabScript.gameObject.name);
+                                GUILayout.Label("Connected to: " + scr.OQODDCQDQQ.endPrefabScript.gameObject.name);
                                 EditorGUILayout.Space();
                                 if (GUILayout.Button("Undo Connection"))
                                 {
-                                    ERRoadUtility.UndoEndConnection(scr, scr.selectedRoad, scr.selectedMarker - 1, scr.selectedMarker, scr.selectedMarker);
-                                    EREditorUtility.UpdateSideObjectsInScene(scr);
+                                    OQDDDDQCCO.OCDCODQOCC(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ - 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
+                                    ODDODQQQDO.UpdateSideObjectsInScene(scr);
                                 }
 
                                 if (GUILayout.Button("Select Connected Object"))
                                 {
-                                    Selection.activeGameObject = scr.selectedRoad.endPrefabScript.gameObject;
-                                    scr.selectedRoad.endPrefabScript.selectedConnection = scr.selectedRoad.endConnectionSegment;
+                                    Selection.activeGameObject = scr.OQODDCQDQQ.endPrefabScript.gameObject;
+                                    scr.OQODDCQDQQ.endPrefabScript.selectedConnection = scr.OQODDCQDQQ.endConnectionSegment;
                                 }
 
                                 if (GUILayout.Button("Delete Connected Object"))
                                 {
-                                    DestroyImmediate(scr.selectedRoad.endPrefabScript.gameObject);
-                                    scr.selectedRoad.endPrefabScript = null;
-                                    scr.selectedRoad.endConnectionSegment = -1;
+                                    DestroyImmediate(scr.OQODDCQDQQ.endPrefabScript.gameObject);
+                                    scr.OQODDCQDQQ.endPrefabScript = null;
+                                    scr.OQODDCQDQQ.endConnectionSegment = -1;
                                 }
 
                                 EditorGUILayout.Space();
@@ -1684,10 +1684,10 @@ namespace EasyRoads3Dv3Editor
 
                         bool sideObjFlag = false;
 
-                        if (scr.selectedRoad.isSideObject)
+                        if (scr.OQODDCQDQQ.isSideObject)
                         {
                             // check for deformation
-                            foreach (ERSORoadExt m in scr.selectedRoad.soDataExt)
+                            foreach (ERSORoadExt m in scr.OQODDCQDQQ.soDataExt)
                             {
                                 if (m.sideObject.deformationObject && m.active == true)
                                 {
@@ -1697,35 +1697,35 @@ namespace EasyRoads3Dv3Editor
                             }
                         }
 
-                        if (!scr.selectedRoad.isSideObject || sideObjFlag)
+                        if (!scr.OQODDCQDQQ.isSideObject || sideObjFlag)
                         {
 
-                            if (roadTerrainDeformation.boolValue == false && !sideObjFlag)
+                            if (bd.boolValue == false && !sideObjFlag)
                                 GUI.enabled = false;
 
-                            tempFoldout = showTerrainSplatmapSettings.boolValue;
-                            showTerrainSplatmapSettings.boolValue = DrawFoldout(showTerrainSplatmapSettings.boolValue, " Add Shape to Terrain Splatmap", "http://www.docs-site.example/EasyRoads3D/v3/html/scene.html#terrainSplatmap");
-                            if (showTerrainSplatmapSettings.boolValue != tempFoldout && tempFoldout != false && e.shift)
+                            tempFoldout = m_roadTerrainOptions.boolValue;
+                            m_roadTerrainOptions.boolValue = ODOQOQODOO(m_roadTerrainOptions.boolValue, " Add Shape to Terrain Splatmap", "http://www.docs-site.example/EasyRoads3D/v3/html/scene.html#terrainSplatmap");
+                            if (m_roadTerrainOptions.boolValue != tempFoldout && tempFoldout != false && e.shift)
                             {
-                                showRoadControls.boolValue = showRoadObjectProperties.boolValue; showMarkerPosition.boolValue = showRoadObjectProperties.boolValue; showMarkerProperties.boolValue = showRoadObjectProperties.boolValue; showMarkerSideObjects.boolValue = showRoadObjectProperties.boolValue; showTerrainSplatmapSettings.boolValue = showRoadObjectProperties.boolValue;
+                                m_showRoadSideObjects.boolValue = m_roadOptions.boolValue; m_camFlyOver.boolValue = m_roadOptions.boolValue; m_markerOptions.boolValue = m_roadOptions.boolValue; m_markerSOOptions.boolValue = m_roadOptions.boolValue; m_roadTerrainOptions.boolValue = m_roadOptions.boolValue;
                             }
-                            if (showTerrainSplatmapSettings.boolValue)
+                            if (m_roadTerrainOptions.boolValue)
                             {
 
                                 GUILayout.Space(20);
 
                                 if (scr.terrainSplatTextures.Length > 0)
                                 {
-                                    splatActive.boolValue = EditorGUILayout.Toggle("Activate", splatActive.boolValue);
-                                    if (splatActive.boolValue == false) GUI.enabled = false;
+                                    bf.boolValue = EditorGUILayout.Toggle("Activate", bf.boolValue);
+                                    if (bf.boolValue == false) GUI.enabled = false;
 
-                                    splatIndex.intValue = EditorGUILayout.Popup("Splatmap Texture", splatIndex.intValue, scr.terrainSplatTextures);
-                                    expandLevel.intValue = EditorGUILayout.IntField("Expand", expandLevel.intValue);
-                                    if (expandLevel.intValue > 3) expandLevel.intValue = 3; else if (expandLevel.intValue < 0) expandLevel.intValue = 0;
-                                    smoothLevel.intValue = EditorGUILayout.IntField("Smooth Level", smoothLevel.intValue);
-                                    if (smoothLevel.intValue > 3) smoothLevel.intValue = 3; else if (smoothLevel.intValue < 0) smoothLevel.intValue = 0;
-                                    opacity.floatValue = EditorGUILayout.FloatField("Opacity", opacity.floatValue);
-                                    if (opacity.floatValue > 1) opacity.floatValue = 1; else if (opacity.floatValue < 0) opacity.floatValue = 0;
+                                    B2AAA.intValue = EditorGUILayout.Popup("Splatmap Texture", B2AAA.intValue, scr.terrainSplatTextures);
+                                    C2AA0.intValue = EditorGUILayout.IntField("Expand", C2AA0.intValue);
+                                    if (C2AA0.intValue > 3) C2AA0.intValue = 3; else if (C2AA0.intValue < 0) C2AA0.intValue = 0;
+                                    bg.intValue = EditorGUILayout.IntField("Smooth Level", bg.intValue);
+                                    if (bg.intValue > 3) bg.intValue = 3; else if (bg.intValue < 0) bg.intValue = 0;
+                                    bh.floatValue = EditorGUILayout.FloatField("Opacity", bh.floatValue);
+                                    if (bh.floatValue > 1) bh.floatValue = 1; else if (bh.floatValue < 0) bh.floatValue = 0;
 
                                 }
                                 else
@@ -1741,7 +1741,7 @@ namespace EasyRoads3Dv3Editor
                     }
 
                 }
-                else if (scr.selectedRoadSOConnection != null)
+                else if (scr.ODCDOCDCCOScript != null)
                 {
 
                     EditorGUILayout.Space();
@@ -1763,64 +1763,64 @@ namespace EasyRoads3Dv3Editor
 
                     string selConnName = "    (Dynamic Prefab)";
 
-                    if (scr.selectedRoadSOConnection.isCustomPrefab) selConnName = "    (Custom Prefab)";
+                    if (scr.ODCDOCDCCOScript.isCustomPrefab) selConnName = "    (Custom Prefab)";
 
                     EditorGUILayout.HelpBox("\n   \n", MessageType.None, true);
                     GUILayout.Space(-32);
                     EditorGUILayout.BeginHorizontal();
                     GUILayout.Space(15);
                     GUILayout.Label(scr.menuTexs[2]);
-                    GUILayout.Label(scr.selectedRoadSOConnection.transform.name + selConnName);
+                    GUILayout.Label(scr.ODCDOCDCCOScript.transform.name + selConnName);
                     GUILayout.FlexibleSpace();
                     EditorGUILayout.EndHorizontal();
                     GUILayout.Space(12);
 
                     GUILayout.Space(20);
 
-                    Vector3 tmpV = scr.selectedRoadSOConnection.transform.position;
+                    Vector3 tmpV = scr.ODCDOCDCCOScript.transform.position;
 
                     tmpV = EditorGUILayout.Vector3Field("Position", tmpV);
-                    if (tmpV != scr.selectedRoadSOConnection.transform.position)
+                    if (tmpV != scr.ODCDOCDCCOScript.transform.position)
                     {
-                        Undo.RecordObject(scr.selectedRoadSOConnection.transform, "Position Change");
-                        scr.selectedRoadSOConnection.transform.position = tmpV;
+                        Undo.RecordObject(scr.ODCDOCDCCOScript.transform, "Position Change");
+                        scr.ODCDOCDCCOScript.transform.position = tmpV;
                         // update connection
-                        scr.selectedRoadSOConnection.UpdateObject(true, null);
-                        if (scr.selectedRoadSOConnection.isIConnector)
+                        scr.ODCDOCDCCOScript.ODOQODCODD(true, null);
+                        if (scr.ODCDOCDCCOScript.isIConnector)
                         {
-                            ERIConnector tmpConnect = scr.selectedRoadSOConnection.gameObject.GetComponent<ERIConnector>();
-                            if (tmpConnect != null) tmpConnect.RefreshConnections(null);
+                            ERIConnector tmpConnect = scr.ODCDOCDCCOScript.gameObject.GetComponent<ERIConnector>();
+                            if (tmpConnect != null) tmpConnect.ODDQOOCQDC(null);
                         }
-                        EREditorUtility.UpdateSideObjectsInScene(scr);
+                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
 
                     }
 
-                    if (scr.selectedRoadSOConnection.isIConnector) GUI.enabled = false;
+                    if (scr.ODCDOCDCCOScript.isIConnector) GUI.enabled = false;
 
-                    tmpV = scr.selectedRoadSOConnection.transform.eulerAngles;
+                    tmpV = scr.ODCDOCDCCOScript.transform.eulerAngles;
 
                     tmpV = EditorGUILayout.Vector3Field("Rotation", tmpV);
-                    if (tmpV != scr.selectedRoadSOConnection.transform.eulerAngles)
+                    if (tmpV != scr.ODCDOCDCCOScript.transform.eulerAngles)
                     {
-                        if (Mathf.Abs(tmpV.y - scr.selectedRoadSOConnection.transform.eulerAngles.y) < 10f || !scr.selectedRoadSOConnection.HasConnections())
+                        if (Mathf.Abs(tmpV.y - scr.ODCDOCDCCOScript.transform.eulerAngles.y) < 10f || !scr.ODCDOCDCCOScript.HasConnections())
                         {
-                            Undo.RecordObject(scr.selectedRoadSOConnection.transform, "Rotation Change");
-                            scr.selectedRoadSOConnection.transform.eulerAngles = tmpV;
-                            scr.selectedRoadSOConnection.UpdateObject(true, null);
+                            Undo.RecordObject(scr.ODCDOCDCCOScript.transform, "Rotation Change");
+                            scr.ODCDOCDCCOScript.transform.eulerAngles = tmpV;
+                            scr.ODCDOCDCCOScript.ODOQODCODD(true, null);
 
-                            EREditorUtility.UpdateSideObjectsInScene(scr);
+                            ODDODQQQDO.UpdateSideObjectsInScene(scr);
                         }
                     }
 
                     GUI.enabled = true;
                     EditorGUILayout.Space();
 
-                    ERConnectionsEditor.CheckConnections(scr);
+                    OCQODCQQCQ.ODQCDCDQQC(scr);
 
-                    if (!ERConnectionsEditor.connectionMatches) GUI.enabled = false;
+                    if (!OCQODCQQCQ.connectionMatches) GUI.enabled = false;
                     if (GUILayout.Button("Rotate Connections"))
                     {
-                        ERConnectionsEditor.RotateConnections(scr);
+                        OCQODCQQCQ.OCQODODOCC(scr);
                     }
 
                     GUI.enabled = true;
@@ -1828,15 +1828,15 @@ namespace EasyRoads3Dv3Editor
 
                     bool tCon = false;
 
-                    if (!scr.selectedRoadSOConnection.isERCrossing) GUI.enabled = false;
+                    if (!scr.ODCDOCDCCOScript.isERCrossing) GUI.enabled = false;
                     else
                     {
-                        tCon = scr.selectedRoadSOConnection.tCrossing;
+                        tCon = scr.ODCDOCDCCOScript.tCrossing;
                         if (!tCon)
                         {
                             GUI.enabled = false;
 
-                            if (scr.selectedRoadSOConnection.crossingElements[2].connectedRoad == null || scr.selectedRoadSOConnection.crossingElements[3].connectedRoad == null)
+                            if (scr.ODCDOCDCCOScript.crossingElements[2].connectedRoad == null || scr.ODCDOCDCCOScript.crossingElements[3].connectedRoad == null)
                             {
                                 GUI.enabled = true;
                             }
@@ -1844,42 +1844,42 @@ namespace EasyRoads3Dv3Editor
                     }
 
                     tCon = EditorGUILayout.Toggle("T-Crossing", tCon);
-                    if (tCon != scr.selectedRoadSOConnection.tCrossing)
+                    if (tCon != scr.ODCDOCDCCOScript.tCrossing)
                     {
-                        if (!scr.selectedRoadSOConnection.crossingsScript) scr.selectedRoadSOConnection.crossingsScript = scr.selectedRoadSOConnection.GetComponent<ERCrossings>();
-                        if (scr.selectedRoadSOConnection.crossingsScript)
+                        if (!scr.ODCDOCDCCOScript.crossingsScript) scr.ODCDOCDCCOScript.crossingsScript = scr.ODCDOCDCCOScript.GetComponent<ERCrossings>();
+                        if (scr.ODCDOCDCCOScript.crossingsScript)
                         {
-                            Undo.RecordObject(scr.selectedRoadSOConnection.crossingsScript, " T-Crossing");
-                            Undo.RecordObject(scr.selectedRoadSOConnection, " T-Crossing");
+                            Undo.RecordObject(scr.ODCDOCDCCOScript.crossingsScript, " T-Crossing");
+                            Undo.RecordObject(scr.ODCDOCDCCOScript, " T-Crossing");
 
-                            scr.selectedRoadSOConnection.crossingsScript.tCrossing = tCon;
-                            if (scr.selectedRoadSOConnection.crossingElements[2].connectedRoad == null) scr.selectedRoadSOConnection.crossingsScript.tCrossingLeftRight = 1;
-                            else scr.selectedRoadSOConnection.crossingsScript.tCrossingLeftRight = 0;
+                            scr.ODCDOCDCCOScript.crossingsScript.tCrossing = tCon;
+                            if (scr.ODCDOCDCCOScript.crossingElements[2].connectedRoad == null) scr.ODCDOCDCCOScript.crossingsScript.tCrossingLeftRight = 1;
+                            else scr.ODCDOCDCCOScript.crossingsScript.tCrossingLeftRight = 0;
 
-                            scr.selectedRoadSOConnection.crossingsScript.UpdateTerrainSplatmap(false, true);
+                            scr.ODCDOCDCCOScript.crossingsScript.OCQCQDQDDO(false, true);
 
-                            EREditorUtility.UpdateSideObjectsInScene(scr);
+                            ODDODQQQDO.UpdateSideObjectsInScene(scr);
                         }
                     }
 
                     bool sidewalks = false;
                     bool sidewalkConnections = true;
 
-                    if (!scr.selectedRoadSOConnection.isERCrossing) GUI.enabled = false;
+                    if (!scr.ODCDOCDCCOScript.isERCrossing) GUI.enabled = false;
                     else
                     {
-                        for (int i = 0; i < scr.selectedRoadSOConnection.sidewalkControlElements.Count; i++)
+                        for (int i = 0; i < scr.ODCDOCDCCOScript.sidewalkControlElements.Count; i++)
                         {
-                            if (scr.selectedRoadSOConnection.sidewalkControlElements[i].renderFlag) sidewalks = true;
+                            if (scr.ODCDOCDCCOScript.sidewalkControlElements[i].renderFlag) sidewalks = true;
 
                             if (sidewalkConnections)
                             {
-                                ERCrossingElement tmpCE = scr.selectedRoadSOConnection.crossingElements[scr.selectedRoadSOConnection.sidewalkControlElements[i].crossingElementLeftIndex];
-                                if (tmpCE.connectedRoad != null) sidewalkConnections = tmpCE.connectedRoad.HasSidewalkConnection(scr.selectedRoadSOConnection);
+                                QDOODOQQDQODD tmpCE = scr.ODCDOCDCCOScript.crossingElements[scr.ODCDOCDCCOScript.sidewalkControlElements[i].crossingElementLeftIndex];
+                                if (tmpCE.connectedRoad != null) sidewalkConnections = tmpCE.connectedRoad.HasSidewalkConnection(scr.ODCDOCDCCOScript);
                                 else sidewalkConnections = false;
 
-                                tmpCE = scr.selectedRoadSOConnection.crossingElements[scr.selectedRoadSOConnection.sidewalkControlElements[i].crossingElementRightIndex];
-                                if (tmpCE.connectedRoad != null) sidewalkConnections = tmpCE.connectedRoad.HasSidewalkConnection(scr.selectedRoadSOConnection);
+                                tmpCE = scr.ODCDOCDCCOScript.crossingElements[scr.ODCDOCDCCOScript.sidewalkControlElements[i].crossingElementRightIndex];
+                                if (tmpCE.connectedRoad != null) sidewalkConnections = tmpCE.connectedRoad.HasSidewalkConnection(scr.ODCDOCDCCOScript);
                                 else sidewalkConnections = false;
                             }
                         }
@@ -1892,34 +1892,34 @@ namespace EasyRoads3Dv3Editor
                     toggle = EditorGUILayout.Toggle("Sidewalks", toggle);
                     if (toggle != sidewalks)
                     {
-                        for (int i = 0; i < scr.selectedRoadSOConnection.sidewalkControlElements.Count; i++)
+                        for (int i = 0; i < scr.ODCDOCDCCOScript.sidewalkControlElements.Count; i++)
                         {
-                            ERCrossingElement tmpCE = scr.selectedRoadSOConnection.crossingElements[scr.selectedRoadSOConnection.sidewalkControlElements[i].crossingElementLeftIndex];
+                            QDOODOQQDQODD tmpCE = scr.ODCDOCDCCOScript.crossingElements[scr.ODCDOCDCCOScript.sidewalkControlElements[i].crossingElementLeftIndex];
                             bool leftConnection = true;
-                            if (tmpCE.connectedRoad != null) leftConnection = tmpCE.connectedRoad.HasSidewalkConnection(scr.selectedRoadSOConnection);
+                            if (tmpCE.connectedRoad != null) leftConnection = tmpCE.connectedRoad.HasSidewalkConnection(scr.ODCDOCDCCOScript);
                             else leftConnection = false;
 
                             bool rightConnection = true;
-                            tmpCE = scr.selectedRoadSOConnection.crossingElements[scr.selectedRoadSOConnection.sidewalkControlElements[i].crossingElementRightIndex];
-                            if (tmpCE.connectedRoad != null) rightConnection = tmpCE.connectedRoad.HasSidewalkConnection(scr.selectedRoadSOConnection);
+                            tmpCE = scr.ODCDOCDCCOScript.crossingElements[scr.ODCDOCDCCOScript.sidewalkControlElements[i].crossingElementRightIndex];
+                            if (tmpCE.connectedRoad != null) rightConnection = tmpCE.connectedRoad.HasSidewalkConnection(scr.ODCDOCDCCOScript);
                             else rightConnection = false;
 
-                            if (!leftConnection) scr.selectedRoadSOConnection.sidewalkControlElements[i].leftConnectionHandle = toggle;
-                            if (!rightConnection) scr.selectedRoadSOConnection.sidewalkControlElements[i].rightConnectionHandle = toggle;
-                            if (scr.selectedRoadSOConnection.sidewalkControlElements[i].leftConnectionHandle
-                                || scr.selectedRoadSOConnection.sidewalkControlElements[i].rightConnectionHandle)
-                                scr.selectedRoadSOConnection.sidewalkControlElements[i].renderFlag = true;
-                            else scr.selectedRoadSOConnection.sidewalkControlElements[i].renderFlag = false;
+                            if (!leftConnection) scr.ODCDOCDCCOScript.sidewalkControlElements[i].leftConnectionHandle = toggle;
+                            if (!rightConnection) scr.ODCDOCDCCOScript.sidewalkControlElements[i].rightConnectionHandle = toggle;
+                            if (scr.ODCDOCDCCOScript.sidewalkControlElements[i].leftConnectionHandle
+                                || scr.ODCDOCDCCOScript.sidewalkControlElements[i].rightConnectionHandle)
+                                scr.ODCDOCDCCOScript.sidewalkControlElements[i].renderFlag = true;
+                            else scr.ODCDOCDCCOScript.sidewalkControlElements[i].renderFlag = false;
 
-                            scr.selectedRoadSOConnection.crossingElements[scr.selectedRoadSOConnection.sidewalkControlElements[i].crossingElementLeftIndex].includeLeftSidewalk = scr.selectedRoadSOConnection.sidewalkControlElements[i].leftConnectionHandle;
-                            scr.selectedRoadSOConnection.crossingElements[scr.selectedRoadSOConnection.sidewalkControlElements[i].crossingElementRightIndex].includeRightSidewalk = scr.selectedRoadSOConnection.sidewalkControlElements[i].rightConnectionHandle;
+                            scr.ODCDOCDCCOScript.crossingElements[scr.ODCDOCDCCOScript.sidewalkControlElements[i].crossingElementLeftIndex].includeLeftSidewalk = scr.ODCDOCDCCOScript.sidewalkControlElements[i].leftConnectionHandle;
+                            scr.ODCDOCDCCOScript.crossingElements[scr.ODCDOCDCCOScript.sidewalkControlElements[i].crossingElementRightIndex].includeRightSidewalk = scr.ODCDOCDCCOScript.sidewalkControlElements[i].rightConnectionHandle;
                         }
 
-                        ERCrossings tmpSOScript = scr.selectedRoadSOConnection.GetComponent<ERCrossings>();
-                        tmpSOScript.UpdateTerrainSplatmap(false, true);
-                        scr.selectedRoadSOConnection.UpdateObject(true, null);
+                        ERCrossings tmpSOScript = scr.ODCDOCDCCOScript.GetComponent<ERCrossings>();
+                        tmpSOScript.OCQCQDQDDO(false, true);
+                        scr.ODCDOCDCCOScript.ODOQODCODD(true, null);
 
-                        EREditorUtility.UpdateSideObjectsInScene(scr);
+                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
                     }
 
                     GUI.enabled = true;
@@ -1929,9 +1929,9 @@ namespace EasyRoads3Dv3Editor
                     {
                         Undo.RecordObject(scr, "Delete Connection");
 
-                        for (int i = 0; i < scr.selectedRoadSOConnection.crossingElements.Count; i++)
+                        for (int i = 0; i < scr.ODCDOCDCCOScript.crossingElements.Count; i++)
                         {
-                            ERCrossingElement tmpCE = scr.selectedRoadSOConnection.crossingElements[i];
+                            QDOODOQQDQODD tmpCE = scr.ODCDOCDCCOScript.crossingElements[i];
 
                             if (tmpCE.connectedRoad != null)
                             {
@@ -1939,17 +1939,17 @@ namespace EasyRoads3Dv3Editor
                             }
                         }
 
-                        Undo.DestroyObjectImmediate(scr.selectedRoadSOConnection.gameObject);
-                        scr.selectedRoadSOConnection = null;
+                        Undo.DestroyObjectImmediate(scr.ODCDOCDCCOScript.gameObject);
+                        scr.ODCDOCDCCOScript = null;
                         return;
                     }
 
                     if (GUILayout.Button("Select Connection in Hierarchy"))
                     {
-                        Selection.activeGameObject = scr.selectedRoadSOConnection.gameObject;
+                        Selection.activeGameObject = scr.ODCDOCDCCOScript.gameObject;
                     }
 
-                    if (scr.selectedRoadSOConnection.isCustomPrefab && scr.selectedRoadSOConnection.prefabId >= 0)
+                    if (scr.ODCDOCDCCOScript.isCustomPrefab && scr.ODCDOCDCCOScript.prefabId >= 0)
                     {
                         if (GUILayout.Button("Open in Custom Prefab Window"))
                         {
@@ -1959,9 +1959,9 @@ namespace EasyRoads3Dv3Editor
 
                             // find the matching prefab
 
-                            for (int i = 0; i < customPrefabNames.Length; i++)
+                            for (int i = 0; i < OCCQOOCQOQ.Length; i++)
                             {
-                                prefab = Resources.Load("custom prefabs/" + customPrefabNames[i]) as GameObject;
+                                prefab = Resources.Load("custom prefabs/" + OCCQOOCQOQ[i]) as GameObject;
                                 if (prefab != null)
                                 {
 
@@ -1972,7 +1972,7 @@ namespace EasyRoads3Dv3Editor
                                     tmpPrefab = prefab.GetComponent<ERCrossingPrefabs>();
                                     if (tmpPrefab != null)
                                     {
-                                        if (tmpPrefab.prefabId == scr.selectedRoadSOConnection.prefabId)
+                                        if (tmpPrefab.prefabId == scr.ODCDOCDCCOScript.prefabId)
                                         {
                                             break;
                                         }
@@ -1988,13 +1988,13 @@ namespace EasyRoads3Dv3Editor
                             if (tmpPrefab != null)
                             {
 
-                                ERCustomPrefabWindow cpWindow = null;
+                                QDDOOQOOQDDD cpWindow = null;
 
-                                if (ERCustomPrefabWindow.instance == null)
+                                if (QDDOOQOOQDDD.instance == null)
                                 {
 
                                     // not opened yet - create instance
-                                    cpWindow = (ERCustomPrefabWindow)ScriptableObject.CreateInstance(typeof(ERCustomPrefabWindow));
+                                    cpWindow = (QDDOOQOOQDDD)ScriptableObject.CreateInstance(typeof(QDDOOQOOQDDD));
 
                                     cpWindow.position = new Rect(cpWindow.position.x, cpWindow.position.y, 500, 400);
                                     cpWindow.titleContent = new GUIContent("EasyRoads3D");
@@ -2003,7 +2003,7 @@ namespace EasyRoads3Dv3Editor
                                 {
 
                                     // already opened - update actual window
-                                    cpWindow = ERCustomPrefabWindow.instance;
+                                    cpWindow = QDDOOQOOQDDD.instance;
                                 }
 
                                 if (cpWindow.tempPrefab == null)
@@ -2021,7 +2021,7 @@ namespace EasyRoads3Dv3Editor
 
                                 // open the window
                                 cpWindow.Show();
-                                cpWindow.DuplicatePrefabFromScene(0, null, scr);
+                                cpWindow.OODODODDCQ(0, null, scr);
 
                                 cpWindow.Focus();
 
@@ -2029,9 +2029,9 @@ namespace EasyRoads3Dv3Editor
                         }
                     }
 
-                    if (scr.selectedRoadSOConnection.isIConnector)
+                    if (scr.ODCDOCDCCOScript.isIConnector)
                     {
-                        ERIConnectorEditor.ShowConnectionDetails(scr.selectedRoadSOConnection.gameObject.GetComponent<ERIConnector>());
+                        ERIConnectorEditor.DrawConnectorSettings(scr.ODCDOCDCCOScript.gameObject.GetComponent<ERIConnector>());
                     }
 
 
@@ -2045,15 +2045,15 @@ namespace EasyRoads3Dv3Editor
 
                 }
 
-                if (scr.selectedRoad != null && !joinRoadsFlag && !alignMarkersFlag)
+                if (scr.OQODDCQDQQ != null && !joinRoadsFlag && !alignMarkersFlag)
                 {
 
-                    if (scr.selectedRoad.markersExt.Count > 0)
+                    if (scr.OQODDCQDQQ.markersExt.Count > 0)
                     {
 
                         GUI.enabled = true;
 
-                        MarkerPositionGUI(e);
+                        OQODODCCCC(e);
 
                     }
 
@@ -2063,95 +2063,95 @@ namespace EasyRoads3Dv3Editor
             else if (m_toolbarInt.intValue == 1)
             {
                 EditorGUILayout.Space();
-                TopBanner(" Add New Road / Object", "http://www.docs-site.example/EasyRoads3D/v3/html/quick_start.html#newRoad", scr.menuTexs[1]);
+                OQCOQQCOOO(" Add New Road / Object", "http://www.docs-site.example/EasyRoads3D/v3/html/quick_start.html#newRoad", scr.menuTexs[1]);
                 GUILayout.Space(20);
 
                 if (scr.selectedNewRoadType > scr.roadTypes.Count)
                 {
                     scr.selectedNewRoadType = 0;
-                    tmpNewRoadUVTiling = 1f;
+                    BGAAA = 1f;
                 }
 
                 int temp = scr.selectedNewRoadType;
-                scr.selectedNewRoadType = EditorGUILayout.Popup("Type", scr.selectedNewRoadType, ERRoadTypes.RoadNames(scr.roadTypes));
-                if (temp != scr.selectedNewRoadType || tmpNewRoadName == "" || editingJustFinished)
+                scr.selectedNewRoadType = EditorGUILayout.Popup("Type", scr.selectedNewRoadType, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+                if (temp != scr.selectedNewRoadType || gj == "" || editingJustFinished)
                 {
                     int nr = 1;
                     if (scr.selectedNewRoadType > scr.roadTypes.Count) scr.selectedNewRoadType = 0;
 
                     if (scr.selectedNewRoadType > 0)
                     {
-                        tmpNewRoadName = scr.GetNewRoadName(scr.roadTypes[scr.selectedNewRoadType - 1].id);
-                        tmpRoadType = scr.roadTypes[scr.selectedNewRoadType - 1].id;
-                        tmpFaceCamera = scr.roadTypes[scr.selectedNewRoadType - 1].faceDistance;
-                        tmpNewRoadWidth = scr.roadTypes[scr.selectedNewRoadType - 1].roadWidth;
-                        tmpNewRoadUVTiling = scr.roadTypes[scr.selectedNewRoadType - 1].uvTiling;
-                        tmpNewPlanarUVRoad = scr.roadTypes[scr.selectedNewRoadType - 1].planarUVs;
+                        gj = scr.GetNewRoadName(scr.roadTypes[scr.selectedNewRoadType - 1].id);
+                        gn = scr.roadTypes[scr.selectedNewRoadType - 1].id;
+                        gk = scr.roadTypes[scr.selectedNewRoadType - 1].faceDistance;
+                        gl = scr.roadTypes[scr.selectedNewRoadType - 1].roadWidth;
+                        BGAAA = scr.roadTypes[scr.selectedNewRoadType - 1].uvTiling;
+                        CGAA0 = scr.roadTypes[scr.selectedNewRoadType - 1].planarUVs;
                         tmpRoadMat2 = scr.roadTypes[scr.selectedNewRoadType - 1].roadMaterial;
                         mats = scr.roadTypes[scr.selectedNewRoadType - 1].roadMaterials;
-                        tmpRoadSO = scr.roadTypes[scr.selectedNewRoadType - 1].isSideObject;
-                        tempLayer = scr.roadTypes[scr.selectedNewRoadType - 1].layer;
+                        hd = scr.roadTypes[scr.selectedNewRoadType - 1].isSideObject;
+                        he = scr.roadTypes[scr.selectedNewRoadType - 1].layer;
                         castShadows = scr.roadTypes[scr.selectedNewRoadType - 1].castShadow;
-                        tmpTris = scr.roadTypes[scr.selectedNewRoadType - 1].subSegments;
-                        tmpNewRoadUV4Type = scr.roadTypes[scr.selectedNewRoadType - 1].uv4Type;
-                        tmpNewRoadUV4TileDistance = scr.roadTypes[scr.selectedNewRoadType - 1].detailDistance;
-                        tmpIsCustomRoad = scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad;
+                        gy = scr.roadTypes[scr.selectedNewRoadType - 1].subSegments;
+                        ha = scr.roadTypes[scr.selectedNewRoadType - 1].uv4Type;
+                        hb = scr.roadTypes[scr.selectedNewRoadType - 1].detailDistance;
+                        gz = scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad;
 
                         // texturer
 
-                        tmpRoadSplatMapActive = scr.roadTypes[scr.selectedNewRoadType - 1].splatMapActive;
-                        tmpSplatMapSplatIndex = scr.roadTypes[scr.selectedNewRoadType - 1].splatIndex;
-                        tmpSplatMapExpandLevel = scr.roadTypes[scr.selectedNewRoadType - 1].expandLevel;
-                        tmpSplatMapSmoothLevel = scr.roadTypes[scr.selectedNewRoadType - 1].smoothLevel;
-                        tmpSplatMapOpacity = scr.roadTypes[scr.selectedNewRoadType - 1].splatOpacity;
+                        gp = scr.roadTypes[scr.selectedNewRoadType - 1].splatMapActive;
+                        gq = scr.roadTypes[scr.selectedNewRoadType - 1].splatIndex;
+                        gr = scr.roadTypes[scr.selectedNewRoadType - 1].expandLevel;
+                        gs = scr.roadTypes[scr.selectedNewRoadType - 1].smoothLevel;
+                        gt = scr.roadTypes[scr.selectedNewRoadType - 1].splatOpacity;
 
                         // resolution
 
-                        tmpNewRoadResolution = scr.roadTypes[scr.selectedNewRoadType - 1].angleTreshold;
+                        gu = scr.roadTypes[scr.selectedNewRoadType - 1].angleTreshold;
 
                         // surface metrics
-                        tmpNewRandomYPosition = scr.roadTypes[scr.selectedNewRoadType - 1].randomYPosition;
-                        tmpNewRandomMinYPosition = scr.roadTypes[scr.selectedNewRoadType - 1].randomMinYPosition;
-                        tmpNewRandomMaxYPosition = scr.roadTypes[scr.selectedNewRoadType - 1].randomMaxYPosition;
-                        tmpNewMinRandomYPositionDistance = scr.roadTypes[scr.selectedNewRoadType - 1].minRandomYPositionDistance;
-                        tmpNewMaxRandomYPositionDistance = scr.roadTypes[scr.selectedNewRoadType - 1].maxRandomYPositionDistance;
-                        tmpNewRandomMinRotation = scr.roadTypes[scr.selectedNewRoadType - 1].randomMinRotation;
-                        tmpNewRandomMaxRotation = scr.roadTypes[scr.selectedNewRoadType - 1].randomMaxRotation;
-                        tmpNewMinRandomRotationDistance = scr.roadTypes[scr.selectedNewRoadType - 1].minRandomRotationDistance;
-                        tmpNewMaxRandomRotationDistance = scr.roadTypes[scr.selectedNewRoadType - 1].maxRandomRotationDistance;
+                        hf = scr.roadTypes[scr.selectedNewRoadType - 1].randomYPosition;
+                        hg = scr.roadTypes[scr.selectedNewRoadType - 1].randomMinYPosition;
+                        BA0AA = scr.roadTypes[scr.selectedNewRoadType - 1].randomMaxYPosition;
+                        CA0A0 = scr.roadTypes[scr.selectedNewRoadType - 1].minRandomYPositionDistance;
+                        hh = scr.roadTypes[scr.selectedNewRoadType - 1].maxRandomYPositionDistance;
+                        hi = scr.roadTypes[scr.selectedNewRoadType - 1].randomMinRotation;
+                        hj = scr.roadTypes[scr.selectedNewRoadType - 1].randomMaxRotation;
+                        hk = scr.roadTypes[scr.selectedNewRoadType - 1].minRandomRotationDistance;
+                        hl = scr.roadTypes[scr.selectedNewRoadType - 1].maxRandomRotationDistance;
 
                         // vegetation studio buffers
-                        tmpVegetationStudioGrassPerimeter = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioGrassPerimeter;
-                        tmpVegetationStudioPlantPerimeter = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioPlantPerimeter;
-                        tmpVegetationStudioTreePerimeter = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioTreePerimeter;
-                        tmpVegetationStudioObjectPerimeter = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioObjectPerimeter;
-                        tmpVegetationStudioLargeObjectPerimeter = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioLargeObjectPerimeter;
+                        hm = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioGrassPerimeter;
+                        hn = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioPlantPerimeter;
+                        ho = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioTreePerimeter;
+                        hp = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioObjectPerimeter;
+                        hq = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioLargeObjectPerimeter;
 
                         // update shape
 
-                        tmpRoadShape = new List<Vector2>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShape);
-                        tmpdoConnectionTri = new List<bool>(scr.roadTypes[scr.selectedNewRoadType - 1].doConnectionTri);
+                        gv = new List<Vector2>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShape);
+                        gw = new List<bool>(scr.roadTypes[scr.selectedNewRoadType - 1].doConnectionTri);
 
-                        tmpRoadShapeUVs = new List<float>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShapeUVs);
-                        tmpRoadShapeUVs2 = new List<float>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShapeUVs2);
+                        BHAAA = new List<float>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShapeUVs);
+                        CHAA0 = new List<float>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShapeUVs2);
 
-                        if (tmpRoadShapeUVs.Count != 2)
+                        if (BHAAA.Count != 2)
                         {
-                            tmpRoadShapeUVs.Clear();
-                            tmpRoadShapeUVs.Add(0f);
-                            tmpRoadShapeUVs.Add(1f);
-                            tmpRoadShapeUVs2.Clear();
-                            tmpRoadShapeUVs2.Add(0f);
-                            tmpRoadShapeUVs2.Add(1f);
+                            BHAAA.Clear();
+                            BHAAA.Add(0f);
+                            BHAAA.Add(1f);
+                            CHAA0.Clear();
+                            CHAA0.Add(0f);
+                            CHAA0.Add(1f);
                         }
 
-                        tmpHardEdge = new List<bool>(scr.roadTypes[scr.selectedNewRoadType - 1].hardEdge);
+                        gx = new List<bool>(scr.roadTypes[scr.selectedNewRoadType - 1].hardEdge);
 
                         terrainDeformation = scr.roadTypes[scr.selectedNewRoadType - 1].terrainDeformation;
 
-                        if (tmpRoadShape.Count > 0)
+                        if (gv.Count > 0)
                         {
-                            if (tmpRoadShape[0].x <= tmpRoadShape[tmpRoadShape.Count - 1].x) tmpRoadShape.Reverse();
+                            if (gv[0].x <= gv[gv.Count - 1].x) gv.Reverse();
                         }
 
 
@@ -2159,19 +2159,19 @@ namespace EasyRoads3Dv3Editor
                     else
                     {
 
-                        tmpRoadType = 0;
-                        tmpNewRoadWidth = 5;
-                        tmpTris = 1;
+                        gn = 0;
+                        gl = 5;
+                        gy = 1;
                         tmpRoadMat2 = Resources.Load("Materials/roads/road material") as Material;
-                        tmpRoadSO = false;
+                        hd = false;
 
-                        if (nr < 10) tmpNewRoadName = ("road_000" + nr);
-                        else if (nr < 100) tmpNewRoadName = ("road_00" + nr);
-                        else if (nr < 1000) tmpNewRoadName = ("road_0" + nr);
-                        else tmpNewRoadName = ("road_" + nr);
+                        if (nr < 10) gj = ("road_000" + nr);
+                        else if (nr < 100) gj = ("road_00" + nr);
+                        else if (nr < 1000) gj = ("road_0" + nr);
+                        else gj = ("road_" + nr);
                     }
 
-                    if (tmpTris == 0) tmpTris = 1;
+                    if (gy == 0) gy = 1;
 
                 }
 
@@ -2179,11 +2179,11 @@ namespace EasyRoads3Dv3Editor
 
 
 
-                tmpNewRoadName = EditorGUILayout.TextField("Name", tmpNewRoadName);
+                gj = EditorGUILayout.TextField("Name", gj);
 
-                if (tmpRoadSO) GUI.enabled = false;
-                tempLayer = EditorGUILayout.IntField("Layer", tempLayer);
-                tmpNewRoadWidth = EditorGUILayout.FloatField("Width", tmpNewRoadWidth);
+                if (hd) GUI.enabled = false;
+                he = EditorGUILayout.IntField("Layer", he);
+                gl = EditorGUILayout.FloatField("Width", gl);
 
                 Material tmpRoadMatNew = tmpRoadMat2;
                 tmpRoadMat2 = (Material)EditorGUILayout.ObjectField("Material", tmpRoadMat2, typeof(Material), true);
@@ -2196,7 +2196,7 @@ namespace EasyRoads3Dv3Editor
                 GUI.enabled = true;
 
 
-                tmpRoadSO = EditorGUILayout.Toggle("Side Object", tmpRoadSO);
+                hd = EditorGUILayout.Toggle("Side Object", hd);
 
 
                 GUILayout.Space(10);
@@ -2206,27 +2206,27 @@ namespace EasyRoads3Dv3Editor
 
 
                     // ------ create new road
-                    scr.selectedRoad = null;
-                    scr.selectedMarker = -1;
+                    scr.OQODDCQDQQ = null;
+                    scr.OCQQOOQCDQ = -1;
                     scr.selectedMarkerNode = -1;
                     scr.selectedMarkerNodes.Clear();
                     scr.selectedMarkerSONodes.Clear();
                     scr.selectedObjects.Clear();
                     scr.enableShapeNodeHandles = false;
                     // show tools
-                    showRoadSettings = false;
-                    showMarkerSettings = false;
+                    OQQODDQDOD = false;
+                    ODQCDQCOQC = false;
 
-                    scr.selectedRoadSOConnection = null;
+                    scr.ODCDOCDCCOScript = null;
 
 
                     GameObject myRoad = (GameObject)Instantiate(Resources.Load("ERProRoad"));
 
                     Undo.RegisterCreatedObjectUndo(myRoad, "Create New Road Object");
 
-                    if (tmpNewRoadName == "") tmpNewRoadName = "road";
+                    if (gj == "") gj = "road";
 
-                    myRoad.name = tmpNewRoadName;
+                    myRoad.name = gj;
                     myRoad.AddComponent<MeshFilter>();
                     myRoad.GetComponent<MeshFilter>().sharedMesh = new Mesh();
 
@@ -2246,35 +2246,35 @@ namespace EasyRoads3Dv3Editor
                     myRoad.transform.position = Vector3.zero;
                     myRoad.transform.parent = scr.roadObjectsParent;
 
-                    scr.selectedRoad = newRoadScript = myRoad.GetComponent<ERModularRoad>();
-                    scr.selectedRoad.isSideObject = tmpRoadSO;
-                    scr.selectedRoad.layer = tempLayer;
-                    scr.selectedRoad.castShadow = castShadows;
-                    scr.selectedRoad.isCustomRoad = tmpIsCustomRoad;
+                    scr.OQODDCQDQQ = newRoadScript = myRoad.GetComponent<ERModularRoad>();
+                    scr.OQODDCQDQQ.isSideObject = hd;
+                    scr.OQODDCQDQQ.layer = he;
+                    scr.OQODDCQDQQ.castShadow = castShadows;
+                    scr.OQODDCQDQQ.isCustomRoad = gz;
 
-                    myRoad.layer = tempLayer;
+                    myRoad.layer = he;
 
-                    if (tmpRoadSO)
+                    if (hd)
                     {
-                        scr.selectedRoad.faceDistance = 1f;
-                        scr.selectedRoad.snapToTerrain = true;
+                        scr.OQODDCQDQQ.faceDistance = 1f;
+                        scr.OQODDCQDQQ.snapToTerrain = true;
                     }
                     else
                     {
-                        scr.selectedRoad.faceDistance = 2f;
+                        scr.OQODDCQDQQ.faceDistance = 2f;
                     }
 
-                    scr.selectedRoad.roadName = tmpNewRoadName;
-                    scr.selectedRoad.roadType = tmpRoadType;
-                    if (tmpNewRoadWidth == 0) tmpNewRoadWidth = 5;
-                    scr.selectedRoad.roadWidth = tmpNewRoadWidth;
-                    scr.selectedRoad.subSegments = tmpTris;
-                    scr.selectedRoad.faceDistance = tmpFaceCamera;
-                    scr.selectedRoad.uvTiling = tmpNewRoadUVTiling;
-                    scr.selectedRoad.uv4Type = tmpNewRoadUV4Type;
-                    scr.selectedRoad.detailDistance = tmpNewRoadUV4TileDistance;
-                    scr.selectedRoad.planarUVs = tmpNewPlanarUVRoad;
-                    scr.selectedRoad.angleTreshold = tmpNewRoadResolution;
+                    scr.OQODDCQDQQ.roadName = gj;
+                    scr.OQODDCQDQQ.roadType = gn;
+                    if (gl == 0) gl = 5;
+                    scr.OQODDCQDQQ.roadWidth = gl;
+                    scr.OQODDCQDQQ.subSegments = gy;
+                    scr.OQODDCQDQQ.faceDistance = gk;
+                    scr.OQODDCQDQQ.uvTiling = BGAAA;
+                    scr.OQODDCQDQQ.uv4Type = ha;
+                    scr.OQODDCQDQQ.detailDistance = hb;
+                    scr.OQODDCQDQQ.planarUVs = CGAA0;
+                    scr.OQODDCQDQQ.angleTreshold = gu;
                     if (mats == null)
                     {
                         mats = new Material[1];
@@ -2287,80 +2287,80 @@ namespace EasyRoads3Dv3Editor
                     }
 
 
-                    scr.selectedRoad.roadMaterial = tmpRoadMat2;
-                    scr.selectedRoad.roadMaterials = new List<Material>(mats).ToArray();
-                    scr.selectedRoad.indent = scr.minIndent;
-                    scr.selectedRoad.surrounding = scr.minSurrounding;
+                    scr.OQODDCQDQQ.roadMaterial = tmpRoadMat2;
+                    scr.OQODDCQDQQ.roadMaterials = new List<Material>(mats).ToArray();
+                    scr.OQODDCQDQQ.indent = scr.minIndent;
+                    scr.OQODDCQDQQ.surrounding = scr.minSurrounding;
 
-                    scr.selectedRoad.splatMapActive = tmpRoadSplatMapActive;
-                    scr.selectedRoad.splatIndex = tmpSplatMapSplatIndex;
-                    scr.selectedRoad.expandLevel = tmpSplatMapExpandLevel;
-                    scr.selectedRoad.smoothLevel = tmpSplatMapSmoothLevel;
-                    scr.selectedRoad.splatOpacity = tmpSplatMapOpacity;
+                    scr.OQODDCQDQQ.splatMapActive = gp;
+                    scr.OQODDCQDQQ.splatIndex = gq;
+                    scr.OQODDCQDQQ.expandLevel = gr;
+                    scr.OQODDCQDQQ.smoothLevel = gs;
+                    scr.OQODDCQDQQ.splatOpacity = gt;
 
-                    scr.selectedRoad.roadShape = tmpRoadShape;
-                    scr.selectedRoad.doConnectionTri = tmpdoConnectionTri;
+                    scr.OQODDCQDQQ.roadShape = gv;
+                    scr.OQODDCQDQQ.doConnectionTri = gw;
 
-                    scr.selectedRoad.roadShapeUVs = tmpRoadShapeUVs;
-                    scr.selectedRoad.roadShapeUVs2 = tmpRoadShapeUVs2;
-                    scr.selectedRoad.hardEdge = tmpHardEdge;
+                    scr.OQODDCQDQQ.roadShapeUVs = BHAAA;
+                    scr.OQODDCQDQQ.roadShapeUVs2 = CHAA0;
+                    scr.OQODDCQDQQ.hardEdge = gx;
 
-                    scr.selectedRoad.terrainDeformation = terrainDeformation;
+                    scr.OQODDCQDQQ.terrainDeformation = terrainDeformation;
 
-                    scr.selectedRoad.randomYPosition = tmpNewRandomYPosition;
-                    scr.selectedRoad.randomMinYPosition = tmpNewRandomMinYPosition;
-                    scr.selectedRoad.randomMaxYPosition = tmpNewRandomMaxYPosition;
-                    scr.selectedRoad.minRandomYPositionDistance = tmpNewMinRandomYPositionDistance;
-                    scr.selectedRoad.maxRandomYPositionDistance = tmpNewMaxRandomYPositionDistance;
-                    scr.selectedRoad.randomMinRotation = tmpNewRandomMinRotation;
-                    scr.selectedRoad.randomMaxRotation = tmpNewRandomMaxRotation;
-                    scr.selectedRoad.minRandomRotationDistance = tmpNewMinRandomRotationDistance;
-                    scr.selectedRoad.maxRandomRotationDistance = tmpNewMaxRandomRotationDistance;
+                    scr.OQODDCQDQQ.randomYPosition = hf;
+                    scr.OQODDCQDQQ.randomMinYPosition = hg;
+                    scr.OQODDCQDQQ.randomMaxYPosition = BA0AA;
+                    scr.OQODDCQDQQ.minRandomYPositionDistance = CA0A0;
+                    scr.OQODDCQDQQ.maxRandomYPositionDistance = hh;
+                    scr.OQODDCQDQQ.randomMinRotation = hi;
+                    scr.OQODDCQDQQ.randomMaxRotation = hj;
+                    scr.OQODDCQDQQ.minRandomRotationDistance = hk;
+                    scr.OQODDCQDQQ.maxRandomRotationDistance = hl;
 
-                    scr.selectedRoad.vegetationStudioGrassPerimeter = tmpVegetationStudioGrassPerimeter;
-                    scr.selectedRoad.vegetationStudioPlantPerimeter = tmpVegetationStudioPlantPerimeter;
-                    scr.selectedRoad.vegetationStudioTreePerimeter = tmpVegetationStudioTreePerimeter;
-                    scr.selectedRoad.vegetationStudioObjectPerimeter = tmpVegetationStudioObjectPerimeter;
-                    scr.selectedRoad.vegetationStudioLargeObjectPerimeter = tmpVegetationStudioLargeObjectPerimeter;
+                    scr.OQODDCQDQQ.vegetationStudioGrassPerimeter = hm;
+                    scr.OQODDCQDQQ.vegetationStudioPlantPerimeter = hn;
+                    scr.OQODDCQDQQ.vegetationStudioTreePerimeter = ho;
+                    scr.OQODDCQDQQ.vegetationStudioObjectPerimeter = hp;
+                    scr.OQODDCQDQQ.vegetationStudioLargeObjectPerimeter = hq;
 
-                    scr.selectedRoad.doSurroundingSurfaces = true;
-                    scr.selectedRoad.initPositionDone = true;
+                    scr.OQODDCQDQQ.doSurroundingSurfaces = true;
+                    scr.OQODDCQDQQ.initPositionDone = true;
 
                     // assign side objects
 
                     if (scr.selectedNewRoadType > 0)
                     {
-                        ERRoadTypes.AssignSideObjects(scr, scr.selectedNewRoadType, scr.selectedRoad);
-                        if (scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad) ERRoadTools.UpdateRoadType(scr, roadType.intValue);
+                        QDQDOOQQDQODD.AssignSideObjects(scr, scr.selectedNewRoadType, scr.OQODDCQDQQ);
+                        if (scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad) ODCDOQOCOO.UpdateRoadType(scr, m_selectedRoadRoadType.intValue);
 
                     }
                     else
                     {
                         // custom object
-                        if (!scr.selectedRoad.isSideObject) scr.selectedRoad.terrainDeformation = true;
-                        EREditorUtility.ResetSideObjectsOnRoad(scr, scr.selectedRoad);
+                        if (!scr.OQODDCQDQQ.isSideObject) scr.OQODDCQDQQ.terrainDeformation = true;
+                        ODDODQQQDO.ResetSideObjectsOnRoad(scr, scr.OQODDCQDQQ);
                     }
 
-                    newRoadItemFlag = true;
-                    newRoadUpdate.boolValue = true;
+                    CFAA0 = true;
+                    m_newRoadFlag.boolValue = true;
 
-                    roadScripts.Add(scr.selectedRoad);
+                    roadScripts.Add(scr.OQODDCQDQQ);
 
-                    tmpNewRoadName = "";
+                    gj = "";
                     m_toolbarInt.intValue = 0;
-                    SetSerializedRoad(scr.selectedRoad, scr.selectedMarker);
+                    SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
 
                     // update the Custom Prefab Window - check for matching source prefabs
 
-                    susTempPrefabs = ViewSourcePrefabsClass.GetMatchingPrefabs(scr.selectedRoad, dynamicPrefabNames, ref dynamicPrefabsTmp, 0);
-                    sscTmpPrefabs = ViewSourcePrefabsClass.GetMatchingPrefabs(scr.selectedRoad, customPrefabNames, ref customPrefabsTmp, 1);
+                    OCCQQQODOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
+                    OCCQOOCQOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
 
                     // inform the other sections that a new road has been added
 
-                    newRoadItemFlag = true;
+                    CFAA0 = true;
                     scr.newRoadFlag = true;
 
-                    newRoadUpdate.boolValue = true;
+                    m_newRoadFlag.boolValue = true;
 
                     ((SceneView)SceneView.lastActiveSceneView).Repaint();
 
@@ -2372,7 +2372,7 @@ namespace EasyRoads3Dv3Editor
             {
                 EditorGUILayout.Space();
 
-                applyProperties = ERConnectionsEditor.OnGUI(scr, this);
+                applyProperties = OCQODCQQCQ.OOQDODQQQO(scr, this);
 
             }
             else if (m_toolbarInt.intValue == 3)
@@ -2380,34 +2380,34 @@ namespace EasyRoads3Dv3Editor
 
                 EditorGUILayout.Space();
 
-                TopBanner(" Build Settings", "http://www.docs-site.example/EasyRoads3D/v3/html/terrain_control.html", scr.menuTexs[3]);
+                OQCOQQCOOO(" Build Settings", "http://www.docs-site.example/EasyRoads3D/v3/html/terrain_control.html", scr.menuTexs[3]);
 
                 GUILayout.Space(20);
 
-                if (!roadNetworkBuilt.boolValue)
+                if (!m_terrainDone.boolValue)
                 {
 
                     if (!(scr.selectedTerrain < scr.terrainNames.Length)) scr.selectedTerrain = 0;
 
                     scr.selectedTerrain = EditorGUILayout.Popup("Selected Terrain", scr.selectedTerrain, scr.terrainNames);
 
-                    selectedRoadsOnly.boolValue = EditorGUILayout.Toggle(new GUIContent("Selected Roads Only", ""), selectedRoadsOnly.boolValue);
+                    m_selectedRoadsOnly.boolValue = EditorGUILayout.Toggle(new GUIContent("Selected Roads Only", ""), m_selectedRoadsOnly.boolValue);
 
                     GUILayout.Space(20);
 
-                    updateHeightmap.boolValue = EditorGUILayout.Toggle(new GUIContent("Update Heightmap", ""), updateHeightmap.boolValue);
+                    m_doHeightmap.boolValue = EditorGUILayout.Toggle(new GUIContent("Update Heightmap", ""), m_doHeightmap.boolValue);
 
-                    removeTrees.boolValue = EditorGUILayout.Toggle(new GUIContent("Remove Trees", ""), removeTrees.boolValue);
-                    removeDetails.boolValue = EditorGUILayout.Toggle(new GUIContent("Remove Detail Objects", ""), removeDetails.boolValue);
+                    m_doTrees.boolValue = EditorGUILayout.Toggle(new GUIContent("Remove Trees", ""), m_doTrees.boolValue);
+                    m_doDetail.boolValue = EditorGUILayout.Toggle(new GUIContent("Remove Detail Objects", ""), m_doDetail.boolValue);
 
-                    paintSplatMap.boolValue = EditorGUILayout.Toggle(new GUIContent("Update Terrain Splatmaps", ""), paintSplatMap.boolValue);
+                    m_doSplatmaps.boolValue = EditorGUILayout.Toggle(new GUIContent("Update Terrain Splatmaps", ""), m_doSplatmaps.boolValue);
 
-                    paintSideObjectVegetation.boolValue = EditorGUILayout.Toggle(new GUIContent("Add Side Object Vegetation to Terrain", ""), paintSideObjectVegetation.boolValue);
+                    m_soTrees.boolValue = EditorGUILayout.Toggle(new GUIContent("Add Side Object Vegetation to Terrain", ""), m_soTrees.boolValue);
 
-                    baseLightmapUVs.boolValue = EditorGUILayout.Toggle(new GUIContent("Calculate Lightmap UVs", ""), baseLightmapUVs.boolValue);
+                    m_doLightmapUVs.boolValue = EditorGUILayout.Toggle(new GUIContent("Calculate Lightmap UVs", ""), m_doLightmapUVs.boolValue);
 
                     if (!scr.lodGroups) GUI.enabled = false;
-                    buildLODGroups.boolValue = EditorGUILayout.Toggle(new GUIContent("Build LOD Groups", ""), buildLODGroups.boolValue);
+                    m_doLODGroups.boolValue = EditorGUILayout.Toggle(new GUIContent("Build LOD Groups", ""), m_doLODGroups.boolValue);
                     GUI.enabled = true;
 
                     EditorGUILayout.Space();
@@ -2415,7 +2415,7 @@ namespace EasyRoads3Dv3Editor
                     if (GUILayout.Button("Build Terrain(s)"))
                     {
 
-                        if (scr.selectedRoadsOnly && scr.selectedRoad == null)
+                        if (scr.selectedRoadsOnly && scr.OQODDCQDQQ == null)
                         {
                             EditorUtility.DisplayDialog("Build Terrain(s)", "Build Selected Road(s) Only is active in the Inspector, currently no road object is selected.\n\nPlease select a road first or uncheck 'Selected Roads Only'.", "close");
                             return;
@@ -2423,8 +2423,8 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         EditorUtility.DisplayProgressBar("Updating Terrain & Building Final Road Network...", "Preparing mesh data...", 0);
-                        EREditorUtility.BuildTerrain(scr, this);
-                        roadNetworkBuilt.boolValue = true;
+                        ODDODQQQDO.OODOQDQOOQ(scr, this);
+                        m_terrainDone.boolValue = true;
                         EditorUtility.ClearProgressBar();
                         terrainsUpdated = true;
                     }
@@ -2434,7 +2434,7 @@ namespace EasyRoads3Dv3Editor
                 else
                 {
                     // edit mode after build
-                    raise.floatValue = EditorGUILayout.FloatField(new GUIContent("Raise Road Network", ""), raise.floatValue);
+                    m_raise.floatValue = EditorGUILayout.FloatField(new GUIContent("Raise Road Network", ""), m_raise.floatValue);
 
                     EditorGUILayout.Space();
 
@@ -2442,7 +2442,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         EditorUtility.DisplayProgressBar("Restore Terrain...", "...", 0);
                         scr.RestoreTerrainData(true);
-                        roadNetworkBuilt.boolValue = false;
+                        m_terrainDone.boolValue = false;
                         prefabedit.boolValue = false;
                         EditorUtility.ClearProgressBar();
                     }
@@ -2455,7 +2455,7 @@ namespace EasyRoads3Dv3Editor
                             {
                                 EditorUtility.DisplayProgressBar("Restore Terrain...", "...", 0);
                                 scr.RestoreTerrainData(false);
-                                roadNetworkBuilt.boolValue = false;
+                                m_terrainDone.boolValue = false;
                                 EditorUtility.ClearProgressBar();
                             }
 
@@ -2469,7 +2469,7 @@ namespace EasyRoads3Dv3Editor
 
                     if (GUILayout.Button("Export Road Network Geometry"))
                     {
-                        EREditorUtility.ExportRoadNetwork();
+                        ODDODQQQDO.OOCDODOOQQ();
 
                     }
 
@@ -2479,7 +2479,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (EditorUtility.DisplayDialog("Mesh Data Storage", "This will store the road network mesh data in the Project folder. Do you want to continue?", "yes", "no"))
                         {
-                            EREditorUtility.StoreInAssetsFolder(scr);
+                            ODDODQQQDO.StoreInAssetsFolder(scr);
                         }
                     }
 
@@ -2512,7 +2512,7 @@ namespace EasyRoads3Dv3Editor
                                 {
                                     if (road.terrainDeformation && !road.isSideObject)
                                     {
-                                        ERNetworkTools.TerrainSmooth(terrain, road, scr.terrainSmoothIndentDistance, 0, ref scr.indentSmoothStep);
+                                        OOOCQCQDDO.TerrainSmooth(terrain, road, scr.terrainSmoothIndentDistance, 0, ref scr.indentSmoothStep);
                                     }
                                 }
                             }
@@ -2536,7 +2536,7 @@ namespace EasyRoads3Dv3Editor
                                 {
                                     if (road.terrainDeformation && !road.isSideObject)
                                     {
-                                        ERNetworkTools.TerrainSmooth(terrain, road, scr.terrainSmoothSurroundingDistance, 1, ref scr.surroundingSmoothStep);
+                                        OOOCQCQDDO.TerrainSmooth(terrain, road, scr.terrainSmoothSurroundingDistance, 1, ref scr.surroundingSmoothStep);
                                     }
                                 }
                             }
@@ -2547,7 +2547,7 @@ namespace EasyRoads3Dv3Editor
 
                     if (GUILayout.Button("Reapply Critical Road Heights"))
                     {
-                        EREditorUtility.ReapplyCriticalRoadHeights(scr);
+                        ODDODQQQDO.OCQODDDQCD(scr);
                         EditorUtility.ClearProgressBar();
                     }
 
@@ -2555,7 +2555,7 @@ namespace EasyRoads3Dv3Editor
                     scr.preserveTerrainFloat = EditorGUILayout.Slider("Preserve Terrain Contours", scr.preserveTerrainFloat, 0, 1);
                     if (oldYOffset != scr.preserveTerrainFloat)
                     {
-                        EREditorUtility.PreserveTerrainContours(scr);
+                        ODDODQQQDO.OQOCOCOCOC(scr);
                         EditorUtility.ClearProgressBar();
                     }
 
@@ -2578,7 +2578,7 @@ namespace EasyRoads3Dv3Editor
 
                     {
 
-                        ERNetworkTools.RemoveExtraComponents(scr);
+                        OOOCQCQDDO.RemoveExtraComponents(scr);
 
                         if (m_SerObj.targetObject != null) m_SerObj.ApplyModifiedProperties();
 
@@ -2589,24 +2589,24 @@ namespace EasyRoads3Dv3Editor
                 }
 
 
-                if (roadNetworkBuilt.boolValue)
+                if (m_terrainDone.boolValue)
                 {
 
-                    if (scr.selectedRoad != null)
+                    if (scr.OQODDCQDQQ != null)
                     {
                         EditorGUILayout.Space();
-                        EditorGUILayout.HelpBox("\n  Selected Road:  " + scr.selectedRoad.gameObject.name + "       ( Total Length: " + scr.selectedRoad.totalDistanceString + " ) \n", MessageType.None, true);
+                        EditorGUILayout.HelpBox("\n  Selected Road:  " + scr.OQODDCQDQQ.gameObject.name + "       ( Total Length: " + scr.OQODDCQDQQ.totalDistanceString + " ) \n", MessageType.None, true);
                         EditorGUILayout.Space();
 
-                        RoadObjectPropertiesGUI(e);
+                        ODQQDCDODO(e);
 
-                        bool tmpIsUpdated = isUpdated.boolValue;
+                        bool tmpIsUpdated = m_roadUpdated.boolValue;
 
-                        RoadObjectDefinitionsGUI(ref tmpIsUpdated, e);
+                        ODDQCOQDQD(ref tmpIsUpdated, e);
 
-                        isUpdated.boolValue = tmpIsUpdated;
+                        m_roadUpdated.boolValue = tmpIsUpdated;
 
-                        MarkerPositionGUI(e);
+                        OQODODCCCC(e);
                     }
 
                 }
@@ -2616,7 +2616,7 @@ namespace EasyRoads3Dv3Editor
             else if (m_toolbarInt.intValue == 4)
             {
 
-                ERIntegrationsGUI.OnGUI(scr, this);
+                ODQCDQOODO.OOQDODQQQO(scr, this);
 
             }
             else if (m_toolbarInt.intValue == 5)
@@ -2627,7 +2627,7 @@ namespace EasyRoads3Dv3Editor
             else if (m_toolbarInt.intValue == 6)
             {
                 EditorGUILayout.Space();
-                TopBanner(" Info", "", scr.menuTexs[6]);
+                OQCOQQCOOO(" Info", "", scr.menuTexs[6]);
 
                 GUILayout.Space(20);
 
@@ -2644,7 +2644,7 @@ namespace EasyRoads3Dv3Editor
                 EditorGUILayout.EndHorizontal();
                 EditorGUILayout.Space();
 
-                showNotifications.boolValue = EditorGUILayout.ToggleLeft(new GUIContent("  Show Notifications", ""), showNotifications.boolValue);
+                m_showNotifications.boolValue = EditorGUILayout.ToggleLeft(new GUIContent("  Show Notifications", ""), m_showNotifications.boolValue);
 
                 EditorGUILayout.Space();
 
@@ -2658,22 +2658,22 @@ namespace EasyRoads3Dv3Editor
 
             if (m_SerObj.targetObject != null && applyProperties) m_SerObj.ApplyModifiedProperties();
 
-            if (scr.selectedRoad != null)
+            if (scr.OQODDCQDQQ != null)
             {
                 if (m_SerRoad != null)
                 {
                     try {
                         if (m_SerRoad.targetObject != null) m_SerRoad.ApplyModifiedProperties();
-                        else SetSerializedRoad(scr.selectedRoad, scr.selectedMarker);
-                    } catch { SetSerializedRoad(scr.selectedRoad, scr.selectedMarker); }
+                        else SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
+                    } catch { SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ); }
                 }
 
                 if (m_SerMarker != null)
                 {
                     try {
                         if (m_SerMarker.targetObject != null) m_SerMarker.ApplyModifiedProperties();
-                        else SetSerializedRoad(scr.selectedRoad, scr.selectedMarker);
-                    } catch { SetSerializedRoad(scr.selectedRoad, scr.selectedMarker); }
+                        else SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
+                    } catch { SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ); }
                 }
             }
 
@@ -2697,15 +2697,15 @@ namespace EasyRoads3Dv3Editor
 
             // update rotation of the network
 
-            if (scr.transform.eulerAngles != networkRotation)
+            if (scr.transform.eulerAngles != OQDQCQDQDQ)
             {
-                scr.transform.eulerAngles = networkRotation;
+                scr.transform.eulerAngles = OQDQCQDQDQ;
             }
 
             // update scale of the network
-            if (scr.transform.localScale != networkScale)
+            if (scr.transform.localScale != OODCODQDCD)
             {
-                scr.transform.localScale = networkScale;
+                scr.transform.localScale = OODCODQDCD;
             }
 
             // update the scene
@@ -2713,7 +2713,7 @@ namespace EasyRoads3Dv3Editor
             if (terrainsUpdated)
             {
                 scr.surfaceObjects.Clear();
-                scr.surfaceObjects.AddRange(ERSurfaces.surfaceObjects);
+                scr.surfaceObjects.AddRange(QDQDOOQQOOQDD.surfaceObjects);
 
                 scr.newSplatMapRestoreCode = true;
             }
@@ -2728,27 +2728,27 @@ namespace EasyRoads3Dv3Editor
 
                 if (rebuildMaterialListFlag)
                 {
-                    scr.selectedRoad.roadMaterials = mats;
+                    scr.OQODDCQDQQ.roadMaterials = mats;
                 }
 
 
 
                 if (newRoadScript != null)
                 {
-                    scr.selectedRoad = newRoadScript;
-                    scr.selectedMarker = -1;
+                    scr.OQODDCQDQQ = newRoadScript;
+                    scr.OCQQOOQCDQ = -1;
                     scr.selectedMarkerNode = -1;
                     scr.selectedMarkerNodes.Clear();
                     scr.selectedMarkerSONodes.Clear();
                     scr.selectedObjects.Clear();
                     scr.enableShapeNodeHandles = false;
                     newRoadScript = null;
-                    SetSerializedRoad(scr.selectedRoad, scr.selectedMarker);
+                    SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
                 }
 
                 // road update
 
-                if (scr.roadUpdated && scr.selectedRoad != null)
+                if (scr.roadUpdated && scr.OQODDCQDQQ != null)
                 {
 
                     if (updateRoadWidthFlag)
@@ -2757,24 +2757,24 @@ namespace EasyRoads3Dv3Editor
                         // undo action for subsegment and road width
 
                         List<UnityEngine.Object> undoObjects = new List<UnityEngine.Object>();
-                        undoObjects.Add(scr.selectedRoad);
-                        for (int i = 0; i < scr.selectedRoad.markersExt.Count; i++)
+                        undoObjects.Add(scr.OQODDCQDQQ);
+                        for (int i = 0; i < scr.OQODDCQDQQ.markersExt.Count; i++)
                         {
-                            undoObjects.Add(scr.selectedRoad.markersExt[i]);
+                            undoObjects.Add(scr.OQODDCQDQQ.markersExt[i]);
                         }
                         Undo.RecordObjects(undoObjects.ToArray(), "Road Width Change");
 
-                        ERRoadTools.GetRoadShape(scr.selectedRoad.roadWidth, scr.selectedRoad.subSegments, ref scr.selectedRoad.roadShape, ref scr.selectedRoad.roadShapeUVs, ref scr.selectedRoad.roadShapeUVs2, -1);
-                        scr.selectedRoad.roadShapeMatchCount = scr.selectedRoad.subSegments + 1;
-                        for (int i = 0; i < scr.selectedRoad.markersExt.Count; i++)
+                        ODCDOQOCOO.GetRoadShape(scr.OQODDCQDQQ.roadWidth, scr.OQODDCQDQQ.subSegments, ref scr.OQODDCQDQQ.roadShape, ref scr.OQODDCQDQQ.roadShapeUVs, ref scr.OQODDCQDQQ.roadShapeUVs2, -1);
+                        scr.OQODDCQDQQ.roadShapeMatchCount = scr.OQODDCQDQQ.subSegments + 1;
+                        for (int i = 0; i < scr.OQODDCQDQQ.markersExt.Count; i++)
                         {
-                            scr.selectedRoad.markersExt[i].roadShape.Clear();
-                            scr.selectedRoad.markersExt[i].roadShape = new List<Vector2>(scr.selectedRoad.roadShape);
+                            scr.OQODDCQDQQ.markersExt[i].roadShape.Clear();
+                            scr.OQODDCQDQQ.markersExt[i].roadShape = new List<Vector2>(scr.OQODDCQDQQ.roadShape);
                         }
                     }
 
-                    scr.selectedRoad.UpdateRoad(false, false);
-                    EREditorUtility.UpdateSideObjectsInScene(scr);
+                    scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                    ODDODQQQDO.UpdateSideObjectsInScene(scr);
                 }
 
                 if (showEditorObject)
@@ -2783,7 +2783,7 @@ namespace EasyRoads3Dv3Editor
                 }
                 else if (showEditorTerrain)
                 {
-                    SplitRoad();
+                    ODDQQDOCDC();
                 }
                 else if (insertConnectorFlag)
                 {
@@ -2794,8 +2794,8 @@ namespace EasyRoads3Dv3Editor
                 {
 
                     Undo.RecordObject(scr, "Selection Change");
-                    scr.selectedRoad = null;
-                    scr.selectedMarker = scr.selectedRoadSOMarker = scr.selectedMarkerNode = -1;
+                    scr.OQODDCQDQQ = null;
+                    scr.OCQQOOQCDQ = scr.selectedRoadSOMarker = scr.selectedMarkerNode = -1;
                     scr.selectedMarkerNodes.Clear();
                     scr.selectedMarkerSONodes.Clear();
                     scr.selectedObjects.Clear();

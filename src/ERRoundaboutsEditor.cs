@@ -82,12 +82,12 @@ public class ERRoundaboutsEditor : Editor {
             scr.prefabScript.sidewalkControlElements.Clear();
             for (int i = 0; i < scr.prefabScript.crossingElements.Count; i++)
             {
-                scr.prefabScript.sidewalkControlElements.Add(new SidewalkControlEditor(baseScript));
+                scr.prefabScript.sidewalkControlElements.Add(new QDOQDSQOOQDDD(baseScript));
             }
         }
 
         scr.crossingName = scr.gameObject.name;
-        EREditorTools.UpdateView(MonoScript.FromScriptableObject(this));
+        QDOSQDQQOQDDD.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
 
         List<string> lst = new List<string>();
         for (int i = 0; i < baseScript.sidewalkPresets.Count; i++)
@@ -195,7 +195,7 @@ public class ERRoundaboutsEditor : Editor {
 
             if (GUILayout.Button("Update Prefab Name"))
             {
-                EREditorTools.RenameNode("/Resources/dynamic prefabs/",scr.gameObject.name,scr.crossingName);
+                ODDODQQQDO.RenameNode("/Resources/dynamic prefabs/",scr.gameObject.name,scr.crossingName);
                 scr.gameObject.name = scr.crossingName;
                 AssetDatabase.Refresh();
                 AssetDatabase.SaveAssets();
@@ -303,7 +303,7 @@ public class ERRoundaboutsEditor : Editor {
         int roadType = roadTypeInt.intValue;
         double id = -1;
         double timestamp = 0;
-        roadTypeInt.intValue = EditorGUILayout.Popup(" Select Road Preset", roadTypeInt.intValue, ERRoadType.RoadNames(scr.roadTypesDynamic));
+        roadTypeInt.intValue = EditorGUILayout.Popup(" Select Road Preset", roadTypeInt.intValue, QDQDOOQQDQODD.RoadNames(scr.roadTypesDynamic));
         if (roadType != roadTypeInt.intValue && roadTypeInt.intValue != 0)
         {
             scr.connections[scr.selectedConnection].roadMaterial = scr.roadTypesDynamic[roadTypeInt.intValue-1].roadMaterial;
@@ -419,14 +419,14 @@ public class ERRoundaboutsEditor : Editor {
 
         if (GUILayout.Button("Sidewalk UV Editor"))
         {
-            SidewalkUVEditor window = null;
-            if (SidewalkUVEditor.instance == null)
+            OOCQDCQCOO window = null;
+            if (OOCQDCQCOO.instance == null)
             {
-                window = (SidewalkUVEditor)ScriptableObject.CreateInstance(typeof(SidewalkUVEditor));
+                window = (OOCQDCQCOO)ScriptableObject.CreateInstance(typeof(OOCQDCQCOO));
             }
             else
             {
-                window = SidewalkUVEditor.instance;
+                window = OOCQDCQCOO.instance;
             }
             window.position = new Rect(window.position.x, window.position.y, 500, 400);
             window.titleContent = new GUIContent("UV Editor");
@@ -436,9 +436,9 @@ public class ERRoundaboutsEditor : Editor {
             List<List<Vector3>> lst = null;
             lst = scr.connections[scr.selectedConnection].rightSidewalkV3;
             if (material != null)
-                window.UpdateGUIElements(0, null, uvs, material.mainTexture, null, scr.prefabScript.sidewalkControlElements[scr.selectedConnection], lst, scr, null, null, null, null, null);
+                window.OODODODDCQ(0, null, uvs, material.mainTexture, null, scr.prefabScript.sidewalkControlElements[scr.selectedConnection], lst, scr, null, null, null, null, null);
             else
-                window.UpdateGUIElements(0, null, uvs, null, null, scr.prefabScript.sidewalkControlElements[scr.selectedConnection], lst, scr, null, null, null, null, null);
+                window.OODODODDCQ(0, null, uvs, null, null, scr.prefabScript.sidewalkControlElements[scr.selectedConnection], lst, scr, null, null, null, null, null);
             scr.prefabScript.sidewalkControlElements[selectedCorner.intValue].lockUVs = true;
         }
 
@@ -579,7 +579,7 @@ public class ERRoundaboutsEditor : Editor {
         if (instantiateCrossingFlag)
         {
             Vector3 tempParentPos = scr.transform.position;
-            PrefabMaker.CreatePrefab(scr.crossingName, "dynamic prefabs/" + scr.gameObject.name, scr.gameObject);
+            OCQODCQQCQ.CreatePrefab(scr.crossingName, "dynamic prefabs/" + scr.gameObject.name, scr.gameObject);
             AssetDatabase.Refresh();
             AssetDatabase.SaveAssets();
 
@@ -593,7 +593,7 @@ public class ERRoundaboutsEditor : Editor {
     
     public void OnSceneGUI()
     {
-        if (baseScript.debugFlag) DebugClass.DrawHandles(scr, baseScript);
+        if (baseScript.debugFlag) ERModularBaseGUICore.DrawHandles(scr, baseScript);
         
         Event sceneEvent = Event.current;
         bool selected = false;
@@ -739,7 +739,7 @@ public class ERRoundaboutsEditor : Editor {
             AssetDatabase.SaveAssets();
 
             // instantiate gameObject to a new prefab
-            scr.prefabScript.sourcePrefab = PrefabMaker.CreatePrefab(tempPrefab.name, "", tempPrefab);
+            scr.prefabScript.sourcePrefab = OCQODCQQCQ.CreatePrefab(tempPrefab.name, "", tempPrefab);
             DestroyImmediate(tempPrefab);
 
             scr.guiChanged = false;

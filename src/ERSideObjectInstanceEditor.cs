@@ -59,7 +59,7 @@ namespace EasyRoads3Dv3Editor
 			EditorGUILayout.EndHorizontal();
 
 			GUILayout.Space(10);
-			if (scr.so.objectType == EasyRoads3Dv3.ERSideObject.ObjectType.Mesh)
+			if (scr.so.objectType == EasyRoads3Dv3.SideObject.objTypes.Mesh)
 			{
 				GUILayout.Label("Move gameobject to mesh height");
 				if (GUILayout.Button("Adjust Height"))
@@ -78,7 +78,7 @@ namespace EasyRoads3Dv3Editor
 			}
 
 			GUILayout.Space(10);
-			if (scr.combined && scr.so.objectType == EasyRoads3Dv3.ERSideObject.ObjectType.Decal)
+			if (scr.combined && scr.so.objectType == EasyRoads3Dv3.SideObject.objTypes.Decal)
 			{
 				if (GUILayout.Button("Undo Combine", GUILayout.Width(250)))
 				{	
@@ -126,7 +126,7 @@ namespace EasyRoads3Dv3Editor
 					EditorGUIUtility.ExitGUI();
 				}
 			}
-			else if (scr.so.combine && scr.so.objectType == EasyRoads3Dv3.ERSideObject.ObjectType.Decal)
+			else if (scr.so.combine && scr.so.objectType == EasyRoads3Dv3.SideObject.objTypes.Decal)
 			{
 				if (GUILayout.Button("Redo Combine", GUILayout.Width(250)))
 				{

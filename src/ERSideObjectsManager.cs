@@ -69,6 +69,17 @@ namespace EasyRoads3Dv3Editor
 			}
 		}
 		
+		public static void RefreshSideObjectList(ERModularBase scr){
+			for(int cnt=0;cnt<scr.sideObjects.Count;cnt++){
+				if(scr.sideObjects[cnt] == null){
+					scr.sideObjects.RemoveAt(cnt);
+					cnt--;
+				}
+			}
+			SortSideObjects(scr);
+			if(scr.selSideObject >= scr.sideObjects.Count) scr.selSideObject = scr.sideObjects.Count - 1;
+		}
+		
 		public static void SetProperties(ERModularBase scr,OCODQODCOO eScr){
 			SortSideObjects(scr);
 
@@ -1264,7 +1275,7 @@ namespace EasyRoads3Dv3Editor
 	    	ERMarkerExt markerExt = null,markerLConExt = null,markerL1ConExt = null,bridgeStarterL = null, bridgeEnderL = null;
 	    	int selPos = - 1;
 	    	bridgeSideObject = null;
-	    	ODDODQQQDO.OQQCCCQCQD(scr.selectedObjects,ref road,ref selectedRoad,ref markerExt,ref markerLConExt,ref markerL1ConExt,ref bridgeStarterL,ref bridgeEnderL,ref selPos,ref bridgeSideObject);
+	    	ODDODQQQDO.OQQCCCQCQD(scr.selectedObjects,ref road,ref selectedRoad,ref markerExt,ref markerLConExt,ref markerL1ConExt,ref bridgeStarterL,ref selPos,ref bridgeSideObject);
 
 	    	 if(road == null || markerExt == null || bridgeSideObject == null)
 	    	 {

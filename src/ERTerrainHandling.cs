@@ -5,6 +5,7 @@ namespace EasyRoads3Dv3Editor {
 	using System.IO;
 	using System.Collections.Generic;
 	using System.Globalization;
+	using EasyRoads3Dv3;
 
 
 	public class ERTerrainHandling{

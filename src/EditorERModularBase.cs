@@ -5,7 +5,7 @@ using UnityEditor;
 
 namespace EasyRoads3Dv3Editor
 {
-    public partial class EditorERModularBase : Editor
+    public partial class OCODQODCOO : Editor
     {
         public void SetSerializedRoad(ERModularRoad roadScr, int index)
         {
@@ -31,7 +31,7 @@ namespace EasyRoads3Dv3Editor
                 if (roadScr != null)
                 {
                     // Get the current roads RoadType and set the corresponding selectedRoadRoadType id in the base script
-                    int currentRoadType = roadScr.roadType;
+                    double currentRoadType = roadScr.roadType;
                     scr.selectedRoadRoadType = QDQDOOQQDQODD.SetRoadType(scr.roadTypes, currentRoadType);
 
 

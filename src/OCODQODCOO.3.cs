@@ -200,7 +200,7 @@ namespace EasyRoads3Dv3Editor {
 			rayStart = Vector3.zero; //these are replaced by realtime raycast values later on in script
 			rayEnd = Vector3.zero; //these are replaced by realtime raycast values later on in script
 			Vector2 mousePos = e.mousePosition;
-			this.mousePos = mousePos;
+			OCODQODCOO.mousePos = mousePos;
 			mousePos.y = Screen.height - mousePos.y - 40;
 			
 			Ray terrainCheckRay = new Ray();

@@ -10,18 +10,18 @@ namespace EasyRoads3Dv3Editor
     {
         public void ODQQDCDODO(Event cEvent)
         {
-            bool previous_active = al.boolValue;
-            al.boolValue = ODOQOQODOO (al.boolValue, " Side Objects", "http://www.roaddocs.example/EasyRoads3D/v3/html/scene.html#QOQDQOOQDDQOOQ");
-            if (cEvent.shift && previous_active != al.boolValue &&
+            bool previous_active = m_showRoadSideObjects.boolValue;
+            m_showRoadSideObjects.boolValue = ODOQOQODOO (m_showRoadSideObjects.boolValue, " Side Objects", "http://www.roaddocs.example/EasyRoads3D/v3/html/scene.html#QOQDQOOQDDQOOQ");
+            if (cEvent.shift && previous_active != m_showRoadSideObjects.boolValue &&
                 previous_active == true) {
-                C0AA0.boolValue = ai.boolValue;
-                B0AAA.boolValue = ai.boolValue;
-                ak.boolValue = ai.boolValue;
-                aj.boolValue = ai.boolValue;
-                al.boolValue = ai.boolValue;
+                m_camFlyOver.boolValue = m_roadOptions.boolValue;
+                m_roadTerrainOptions.boolValue = m_roadOptions.boolValue;
+                m_markerSOOptions.boolValue = m_roadOptions.boolValue;
+                m_markerOptions.boolValue = m_roadOptions.boolValue;
+                m_showRoadSideObjects.boolValue = m_roadOptions.boolValue;
             }
 
-            if (al.boolValue == true) {
+            if (m_showRoadSideObjects.boolValue == true) {
                 GUILayout.Space (10f);
                 int prevCIndex = scr.soRoadCategoryInt;
                 scr.soRoadCategoryInt = GUILayout.Toolbar (scr.soRoadCategoryInt, soCategoriesStrings, GUILayout.Width (EditorGUIUtility.currentViewWidth - 45f), GUILayout.Height(30));
@@ -114,7 +114,7 @@ namespace EasyRoads3Dv3Editor
 
                                     Undo.RecordObject (scr, "Activate Side Object");
                                     Undo.RegisterCompleteObjectUndo (scr.OQODDCQDQQ, "Activate Side Object");
-                                    ah.boolValue = OQQOCODCQD.OQDQQQQCCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt [i].sideObject);
+                                    m_roadUpdated.boolValue = OQQOCODCQD.OQDQQQQCCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt [i].sideObject);
 
                                     SetSerializedSOMarker(scr.OQODDCQDQQ, scr.OCQQOOQCDQ, bn.intValue);
 
@@ -124,7 +124,7 @@ namespace EasyRoads3Dv3Editor
                                     bool parRelocated = false;
                                     ERSOMarkerExt[] tempSOData = OQQOCODCQD.ODCDOODDQC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt [i].sideObject, ref parRelocated);
                                     if (parRelocated)
-                                        ah.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
 
                                     m_serERSOMarker = null;
                                 }
@@ -185,18 +185,18 @@ namespace EasyRoads3Dv3Editor
                         }
                     }
 
-                    bool prev_exp = ak.boolValue;
-                    ak.boolValue = ODOQOQODOO (ak.boolValue, " Marker Side Object Settings", "http://www.roaddocs.example/EasyRoads3D/v3/html/scene.html#markerSideObjectSettings");
-                    if (cEvent.shift && prev_exp != ak.boolValue &&
+                    bool prev_exp = m_markerSOOptions.boolValue;
+                    m_markerSOOptions.boolValue = ODOQOQODOO (m_markerSOOptions.boolValue, " Marker Side Object Settings", "http://www.roaddocs.example/EasyRoads3D/v3/html/scene.html#markerSideObjectSettings");
+                    if (cEvent.shift && prev_exp != m_markerSOOptions.boolValue &&
                         prev_exp == true) {
-                        C0AA0.boolValue = ai.boolValue;
-                        B0AAA.boolValue = ai.boolValue;
-                        ak.boolValue = ai.boolValue;
-                        aj.boolValue = ai.boolValue;
-                        al.boolValue = ai.boolValue;
+                        m_camFlyOver.boolValue = m_roadOptions.boolValue;
+                        m_roadTerrainOptions.boolValue = m_roadOptions.boolValue;
+                        m_markerSOOptions.boolValue = m_roadOptions.boolValue;
+                        m_markerOptions.boolValue = m_roadOptions.boolValue;
+                        m_showRoadSideObjects.boolValue = m_roadOptions.boolValue;
                     }
 
-                    if (ak.boolValue) {
+                    if (m_markerSOOptions.boolValue) {
                         GUILayout.Space (20f);
 
                         int prevCb = bn.intValue;
@@ -226,7 +226,7 @@ namespace EasyRoads3Dv3Editor
                         if (prevActive != fo.boolValue) {
                             roadUpdate = true;
 
-                            ah.boolValue = true;
+                            m_roadUpdated.boolValue = true;
 
                             SideObject sideObj = scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject;
 
@@ -490,7 +490,7 @@ namespace EasyRoads3Dv3Editor
                                             SetSerializedMarkerSOShapeNode ();
                                             fx.vector2Value = soMarkerExt.sideObject.nodeList [scr.selectedMarkerSONode];
                                         }
-                                        ah.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
                                     }
 
                                     if (GUILayout.Button ("Reset All")) {
@@ -499,7 +499,7 @@ namespace EasyRoads3Dv3Editor
                                             SetSerializedMarkerSOShapeNode ();
                                             fx.vector2Value = soMarkerExt.sideObject.nodeList [i];
                                         }
-                                        ah.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
                                     }
                                     EditorGUILayout.EndHorizontal ();
 
@@ -525,7 +525,7 @@ namespace EasyRoads3Dv3Editor
                                     int prevSCs = fy.intValue;
                                     fy.intValue = EditorGUILayout.Popup ("Shape Transition", fy.intValue, soShapeStrings);
                                     if (prevSCs != fy.intValue)
-                                        ah.boolValue = true;
+                                        m_roadUpdated.boolValue = true;
                                 }
                             }
                         }

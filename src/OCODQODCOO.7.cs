@@ -429,13 +429,13 @@ namespace EasyRoads3Dv3Editor
 
 		public void OQODODCCCC(Event cEvent)
 		{ 
-			bool val = C0AA0.boolValue;
-			C0AA0.boolValue = ODOQOQODOO(C0AA0.boolValue, " Cam Fly Over", "http://www.help-site.example/EasyRoads3D/v3/html/scene.html#camFlyOver");
-			if (val != C0AA0.boolValue && val != false && cEvent.shift)
+			bool val = m_camFlyOver.boolValue;
+			m_camFlyOver.boolValue = ODOQOQODOO(m_camFlyOver.boolValue, " Cam Fly Over", "http://www.help-site.example/EasyRoads3D/v3/html/scene.html#camFlyOver");
+			if (val != m_camFlyOver.boolValue && val != false && cEvent.shift)
 			{
-				C0AA0.boolValue = ak.boolValue = B0AAA.boolValue = aj.boolValue = al.boolValue = ai.boolValue;
+				m_camFlyOver.boolValue = m_markerSOOptions.boolValue = m_roadTerrainOptions.boolValue = m_markerOptions.boolValue = m_showRoadSideObjects.boolValue = m_roadOptions.boolValue;
 			}
-			if (C0AA0.boolValue)
+			if (m_camFlyOver.boolValue)
 			{
 				GUILayout.Space (20);
 				float oldV = 0f;

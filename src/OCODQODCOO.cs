@@ -65,11 +65,11 @@ namespace EasyRoads3Dv3Editor
         public static float rightTopViewPort;
         public static float rightBottomViewPort;
         public static float leftBottomViewPort;
-        public static ERModularRoad deleteScript;
-        public GameObject oldRoad;
-        public static ERModularRoad hitScript;
-        public static GameObject hitObject;
-        public static ERCrossings hitCrossingsScript;
+        public static ERModularRoad OOODODOQOD;
+        public GameObject OQCOOCCQDQ;
+        public static ERModularRoad ODOOQDDQQD;
+        public static GameObject ODCDOCDCCO;
+        public static ERCrossings ODCDOCDCCOCrossingsScript;
         public static Texture2D tex;
         public static Texture2D soTex;
         private GUIStyle style;
@@ -78,8 +78,8 @@ namespace EasyRoads3Dv3Editor
         private Material lineMat;
         public Material[] roadMaterials;
 
-        public static Texture2D noSO;
-        public static GameObject rSurface;
+        public static Texture2D OOQQOCDCOO;
+        public static GameObject OQDOCODQOC;
         public static Vector3 camPos;
         public static int ODQOCQDQDQ;
         public static int OOCOQDQCQQ;
@@ -97,9 +97,9 @@ namespace EasyRoads3Dv3Editor
             {
                 if (!EditorUtility.IsPersistent(scr.gameObject))
                 {
-                    bool a = ERRoadNetwork.DoUpdateSideObjectsLog(scr);
-                    bool b = ERRoadPresetOperations.UpdateRoadPresetsLog(scr);
-                    if (a || b) ERRoadPresetOperations.SaveSideObjectsLog(scr);
+                    bool a = ODDODQQQDO.ODQCDDDQQD(scr);
+                    bool b = RoadPresetsLogUtility.UpdateRoadPresetsLog(scr);
+                    if (a || b) RoadPresetsLogUtility.SaveSideObjectsLog(scr);
                 }
             }
 
@@ -202,7 +202,7 @@ namespace EasyRoads3Dv3Editor
                     scr.OQDODCQDOOScript = null;
                     OQDODCQDOOElement = -1;
                     OCDQQOCDDO = -1;
-                    hitScript = null;
+                    ODOOQDDQQD = null;
                 }
 
                 activatedFlag = true;
@@ -212,24 +212,24 @@ namespace EasyRoads3Dv3Editor
                 textureCounter = 0;
                 scr.ODCCOOOQOO();
 
-                EROperations.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
+                QDOSQDQQOQDDD.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
 
 
                 OCCQQQODOQ = new string[0];
                 OCCQOOCQOQ = new string[0];
-                EROperations.OODCCDCQQQ("dynamic prefabs", ref OCCQQQODOQ, ref dynamicPrefabs);
-                EROperations.OODCCDCQQQ("custom prefabs", ref OCCQOOCQOQ, ref customPrefabs);
+                QDOSQDQQOQDDD.OODCCDCQQQ("dynamic prefabs", ref OCCQQQODOQ, ref dynamicPrefabs);
+                QDOSQDQQOQDDD.OODCCDCQQQ("custom prefabs", ref OCCQOOCQOQ, ref customPrefabs);
 
                 scr.OOQCDQOODQ();
 
-                EROperations.OCOQODQOCD(ref scr.roadMaterials);
-                EROperations.OQDCQDQOCD(ref scr.connectionMaterials);
+                QDOSQDQQOQDDD.OCOQODQOCD(ref scr.roadMaterials);
+                QDOSQDQQOQDDD.OQDCQDQOCD(ref scr.connectionMaterials);
 
                 List<ERTerrain> terrains = scr.OQOOCOCCOC();
 
                 if (terrains.Count != 0)
                 {
-                    ERTerrainOperations.BackUpTerrains(terrains);
+                    ODQCDQOODO.BackUpTerrains(terrains);
                 }
 
                 Terrain terrain = (Terrain)Terrain.FindObjectOfType(typeof(Terrain)) as Terrain;
@@ -264,12 +264,12 @@ namespace EasyRoads3Dv3Editor
                             b = true;
                         }
                     }
-                    if (b) ERRoadNetwork.OODOQOQOCQ(scr);
+                    if (b) ODDODQQQDO.OODOQOQOCQ(scr);
 
                     GameObject sideObjectLogPrefab = Resources.Load("ERSideObjectsLog") as GameObject;
                     if (sideObjectLogPrefab == null)
                     {
-                        ERRoadNetwork.OCOODDDDCC();
+                        ODDODQQQDO.OCOODDDDCC();
                         sideObjectLogPrefab = Resources.Load("ERSideObjectsLog") as GameObject;
                     }
 
@@ -286,7 +286,7 @@ namespace EasyRoads3Dv3Editor
                                 {
                                     if (EditorUtility.DisplayDialog("Side Objects", "Currently no side objects are added. Do you want to import the side objects from the project folder?", "yes", "no"))
                                     {
-                                        ERRoadNetwork.OODOCODDCC(scr);
+                                        ODDODQQQDO.OODOCODDCC(scr);
                                     }
                                     else
                                     {
@@ -299,7 +299,7 @@ namespace EasyRoads3Dv3Editor
                     }else
                     {
                         scr.updateSideObjectsAlert = false;
-                        ERRoadNetwork.ODOOQQOCQO(scr, ref scr.updateSideObjectsAlert);
+                        ODDODQQQDO.ODOOQQOCQO(scr, ref scr.updateSideObjectsAlert);
                     }
 
                     if (!scr.importRoadPresetsAlert)
@@ -315,7 +315,7 @@ namespace EasyRoads3Dv3Editor
                                     if (EditorUtility.DisplayDialog("Road Presets", "Road type presets are available in this project. Do you want to import the road types from the project folder?", "yes", "no"))
                                     {
                                         scr.roadTypes.Clear();
-                                        ERRoadPresetOperations.AddAllRoadPresetsFromLog(scr);
+                                        RoadPresetsLogUtility.AddAllRoadPresetsFromLog(scr);
                                     }
                                     else
                                     {
@@ -329,7 +329,7 @@ namespace EasyRoads3Dv3Editor
                     else
                     {
                         scr.updateRoadPresetsAlert = false;
-                        ERRoadPresetOperations.CheckRoadPresetsLog(scr, ref scr.updateRoadPresetsAlert);
+                        RoadPresetsLogUtility.CheckRoadPresetsLog(scr, ref scr.updateRoadPresetsAlert);
                     }
 
                     ERModularRoad[] sceneRoads = FindObjectsOfType(typeof(ERModularRoad)) as ERModularRoad[];
@@ -342,7 +342,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (sideObjectLogPrefab.GetComponent<ERSideObjectLog>().updateInt < 2)
                         {
-                            ERModularRoadEditorOperations.SetRoadShapeMatchCount(OCCQQQODOQ, OCCQOOCQOQ);
+                            OCQODCQQCQ.SetRoadShapeMatchCount(OCCQQQODOQ, OCCQOOCQOQ);
                             scr.updateInt = 2;
                             sideObjectLogPrefab.GetComponent<ERSideObjectLog>().updateInt = 2;
                         }
@@ -350,19 +350,19 @@ namespace EasyRoads3Dv3Editor
 
                     if (scr.updateInt < 3)
                     {
-                        ERModularRoadEditorOperations.UpdateSideObjectsID(scr);
+                        OCQODCQQCQ.UpdateSideObjectsID(scr);
                         scr.updateInt = 3;
                     }
 
                     if (scr.updateInt < 4)
                     {
-                        ERModularRoadEditorOperations.OCOOQOCOOO();
+                        OCQODCQQCQ.OCOOQOCOOO();
                         scr.updateInt = 4;
                     }
 
                     if (scr.updateInt < 5)
                     {
-                        ERModularRoadEditorOperations.DoTerrainBackups(scr);
+                        OCQODCQQCQ.DoTerrainBackups(scr);
                         scr.updateInt = 5;
                     }
 
@@ -370,7 +370,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (EditorUtility.DisplayDialog("Road Network Upgrade", "Upgrading the Road Network. It is recommended to backup your project first.\n\nWould you like to continue upgrading the road network?", "yes", "no"))
                         {
-                            ERModularRoadEditorOperations.OOOCDCOOCD(scr);
+                            OCQODCQQCQ.OOOCDCOOCD(scr);
                             scr.updateInt = 7;
                             Selection.activeGameObject = null;
                             hs = true;
@@ -384,7 +384,7 @@ namespace EasyRoads3Dv3Editor
 
                 if (scr.roadTypes.Count == 0)
                 {
-                    scr.roadTypes.Add(new ERRoadTypes(1));
+                    scr.roadTypes.Add(new QDQDOOQQDQODD(1));
                     scr.roadTypes[0].roadMaterial = Resources.Load("Materials/roads/road material") as Material;
                 }
                 else
@@ -420,7 +420,7 @@ namespace EasyRoads3Dv3Editor
                 scr.selectedNewRoadType = 0;
                 BGAAA = 1f;
 
-                roadScripts = ERRoadNetwork.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, null, false);
+                roadScripts = ODDODQQQDO.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, null, false);
                 prefabScripts = new List<ERCrossingPrefabs>(scr.gameObject.GetComponentsInChildren<ERCrossingPrefabs>());
 
                 foreach (ERModularRoad road in roadScripts)
@@ -439,7 +439,7 @@ namespace EasyRoads3Dv3Editor
                 }
 
                 if (scr.showNotifications)
-                    ERRoadNetwork.CheckNotifications(scr);
+                    ODDODQQQDO.CheckNotifications(scr);
 
                 foreach (System.Reflection.Assembly a in System.AppDomain.CurrentDomain.GetAssemblies())
                 {
@@ -512,7 +512,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         selectedRoad.roadScr.ODDQOOCQDC(false, false);
-                        ERRoadNetwork.UpdateSideObjectsInScene(scr);
+                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
                     }
                     else
                     {
@@ -534,7 +534,7 @@ namespace EasyRoads3Dv3Editor
 
             }
 
-            roadScripts = ERRoadNetwork.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, null, false);
+            roadScripts = ODDODQQQDO.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, null, false);
             prefabScripts = new List<ERCrossingPrefabs>(scr.gameObject.GetComponentsInChildren<ERCrossingPrefabs>());
 
             if (scr.ODCDOCDCCOScript != null)
@@ -545,7 +545,7 @@ namespace EasyRoads3Dv3Editor
                     scr.ODCDOCDCCOScript.GetComponent<ERCrossings>().OCQCQDQDDO(false, true);
                 }
                 scr.ODCDOCDCCOScript.ODOQODCODD();
-                ERRoadNetwork.UpdateSideObjectsInScene(scr);
+                ODDODQQQDO.UpdateSideObjectsInScene(scr);
             }
 
             hr = true;

@@ -610,6 +610,51 @@ namespace EasyRoads3Dv3Editor
 			return newObj;
 		}
 
+		public static GameObject CreatePrefab(string prefabname,string source,GameObject sourceObject,QDQDOOQQDQODD roadType,bool overwrite,bool newPrefab){
+			GameObject newObj = null;
+			if(sourceObject != null) newObj = sourceObject;
+			else newObj = Instantiate(Resources.Load(source)) as GameObject;
+			ERCrossingPrefabs newPrefabScript = newObj.GetComponent<ERCrossingPrefabs>();
+			if(roadType != null){
+				for(int i = 0; i < newPrefabScript.crossingElements.Count; i++){
+					if(newPrefabScript.crossingElements[i] != null) newPrefabScript.crossingElements[i].roadType = roadType.id;
+				}
+				ERCrossings crossings = newObj.GetComponent<ERCrossings>();
+				if(crossings != null && !newPrefab){
+					List<ERModularRoad> tmp = new List<ERModularRoad>();
+					crossings.UpdateToRoadType(roadType, ref tmp);
+				}
+			}
+			string name = prefabname;
+			if(!overwrite){
+				int x = 1;
+				while(System.IO.File.Exists(QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/dynamic prefabs/" + name + ".prefab")){
+					name = prefabname + " (" + x + ")";
+					x++;
+				}
+			}
+			return CreatePrefab(name, source, newObj);
+		}
+
+		public static GameObject OCCODDQQCQ(string prefabname,QDQDOOQQDQODD roadType){
+			GameObject newObj = new GameObject(prefabname);
+			ERCrossingPrefabs newPrefab = newObj.AddComponent<ERCrossingPrefabs>();
+			if(newPrefab.prefabId == 0) newPrefab.prefabId = Random.Range(0,1000000000);
+			QDOODOQQDQODD element = new QDOODOQQDQODD();
+			element.roadType = roadType.id;
+			element.centerPoint = element.tmpCenterPoint = new Vector3(0,0.001f,0);
+			newPrefab.crossingElements.Clear();
+			newPrefab.crossingElements.Add(element);
+			newPrefab.isSceneObject = true;
+			string path = QDOSQDQQOQDDD.OOCCCDDCQO + "prefab sources/Snap Connectors/";
+			if(!System.IO.Directory.Exists(path)) System.IO.Directory.CreateDirectory(path);
+			path = path + prefabname + ".prefab";
+			PrefabUtility.CreatePrefab(path,newObj);
+			DestroyImmediate(newObj);
+			AssetDatabase.SaveAssets();
+			return AssetDatabase.LoadAssetAtPath(path, typeof(GameObject)) as GameObject;
+		}
+
 		public static void SetRoadShapeMatchCount(string[] dynTextures, string[] custTextures){
 			for(int i=0;i<dynTextures.Length;i++){
 				EditorUtility.DisplayProgressBar("Updating dynamic prefabs", "Processing prefab " + (i+1) + " of " + dynTextures.Length , (((float)i)/((float)(dynTextures.Length*1))));
@@ -1024,7 +1069,7 @@ namespace EasyRoads3Dv3Editor
 					EditorUtility.DisplayProgressBar("Backup Terrain Object(s)", "Backing up Terrain Splatmap " + (progCounter+1) + " of " + terrains.Length , (((float)progCounter*3f+2)/((float)(terrains.Length*3))));
 					try {
 						ERTerrainHandling.GetSplatmaps(tmpTerrain , tmpFolder);
-						ERTerrainHandling.ODOCQQCOCC(tmpTerrain , tmpFolder);
+						ERTerrainHandling.SaveSplatmapData(tmpTerrain , tmpFolder);
 					} catch {
 					}
 					progCounter++;

@@ -2766,7 +2766,7 @@ namespace EasyRoads3Dv3Editor
         /**
 		 * get a list of roads that are active
 		 * */
-        public static List<EasyRoads3Dv3.ERModularRoad> GetActiveRoads(EasyRoads3Dv3.ERModularRoad[] roadScripts, bool flag, EasyRoads3Dv3.ERModularRoad selRoad, bool locked)
+        public static List<EasyRoads3Dv3.ERModularRoad> GetActiveRoads(EasyRoads3Dv3.ERModularRoad[] roadScripts, bool flag, EasyRoads3Dv3.ERModularRoad selRoad, bool locked = false)
         {
             foreach (EasyRoads3Dv3.ERModularRoad s in roadScripts)
                 s.sosCleared = false;
@@ -2800,6 +2800,11 @@ namespace EasyRoads3Dv3Editor
         }
 
         public static void ERMinMaxSlider(string label, int currentViewWidth, ref float minXPosition, ref float maxXPosition, float min, float max)
+        {
+            ERMinMaxSlider(new GUIContent(label), currentViewWidth, ref minXPosition, ref maxXPosition, min, max);
+        }
+
+        public static void ERMinMaxSlider(GUIContent label, int currentViewWidth, ref float minXPosition, ref float maxXPosition, float min, float max)
         {
             EditorGUILayout.BeginHorizontal();
             GUILayout.Label(label, GUILayout.Width(currentViewWidth));
@@ -2868,6 +2873,13 @@ namespace EasyRoads3Dv3Editor
             OOQDOCDDQO.instance.titleContent = new GUIContent("Info");
             OOQDOCDDQO.instance.SetContents(scr, str);
             OOQDOCDDQO.instance.Show();
+        }
+
+        // Renames the prefab asset oldName in the given folder of the tool's asset folder.
+        public static void RenameNode(string folder, string oldName, string newName)
+        {
+            string path = QDOSQDQQOQDDD.OOCCCDDCQO + folder.TrimStart('/') + oldName + ".prefab";
+            AssetDatabase.RenameAsset(path, newName);
         }
     }
 }

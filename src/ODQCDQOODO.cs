@@ -1138,7 +1138,7 @@ namespace EasyRoads3Dv3Editor
 							}
 							EditorUtility.DisplayProgressBar ("Restore Terrain Object(s)", "Restoring Terrain Splatmaps " + (terrainCount + 1) + " of " + terrainList.Length, (terrainCount * 3f + 2f) / (terrainList.Length * 3));
 							try {
-								ERTerrainHandling.OCQDCQDOCC (terrain, storePath);
+								ERTerrainHandling.RestoreSplatmapData (terrain, storePath);
 							} catch {
 								Debug.LogError ("EasyRoads3Dv3: the splatmap Restore for terrain: " + terrainData.gameObject.name + "failed!");
 							}
@@ -1406,7 +1406,7 @@ namespace EasyRoads3Dv3Editor
 						// Both splatmap calls share one try block, so if GetSplatmaps throws,
 						// ODOCQQCOCC is skipped for that terrain.
 						ERTerrainHandling.GetSplatmaps (terrain, storePath);
-						ERTerrainHandling.ODOCQQCOCC (terrain, storePath);
+						ERTerrainHandling.SaveSplatmapData (terrain, storePath);
 					} catch {
 					}
 					terrainCount++;
@@ -1422,6 +1422,27 @@ namespace EasyRoads3Dv3Editor
 		/// through rtg's transform. In Sidewalks mode with a sidewalk chosen, it also adds drag
 		/// handles for the left and right sidewalk offsets of the selected road type.
 		/// </summary>
+		// Resets the selected road type's cross-section to nodeCount nodes spread evenly over its width.
+		public static void BuildRoadShape (List<QDQDOOQQDQODD> roadTypes, int selType, int nodeCount, bool resetVars)
+		{
+			QDQDOOQQDQODD rt = roadTypes [selType];
+			if (resetVars) {
+				rt.roadShapeData.outerLaneMarkingLeftIndex = -1;
+				rt.roadShapeData.outerLaneMarkingRightIndex = -1;
+				rt.roadShapeData.priorityNodeIndexLeft = -1;
+				rt.roadShapeData.priorityNodeIndexRight = -1;
+			}
+			rt.roadShapeData.nodes.Clear ();
+			rt.roadShapeData.hardEdge.Clear ();
+			float xSpacing = rt.roadWidth / ((nodeCount - 1) * 1f);
+			float posX = -0.5f * rt.roadWidth;
+			for (int i = 0; i < nodeCount; i++) {
+				rt.roadShapeData.nodes.Add (new Vector2 (posX + xSpacing * i, 0));
+				rt.roadShapeData.hardEdge.Add (false);
+			}
+			ODCDOQOCOO.GetRoadShape (rt.roadWidth, rt.subSegments, ref rt.roadShape, ref rt.roadShapeUVs, ref rt.roadShapeUVs2, 1.0f);
+		}
+
 		public static void OnSceneGUI (ERModularBase scr)
 		{
 			if (ODQCDQOODO.roadShapeEditActive) {

@@ -54,14 +54,14 @@ namespace EasyRoads3Dv3Editor
 			selectedMaterial = 0;
 			selectedConnectionMaterial = 0;
 
-			if (OOOOQCQCCC.rtg != null){
-				DestroyImmediate(OOOOQCQCCC.rtg);
+			if (ODCDOQOCOO.rtg != null){
+				DestroyImmediate(ODCDOQOCOO.rtg);
 			}
 			
 			GameObject logPrefab = Resources.Load("ERSideObjectsLog") as GameObject;
 			
 			if(logPrefab == null){
-				OQDDDQQCCO.OCDQQQOCOQ();
+				ODDODQQQDO.OCOODDDDCC();
 				logPrefab = Resources.Load("ERSideObjectsLog") as GameObject;
 				
 				if(logPrefab == null){
@@ -82,14 +82,14 @@ namespace EasyRoads3Dv3Editor
 				sideObjectList.Clear();
 				foreach(SideObjectLog sideObjLog in log.QOQDQOOQDDQOOQ){
 					sideObjectList.Add(ScriptableObject.CreateInstance(typeof(SideObject)) as SideObject);
-					sideObjectList[sideObjectList.Count-1].OOCCODDQQO(sideObjLog);
+					sideObjectList[sideObjectList.Count-1].OQQCCQOOCC(sideObjLog);
 				}
 				
 				if(_scr.isRoadType){
 
-                    QDOSQDQQOQDDD.ODQQQOCCQQ(MonoScript.FromScriptableObject(this));
-                    QDOSQDQQOQDDD.OCDQOCODCO(ref roadMaterials);
-                    QDOSQDQQOQDDD.OCCOQCODOQ(ref connectionMaterials);
+                    QDOSQDQQOQDDD.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
+                    QDOSQDQQOQDDD.OCOQODQOCD(ref roadMaterials);
+                    QDOSQDQQOQDDD.OQDCQDQOCD(ref connectionMaterials);
 				}
 
 				roadShapeVisualFlag = true;
@@ -122,16 +122,16 @@ namespace EasyRoads3Dv3Editor
 			
 			float cwx = EditorGUIUtility.currentViewWidth;
 			
-			ODQQCOQDQD.currentViewWidth = 115;
-			int previewWidth = (int)(cwx - ODQQCOQDQD.currentViewWidth);
+			OCODQODCOO.currentViewWidth = 115;
+			int previewWidth = (int)(cwx - OCODQODCOO.currentViewWidth);
 			
-			if(Screen.width < 375) ODQQCOQDQD.currentViewWidth = 115;
+			if(Screen.width < 375) OCODQODCOO.currentViewWidth = 115;
 
 			else {
 
 			float pcx = (cwx-277)/1238;
 			
-				ODQQCOQDQD.currentViewWidth = (int)(Mathf.Lerp(0.36F, 0.42F, pcx)*cwx);
+				OCODQODCOO.currentViewWidth = (int)(Mathf.Lerp(0.36F, 0.42F, pcx)*cwx);
 				
 				
 			}
@@ -147,7 +147,7 @@ namespace EasyRoads3Dv3Editor
 			
 		}
 
-		public static void ODOQOOCCOQ(ERModularBase scr, ODQQCOQDQD eScr, List<QDQDOOQQDQODD> roadTypes, List<SideObject> QOQDQOOQDDQOOQ, List<ERSideWalk> sidewalks){
+		public static void ODOQOOCCOQ(ERModularBase scr, OCODQODCOO eScr, List<QDQDOOQQDQODD> roadTypes, List<SideObject> QOQDQOOQDDQOOQ, List<ERSideWalk> sidewalks){
 
 			EditorGUILayout.Space();
 			
@@ -191,7 +191,7 @@ namespace EasyRoads3Dv3Editor
 					
 					roadTypes[selectedRoadType-1].roadShapeData = new ERRoadShape(roadTypes[selectedRoadType-1].roadWidth);
 					
-					OCCCDOQDOC.OODQOODCCC(QOQDQOOQDDQOOQ, ref roadTypes[roadTypes.Count-1].soDataExt);
+					OQQOCODCQD.OQCOQCCCCQ(QOQDQOOQDDQOOQ, ref roadTypes[roadTypes.Count-1].soDataExt);
 					
 					connectionPrefabCreated = false;
 					selectedTagIndex = 0;
@@ -214,7 +214,7 @@ namespace EasyRoads3Dv3Editor
 						{
 							
 							if(scr != null){
-								EROCOCCQQDODEditor.ODDDODODQD(scr);
+								ERODOCDDQQOQEditor.OCQCOOQCQD(scr);
 								roadShapeVisualFlag = false;
 							}
 							
@@ -239,7 +239,7 @@ namespace EasyRoads3Dv3Editor
 								
 								if(roadTypes[si].roadShapeData.nodes.Count < 2) iSub = 2;
 									
-								OCCDOQOOOQ.BuildRoadShape(roadTypes, si, iSub, true);
+								ODQCDQOODO.BuildRoadShape(roadTypes, si, iSub, true);
 								
 								roadTypes[si].roadShapeData.selectedNode = 0;
 									
@@ -257,7 +257,7 @@ namespace EasyRoads3Dv3Editor
 									
 									if(roadTypes[si].roadShapeData.nodes.Count < 2) iSub = 2;
 									
-									OCCDOQOOOQ.BuildRoadShape(roadTypes, si, iSub, true);
+									ODQCDQOODO.BuildRoadShape(roadTypes, si, iSub, true);
 									
 									roadTypes[si].roadShapeData.selectedNode = 0;
 									
@@ -267,14 +267,14 @@ namespace EasyRoads3Dv3Editor
 								
 							}
 
-							if(OOOOQCQCCC.rtg != null) OOOOQCQCCC.ODDDCCOCQD(roadTypes[si]);
+							if(ODCDOQOCOO.rtg != null) ODCDOQOCOO.OCQOCCDOQO(roadTypes[si]);
 							
 							if(scr == null && !sceneFramed){
 								SceneView.lastActiveSceneView.FrameSelected();
 								sceneFramed = true;
 							}
 
-							OCCCDOQDOC.OODQOODCCC(QOQDQOOQDDQOOQ, ref roadTypes[si].soDataExt);
+							OQQOCODCQD.OQCOQCCCCQ(QOQDQOOQDDQOOQ, ref roadTypes[si].soDataExt);
 
 							if(scr == null){
 								
@@ -306,15 +306,15 @@ namespace EasyRoads3Dv3Editor
 
 				
 				if(scr != null){
-					EROCOCCQQDODEditor.ODDDODODQD(scr);
+					ERODOCDDQQOQEditor.OCQCOOQCQD(scr);
 				}
 				
 				else {
 				
-					if (OOOOQCQCCC.rtg != null){
-						if (OOOOQCQCCC.rtg.GetComponent<MeshFilter>() != null) {
-							if (OOOOQCQCCC.rtg.GetComponent<MeshFilter>().sharedMesh != null) {
-								OOOOQCQCCC.rtg.GetComponent<MeshFilter>().sharedMesh.Clear();
+					if (ODCDOQOCOO.rtg != null){
+						if (ODCDOQOCOO.rtg.GetComponent<MeshFilter>() != null) {
+							if (ODCDOQOCOO.rtg.GetComponent<MeshFilter>().sharedMesh != null) {
+								ODCDOQOCOO.rtg.GetComponent<MeshFilter>().sharedMesh.Clear();
 							}
 						}
 					}
@@ -338,7 +338,7 @@ namespace EasyRoads3Dv3Editor
 				
 				EditorGUILayout.BeginHorizontal();
 				
-					GUILayout.Label("", GUILayout.Width(ODQQCOQDQD.currentViewWidth));
+					GUILayout.Label("", GUILayout.Width(OCODQODCOO.currentViewWidth));
 				
 					if (GUILayout.Button("Duplicate Road Type")) {
 						
@@ -407,8 +407,8 @@ namespace EasyRoads3Dv3Editor
 				if(roadTypes[si].roadWidth <=0) roadTypes[si].roadWidth = 6;
 				
 				if(oldWidth != roadTypes[si].roadWidth) {
-					OOOOQCQCCC.GetRoadShape(oldWidth, roadTypes[si], 1);
-					if(OOOOQCQCCC.rtg != null && roadShapeVisualFlag) OOOOQCQCCC.ODDDCCOCQD(roadTypes[si]);
+					ODCDOQOCOO.GetRoadShape(roadTypes[si].roadWidth, roadTypes[si].subSegments, ref roadTypes[si].roadShape, ref roadTypes[si].roadShapeUVs, ref roadTypes[si].roadShapeUVs2, 1);
+					if(ODCDOQOCOO.rtg != null && roadShapeVisualFlag) ODCDOQOCOO.OCQOCCDOQO(roadTypes[si]);
 				}
 				
 				roadTypes[si].faceDistance = EditorGUILayout.FloatField("Resolution", roadTypes[si].faceDistance);
@@ -420,7 +420,7 @@ namespace EasyRoads3Dv3Editor
 				float minHeightOffs = roadTypes[si].randomMinYPosition;
 				float maxHeightOffs = roadTypes[si].randomMaxYPosition;
 				
-				OQDDDQQCCO.ERMinMaxSlider(new GUIContent("     Bumpiness Y Offset", "The Min Max height offsets for random bumps"), ODQQCOQDQD.currentViewWidth, ref minHeightOffs, ref maxHeightOffs, -1, 1);
+				ODDODQQQDO.ERMinMaxSlider(new GUIContent("     Bumpiness Y Offset", "The Min Max height offsets for random bumps"), OCODQODCOO.currentViewWidth, ref minHeightOffs, ref maxHeightOffs, -1, 1);
 				
 				if(minHeightOffs != roadTypes[si].randomMinYPosition || maxHeightOffs != roadTypes[si].randomMaxYPosition){
 					roadTypes[si].randomMinYPosition = minHeightOffs;
@@ -430,7 +430,7 @@ namespace EasyRoads3Dv3Editor
 				float minDist = roadTypes[si].minRandomYPositionDistance;
 				float maxDist = roadTypes[si].maxRandomYPositionDistance;
 				
-				OQDDDQQCCO.ERMinMaxSlider(new GUIContent("     Bumpiness Distance", "The Min Max distance over which each bump will take place"), ODQQCOQDQD.currentViewWidth, ref minDist, ref maxDist, 1, 100);
+				ODDODQQQDO.ERMinMaxSlider(new GUIContent("     Bumpiness Distance", "The Min Max distance over which each bump will take place"), OCODQODCOO.currentViewWidth, ref minDist, ref maxDist, 1, 100);
 
 				if(minDist != roadTypes[si].minRandomYPositionDistance || maxDist != roadTypes[si].maxRandomYPositionDistance){
 					roadTypes[si].minRandomYPositionDistance = minDist;
@@ -440,7 +440,7 @@ namespace EasyRoads3Dv3Editor
 				minHeightOffs = roadTypes[si].randomMinRotation;
 				maxHeightOffs = roadTypes[si].randomMaxRotation;
 				
-				OQDDDQQCCO.ERMinMaxSlider(new GUIContent("     Random Tilting Angle", "The Min Max random road tilting angles"), ODQQCOQDQD.currentViewWidth, ref minHeightOffs, ref maxHeightOffs, -10, 10);
+				ODDODQQQDO.ERMinMaxSlider(new GUIContent("     Random Tilting Angle", "The Min Max random road tilting angles"), OCODQODCOO.currentViewWidth, ref minHeightOffs, ref maxHeightOffs, -10, 10);
 				
 				if(minHeightOffs != roadTypes[si].randomMinRotation || maxHeightOffs != roadTypes[si].randomMaxRotation){
 					roadTypes[si].randomMinRotation = minHeightOffs;
@@ -450,7 +450,7 @@ namespace EasyRoads3Dv3Editor
 				minDist = roadTypes[si].minRandomRotationDistance;
 				maxDist = roadTypes[si].maxRandomRotationDistance;
 
-				OQDDDQQCCO.ERMinMaxSlider(new GUIContent("     Tilting Distance", "The Min Max distance over which each tilting change will take place"), ODQQCOQDQD.currentViewWidth, ref minDist, ref maxDist, 0, 100);
+				ODDODQQQDO.ERMinMaxSlider(new GUIContent("     Tilting Distance", "The Min Max distance over which each tilting change will take place"), OCODQODCOO.currentViewWidth, ref minDist, ref maxDist, 0, 100);
 				
 				if(minDist != roadTypes[si].minRandomRotationDistance || maxDist != roadTypes[si].maxRandomRotationDistance){
 					roadTypes[si].minRandomRotationDistance = minDist;
@@ -500,7 +500,7 @@ namespace EasyRoads3Dv3Editor
 					if(roadTypes[si].subSegments < 1){
 						roadTypes[si].subSegments = tmpInt;
 					} else{
-						OOOOQCQCCC.GetRoadShape(roadTypes[si].roadWidth, roadTypes[si].subSegments, ref roadTypes[si].roadShape, ref roadTypes[si].roadShapeUVs,ref roadTypes[si].roadShapeUVs2, 1);	
+						ODCDOQOCOO.GetRoadShape(roadTypes[si].roadWidth, roadTypes[si].subSegments, ref roadTypes[si].roadShape, ref roadTypes[si].roadShapeUVs,ref roadTypes[si].roadShapeUVs2, 1);	
 					}
 
 
@@ -515,7 +515,7 @@ namespace EasyRoads3Dv3Editor
 				
 				roadTypes[si].uvTiling = EditorGUILayout.FloatField("UV Tiling", roadTypes[si].uvTiling);
 				
-				if(fTmp != roadTypes[si].uvTiling) if(OOOOQCQCCC.rtg != null && roadShapeVisualFlag) OOOOQCQCCC.ODDDCCOCQD(roadTypes[si]);
+				if(fTmp != roadTypes[si].uvTiling) if(ODCDOQOCOO.rtg != null && roadShapeVisualFlag) ODCDOQOCOO.OCQOCCDOQO(roadTypes[si]);
 
 				roadTypes[si].uv4Type = EditorGUILayout.Popup("Additional UV Data", roadTypes[si].uv4Type, uv4Strings);
 				if(roadTypes[si].uv4Type == 1){
@@ -529,7 +529,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if(intTmp != selectedMaterial){
                     roadTypes[si].roadMaterial = Resources.Load("Materials/roads/" + roadMaterials[selectedMaterial]) as Material;
-					if(OOOOQCQCCC.rtg != null && roadShapeVisualFlag) OOOOQCQCCC.rtg.GetComponent<MeshRenderer>().sharedMaterial = roadTypes[si].roadMaterial;
+					if(ODCDOQOCOO.rtg != null && roadShapeVisualFlag) ODCDOQOCOO.rtg.GetComponent<MeshRenderer>().sharedMaterial = roadTypes[si].roadMaterial;
 				}
 
                 roadTypes[si].roadMaterial = (Material)EditorGUILayout.ObjectField(" ", roadTypes[si].roadMaterial, typeof(Material), true);
@@ -548,7 +548,7 @@ namespace EasyRoads3Dv3Editor
 				
 					EditorGUILayout.BeginHorizontal();
 				
-						GUILayout.Label("", GUILayout.Width(ODQQCOQDQD.currentViewWidth));
+						GUILayout.Label("", GUILayout.Width(OCODQODCOO.currentViewWidth));
 
 						bool tmpBool = GUI.enabled;
 						if(roadTypes[si].roadShape.Count != 2 || connectionPrefabCreated) GUI.enabled = false;
@@ -558,17 +558,17 @@ namespace EasyRoads3Dv3Editor
 
 							string objType = "Connection - " + roadTypes[si].roadTypeName;
 							
-							GameObject go = OQDQQQCDOD.CreatePrefab(objType, "standard prefabs/X crossing", null, roadTypes[si], false, true);
+							GameObject go = OCQODCQQCQ.CreatePrefab(objType, "standard prefabs/X crossing", null, roadTypes[si], false, true);
 
 							if(EditorUtility.DisplayDialog("New Connection Prefab", "To customize the new connection prefab in Unity 2018.2 and earlier versions, Press \"yes\" and Shift + click in the scene. Otherwise Press \"no\".\n\nFor Unity 2018.3 and newer versions the prefab can be edited in the new Prefab Editor introduced in Unity 2018.3", "yes", "no")){
-								ODQQCOQDQD.OODQODQOQD = go;
-								ODQQCOQDQD.OCQODCODDO = true;
-								ODQQCOQDQD.ODODDDOCOD = true;
+								OCODQODCOO.OQDOCODQOC = go;
+								OCODQODCOO.OQQODDQDOD = true;
+								OCODQODCOO.ODQCDQCOQC = true;
 							}
 
-							ODQQCOQDQD.dynamicPrefabs = new ERCrossingPrefabs[0];
-							ODQQCOQDQD.OCDQCOQDDD = new string[0];
-							QDOSQDQQOQDDD.ODODCOQQQO("dynamic prefabs", ref ODQQCOQDQD.OCDQCOQDDD, ref ODQQCOQDQD.dynamicPrefabs, false);
+							OCODQODCOO.dynamicPrefabs = new ERCrossingPrefabs[0];
+							OCODQODCOO.OCCQQQODOQ = new string[0];
+							QDOSQDQQOQDDD.OODCCDCQQQ("dynamic prefabs", ref OCODQODCOO.OCCQQQODOQ, ref OCODQODCOO.dynamicPrefabs);
 													
 						}
 					
@@ -729,7 +729,7 @@ namespace EasyRoads3Dv3Editor
 									roadTypes[si].soDataExt[i].toggleActive = EditorGUILayout.Foldout(roadTypes[si].soDataExt[i].toggleActive, roadTypes[si].soDataExt[i].sideObject.name, true);
 									
 									if(b != roadTypes[si].soDataExt[i].toggleActive && roadTypes[si].soDataExt[i].toggleActive){
-										OCDDCOCOOO.SynchSoData(roadTypes[si].soDataExt[i], false);
+										OQDOOQCOCD.SynchSoData(roadTypes[si].soDataExt[i], false);
 									}
 									
 								} else {
@@ -754,11 +754,11 @@ namespace EasyRoads3Dv3Editor
 															
 															so.active = false;
 															
-															ERSOMarkerExt[] marks = OCCCDOQDOC.OQOODQCQDC(r, roadTypes[si].soDataExt[i].sideObject, ref bRebuild);
+															ERSOMarkerExt[] marks = OQQOCODCQD.ODCDOODDQC(r, roadTypes[si].soDataExt[i].sideObject, ref bRebuild);
 															
 															if(bRebuild){
 
-																r.OOCDQDQQDO(false, false);
+																r.ODDQOOCQDC(false, false);
 
 															}
 
@@ -771,7 +771,7 @@ namespace EasyRoads3Dv3Editor
 												}
 
 												if(bRebuild){
-													OQDDDQQCCO.UpdateSideObjectsInScene(scr);
+													ODDODQQQDO.UpdateSideObjectsInScene(scr);
 												}
 											}
 											
@@ -789,12 +789,12 @@ namespace EasyRoads3Dv3Editor
 									
 									bool foldout = false;
 									
-									ODQQCOQDQD.SetSerializedRoadSO(scr, i, false, roadTypes[si].soDataExt[i]);
-									ODQQCOQDQD.m_serSORoad.Update();
+									eScr.SetSerializedRoadSO(i, false, roadTypes[si].soDataExt[i]);
+									eScr.m_serSORoad.Update();
 									
-									ODQQCOQDQD.DisplayRoadSoControls(scr, eScr, roadTypes[si].soDataExt[i], null, i, ref foldout, false, roadTypes[si]);
+									eScr.DisplayRoadSoControls(roadTypes[si].soDataExt[i], null, i, ref foldout, false);
 									
-									if(ODQQCOQDQD.m_serSORoad.targetObject != null) ODQQCOQDQD.m_serSORoad.ApplyModifiedProperties();
+									if(eScr.m_serSORoad.targetObject != null) eScr.m_serSORoad.ApplyModifiedProperties();
 								}
 								
 							}
@@ -847,7 +847,7 @@ namespace EasyRoads3Dv3Editor
 
 						string objType = roadTypes[si].roadTypeName;
 
-						GameObject go = OQDQQQCDOD.OCCODDQQCQ(objType, roadTypes[si]);
+						GameObject go = OCQODCQQCQ.OCCODDQQCQ(objType, roadTypes[si]);
 
 					}
 				
@@ -872,7 +872,7 @@ namespace EasyRoads3Dv3Editor
 								if(road.roadWidth != roadTypes[si].roadWidth && roadTypes[si].isCustomRoad == false && road.roadShape.Count == roadTypes[si].roadShape.Count){
 									
 									for(int i=0; i<road.markersExt.Count; i++){
-										if(!OQDCCQOOOC.Vector2ListComparer(road.roadShape, road.markersExt[i].roadShape)){
+										if(!OOOCQCQDDO.Vector2ListComparer(road.roadShape, road.markersExt[i].roadShape)){
 											curAns = EditorUtility.DisplayDialogComplex(road.name, "The road includes shape changes on one or more markers.\n\nIgnore the road width change for these markers, use the new road width or apply the new road width proportionally to the customized width?", "Ignore", "Use new width", "Apply proportionally");
 											break;
 										}
@@ -947,7 +947,7 @@ namespace EasyRoads3Dv3Editor
 					
 					EditorUtility.DisplayProgressBar("Update Scene Instances", "Updating side objects", 0.75F);
 
-					if(sceneBase != null) OQDDDQQCCO.UpdateSideObjectsInScene(sceneBase);
+					if(sceneBase != null) ODDODQQQDO.UpdateSideObjectsInScene(sceneBase);
 					
 					EditorUtility.ClearProgressBar();
 					
@@ -1011,10 +1011,10 @@ namespace EasyRoads3Dv3Editor
 						scr.selectedNewRoadType = 0;
 					}
 					
-					if (OOOOQCQCCC.rtg != null){
-						if (OOOOQCQCCC.rtg.GetComponent<MeshFilter>() != null) {
-							if (OOOOQCQCCC.rtg.GetComponent<MeshFilter>().sharedMesh != null) {
-								OOOOQCQCCC.rtg.GetComponent<MeshFilter>().sharedMesh.Clear();
+					if (ODCDOQOCOO.rtg != null){
+						if (ODCDOQOCOO.rtg.GetComponent<MeshFilter>() != null) {
+							if (ODCDOQOCOO.rtg.GetComponent<MeshFilter>().sharedMesh != null) {
+								ODCDOQOCOO.rtg.GetComponent<MeshFilter>().sharedMesh.Clear();
 							}
 						}
 					}
@@ -1026,7 +1026,7 @@ namespace EasyRoads3Dv3Editor
 					roadTypes[si].UpdateTimestamp();
 
 					if(sidewalkVisualFlag){
-						OOOOQCQCCC.ODDDCCOCQD(roadTypes[si]);
+						ODCDOQOCOO.OCQOCCDOQO(roadTypes[si]);
 					}
 					
 					if(_scr == null && scr != null) scr.logChange = true;
@@ -1064,7 +1064,7 @@ namespace EasyRoads3Dv3Editor
 				
 				Vector3 v3LeftStart; Vector3 v3LeftEnd; Vector3 v3RightStart; Vector3 v3RightEnd; Vector3 v3MidStart; Vector3 v3MidEnd;
 				
-				GameObject rtg = OOOOQCQCCC.rtg;
+				GameObject rtg = ODCDOQOCOO.rtg;
 				if(rtg == null) return;
 				
 				EditorUtility.SetSelectedWireframeHidden(rtg.GetComponent<Renderer>(), true);
@@ -1075,14 +1075,14 @@ namespace EasyRoads3Dv3Editor
 				
 				#region Visualize road data
 					
-					for(int i=0; i<OOOOQCQCCC.vecs.Count; i++){
+					for(int i=0; i<ODCDOQOCOO.vecs.Count; i++){
 						
 						Handles.color = Color.white;
 						
-						if(i < OOOOQCQCCC.vecs.Count-1){
+						if(i < ODCDOQOCOO.vecs.Count-1){
 							
-							v3LeftStart = goTr.TransformPoint(OOOOQCQCCC.vecs[i][0]);
-							v3LeftEnd = goTr.TransformPoint(OOOOQCQCCC.vecs[i+1][0]);
+							v3LeftStart = goTr.TransformPoint(ODCDOQOCOO.vecs[i][0]);
+							v3LeftEnd = goTr.TransformPoint(ODCDOQOCOO.vecs[i+1][0]);
 							
 							Handles.DrawLine(v3LeftStart, v3LeftEnd);
 							
@@ -1091,10 +1091,10 @@ namespace EasyRoads3Dv3Editor
 						if(i == ix) Handles.color = Color.yellow;
 						else Handles.color = Color.white;
 						
-						for(int j=0; j<OOOOQCQCCC.vecs[0].Count-1; j++){
+						for(int j=0; j<ODCDOQOCOO.vecs[0].Count-1; j++){
 							
-							v3LeftStart = goTr.TransformPoint(OOOOQCQCCC.vecs[i][j]);
-							v3LeftEnd = goTr.TransformPoint(OOOOQCQCCC.vecs[i][j+1]);
+							v3LeftStart = goTr.TransformPoint(ODCDOQOCOO.vecs[i][j]);
+							v3LeftEnd = goTr.TransformPoint(ODCDOQOCOO.vecs[i][j+1]);
 							
 							Handles.DrawLine(v3LeftStart, v3LeftEnd);
 							
@@ -1116,7 +1116,7 @@ namespace EasyRoads3Dv3Editor
 						
 						Vector3 v3T = v3;
 						
-						Vector3 eulerAngles = OCCDDDCCDC.GetEulerAngles(OOOOQCQCCC.camdir);
+						Vector3 eulerAngles = OQDDDDQCCO.GetEulerAngles(ODCDOQOCOO.camdir);
 						
 						Quaternion q = Quaternion.identity;
 						q.eulerAngles = eulerAngles;
@@ -1142,10 +1142,10 @@ namespace EasyRoads3Dv3Editor
 								roadTypes[selectedRoadType-1].roadShapeData.nodes[i] += new Vector2(addX, addY);
 								roadTypes[selectedRoadType-1].roadShapeData.selectedNode = i;
 
-								OOOOQCQCCC.OCCQQOOCCQ(roadTypes[selectedRoadType-1]);
+								ODCDOQOCOO.OCCQQOOCCQ(roadTypes[selectedRoadType-1]);
 								
-								OOOOQCQCCC.ODDDCCOCQD(roadTypes[selectedRoadType-1]);
-								OOOOQCQCCC.RebuildMainRoadShape(roadTypes[selectedRoadType-1]);
+								ODCDOQOCOO.OCQOCCDOQO(roadTypes[selectedRoadType-1]);
+								ODCDOQOCOO.RebuildMainRoadShape(roadTypes[selectedRoadType-1]);
 
 								roadTypes[selectedRoadType-1].UpdateTimestamp();
 							}
@@ -1155,11 +1155,11 @@ namespace EasyRoads3Dv3Editor
 					
 				} else if(roadShapeModeInt == 1 && selectedRoadTypeSidewalk > 0){
 					
-					v3 = goTr.TransformPoint(OOOOQCQCCC.vecs[0][2]);
+					v3 = goTr.TransformPoint(ODCDOQOCOO.vecs[0][2]);
 					
 					Vector3 v3T = v3;
 				
-					Vector3 offsetDir = new Vector3(OOOOQCQCCC.camdir.z, 0, -OOOOQCQCCC.camdir.x);
+					Vector3 offsetDir = new Vector3(ODCDOQOCOO.camdir.z, 0, -ODCDOQOCOO.camdir.x);
 					
 					v3T += offsetDir * roadTypes[selectedRoadType-1].roadShapeData.leftSidewalkOffset;
 					
@@ -1169,10 +1169,10 @@ namespace EasyRoads3Dv3Editor
 					
 					if(v3T != v3TT){
 						
-						Vector3 endVectorLeft = goTr.TransformPoint(OOOOQCQCCC.vecs[0][3]);
-						Vector3 endVectorRight = goTr.TransformPoint(OOOOQCQCCC.vecs[0][0]);
+						Vector3 endVectorLeft = goTr.TransformPoint(ODCDOQOCOO.vecs[0][3]);
+						Vector3 endVectorRight = goTr.TransformPoint(ODCDOQOCOO.vecs[0][0]);
 						
-						if(OQDCCQOOOC.OODOOOODOO(endVectorLeft, endVectorRight, v3T)){
+						if(OOOCQCQDDO.ODQDOOOOOO(endVectorLeft, endVectorRight, v3T)){
 							
 							float dif = Vector3.Distance(v3, v3T);
 							
@@ -1194,12 +1194,12 @@ namespace EasyRoads3Dv3Editor
 							
 							roadTypes[selectedRoadType-1].roadShapeData.leftSidewalkOffset = dif;
 							
-							List<Vector3> sideVecsLeft = new List<Vector3>(OOOOQCQCCC.vecs[0]);
+							List<Vector3> sideVecsLeft = new List<Vector3>(ODCDOQOCOO.vecs[0]);
 							sideVecsLeft.RemoveAt(0);
 							
 							ERSideWalk sidewalkLeft = sidewalks[selectedRoadTypeSidewalk-1];
 							
-							ERSideWalkVecs.OOQQDOOCCD(sidewalkLeft, OOOOQCQCCC.swgLeft, sideVecsLeft, -1, -roadTypes[selectedRoadType-1].roadShapeData.leftSidewalkOffset, true);
+							ERSideWalkVecs.OOQQDOOCCD(sidewalkLeft, ODCDOQOCOO.swgLeft, sideVecsLeft, -1, -roadTypes[selectedRoadType-1].roadShapeData.leftSidewalkOffset, true);
 						
 						} else {
 							roadTypes[selectedRoadType-1].roadShapeData.leftSidewalkOffset = 0;
@@ -1208,11 +1208,11 @@ namespace EasyRoads3Dv3Editor
 						roadTypes[selectedRoadType-1].UpdateTimestamp();
 					}
 					
-					v3 = goTr.TransformPoint(OOOOQCQCCC.vecs[OOOOQCQCCC.vecs.Count-1][2]);
+					v3 = goTr.TransformPoint(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1][2]);
 					
 					v3T = v3;
 					
-					offsetDir = new Vector3(-OOOOQCQCCC.camdir.z, 0, OOOOQCQCCC.camdir.x);
+					offsetDir = new Vector3(-ODCDOQOCOO.camdir.z, 0, ODCDOQOCOO.camdir.x);
 					
 					v3T += offsetDir * roadTypes[selectedRoadType-1].roadShapeData.rightSidewalkOffset;
 					
@@ -1223,10 +1223,10 @@ namespace EasyRoads3Dv3Editor
 					if(v3T != v3TT){
 					
 
-						Vector3 endVectorLeft = goTr.TransformPoint(OOOOQCQCCC.vecs[OOOOQCQCCC.vecs.Count-1][3]);
-						Vector3 endVectorRight = goTr.TransformPoint(OOOOQCQCCC.vecs[OOOOQCQCCC.vecs.Count-1][0]);
+						Vector3 endVectorLeft = goTr.TransformPoint(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1][3]);
+						Vector3 endVectorRight = goTr.TransformPoint(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1][0]);
 						
-						if(OQDCCQOOOC.OODOOOODOO(endVectorLeft, endVectorRight, v3T) == false){
+						if(OOOCQCQDDO.ODQDOOOOOO(endVectorLeft, endVectorRight, v3T) == false){
 							
 							float dif = Vector3.Distance(v3, v3T);
 							
@@ -1248,12 +1248,12 @@ namespace EasyRoads3Dv3Editor
 							
 							roadTypes[selectedRoadType-1].roadShapeData.rightSidewalkOffset = dif;
 							
-							List<Vector3> sideVecsRight = new List<Vector3>(OOOOQCQCCC.vecs[OOOOQCQCCC.vecs.Count-1]);
+							List<Vector3> sideVecsRight = new List<Vector3>(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1]);
 							sideVecsRight.RemoveAt(0);
 							
 							ERSideWalk sidewalkRight = sidewalks[selectedRoadTypeSidewalk-1];
 							
-							ERSideWalkVecs.OOQQDOOCCD(sidewalkRight, OOOOQCQCCC.swgRight, sideVecsRight, 1, -roadTypes[selectedRoadType-1].roadShapeData.rightSidewalkOffset, true);
+							ERSideWalkVecs.OOQQDOOCCD(sidewalkRight, ODCDOQOCOO.swgRight, sideVecsRight, 1, -roadTypes[selectedRoadType-1].roadShapeData.rightSidewalkOffset, true);
 						
 						} else {
 							roadTypes[selectedRoadType-1].roadShapeData.rightSidewalkOffset = 0;
@@ -1264,11 +1264,11 @@ namespace EasyRoads3Dv3Editor
 					
 				} else if(roadShapeModeInt == 2){
 					
-					v3LeftStart = goTr.TransformPoint(OOOOQCQCCC.vecs[0][0]);
-					v3LeftEnd = goTr.TransformPoint(OOOOQCQCCC.vecs[OOOOQCQCCC.vecs.Count-1][0]);
+					v3LeftStart = goTr.TransformPoint(ODCDOQOCOO.vecs[0][0]);
+					v3LeftEnd = goTr.TransformPoint(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1][0]);
 					
-					v3RightStart = goTr.TransformPoint(OOOOQCQCCC.vecs[0][OOOOQCQCCC.vecs[0].Count-1]);
-					v3RightEnd = goTr.TransformPoint(OOOOQCQCCC.vecs[OOOOQCQCCC.vecs.Count-1][OOOOQCQCCC.vecs[OOOOQCQCCC.vecs.Count-1].Count-1]);
+					v3RightStart = goTr.TransformPoint(ODCDOQOCOO.vecs[0][ODCDOQOCOO.vecs[0].Count-1]);
+					v3RightEnd = goTr.TransformPoint(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1][ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1].Count-1]);
 					
 					v3MidStart = Vector3.Lerp(v3LeftStart, v3LeftEnd, 0.5F);
 					v3MidEnd = Vector3.Lerp(v3RightStart, v3RightEnd, 0.5F);
@@ -1317,7 +1317,7 @@ namespace EasyRoads3Dv3Editor
 						
 						Vector3 v3T = v3;
 						
-						Vector3 eulerAngles = OCCDDDCCDC.GetEulerAngles(OOOOQCQCCC.camdir);
+						Vector3 eulerAngles = OQDDDDQCCO.GetEulerAngles(ODCDOQOCOO.camdir);
 						
 						Quaternion q = Quaternion.identity;
 						q.eulerAngles = eulerAngles;
@@ -1631,12 +1631,12 @@ namespace EasyRoads3Dv3Editor
 		
 		public static void OQQODOQODC(ERModularBase scr, QDQDOOQQDQODD roadType, ERDecal decal, int uvIndex, OQQOQOCDOC exitRoad){
 			
-			OQDOQODOQQ oqdWindow = null;
+			OOCQDCQCOO oqdWindow = null;
 			
-			if(OQDOQODOQQ.instance == null){
-				oqdWindow = (OQDOQODOQQ)ScriptableObject.CreateInstance(typeof(OQDOQODOQQ));
+			if(OOCQDCQCOO.instance == null){
+				oqdWindow = (OOCQDCQCOO)ScriptableObject.CreateInstance(typeof(OOCQDCQCOO));
 			} else {
-				oqdWindow = OQDOQODOQQ.instance;
+				oqdWindow = OOCQDCQCOO.instance;
 			}
 			
 			oqdWindow.position = new Rect(oqdWindow.position.x, oqdWindow.position.y, 500, 400);
@@ -1665,12 +1665,12 @@ namespace EasyRoads3Dv3Editor
 				points2[1] = decal.uvRightBottom2;
 			}
 
-			oqdWindow.OOCQQQQQDC(0, null, uvX, tmpMat.mainTexture, null, null, vecs2, null, null, null, null, null, roadType, points2, 5);
-			oqdWindow.OCCOQOCODC.lockedTexture = scr.lockedTexture;
-			oqdWindow.OCCOQOCODC.decal = decal;
-			oqdWindow.OCCOQOCODC.points2 = decal.uvBreakPoints;
-			oqdWindow.OCCOQOCODC.uvIndex = uvIndex;
-			oqdWindow.OCCOQOCODC.exitRoad = exitRoad;
+			oqdWindow.OODODODDCQ(0, null, uvX, tmpMat.mainTexture, null, null, vecs2, null, null, null, null, null, roadType);
+			oqdWindow.OQCQQCODOD.lockedTexture = scr.lockedTexture;
+			oqdWindow.OQCQQCODOD.decal = decal;
+			oqdWindow.OQCQQCODOD.points2 = decal.uvBreakPoints;
+			oqdWindow.OQCQQCODOD.uvIndex = uvIndex;
+			oqdWindow.OQCQQCODOD.exitRoad = exitRoad;
 		}
 		
 

@@ -47,6 +47,11 @@ namespace EasyRoads3Dv3Editor{
 		public QDOQDOOQOQDDD			customCrossingsEditor;			//Direct reference to the CustomCrossingsEditor
 		public ERModularBase			baseScript;						//Direct reference to the ERModularBase script
 		public ObjectEditor1			objectEditor1;					//Direct reference to ObjectEditor1
+		public Texture2D				lockedTexture;					//Decal UV editing: locked texture, decal, its uv break points, uv set and exit road
+		public ERDecal					decal;
+		public List<Vector2>			points2 = new List<Vector2>();
+		public int						uvIndex;
+		public OQQOQOCDOC				exitRoad;
 		private Vector2					dragOffset;						//Offset added to the mouse position while dragging
 		public Color 					m_CurveColor = new Color(0.0f, 0.0f, 0.0f, 1.0f);		//Stores the curve line color
 		public List<Vector2>			points = new List<Vector2>();							//Stores the nodes defining the outline shape
@@ -4331,6 +4336,22 @@ namespace EasyRoads3Dv3Editor{
 		        }
 			}
 			return elements;
+		}
+
+		// Selects the crossing element whose center point lies closest to the clicked graph position.
+		public void OCDCQCDDDQ(Vector2 pos)
+		{
+			float closestDist = float.MaxValue;
+			for(int i = 0; i < crossingElements.Count; i++)
+			{
+				Vector3 c = crossingElements[i].centerPoint;
+				float d = Vector2.Distance(pos, new Vector2(c.x, c.z));
+				if(d < closestDist)
+				{
+					closestDist = d;
+					selectedConnection = i;
+				}
+			}
 		}
 	}
 }

@@ -197,5 +197,12 @@ namespace EasyRoads3Dv3Editor
                 scr.roadTypes[scr.roadTypes.Count - 1].OQQCCQOOCC(log.roadPresets[i], scr.QOQDQOOQDDQOOQ, log.QOQDQOOQDDQOOQ);
             }
         }
+
+        // Writes the side objects log prefab (holding the updated side objects and road presets) back to its asset.
+        public static void SaveSideObjectsLog(ERModularBase scr)
+        {
+            EditorUtility.SetDirty(scr);
+            ODDODQQQDO.RefreshSideObjectsLog();
+        }
     }
 }

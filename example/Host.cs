@@ -1,0 +1,253 @@
+// The host's part: does what the Unity editor does for the editor code, driven by a script of user steps.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEditor;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Example
+{
+    public class Host
+    {
+        static readonly Assembly EditorAssembly = typeof(EasyRoads3Dv3Editor.OCODQODCOO).Assembly;
+        public Editor Inspector;
+        GameObject inspected;
+        readonly DateTime started = DateTime.Now;
+
+        public Host()
+        {
+            SceneRegistry.Clear();
+            ScriptedInput.Reset();
+            Selection.activeGameObject = null;
+        }
+
+        public void Run(IEnumerable<string> lines)
+        {
+            foreach (string raw in lines)
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                Step(line);
+            }
+        }
+
+        // one user step, see README (Start)
+        public void Step(string line)
+        {
+            string verb = line.Split(' ')[0];
+            string rest = line.Length > verb.Length ? line.Substring(verb.Length).Trim() : "";
+            switch (verb)
+            {
+                case "terrain": MakeTerrain(Floats(rest)); break;
+                case "menu": RunMenu(rest); break;
+                case "select": Select(rest == "none" ? null : Find(rest)); break;
+                case "click": ScriptedInput.Clicks.Add(rest); Inspect(); break;
+                case "tab": ScriptedInput.Tabs.Enqueue(int.Parse(rest)); Inspect(); break;
+                case "set":
+                    int eq = rest.IndexOf('=');
+                    ScriptedInput.Fields[rest.Substring(0, eq).Trim()] = rest.Substring(eq + 1).Trim();
+                    Inspect();
+                    break;
+                case "answer": ScriptedInput.DialogAnswers.Enqueue(int.Parse(rest)); break;
+                case "path": ScriptedInput.Paths.Enqueue(rest); break;
+                case "gui": Inspect(); break;
+                case "scene": Scene(rest); break;
+                case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), rest)); break;
+                default: throw new ArgumentException("unknown step: " + line);
+            }
+            FollowSelection();
+        }
+
+        static float[] Floats(string s)
+        {
+            return s.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+        }
+
+        public static GameObject Find(string path)
+        {
+            GameObject go = GameObject.Find(path);
+            if (go == null) go = SceneRegistry.AllGameObjects().FirstOrDefault(g => g.name == path);
+            if (go == null) throw new ArgumentException("no object " + path);
+            return go;
+        }
+
+        // a flat terrain: size x, size z, height y of its surface
+        void MakeTerrain(float[] v)
+        {
+            TerrainData data = new TerrainData();
+            data.heightmapResolution = 65;
+            data.size = new Vector3(v[0], 100, v[1]);
+            float h = v.Length > 2 ? v[2] / 100f : 0f;
+            float[,] heights = new float[65, 65];
+            for (int i = 0; i < 65; i++) for (int j = 0; j < 65; j++) heights[i, j] = h;
+            data.SetHeights(0, 0, heights);
+            GameObject go = new GameObject("Terrain", typeof(Terrain), typeof(TerrainCollider));
+            go.GetComponent<Terrain>().terrainData = data;
+            go.GetComponent<TerrainCollider>().terrainData = data;
+        }
+
+        public void RunMenu(string path)
+        {
+            foreach (Type t in EditorAssembly.GetTypes())
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    MenuItem item = m.GetCustomAttribute<MenuItem>();
+                    if (item != null && item.menuItem == path)
+                    {
+                        m.Invoke(null, null);
+                        return;
+                    }
+                }
+            throw new ArgumentException("no menu item " + path);
+        }
+
+        public void Select(GameObject go)
+        {
+            Selection.activeGameObject = go;
+            FollowSelection();
+        }
+
+        // the inspector follows the selection: the [CustomEditor] that names a component of the selected object
+        void FollowSelection()
+        {
+            GameObject go = Selection.activeGameObject;
+            if (go == inspected && (Inspector != null || go == null)) return;
+            if (Inspector != null)
+            {
+                Call(Inspector, "OnDisable");
+                Call(Inspector, "OnDestroy");
+                Inspector = null;
+            }
+            inspected = go;
+            if (go == null) return;
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                Type editorType = EditorAssembly.GetTypes().FirstOrDefault(t => t.GetCustomAttributes<CustomEditor>().Any(a => a.inspectedType == c.GetType()));
+                if (editorType == null) continue;
+                Inspector = (Editor)ScriptableObject.CreateInstance(editorType);
+                Inspector.target = c;
+                Call(Inspector, "OnEnable");
+                Inspect();
+                return;
+            }
+        }
+
+        static void Call(object o, string method)
+        {
+            MethodInfo m = o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            try
+            {
+                m?.Invoke(o, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                if (e.InnerException is ExitGUIException) return;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
+        }
+
+        // one inspector pass as the editor runs it: a layout event, then a repaint; open windows draw too
+        public void Inspect()
+        {
+            foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+            {
+                Event.current = new Event(type);
+                if (Inspector != null && inspected != null) Call(Inspector, "OnInspectorGUI");
+                foreach (EditorWindow w in EditorWindow.OpenWindows.ToArray())
+                {
+                    Event.current = new Event(type);
+                    Call(w, "OnGUI");
+                }
+            }
+        }
+
+        void SceneEvent(EventType type, Vector2 pos, bool shift, Vector2 delta)
+        {
+            Event e = new Event(type);
+            e.mousePosition = pos;
+            e.shift = shift;
+            e.delta = delta;
+            e.button = 0;
+            Event.current = e;
+            if (Inspector != null) Call(Inspector, "OnSceneGUI");
+        }
+
+        // scene click x z | scene shift-click x z | scene drag x z x2 z2
+        void Scene(string rest)
+        {
+            string[] p = rest.Split(' ', 2);
+            float[] v = Floats(p[1]);
+            Vector2 pos = new Vector2(v[0], v[1]);
+            bool shift = p[0] == "shift-click";
+            SceneEvent(EventType.Layout, pos, shift, Vector2.zero);
+            SceneEvent(EventType.MouseDown, pos, shift, Vector2.zero);
+            if (p[0] == "drag")
+            {
+                Vector2 to = new Vector2(v[2], v[3]);
+                SceneEvent(EventType.MouseDrag, to, false, to - pos);
+                pos = to;
+            }
+            SceneEvent(EventType.MouseUp, pos, shift, Vector2.zero);
+            FollowSelection();
+        }
+
+        void Key(KeyCode key)
+        {
+            foreach (EventType type in new[] { EventType.KeyDown, EventType.KeyUp })
+            {
+                Event e = new Event(type);
+                e.keyCode = key;
+                Event.current = e;
+                if (Inspector != null) Call(Inspector, "OnSceneGUI");
+            }
+        }
+
+        // the scene as the editor would show it, files written, console log and dialogs
+        public string Report()
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine("Scene:");
+            foreach (GameObject root in SceneRegistry.Roots()) Print(sb, root.transform, 1);
+            sb.AppendLine("Files written:");
+            if (Directory.Exists(Application.dataPath))
+                foreach (string f in Directory.GetFiles(Application.dataPath, "*", SearchOption.AllDirectories).Where(f => File.GetLastWriteTime(f) >= started).OrderBy(f => f))
+                    sb.AppendLine("  " + Path.GetRelativePath(Application.dataPath, f));
+            sb.AppendLine("Console:");
+            foreach (string l in ScriptedInput.Log) sb.AppendLine("  " + l);
+            return sb.ToString();
+        }
+
+        static string V(Vector3 v)
+        {
+            return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z);
+        }
+
+        static void Print(StringBuilder sb, Transform t, int depth)
+        {
+            string pad = new string(' ', depth * 2);
+            sb.Append(pad).Append(t.gameObject.name).Append(" ").Append(V(t.position)).Append(" [");
+            sb.Append(string.Join(", ", t.gameObject.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name)));
+            sb.AppendLine("]");
+            MeshFilter mf = t.gameObject.GetComponent<MeshFilter>();
+            if (mf != null && mf.sharedMesh != null)
+            {
+                Mesh m = mf.sharedMesh;
+                sb.Append(pad).AppendFormat("  mesh: {0} vertices, {1} triangles, bounds {2} - {3}", m.vertices.Length, m.triangles.Length / 3, V(m.bounds.min), V(m.bounds.max)).AppendLine();
+            }
+            Terrain terrain = t.gameObject.GetComponent<Terrain>();
+            if (terrain != null && terrain.terrainData != null)
+            {
+                TerrainData d = terrain.terrainData;
+                float[,] h = d.GetHeights(0, 0, d.heightmapResolution, d.heightmapResolution);
+                float min = h.Cast<float>().Min() * d.size.y, max = h.Cast<float>().Max() * d.size.y;
+                sb.Append(pad).AppendFormat(CultureInfo.InvariantCulture, "  terrain heights: {0:0.###} - {1:0.###}", min, max).AppendLine();
+            }
+            foreach (Transform c in t) Print(sb, c, depth + 1);
+        }
+    }
+}

@@ -1,0 +1,75 @@
+// Stand-in of the Unity editor (UnityEditor): scene-view handles (drawing is a no-op; a handle returns its value, moved by a scripted drag).
+using UnityEngine;
+
+namespace UnityEditor
+{
+    public sealed class Handles
+    {
+        public delegate void DrawCapFunction(int controlID, Vector3 position, Quaternion rotation, float size);
+
+        public static Color color = Color.white;
+
+        public static void BeginGUI() { }
+        public static void EndGUI() { }
+
+        public static void SphereCap(int controlID, Vector3 position, Quaternion rotation, float size) { }
+        public static void RectangleCap(int controlID, Vector3 position, Quaternion rotation, float size) { }
+
+        public static void DrawLine(Vector3 p1, Vector3 p2) { }
+        public static void DrawPolyLine(params Vector3[] points) { }
+        public static void DrawDottedLine(Vector3 p1, Vector3 p2, float screenSpaceSize) { }
+        public static void DrawSolidDisc(Vector3 center, Vector3 normal, float radius) { }
+        public static void DrawSolidRectangleWithOutline(Vector3[] verts, Color faceColor, Color outlineColor) { }
+        public static void DrawSolidRectangleWithOutline(Rect rectangle, Color faceColor, Color outlineColor) { }
+
+        public static Vector3 PositionHandle(Vector3 position, Quaternion rotation) { return Drag(position, Vector3.zero); }
+        public static Quaternion RotationHandle(Quaternion rotation, Vector3 position) { return rotation; }
+        public static Vector3 FreeMoveHandle(Vector3 position, Quaternion rotation, float size, Vector3 snap, DrawCapFunction capFunction)
+        {
+            if (capFunction != null) capFunction(0, position, rotation, size);
+            return Drag(position, Vector3.zero);
+        }
+        public static Vector3 Slider(Vector3 position, Vector3 direction) { return Drag(position, direction); }
+
+        // the host's mouse position is scene x z: a mouse down within pickDistance of a handle makes it the hot control
+        // (the event is used, like the engine); a drag that starts at it moves it by the drag in x z (along direction
+        // for a slider); mouse up releases it
+        const float pickDistance = 2f;
+        static Vector3 Drag(Vector3 position, Vector3 direction)
+        {
+            int id = GUIUtility.GetControlID(FocusType.Passive);
+            Event e = Event.current;
+            if (e == null || e.button != 0) return position;
+            Vector2 p = HandleUtility.WorldToGUIPoint(position);
+            if (e.type == EventType.MouseDown && (e.mousePosition - p).magnitude <= pickDistance)
+            {
+                GUIUtility.hotControl = id;
+                e.Use();
+            }
+            else if (e.type == EventType.MouseDrag && GUIUtility.hotControl != 0 && (e.mousePosition - e.delta - p).magnitude <= pickDistance)
+            {
+                GUIUtility.hotControl = id;
+                Vector3 d = new Vector3(e.delta.x, 0f, e.delta.y);
+                if (direction != Vector3.zero) d = Vector3.Project(d, direction);
+                e.Use();
+                GUI.changed = true;
+                return position + d;
+            }
+            else if (e.type == EventType.MouseUp && GUIUtility.hotControl != 0)
+            {
+                GUIUtility.hotControl = 0;
+                e.Use();
+            }
+            return position;
+        }
+        public static float ScaleSlider(float scale, Vector3 position, Vector3 direction, Quaternion rotation, float size, float snap) { return scale; }
+    }
+
+    public sealed class HandleUtility
+    {
+        // the host passes scene x z as the mouse position: the ray goes straight down from (x, 1000, z)
+        public static Ray GUIPointToWorldRay(Vector2 position) { return new Ray(new Vector3(position.x, 1000f, position.y), Vector3.down); }
+        public static Vector2 WorldToGUIPoint(Vector3 world) { return new Vector2(world.x, world.z); }
+        public static float GetHandleSize(Vector3 position) { return 1f; }
+    }
+}

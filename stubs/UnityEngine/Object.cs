@@ -1,0 +1,220 @@
+// Stand-in of the Unity engine (UnityEngine): Object base, scene registry, attributes and small enums.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    [Flags]
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+
+    public class Object
+    {
+        static int nextId = 1;
+        internal string m_Name = "";
+        internal bool m_Destroyed;
+        int id;
+        // asset file path ("Assets/..." or a Resources file) when this object was loaded from / saved to a file
+        internal string AssetPath;
+        // the prefab asset object this scene object was instantiated from (PrefabUtility.InstantiatePrefab)
+        internal Object PrefabSource;
+
+        public Object() { id = nextId++; }
+
+        public string name
+        {
+            get { if (this is Component c && !ReferenceEquals(c.m_GameObject, null)) return c.m_GameObject.m_Name; return m_Name; }
+            set { if (this is Component c && !ReferenceEquals(c.m_GameObject, null)) c.m_GameObject.m_Name = value; else m_Name = value ?? ""; }
+        }
+        public HideFlags hideFlags { get; set; }
+        public int GetInstanceID() { return id; }
+        public override int GetHashCode() { return id; }
+        public override bool Equals(object other) { return other == null ? !IsAlive(this) : ReferenceEquals(this, other); }
+        public override string ToString() { return IsAlive(this) ? name + " (" + GetType().FullName + ")" : "null"; }
+
+        internal static bool IsAlive(Object o) { return !ReferenceEquals(o, null) && !o.m_Destroyed; }
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = !IsAlive(a), bn = !IsAlive(b);
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return IsAlive(o); }
+
+        // ---- destroy
+        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (!IsAlive(obj)) return;
+            if (obj is GameObject go) go.DestroyTree();
+            else if (obj is Transform t) { if (!ReferenceEquals(t.m_GameObject, null)) t.m_GameObject.DestroyTree(); }
+            else if (obj is Component c)
+            {
+                c.m_Destroyed = true;
+                if (!ReferenceEquals(c.m_GameObject, null)) c.m_GameObject.m_Components.Remove(c);
+            }
+            else obj.m_Destroyed = true;
+        }
+        public static void Destroy(Object obj) { DestroyImmediate(obj); }
+        public static void Destroy(Object obj, float t) { DestroyImmediate(obj); }
+        public static void DontDestroyOnLoad(Object target) { }
+
+        // ---- find
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static T FindObjectOfType<T>(bool includeInactive) where T : Object { return (T)FindObjectOfType(typeof(T), includeInactive); }
+        public static Object FindObjectOfType(Type type) { return FindObjectOfType(type, false); }
+        public static Object FindObjectOfType(Type type, bool includeInactive) { return FindObjectsOfType(type, includeInactive).FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object { return FindObjectsOfType(typeof(T), includeInactive).Cast<T>().ToArray(); }
+        public static Object[] FindObjectsOfType(Type type) { return FindObjectsOfType(type, false); }
+        public static Object[] FindObjectsOfType(Type type, bool includeInactive)
+        {
+            var res = new List<Object>();
+            foreach (GameObject go in SceneRegistry.AllGameObjects())
+            {
+                if (!includeInactive && !go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) res.Add(go);
+                foreach (Component c in go.m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) res.Add(c);
+            }
+            return TypedArray(res, type);
+        }
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindObjectsOfType(typeof(T), true).Cast<T>().ToArray(); }
+        public static Object[] FindObjectsOfTypeAll(Type type) { return FindObjectsOfType(type, true); }
+
+        // ---- instantiate (deep copy of a GameObject tree, or a copy of a plain object)
+        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, true); }
+        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        {
+            Object o = Cloner.Clone(original, null, true);
+            Transform t = TransformOf(o);
+            if (t != null && parent != null) t.SetParent(parent, instantiateInWorldSpace);
+            return o;
+        }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            Object o = Cloner.Clone(original, null, true);
+            Transform t = TransformOf(o);
+            if (t != null) { t.position = position; t.rotation = rotation; }
+            return o;
+        }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            Object o = Instantiate(original, position, rotation);
+            Transform t = TransformOf(o);
+            if (t != null && parent != null) t.SetParent(parent, true);
+            return o;
+        }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
+
+        // like the engine: the array's element type is the requested type, so (T[])FindObjectsOfType(typeof(T)) casts
+        internal static Object[] TypedArray(IList<Object> items, Type type)
+        {
+            if (!typeof(Object).IsAssignableFrom(type)) type = typeof(Object);
+            var a = (Object[])Array.CreateInstance(type, items.Count);
+            for (int i = 0; i < a.Length; i++) a[i] = items[i];
+            return a;
+        }
+        internal static Component[] TypedComponents(IList<Component> items, Type type)
+        {
+            if (!typeof(Component).IsAssignableFrom(type)) type = typeof(Component);
+            var a = (Component[])Array.CreateInstance(type, items.Count);
+            for (int i = 0; i < a.Length; i++) a[i] = items[i];
+            return a;
+        }
+
+        static Transform TransformOf(Object o)
+        {
+            if (o is GameObject g) return g.transform;
+            if (o is Component c) return c.transform;
+            return null;
+        }
+    }
+
+    // the open scene: every live GameObject that is not an asset
+    public static class SceneRegistry
+    {
+        internal static readonly List<GameObject> all = new List<GameObject>();
+        public static IEnumerable<GameObject> AllGameObjects()
+        {
+            all.RemoveAll(g => g.m_Destroyed);
+            return all.ToArray();
+        }
+        public static GameObject[] Roots()
+        {
+            return AllGameObjects().Where(g => g.transform.parent == null).ToArray();
+        }
+        // empties the scene (host / tests)
+        public static void Clear()
+        {
+            foreach (GameObject g in all.ToArray()) g.m_Destroyed = true;
+            all.Clear();
+        }
+    }
+
+    // attributes
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeReference : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteAlways : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class SelectionBase : Attribute { }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
+    }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class HelpURLAttribute : Attribute { public HelpURLAttribute(string url) { } }
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class CreateAssetMenuAttribute : Attribute { public string fileName; public string menuName; public int order; }
+    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+    public class PropertyAttribute : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum Space { World, Self }
+    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+
+}
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get { return "Scene"; } }
+        public string path { get { return ""; } }
+        public bool isDirty { get { return false; } }
+        public bool IsValid() { return true; }
+        public bool isLoaded { get { return true; } }
+        public int rootCount { get { return SceneRegistry.Roots().Length; } }
+        public GameObject[] GetRootGameObjects() { return SceneRegistry.Roots(); }
+        public void GetRootGameObjects(System.Collections.Generic.List<GameObject> list) { list.Clear(); list.AddRange(SceneRegistry.Roots()); }
+    }
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene() { return new Scene(); }
+        public static int sceneCount { get { return 1; } }
+        public static Scene GetSceneAt(int i) { return new Scene(); }
+    }
+}

@@ -1,0 +1,161 @@
+// Stand-in of the Unity engine: the user's input as the host (example/, tests/) scripts it.
+// IMGUI controls and editor dialogs of the stand-in answer from here; the console log and dialogs land in Log.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class ScriptedInput
+    {
+        // labels of queued clicks: a button, toggle or toolbar/popup entry whose label matches takes one
+        public static readonly List<string> Clicks = new List<string>();
+        // field label -> value: a field whose label matches returns it (once)
+        public static readonly Dictionary<string, object> Fields = new Dictionary<string, object>();
+        // answers of the next dialogs, by button index (default: the first button)
+        public static readonly Queue<int> DialogAnswers = new Queue<int>();
+        // file / folder panel answers, in order
+        public static readonly Queue<string> Paths = new Queue<string>();
+        public static readonly List<string> Log = new List<string>();
+        // toolbar tabs picked by index: the next toolbar drawn without a label takes one
+        public static readonly Queue<int> Tabs = new Queue<int>();
+
+        // a label as a script names it: trimmed, without a trailing colon
+        public static string Name(string label) { return label == null ? null : label.Trim().TrimEnd(':').TrimEnd(); }
+
+        public static bool Click(string label)
+        {
+            if (label == null) return false;
+            string n = Name(label);
+            int i = Clicks.FindIndex(c => Name(c) == n);
+            if (i < 0) return false;
+            Clicks.RemoveAt(i);
+            return true;
+        }
+
+        // index of the first entry that a queued click names, or the given index
+        public static int Pick(int selected, IList<string> labels)
+        {
+            if (labels == null) return selected;
+            for (int i = 0; i < labels.Count; i++)
+                if (Click(labels[i])) return i;
+            return selected;
+        }
+
+        public static T Field<T>(string label, T value)
+        {
+            return TakeField(label, out object v) ? (T)Convert(v, typeof(T)) : value;
+        }
+
+        // takes the queued value of a field with this label
+        public static bool TakeField(string label, out object value)
+        {
+            value = null;
+            if (label == null) return false;
+            string n = Name(label);
+            foreach (string k in Fields.Keys)
+                if (Name(k) == n)
+                {
+                    value = Fields[k];
+                    Fields.Remove(k);
+                    return true;
+                }
+            return false;
+        }
+
+        // a queued value converted to the control's type (enums by name or number)
+        public static object Convert(object v, System.Type t)
+        {
+            if (v == null || t.IsInstanceOfType(v)) return v;
+            if (t.IsEnum) return v is string s ? System.Enum.Parse(t, s.Trim(), true) : System.Enum.ToObject(t, System.Convert.ToInt64(v));
+            if (v is string text && (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Color)))
+            {
+                // "x, y[, z[, a]]"
+                string[] p = text.Split(new[] { ',', ' ', ';' }, System.StringSplitOptions.RemoveEmptyEntries);
+                float[] f = new float[4];
+                for (int i = 0; i < p.Length && i < 4; i++) f[i] = float.Parse(p[i], System.Globalization.CultureInfo.InvariantCulture);
+                if (t == typeof(Vector2)) return new Vector2(f[0], f[1]);
+                if (t == typeof(Vector3)) return new Vector3(f[0], f[1], f[2]);
+                return new Color(f[0], f[1], f[2], p.Length > 3 ? f[3] : 1f);
+            }
+            return System.Convert.ChangeType(v, t, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        // IMGUI helpers: a click / changed value also sets GUI.changed; a disabled control (GUI.enabled false) takes no input
+        public static bool Button(string label)
+        {
+            if (!GUI.enabled || !Click(label)) return false;
+            GUI.changed = true;
+            return true;
+        }
+
+        public static bool Button(GUIContent content) { return content != null && Button(content.label); }
+
+        public static T Value<T>(string label, T value)
+        {
+            if (!GUI.enabled) return value;
+            T v = Field(label, value);
+            if (!Equals(v, value)) GUI.changed = true;
+            return v;
+        }
+
+        // a toggle flips on a click of its label, or takes a queued value
+        public static bool Toggle(string label, bool value)
+        {
+            if (!GUI.enabled) return value;
+            bool v = Click(label) ? !value : Field(label, value);
+            if (v != value) GUI.changed = true;
+            return v;
+        }
+
+        // a popup / toolbar: a queued click of an entry, or a queued field value (entry text or index) under its label
+        public static int Choose(string label, int selected, IList<string> options)
+        {
+            if (!GUI.enabled) return selected;
+            int i = Pick(selected, options);
+            if (i == selected && TakeField(label, out object v))
+            {
+                i = -1;
+                if (v is string s && options != null)
+                    for (int k = 0; k < options.Count && i < 0; k++)
+                        if (options[k] != null && options[k].Trim() == s.Trim()) i = k;
+                if (i < 0) i = System.Convert.ToInt32(v, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            if (i != selected) GUI.changed = true;
+            return i;
+        }
+
+        // a toolbar: the next queued tab index, else a queued click of an entry
+        public static int Toolbar(int selected, IList<string> options)
+        {
+            if (!GUI.enabled) return selected;
+            int i = Tabs.Count > 0 ? Tabs.Dequeue() : Pick(selected, options);
+            if (i != selected) GUI.changed = true;
+            return i;
+        }
+
+        public static string[] Labels(GUIContent[] contents)
+        {
+            if (contents == null) return null;
+            string[] r = new string[contents.Length];
+            for (int i = 0; i < r.Length; i++) r[i] = contents[i] != null ? contents[i].label : "";
+            return r;
+        }
+
+        public static string[] Labels(Texture[] images)
+        {
+            if (images == null) return null;
+            string[] r = new string[images.Length];
+            for (int i = 0; i < r.Length; i++) r[i] = images[i] != null ? images[i].name : "";
+            return r;
+        }
+
+        public static int Answer()
+        {
+            return DialogAnswers.Count > 0 ? DialogAnswers.Dequeue() : 0;
+        }
+
+        public static void Reset()
+        {
+            Clicks.Clear(); Fields.Clear(); DialogAnswers.Clear(); Paths.Clear(); Log.Clear(); Tabs.Clear();
+        }
+    }
+}

@@ -1,0 +1,38 @@
+// Stand-in of the Unity engine (UnityEngine): WWW for file:// urls, and coroutine yield instructions.
+using System;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class YieldInstruction { }
+    public sealed class WaitForSeconds : YieldInstruction { public WaitForSeconds(float seconds) { } }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public class CustomYieldInstruction { public virtual bool keepWaiting { get { return false; } } }
+
+    // reads local files only ("file://" urls); other urls give an error
+    public class WWW : IDisposable
+    {
+        byte[] m_Bytes;
+        public WWW(string url)
+        {
+            this.url = url;
+            string p = url ?? "";
+            if (p.StartsWith("file://")) p = p.Substring(7).Trim();
+            else { error = "network access is not available"; m_Bytes = new byte[0]; return; }
+            if (File.Exists(p)) m_Bytes = File.ReadAllBytes(p);
+            else { error = "file not found: " + p; m_Bytes = new byte[0]; }
+        }
+        public string url { get; private set; }
+        public string error { get; private set; }
+        public bool isDone { get { return true; } }
+        public float progress { get { return 1f; } }
+        public byte[] bytes { get { return m_Bytes; } }
+        public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
+        public Texture2D texture { get { var t = new Texture2D(2, 2); if (m_Bytes.Length > 0) t.LoadImage(m_Bytes); return t; } }
+        public void LoadImageIntoTexture(Texture2D tex) { if (tex != null && m_Bytes.Length > 0) tex.LoadImage(m_Bytes); }
+        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
+        public void Dispose() { }
+    }
+}

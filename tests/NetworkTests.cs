@@ -1,0 +1,77 @@
+using System.Linq;
+using EasyRoads3Dv3;
+using EasyRoads3Dv3Editor;
+using Example;
+using UnityEditor;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    // J1 New road network, J2 network inspector
+    public class NetworkTests
+    {
+        const string Menu = "GameObject/3D Object/EasyRoads3D/New Road Network";
+
+        // a host on an empty project folder
+        public static Host NewHost()
+        {
+            Application.dataPath = System.IO.Directory.CreateTempSubdirectory("roads").FullName;
+            return new Host();
+        }
+
+        [Fact]
+        public void NewRoadNetworkMenuCreatesTheNetworkAndSelectsIt()
+        {
+            Host host = NewHost();
+            host.RunMenu(Menu);
+            GameObject network = Selection.activeGameObject;
+            Assert.Equal("Road Network", network.name);
+            Assert.NotNull(network.GetComponent<ERModularBase>());
+            Assert.NotNull(network.transform.Find("Road Objects"));
+            Assert.NotNull(network.transform.Find("Connection Objects"));
+        }
+
+        [Fact]
+        public void ASecondNetworkIsRefused()
+        {
+            Host host = NewHost();
+            host.RunMenu(Menu);
+            host.RunMenu(Menu);
+            Assert.Single(Object.FindObjectsOfType<ERModularBase>());
+        }
+
+        [Fact]
+        public void WithoutTheNetworkResourceAnErrorDialogShows()
+        {
+            Host host = NewHost();
+            string[] roots = Resources.Root.ToArray();
+            Resources.Root.Clear();
+            try
+            {
+                host.RunMenu(Menu);
+            }
+            finally
+            {
+                Resources.Root.AddRange(roots);
+            }
+            Assert.Empty(Object.FindObjectsOfType<ERModularBase>());
+            Assert.Contains(ScriptedInput.Log, l => l.StartsWith("DIALOG: EasyRoads3Dv3 Error: The road network prefab does not exist."));
+        }
+
+        [Fact]
+        public void NetworkInspectorRunsEveryTab()
+        {
+            Host host = NewHost();
+            host.Run(new[] { "terrain 100 100 0", "menu " + Menu, "select Road Network" });
+            OCODQODCOO inspector = Assert.IsType<OCODQODCOO>(host.Inspector);
+            foreach (int tab in new[] { 1, 2, 3, 4, 5, 6, 0 })
+            {
+                host.Step("tab " + tab);
+                Assert.Equal(tab, inspector.scr.toolbarInt);
+            }
+        }
+    }
+}
