@@ -74,21 +74,22 @@ namespace EasyRoads3Dv3
                 Vector3 dir = new Vector3(c.x, 0, c.z).normalized;
                 Vector3 perp = new Vector3(dir.z, 0, -dir.x);
                 float hw = HalfWidth(el);
-                Vector3 right = c + perp * hw;
-                Vector3 left = c - perp * hw;
+                // left / right as seen from a road coming in to the connection
+                Vector3 left = c + perp * hw;
+                Vector3 right = c - perp * hw;
                 el.leftIndentV3 = left;
                 el.rightIndentV3 = right;
                 if (el.alignmentHandleVec == Vector3.zero) el.alignmentHandleVec = c + dir * 2f;
-                // clockwise seen from above: left edge first
-                outline.Add(left);
+                // clockwise seen from above: right edge first
                 outline.Add(right);
+                outline.Add(left);
                 startConnectionV3.Add(new List<Vector3> { right });
                 endConnectionV3.Add(new List<Vector3> { left });
                 leftConnectionV3.Add(new List<Vector3> { left });
                 rightConnectionV3.Add(new List<Vector3> { right });
             }
 
-            // sidewalk control points: between the right edge of one connection and the left edge of the next
+            // sidewalk control points: between the left edge of one connection and the right edge of the next (clockwise)
             int n = order.Count;
             bool[] oldStatus = sidewalkControlStatus;
             sidewalkControlPoints = new Vector3[n];
@@ -106,8 +107,8 @@ namespace EasyRoads3Dv3
             {
                 if (corner.crossingElementLeftIndex < 0 || corner.crossingElementLeftIndex >= pr.crossingElements.Count) continue;
                 if (corner.crossingElementRightIndex < 0 || corner.crossingElementRightIndex >= pr.crossingElements.Count) continue;
-                Vector3 a = pr.crossingElements[corner.crossingElementLeftIndex].rightIndentV3;
-                Vector3 b = pr.crossingElements[corner.crossingElementRightIndex].leftIndentV3;
+                Vector3 a = pr.crossingElements[corner.crossingElementLeftIndex].leftIndentV3;
+                Vector3 b = pr.crossingElements[corner.crossingElementRightIndex].rightIndentV3;
                 corner.leftHandleV3 = a;
                 corner.rightHandleV3 = b;
                 corner.centerHandleV3 = Vector3.Lerp(a, b, 0.5f);

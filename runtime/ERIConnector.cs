@@ -156,6 +156,11 @@ namespace EasyRoads3Dv3
             el.centerPoint = p;
             el.tmpCenterPoint = p;
             el.roadShapeVecs = new List<Vector2> { new Vector2(-width * 0.5f, 0), new Vector2(width * 0.5f, 0) };
+            // left / right as seen from a road coming in to the connection
+            Vector3 d = new Vector3(p.x, 0, p.z).normalized;
+            Vector3 perp = new Vector3(d.z, 0, -d.x);
+            el.leftIndentV3 = p + perp * width * 0.5f;
+            el.rightIndentV3 = p - perp * width * 0.5f;
             if (id != 0) el.roadType = id;
             if (mat != null) el.roadMaterial = mat;
         }

@@ -196,8 +196,9 @@ namespace EasyRoads3Dv3
                     el.roadMaterial = c.roadMaterial;
                     el.roadShapeVecs = new List<Vector2> { new Vector2(-c.roadWidth * 0.5f, 0), new Vector2(c.roadWidth * 0.5f, 0) };
                     Vector3 perp = new Vector3(d.z, 0, -d.x);
-                    el.leftIndentV3 = end - perp * c.roadWidth * 0.5f;
-                    el.rightIndentV3 = end + perp * c.roadWidth * 0.5f;
+                    // left / right as seen from a road coming in to the connection
+                    el.leftIndentV3 = end + perp * c.roadWidth * 0.5f;
+                    el.rightIndentV3 = end - perp * c.roadWidth * 0.5f;
                     QDOQDSQOOQDDD corner = pr.sidewalkControlElements[i];
                     corner.crossingElementLeftIndex = i;
                     corner.crossingElementRightIndex = (i + 1) % connections.Count;
@@ -207,10 +208,10 @@ namespace EasyRoads3Dv3
                     corner.rightHandleV3 = el.rightIndentV3;
                     c.leftIndentvecs = new List<Vector3> { el.leftIndentV3 };
                     c.rightIndentvecs = new List<Vector3> { el.rightIndentV3 };
-                    c.leftSidewalkSourceVecs = new List<Vector3> { el.leftIndentV3 - perp * corner.sidewalkWidth1 };
-                    c.rightSidewalkSourceVecs = new List<Vector3> { el.rightIndentV3 + perp * corner.sidewalkWidth1 };
-                    c.leftSurroundingvecs = new List<Vector3> { el.leftIndentV3 - perp * 2f };
-                    c.rightSurroundingvecs = new List<Vector3> { el.rightIndentV3 + perp * 2f };
+                    c.leftSidewalkSourceVecs = new List<Vector3> { el.leftIndentV3 + perp * corner.sidewalkWidth1 };
+                    c.rightSidewalkSourceVecs = new List<Vector3> { el.rightIndentV3 - perp * corner.sidewalkWidth1 };
+                    c.leftSurroundingvecs = new List<Vector3> { el.leftIndentV3 + perp * 2f };
+                    c.rightSurroundingvecs = new List<Vector3> { el.rightIndentV3 - perp * 2f };
                     c.innerRoundaboutPoints = new List<Vector3> { d * InnerRadius };
                     c.rightSidewalkV3 = new List<List<Vector3>> { new List<Vector3>(c.rightSidewalkSourceVecs) };
                 }

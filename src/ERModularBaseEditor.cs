@@ -2443,7 +2443,7 @@ namespace EasyRoads3Dv3Editor
                         EditorUtility.DisplayProgressBar("Restore Terrain...", "...", 0);
                         scr.RestoreTerrainData(true);
                         m_terrainDone.boolValue = false;
-                        prefabedit.boolValue = false;
+                        m_isInBuildMode.boolValue = false;
                         EditorUtility.ClearProgressBar();
                     }
 

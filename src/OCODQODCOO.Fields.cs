@@ -12,7 +12,6 @@ namespace EasyRoads3Dv3Editor
         public SerializedProperty eh, ei, ej, ek, em, en, BBAAA, CBAA0, eo, ep, eq, er, es, et, eu, ev, ew, ex, BCAAA, CCAA0, ey, ez, fa, fb, fc, fd, fe, ff, fg, fh, BDAAA, CDAA0, fi, fj, fk, fl, fm, fn;
         public SerializedProperty fo, fp, fq, fr, BEAAA, CEAA0, fs, ft, fu, fv, fw, fx, fy, fz;
 
-        private SerializedProperty prefabedit;
         private bool updateFlag = false;
         private float updateTime = 0f;
         private Material tmpRoadMat2 = null;

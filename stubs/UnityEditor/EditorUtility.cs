@@ -164,7 +164,7 @@ namespace UnityEditor
 
         public static double timeSinceStartup { get { return sw.Elapsed.TotalSeconds; } }
         // path of the open scene ("" = untitled); settable by the host
-        public static string currentScene { get; set; } = "";
+        public static string currentScene { get { return SceneRegistry.Path; } set { SceneRegistry.Path = value ?? ""; } }
         public static bool isPlaying { get { return Application.isPlaying; } set { Application.isPlaying = value; } }
         public static bool isPlayingOrWillChangePlaymode { get { return Application.isPlaying; } }
         public static bool isPaused { get; set; }

@@ -30,23 +30,27 @@ namespace UnityEditor
             return Drag(position, Vector3.zero);
         }
         public static Vector3 Slider(Vector3 position, Vector3 direction) { return Drag(position, direction); }
+        public static float ScaleSlider(float scale, Vector3 position, Vector3 direction, Quaternion rotation, float size, float snap) { return scale; }
 
         // the host's mouse position is scene x z: a mouse down within pickDistance of a handle makes it the hot control
         // (the event is used, like the engine); a drag that starts at it moves it by the drag in x z (along direction
         // for a slider); mouse up releases it
         const float pickDistance = 2f;
+        static Event s_GrabEvent;
         static Vector3 Drag(Vector3 position, Vector3 direction)
         {
             int id = GUIUtility.GetControlID(FocusType.Passive);
             Event e = Event.current;
             if (e == null || e.button != 0) return position;
             Vector2 p = HandleUtility.WorldToGUIPoint(position);
+            if (e.type == EventType.MouseDown && !ReferenceEquals(s_GrabEvent, e)) s_GrabEvent = null;
             if (e.type == EventType.MouseDown && (e.mousePosition - p).magnitude <= pickDistance)
             {
+                s_GrabEvent = e;
                 GUIUtility.hotControl = id;
                 e.Use();
             }
-            else if (e.type == EventType.MouseDrag && GUIUtility.hotControl != 0 && (e.mousePosition - e.delta - p).magnitude <= pickDistance)
+            else if (e.type == EventType.MouseDrag && s_GrabEvent != null && (e.mousePosition - e.delta - p).magnitude <= pickDistance)
             {
                 GUIUtility.hotControl = id;
                 Vector3 d = new Vector3(e.delta.x, 0f, e.delta.y);
@@ -55,14 +59,14 @@ namespace UnityEditor
                 GUI.changed = true;
                 return position + d;
             }
-            else if (e.type == EventType.MouseUp && GUIUtility.hotControl != 0)
+            else if (e.type == EventType.MouseUp && s_GrabEvent != null)
             {
+                s_GrabEvent = null;
                 GUIUtility.hotControl = 0;
                 e.Use();
             }
             return position;
         }
-        public static float ScaleSlider(float scale, Vector3 position, Vector3 direction, Quaternion rotation, float size, float snap) { return scale; }
     }
 
     public sealed class HandleUtility

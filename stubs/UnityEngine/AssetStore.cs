@@ -33,8 +33,20 @@ namespace UnityEngine
         {
             if (p == null) return null;
             p = p.Replace('\\', '/');
-            if (p == "Assets" || p.StartsWith("Assets/")) return Application.dataPath + p.Substring(6);
-            return p;
+            if (!(p == "Assets" || p.StartsWith("Assets/"))) return p;
+            string file = Application.dataPath + p.Substring(6);
+            // a package's ".../Resources/<x>" that the project lacks: the Resources folders (project first, then Root)
+            int r = p.LastIndexOf("/Resources/", StringComparison.Ordinal);
+            if (r >= 0 && !File.Exists(file) && !Directory.Exists(file))
+            {
+                string rel = p.Substring(r + 11);
+                foreach (string root in new[] { Resources.ProjectFolder }.Concat(Resources.Root))
+                {
+                    string f = Path.Combine(root, rel);
+                    if (File.Exists(f) || Directory.Exists(f)) return f;
+                }
+            }
+            return file;
         }
         static readonly string[] imageExt = { ".png", ".jpg", ".jpeg", ".tga", ".psd", ".tif", ".bmp", ".exr" };
         static readonly string[] textExt = { ".txt", ".json", ".xml", ".csv", ".bytes", ".html", ".htm", ".yaml", ".md", ".kml", ".osm" };
@@ -59,6 +71,8 @@ namespace UnityEngine
         public static Object Cached(string file) { loaded.TryGetValue(Key(file), out Object o); return o ? o : null; }
         public static void SetCached(string file, Object o) { if (o == null) loaded.Remove(Key(file)); else loaded[Key(file)] = o; }
         public static void Forget(string file) { loaded.Remove(Key(file)); }
+        // drops every loaded asset object (host / tests: the next load reads the files again)
+        public static void ClearCache() { loaded.Clear(); }
 
         static Object Read(string file)
         {

@@ -140,6 +140,8 @@ namespace UnityEngine
     public static class SceneRegistry
     {
         internal static readonly List<GameObject> all = new List<GameObject>();
+        // path of the open scene file (a saved scene; "" = untitled)
+        public static string Path = "Assets/Scene.unity";
         public static IEnumerable<GameObject> AllGameObjects()
         {
             all.RemoveAll(g => g.m_Destroyed);
@@ -202,8 +204,8 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public string name { get { return "Scene"; } }
-        public string path { get { return ""; } }
+        public string name { get { return System.IO.Path.GetFileNameWithoutExtension(SceneRegistry.Path); } }
+        public string path { get { return SceneRegistry.Path; } }
         public bool isDirty { get { return false; } }
         public bool IsValid() { return true; }
         public bool isLoaded { get { return true; } }
