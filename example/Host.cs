@@ -44,7 +44,10 @@ namespace Example
             switch (verb)
             {
                 case "terrain": MakeTerrain(Floats(rest)); break;
+                case "object": MakeObject(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries)); break;
+                case "prefab": PrefabUtility.CreatePrefab(rest.Substring(rest.IndexOf(' ') + 1).Trim(), Find(rest.Split(' ')[0])); break;
                 case "menu": RunMenu(rest); break;
+                case "move": Move(rest); break;
                 case "select": Select(rest == "none" ? null : Find(rest)); break;
                 case "click": ScriptedInput.Clicks.Add(rest); Inspect(); break;
                 case "tab": ScriptedInput.Tabs.Enqueue(int.Parse(rest)); Inspect(); break;
@@ -54,13 +57,23 @@ namespace Example
                     Inspect();
                     break;
                 case "answer": ScriptedInput.DialogAnswers.Enqueue(int.Parse(rest)); break;
-                case "path": ScriptedInput.Paths.Enqueue(rest); break;
+                case "path": ScriptedInput.Paths.Enqueue(Existing(rest)); break;
                 case "gui": Inspect(); break;
                 case "scene": Scene(rest); break;
-                case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), rest)); break;
+                case "window": Window(Floats(rest.Substring(rest.IndexOf(' ') + 1))); break;
+                case "key": Key(rest); break;
                 default: throw new ArgumentException("unknown step: " + line);
             }
             FollowSelection();
+        }
+
+        // a relative path that exists above the current or the program's folder (example/data/...), else as given
+        static string Existing(string path)
+        {
+            foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+                for (DirectoryInfo d = new DirectoryInfo(start); d != null && !Path.IsPathRooted(path); d = d.Parent)
+                    if (File.Exists(Path.Combine(d.FullName, path))) return Path.Combine(d.FullName, path);
+            return path;
         }
 
         static float[] Floats(string s)
@@ -89,6 +102,30 @@ namespace Example
             GameObject go = new GameObject("Terrain", typeof(Terrain), typeof(TerrainCollider));
             go.GetComponent<Terrain>().terrainData = data;
             go.GetComponent<TerrainCollider>().terrainData = data;
+        }
+
+        // object NAME COMPONENT...: a GameObject with those components; a MeshFilter gets a quad (x 0..4, z 0..8) saved as Assets/NAME.asset
+        void MakeObject(string[] p)
+        {
+            Assembly[] assemblies = { typeof(GameObject).Assembly, typeof(EasyRoads3Dv3.ERModularBase).Assembly };
+            GameObject go = new GameObject(p[0], p.Skip(1).Select(n => assemblies.SelectMany(a => a.GetTypes()).First(t => t.Name == n)).ToArray());
+            MeshFilter mf = go.GetComponent<MeshFilter>();
+            if (mf == null) return;
+            Mesh mesh = new Mesh();
+            mesh.vertices = new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(0, 0, 8), new Vector3(4, 0, 8) };
+            mesh.triangles = new[] { 0, 2, 1, 2, 3, 1 };
+            mesh.RecalculateNormals();
+            mesh.RecalculateBounds();
+            AssetDatabase.CreateAsset(mesh, "Assets/" + p[0] + ".asset");
+            mf.sharedMesh = mesh;
+        }
+
+        // move NAME X Y Z: the move tool puts the object at world x y z
+        void Move(string rest)
+        {
+            int sp = rest.LastIndexOf(' '), sp2 = rest.LastIndexOf(' ', sp - 1), sp3 = rest.LastIndexOf(' ', sp2 - 1);
+            float[] v = Floats(rest.Substring(sp3 + 1));
+            Find(rest.Substring(0, sp3)).transform.position = new Vector3(v[0], v[1], v[2]);
         }
 
         public void RunMenu(string path)
@@ -191,17 +228,38 @@ namespace Example
                 Vector2 to = new Vector2(v[2], v[3]);
                 SceneEvent(EventType.MouseDrag, to, false, to - pos);
                 pos = to;
+                // the editor lays the scene out again before the mouse up
+                SceneEvent(EventType.Layout, pos, false, Vector2.zero);
             }
             SceneEvent(EventType.MouseUp, pos, shift, Vector2.zero);
             FollowSelection();
         }
 
-        void Key(KeyCode key)
+        // window drag X Y X2 Y2: a mouse drag in the open editor windows, at their view's pixel x y
+        void Window(float[] v)
         {
+            Vector2 from = new Vector2(v[0], v[1]), to = new Vector2(v[2], v[3]);
+            foreach ((EventType type, Vector2 pos) in new[] { (EventType.MouseDown, from), (EventType.MouseDrag, to), (EventType.MouseUp, to) })
+                foreach (EditorWindow w in EditorWindow.OpenWindows.ToArray())
+                {
+                    Event.current = new Event(type) { mousePosition = pos, delta = type == EventType.MouseDrag ? to - from : Vector2.zero };
+                    Call(w, "OnGUI");
+                }
+        }
+
+        // key [shift-]KEYCODE [x z]: with the mouse at scene x z
+        void Key(string rest)
+        {
+            string[] p = rest.Split(' ', 2);
+            bool shift = p[0].StartsWith("shift-");
+            KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), shift ? p[0].Substring(6) : p[0]);
+            float[] v = p.Length > 1 ? Floats(p[1]) : new float[2];
             foreach (EventType type in new[] { EventType.KeyDown, EventType.KeyUp })
             {
                 Event e = new Event(type);
                 e.keyCode = key;
+                e.shift = shift;
+                e.mousePosition = new Vector2(v[0], v[1]);
                 Event.current = e;
                 if (Inspector != null) Call(Inspector, "OnSceneGUI");
             }

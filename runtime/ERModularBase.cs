@@ -442,8 +442,7 @@ namespace EasyRoads3Dv3
             {
                 Terrain terrain = erTerrain.gameObject.GetComponent<Terrain>();
                 if (terrain == null) continue;
-                if (restore) QDQDOOQQOOQDD.OCQODDDQCD(erTerrain, terrain);
-                else QDQDOOQQOOQDD.OQOCOCOCOC(erTerrain, terrain, 0f);
+                QDQDOOQQOOQDD.RestoreHeights(erTerrain, terrain, restore);
             }
             terrainDone = false;
             isInBuildMode = false;

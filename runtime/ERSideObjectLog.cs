@@ -7,7 +7,7 @@ namespace EasyRoads3Dv3
     {
         public int updateInt;
         public List<SideObjectLog> QOQDQOOQDDQOOQ = new List<SideObjectLog>();
-        public List<SideObjectLog> soHolders = new List<SideObjectLog>();
+        public List<SideObjectLog> soHolders { get { return QOQDQOOQDDQOOQ; } set { QOQDQOOQDDQOOQ = value; } }
         public List<QDQDOOQQDQODD> roadPresets = new List<QDQDOOQQDQODD>();
         public List<ERTexture> textureData = new List<ERTexture>();
         public List<SidewalkPresetClass> crossingCornerPresets = new List<SidewalkPresetClass>();

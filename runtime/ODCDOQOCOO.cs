@@ -109,7 +109,7 @@ namespace EasyRoads3Dv3
         }
 
         // Aligns the selected markers between the first and the last selected one:
-        // mode 0 on the straight line (XYZ), 1 on the line in XZ keeping their heights, 2 heights spread evenly.
+        // mode 0 on the straight line (XYZ), 1 on the line in XZ snapped to the terrain, 2 heights spread evenly.
         public static void AlignMarkers(List<SelectedObject> selectedObjects, int mode)
         {
             List<ERMarkerExt> ms = new List<ERMarkerExt>();
@@ -142,7 +142,10 @@ namespace EasyRoads3Dv3
                 else if (mode == 1)
                 {
                     Vector3 q = OOOCQCQDDO.ODOOQOQOQQ(new Vector3(a.x, 0f, a.z), new Vector3(b.x, 0f, b.z), new Vector3(p.x, 0f, p.z));
-                    ms[i].position = new Vector3(q.x, p.y, q.z);
+                    // snapped to the terrain surface below the aligned position
+                    Terrain t = Terrain.activeTerrain;
+                    float y = t != null ? t.SampleHeight(q) + t.transform.position.y : p.y;
+                    ms[i].position = new Vector3(q.x, y, q.z);
                 }
                 else
                 {

@@ -95,7 +95,8 @@ namespace EasyRoads3Dv3
         {
             if (road == null || marker <= 0 || marker >= road.markersExt.Count - 1) return null;
             GameObject copy = (GameObject)Object.Instantiate(road.gameObject);
-            copy.name = road.gameObject.name;
+            // the new part is a road of its own, with a name of its own
+            copy.name = road.baseScript != null ? road.baseScript.GetNewRoadName(road.roadType) : road.gameObject.name;
             if (road.transform.parent != null) copy.transform.SetParent(road.transform.parent, true);
             ERModularRoad newRoad = copy.GetComponent<ERModularRoad>();
             // side object instances are rebuilt, not copied

@@ -165,8 +165,9 @@ namespace EasyRoads3Dv3
                 float start = d.startOffsetActive ? d.startOffset : 0f;
                 float end = length - (d.endOffsetActive ? d.endOffset : 0f);
                 if (end <= start) continue;
-                float side = d.sidewaysDistance + entry.xPosition;
-                float up = entry.yPosition + so.yPosition;
+                // the road's own x / y position once changed on the road, else the side object's
+                float side = d.sidewaysDistance + (entry.xPosChange ? entry.xPosition : so.xPosition);
+                float up = entry.yPosChange ? entry.yPosition : so.yPosition;
                 if (so.objectType == SideObject.objTypes.UnityGameObject)
                 {
                     float step = Mathf.Max(0.1f, so.m_distance);
@@ -181,6 +182,10 @@ namespace EasyRoads3Dv3
                         go.transform.position = pos;
                         go.transform.rotation = Quaternion.Euler(OQDDDDQCCO.GetEulerAngles(new Vector3(dir.x, 0f, dir.z))) * Quaternion.Euler(0f, so.yRotation, 0f);
                         if (so.scale != 1f) go.transform.localScale = go.transform.localScale * so.scale;
+                        ERPrefabInstance pi = go.AddComponent<ERPrefabInstance>();
+                        pi.roadScript = road;
+                        pi.so = so;
+                        pi.soData = entry;
                         inst.childs.Add(go);
                     }
                 }
@@ -217,6 +222,12 @@ namespace EasyRoads3Dv3
                         }
                     }
                 }
+            }
+            // combined copies: one mesh on the side object itself
+            if (so.combine && so.objectType == SideObject.objTypes.UnityGameObject)
+            {
+                ERMeshCombineUtility.CombineMesh(holder, null, null, false);
+                inst.combined = holder.GetComponent<MeshFilter>() != null;
             }
             if (verts.Count > 0)
             {

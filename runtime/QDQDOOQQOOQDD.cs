@@ -17,6 +17,9 @@ namespace EasyRoads3Dv3
 
         // heights of each terrain before the roads were applied
         static Dictionary<TerrainData, float[,]> OQCDQQOCQC = new Dictionary<TerrainData, float[,]>();
+        // per terrain cell of the last build: blend weight (0 under the road and indent, 1 at the end of the surrounding,
+        // MaxValue outside) and the road's target height
+        static Dictionary<TerrainData, float[][,]> shaping = new Dictionary<TerrainData, float[][,]>();
 
         // Area (x z bounds) covered by the network's roads, widened by their indent and surrounding.
         public static void OQDCDQOOCO(ERModularBase scr, ref float minX, ref float minZ, ref float maxX, ref float maxZ, float alphaScale)
@@ -102,51 +105,60 @@ namespace EasyRoads3Dv3
             }
 
             for (int z = 0; z < res; z++)
-            {
                 for (int x = 0; x < res; x++)
-                {
-                    if (best[z, x] == float.MaxValue)
-                    {
-                        heights[z, x] = org[z, x];
-                        continue;
-                    }
-                    float target = Mathf.Clamp01((roadY[z, x] - 0.05f - tp.y) / size.y);
-                    float w = best[z, x];
-                    w = w * w * (3f - 2f * w);
-                    heights[z, x] = Mathf.Lerp(target, org[z, x], w);
-                }
-            }
-            td.SetHeights(0, 0, heights);
+                    if (best[z, x] != float.MaxValue) roadY[z, x] = Mathf.Clamp01((roadY[z, x] - 0.05f - tp.y) / size.y);
+            shaping[td] = new[] { best, roadY };
+            Shape(td, heights, 0.5f, false);
             middleMan.heightmapFlag = true;
         }
 
-        // Restores the heights stored by OQDQOOODOO.
+        // heights of the last build: target height under the road and indent, blended to the original height over the
+        // surrounding; preserve (0..1) keeps more of the original contours there (0.5: smooth blend); onlyFlat: only
+        // the cells under the road and indent
+        static void Shape(TerrainData td, float[,] heights, float preserve, bool onlyFlat)
+        {
+            if (!shaping.TryGetValue(td, out float[][,] s) || !OQCDQQOCQC.TryGetValue(td, out float[,] org)) return;
+            float[,] best = s[0], target = s[1];
+            for (int z = 0; z < heights.GetLength(0); z++)
+            {
+                for (int x = 0; x < heights.GetLength(1); x++)
+                {
+                    float w = best[z, x];
+                    if (w == float.MaxValue) { if (!onlyFlat) heights[z, x] = org[z, x]; continue; }
+                    if (w > 0f && onlyFlat) continue;
+                    w = w * w * (3f - 2f * w);
+                    if (w > 0f) w = (float)System.Math.Pow(w, 2f * (1f - preserve));
+                    heights[z, x] = Mathf.Lerp(target[z, x], org[z, x], w);
+                }
+            }
+            td.SetHeights(0, 0, heights);
+        }
+
+        // Reapplies the road heights of the last build under the roads and their indent (after smoothing).
         public static void OCQODDDQCD(ERTerrain middleMan, Terrain terrain)
         {
             TerrainData td = terrain.terrainData;
-            if (td == null || !OQCDQQOCQC.ContainsKey(td)) return;
-            td.SetHeights(0, 0, (float[,])OQCDQQOCQC[td].Clone());
-            OQCDQQOCQC.Remove(td);
-            middleMan.heightmapFlag = false;
+            if (td == null) return;
+            Shape(td, td.GetHeights(0, 0, td.heightmapWidth, td.heightmapWidth), 0.5f, true);
         }
 
-        // Keeps the shaped terrain: the current heights become the stored originals. Cells that differ from the
-        // stored height by less than value are left as stored.
+        // Preserve Terrain Contours: shapes the surrounding again with value (0..1) of the original contours.
         public static void OQOCOCOCOC(ERTerrain middleMan, Terrain terrain, float value)
         {
             TerrainData td = terrain.terrainData;
             if (td == null) return;
-            int res = td.heightmapWidth;
-            float[,] cur = td.GetHeights(0, 0, res, res);
-            if (OQCDQQOCQC.ContainsKey(td))
-            {
-                float[,] org = OQCDQQOCQC[td];
-                float tol = td.size.y > 0f ? value / td.size.y : 0f;
-                for (int z = 0; z < res; z++)
-                    for (int x = 0; x < res; x++)
-                        if (Mathf.Abs(cur[z, x] - org[z, x]) >= tol) org[z, x] = cur[z, x];
-            }
-            else OQCDQQOCQC[td] = cur;
+            Shape(td, td.GetHeights(0, 0, td.heightmapWidth, td.heightmapWidth), value, false);
+        }
+
+        // Back to edit mode: restore the heights from before the build, or keep the shaped terrain; the backup is dropped.
+        public static void RestoreHeights(ERTerrain middleMan, Terrain terrain, bool restore)
+        {
+            TerrainData td = terrain.terrainData;
+            if (td == null || !OQCDQQOCQC.ContainsKey(td)) return;
+            if (restore) td.SetHeights(0, 0, (float[,])OQCDQQOCQC[td].Clone());
+            OQCDQQOCQC.Remove(td);
+            shaping.Remove(td);
+            middleMan.heightmapFlag = false;
         }
 
         // Restores the detail layers of the terrain from folder + "detailData.backup"

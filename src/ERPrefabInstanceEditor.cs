@@ -67,27 +67,27 @@ public class ERPrefabInstanceEditor : Editor
 			float newDist = 0;
 			Vector3 v = Vector3.zero;
 			
-			for (int i=0; i<scr.roadScript.insertSplinePoints.Count; i++)
+			for (int i=0; i<scr.roadScript.splinePoints.Count; i++)
 			{
-				newDist = Vector3.Distance(scr.roadScript.insertSplinePoints[i], currentPos);
+				newDist = Vector3.Distance(scr.roadScript.splinePoints[i], currentPos);
 				if (newDist < distance)
 				{
 					closestInt = i;
 					distance = newDist;
-					closestPoint = scr.roadScript.insertSplinePoints[i];
+					closestPoint = scr.roadScript.splinePoints[i];
 				}
 			}
 			
-			Vector3 point1 = scr.roadScript.insertSplinePoints[closestInt];
+			Vector3 point1 = scr.roadScript.splinePoints[closestInt];
 			if (closestInt > 0)
 			{
-				point1 = scr.roadScript.insertSplinePoints[closestInt - 1];
+				point1 = scr.roadScript.splinePoints[closestInt - 1];
 			}
 			
-			Vector3 point2 = scr.roadScript.insertSplinePoints[closestInt];
-			if (closestInt < scr.roadScript.insertSplinePoints.Count - 1)
+			Vector3 point2 = scr.roadScript.splinePoints[closestInt];
+			if (closestInt < scr.roadScript.splinePoints.Count - 1)
 			{
-				point2 = scr.roadScript.insertSplinePoints[closestInt + 1];
+				point2 = scr.roadScript.splinePoints[closestInt + 1];
 			}
 			
 			float distance2 = Vector3.Distance(currentPos, point1);

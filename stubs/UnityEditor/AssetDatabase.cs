@@ -12,9 +12,9 @@ using Object = UnityEngine.Object;
 namespace UnityEditor
 {
     [Flags]
-    public enum ImportAssetOptions { Default = 0, ForceUpdate = 1, ForceSynchronousImport = 8, ImportRecursive = 256, DontDownloadFromCacheServer = 8192, ForceUncompressedImport = 16384 }
+    public enum ImportAssetOptions { Default = 0 }
     [Flags]
-    public enum ExportPackageOptions { Default = 0, Interactive = 1, Recurse = 2, IncludeDependencies = 4, IncludeLibraryAssets = 8 }
+    public enum ExportPackageOptions { Default = 0, Interactive = 1, IncludeDependencies = 4 }
 
     public static class AssetDatabase
     {
@@ -49,7 +49,6 @@ namespace UnityEditor
             return LoadAllAssetsAtPath(assetPath).FirstOrDefault(x => type.IsInstanceOfType(x));
         }
         public static T LoadAssetAtPath<T>(string assetPath) where T : Object { return LoadAssetAtPath(assetPath, typeof(T)) as T; }
-        public static Object LoadMainAssetAtPath(string assetPath) { return LoadAssetAtPath(assetPath, typeof(Object)); }
         public static Object[] LoadAllAssetsAtPath(string assetPath)
         {
             Object main = LoadAssetAtPath(assetPath, typeof(Object));
@@ -67,7 +66,6 @@ namespace UnityEditor
                 }
             return res.ToArray();
         }
-        public static Object[] LoadAllAssetRepresentationsAtPath(string assetPath) { return LoadAllAssetsAtPath(assetPath).Skip(1).ToArray(); }
 
         // objects of one file carry its asset path
         internal static void Stamp(Object o, string assetPath)
@@ -86,7 +84,6 @@ namespace UnityEditor
             if (assetObject == null || assetObject.AssetPath == null) return "";
             return ToAssetPath(assetObject.AssetPath);
         }
-        public static string GetAssetPath(int instanceID) { return GetAssetPath(EditorUtility.InstanceIDToObject(instanceID)); }
         public static string GetAssetOrScenePath(Object assetObject)
         {
             string p = GetAssetPath(assetObject);
@@ -94,16 +91,6 @@ namespace UnityEditor
             return assetObject != null ? EditorApplication.currentScene : "";
         }
         public static bool Contains(Object obj) { return GetAssetPath(obj) != ""; }
-        public static bool IsMainAsset(Object obj)
-        {
-            string p = GetAssetPath(obj);
-            return p != "" && ReferenceEquals(AssetStore.Cached(FullPath(p)), obj);
-        }
-        public static bool IsSubAsset(Object obj) { return Contains(obj) && !IsMainAsset(obj); }
-        public static bool IsNativeAsset(Object obj) { return Contains(obj); }
-        public static bool IsForeignAsset(Object obj) { return false; }
-        public static bool IsOpenForEdit(Object assetObject) { return true; }
-        public static Type GetMainAssetTypeAtPath(string assetPath) { Object o = LoadMainAssetAtPath(assetPath); return o == null ? null : o.GetType(); }
 
         // ---- write
         public static void CreateAsset(Object asset, string path)
@@ -116,10 +103,6 @@ namespace UnityEditor
             AssetStore.SetCached(file, asset);
             dirty.Remove(asset);
         }
-        public static void AddObjectToAsset(Object objectToAdd, string path) { if (objectToAdd != null) objectToAdd.AssetPath = ToAssetPath(path); }
-        public static void AddObjectToAsset(Object objectToAdd, Object assetObject) { if (objectToAdd != null && assetObject != null) objectToAdd.AssetPath = assetObject.AssetPath; }
-        public static void RemoveObjectFromAsset(Object objectToRemove) { if (objectToRemove != null) objectToRemove.AssetPath = null; }
-        public static void SetMainObject(Object mainObject, string assetPath) { }
         // writes the main objects of files that were marked dirty (EditorUtility.SetDirty)
         public static void SaveAssets()
         {
@@ -135,31 +118,9 @@ namespace UnityEditor
             }
             dirty.Clear();
         }
-        public static void SaveAssetIfDirty(Object obj) { SaveAssets(); }
         public static void Refresh() { }
         public static void Refresh(ImportAssetOptions options) { }
         public static void ImportAsset(string path) { }
-        public static void ImportAsset(string path, ImportAssetOptions options) { }
-        public static void StartAssetEditing() { }
-        public static void StopAssetEditing() { }
-        public static void ForceReserializeAssets() { }
-        public static void ReleaseCachedFileHandles() { }
-
-        // ---- folders and files
-        public static string CreateFolder(string parentFolder, string newFolderName)
-        {
-            string path = parentFolder.TrimEnd('/') + "/" + newFolderName;
-            if (!Directory.Exists(FullPath(parentFolder))) return "";
-            Directory.CreateDirectory(FullPath(path));
-            return AssetPathToGUID(path);
-        }
-        public static bool IsValidFolder(string path) { return !string.IsNullOrEmpty(path) && Directory.Exists(FullPath(path.TrimEnd('/'))); }
-        public static string[] GetSubFolders(string path)
-        {
-            string full = FullPath(path);
-            if (!Directory.Exists(full)) return new string[0];
-            return Directory.GetDirectories(full).OrderBy(d => d).Select(d => path.TrimEnd('/') + "/" + Path.GetFileName(d)).ToArray();
-        }
         public static bool DeleteAsset(string path)
         {
             if (string.IsNullOrEmpty(path)) return false;
@@ -170,15 +131,6 @@ namespace UnityEditor
             else return false;
             if (cached != null) Object.DestroyImmediate(cached, true);
             AssetStore.Forget(file);
-            return true;
-        }
-        public static bool MoveAssetToTrash(string path) { return DeleteAsset(path); }
-        public static bool CopyAsset(string path, string newPath)
-        {
-            string src = FullPath(path), dst = FullPath(newPath);
-            if (!File.Exists(src) || File.Exists(dst)) return false;
-            Directory.CreateDirectory(Path.GetDirectoryName(dst));
-            File.Copy(src, dst);
             return true;
         }
         public static string MoveAsset(string oldPath, string newPath)
@@ -197,51 +149,10 @@ namespace UnityEditor
             string dir = Path.GetDirectoryName(pathName).Replace('\\', '/');
             return MoveAsset(pathName, dir + "/" + newName + Path.GetExtension(pathName));
         }
-        public static string GenerateUniqueAssetPath(string path)
-        {
-            if (!File.Exists(FullPath(path)) && !Directory.Exists(FullPath(path))) return path;
-            string ext = Path.GetExtension(path), stem = path.Substring(0, path.Length - ext.Length);
-            for (int i = 1; ; i++) { string p = stem + " " + i + ext; if (!File.Exists(FullPath(p)) && !Directory.Exists(FullPath(p))) return p; }
-        }
-        public static string[] GetDependencies(string pathName) { return new[] { pathName }; }
-        public static string[] GetDependencies(string pathName, bool recursive) { return new[] { pathName }; }
-        public static string[] GetDependencies(string[] pathNames) { return pathNames; }
         public static string[] GetAllAssetPaths()
         {
             if (!Directory.Exists(Application.dataPath)) return new string[0];
             return Directory.GetFiles(Application.dataPath, "*", SearchOption.AllDirectories).Select(ToAssetPath).ToArray();
-        }
-        // guids of assets whose file name contains the filter's words ("t:Type" parts are matched on the loaded type)
-        public static string[] FindAssets(string filter) { return FindAssets(filter, null); }
-        public static string[] FindAssets(string filter, string[] searchInFolders)
-        {
-            var words = (filter ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            string tname = words.Where(w => w.StartsWith("t:")).Select(w => w.Substring(2)).FirstOrDefault();
-            var names = words.Where(w => !w.StartsWith("t:") && !w.StartsWith("l:")).ToArray();
-            var folders = searchInFolders == null || searchInFolders.Length == 0 ? new[] { "Assets" } : searchInFolders;
-            var res = new List<string>();
-            foreach (string folder in folders)
-            {
-                string full = FullPath(folder);
-                if (!Directory.Exists(full)) continue;
-                foreach (string f in Directory.GetFiles(full, "*", SearchOption.AllDirectories).OrderBy(x => x))
-                {
-                    string n = Path.GetFileNameWithoutExtension(f);
-                    if (names.Any(w => n.IndexOf(w, StringComparison.OrdinalIgnoreCase) < 0)) continue;
-                    string ap = ToAssetPath(f);
-                    if (tname != null)
-                    {
-                        Object o = AssetStore.Load(f, typeof(Object));
-                        if (o == null) continue;
-                        bool ok = false;
-                        for (Type t = o.GetType(); t != null; t = t.BaseType) if (t.Name == tname) ok = true;
-                        if (!ok && o is GameObject g && tname != "GameObject") ok = g.GetComponents<Component>().Any(c => c.GetType().Name == tname);
-                        if (!ok) continue;
-                    }
-                    res.Add(AssetPathToGUID(ap));
-                }
-            }
-            return res.Distinct().ToArray();
         }
 
         // ---- guids: a stable hash of the asset path
@@ -264,10 +175,6 @@ namespace UnityEditor
             foreach (string ap in GetAllAssetPaths()) if (AssetPathToGUID(ap) == guid) return ap;
             return "";
         }
-
-        public static void ExportPackage(string assetPathName, string fileName) { ExportPackage(new[] { assetPathName }, fileName, ExportPackageOptions.Default); }
-        public static void ExportPackage(string assetPathName, string fileName, ExportPackageOptions flags) { ExportPackage(new[] { assetPathName }, fileName, flags); }
-        public static void ExportPackage(string[] assetPathNames, string fileName) { ExportPackage(assetPathNames, fileName, ExportPackageOptions.Default); }
         // a zip of the files
         public static void ExportPackage(string[] assetPathNames, string fileName, ExportPackageOptions flags)
         {
@@ -284,70 +191,14 @@ namespace UnityEditor
                 }
             }
         }
-        public static void ImportPackage(string packagePath, bool interactive) { }
     }
 
     public class AssetImporter : Object
     {
-        public string assetPath { get; internal set; }
-        public string userData { get; set; } = "";
-        public static AssetImporter GetAtPath(string path)
-        {
-            if (!File.Exists(AssetDatabase.FullPath(path))) return null;
-            string ext = Path.GetExtension(path).ToLowerInvariant();
-            AssetImporter ai = ext == ".png" || ext == ".jpg" || ext == ".tga" || ext == ".psd" ? new TextureImporter() : ext == ".fbx" || ext == ".obj" ? new ModelImporter() : new AssetImporter();
-            ai.assetPath = path;
-            return ai;
-        }
-        public void SaveAndReimport() { }
     }
-    public enum TextureImporterType { Default = 0, Image = 0, NormalMap = 1, Bump = 1, GUI = 2, Sprite = 8, Lightmap = 6 }
-    public enum TextureImporterFormat { Automatic = -1, RGBA32 = 4, ARGB32 = 5, RGB24 = 3, AutomaticTruecolor = -3 }
-    public enum TextureImporterCompression { Uncompressed, Compressed, CompressedHQ, CompressedLQ }
+    public enum TextureImporterType { Default = 0, Image = 0, Lightmap = 6 }
     public class TextureImporter : AssetImporter
     {
-        public bool isReadable { get; set; } = true;
         public TextureImporterType textureType { get; set; }
-        public TextureImporterFormat textureFormat { get; set; } = TextureImporterFormat.Automatic;
-        public TextureImporterCompression textureCompression { get; set; }
-        public bool mipmapEnabled { get; set; } = true;
-        public int maxTextureSize { get; set; } = 2048;
-        public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public bool alphaIsTransparency { get; set; }
-        public bool sRGBTexture { get; set; } = true;
-        public int anisoLevel { get; set; } = 1;
-        public bool normalmap { get { return textureType == TextureImporterType.NormalMap; } set { if (value) textureType = TextureImporterType.NormalMap; } }
-        public void SetPlatformTextureSettings(string platform, int maxTextureSize, TextureImporterFormat textureFormat) { }
-    }
-    public class ModelImporter : AssetImporter
-    {
-        public bool isReadable { get; set; } = true;
-        public float globalScale { get; set; } = 1f;
-        public bool generateSecondaryUV { get; set; }
-        public bool addCollider { get; set; }
-    }
-    public static class FileUtil
-    {
-        public static bool DeleteFileOrDirectory(string path)
-        {
-            if (Directory.Exists(path)) { Directory.Delete(path, true); return true; }
-            if (File.Exists(path)) { File.Delete(path); return true; }
-            return false;
-        }
-        public static void CopyFileOrDirectory(string source, string dest)
-        {
-            if (File.Exists(source)) { File.Copy(source, dest); return; }
-            foreach (string f in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                string d = Path.Combine(dest, Path.GetRelativePath(source, f));
-                Directory.CreateDirectory(Path.GetDirectoryName(d));
-                File.Copy(f, d);
-            }
-        }
-        public static void MoveFileOrDirectory(string source, string dest) { if (Directory.Exists(source)) Directory.Move(source, dest); else File.Move(source, dest); }
-        public static void ReplaceFile(string source, string dest) { File.Copy(source, dest, true); }
-        public static string GetUniqueTempPathInProject() { return "Temp/UnityTempFile-" + Guid.NewGuid().ToString("N"); }
-        public static string GetProjectRelativePath(string path) { return AssetDatabase.ToAssetPath(path); }
     }
 }

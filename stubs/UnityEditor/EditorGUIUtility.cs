@@ -6,7 +6,6 @@ namespace UnityEditor
     public class EditorGUIUtility : GUIUtility
     {
         public static float currentViewWidth { get; set; } = 400f;
-        public static float labelWidth { get; set; } = 150f;
         public static bool isProSkin { get { return false; } }
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEditor
         public static void DrawDottedLine(Vector3 p1, Vector3 p2, float screenSpaceSize) { }
         public static void DrawSolidDisc(Vector3 center, Vector3 normal, float radius) { }
         public static void DrawSolidRectangleWithOutline(Vector3[] verts, Color faceColor, Color outlineColor) { }
-        public static void DrawSolidRectangleWithOutline(Rect rectangle, Color faceColor, Color outlineColor) { }
 
         public static Vector3 PositionHandle(Vector3 position, Quaternion rotation) { return Drag(position, Vector3.zero); }
         public static Quaternion RotationHandle(Quaternion rotation, Vector3 position) { return rotation; }

@@ -71,8 +71,6 @@ namespace UnityEngine
         public static Object Cached(string file) { loaded.TryGetValue(Key(file), out Object o); return o ? o : null; }
         public static void SetCached(string file, Object o) { if (o == null) loaded.Remove(Key(file)); else loaded[Key(file)] = o; }
         public static void Forget(string file) { loaded.Remove(Key(file)); }
-        // drops every loaded asset object (host / tests: the next load reads the files again)
-        public static void ClearCache() { loaded.Clear(); }
 
         static Object Read(string file)
         {

@@ -19,14 +19,7 @@ namespace UnityEngine
         }
 
         public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
-        public static void Label(Rect position, GUIContent content) { }
-        public static void Label(Rect position, GUIContent content, GUIStyle style) { }
-        public static void Label(Rect position, Texture image) { }
         public static void DrawTexture(Rect position, Texture image) { }
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
 
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
         {
@@ -49,8 +42,6 @@ namespace UnityEngine
 
         public static int GetControlID(FocusType focus) { return s_NextControlId++; }
         public static int GetControlID(int hint, FocusType focus) { return s_NextControlId++; }
-        public static int GetControlID(int hint, FocusType focus, Rect position) { return s_NextControlId++; }
-        public static int GetControlID(GUIContent contents, FocusType focus) { return s_NextControlId++; }
 
         public static void ExitGUI() { throw new ExitGUIException(); }
     }

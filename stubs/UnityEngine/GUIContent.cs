@@ -12,14 +12,12 @@ namespace UnityEngine
         public GUIContent(Texture image) : this("", image, "") { }
         public GUIContent(string text, string tooltip) : this(text, null, tooltip) { }
         public GUIContent(Texture image, string tooltip) : this("", image, tooltip) { }
-        public GUIContent(string text, Texture image) : this(text, image, "") { }
         public GUIContent(string text, Texture image, string tooltip)
         {
             this.text = text ?? "";
             this.image = image;
             this.tooltip = tooltip ?? "";
         }
-        public GUIContent(GUIContent src) : this(src.text, src.image, src.tooltip) { }
 
         // the label a script names this control by: its text, else its tooltip, else its image's name
         public string label

@@ -14,17 +14,13 @@ namespace UnityEngine
         public static void Space(float pixels) { }
         public static void FlexibleSpace() { }
         public static void BeginArea(Rect screenRect) { }
-        public static void BeginArea(Rect screenRect, string text) { }
-        public static void BeginArea(Rect screenRect, GUIStyle style) { }
         public static void EndArea() { }
 
         // ---- labels / boxes (nothing to answer)
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
-        public static void Label(GUIContent content, params GUILayoutOption[] options) { }
-        public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { }
+        public static void Label(string text, params GUILayoutOption[] options) { ScriptedInput.Caption(text); }
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { ScriptedInput.Caption(text); }
+        public static void Label(GUIContent content, params GUILayoutOption[] options) { ScriptedInput.Caption(content?.text); }
         public static void Label(Texture image, params GUILayoutOption[] options) { }
-        public static void Label(Texture image, GUIStyle style, params GUILayoutOption[] options) { }
         public static void Box(string text, params GUILayoutOption[] options) { }
         public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { }
         public static void Box(GUIContent content, params GUILayoutOption[] options) { }
@@ -43,13 +39,8 @@ namespace UnityEngine
         public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }
 
         public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options) { return ScriptedInput.Toolbar(selected, texts); }
-        public static int Toolbar(int selected, string[] texts, GUIStyle style, params GUILayoutOption[] options) { return ScriptedInput.Toolbar(selected, texts); }
-        public static int Toolbar(int selected, GUIContent[] contents, params GUILayoutOption[] options) { return ScriptedInput.Toolbar(selected, ScriptedInput.Labels(contents)); }
         public static int Toolbar(int selected, Texture[] images, params GUILayoutOption[] options) { return ScriptedInput.Toolbar(selected, ScriptedInput.Labels(images)); }
         public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options) { return ScriptedInput.Choose(null, selected, texts); }
-        public static int SelectionGrid(int selected, string[] texts, int xCount, GUIStyle style, params GUILayoutOption[] options) { return ScriptedInput.Choose(null, selected, texts); }
-        public static int SelectionGrid(int selected, GUIContent[] contents, int xCount, params GUILayoutOption[] options) { return ScriptedInput.Choose(null, selected, ScriptedInput.Labels(contents)); }
-        public static int SelectionGrid(int selected, Texture[] images, int xCount, params GUILayoutOption[] options) { return ScriptedInput.Choose(null, selected, ScriptedInput.Labels(images)); }
 
         public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options) { return GUI.Window(id, screenRect, func, text); }
         public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, GUIContent content, params GUILayoutOption[] options) { return GUI.Window(id, screenRect, func, content.text); }

@@ -88,8 +88,7 @@ namespace UnityEngine
         internal GUILayoutOption(Type type, object value) { this.type = type; this.value = value; }
     }
 
-    public enum FocusType { Keyboard = 1, Passive = 2 }
+    public enum FocusType { Passive = 2 }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 }

@@ -13,13 +13,10 @@ namespace UnityEngine.Rendering
 
 namespace UnityEngine
 {
-    public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
 
     public struct CombineInstance
     {
         public Mesh mesh { get; set; }
-        public int subMeshIndex { get; set; }
-        public Matrix4x4 transform { get; set; }
     }
 
     public sealed class Mesh : Object
@@ -38,7 +35,6 @@ namespace UnityEngine
 
         public Mesh() { }
         public Rendering.IndexFormat indexFormat { get; set; }
-        public bool isReadable { get { return true; } }
         public int vertexCount { get { return m_Vertices.Length; } }
         public Vector3[] vertices
         {
@@ -48,7 +44,6 @@ namespace UnityEngine
         public Vector3[] normals { get { return (Vector3[])m_Normals.Clone(); } set { m_Normals = Copy(value); } }
         public Vector4[] tangents { get { return (Vector4[])m_Tangents.Clone(); } set { m_Tangents = Copy(value); } }
         public Vector2[] uv { get { return (Vector2[])m_UV.Clone(); } set { m_UV = Copy(value); } }
-        public Vector2[] uv1 { get { return uv; } set { uv = value; } }
         public Vector2[] uv2 { get { return (Vector2[])m_UV2.Clone(); } set { m_UV2 = Copy(value); } }
         public Vector2[] uv3 { get { return (Vector2[])m_UV3.Clone(); } set { m_UV3 = Copy(value); } }
         public Vector2[] uv4 { get { return (Vector2[])m_UV4.Clone(); } set { m_UV4 = Copy(value); } }
@@ -76,29 +71,7 @@ namespace UnityEngine
             set { m_SubMeshes = new List<int[]> { Copy(value) }; }
         }
         public int[] GetTriangles(int submesh) { return submesh < m_SubMeshes.Count ? (int[])m_SubMeshes[submesh].Clone() : new int[0]; }
-        public int[] GetIndices(int submesh) { return GetTriangles(submesh); }
         public void SetTriangles(int[] tris, int submesh) { if (submesh >= subMeshCount) subMeshCount = submesh + 1; m_SubMeshes[submesh] = Copy(tris); }
-        public void SetTriangles(int[] tris, int submesh, bool calculateBounds) { SetTriangles(tris, submesh); if (calculateBounds) RecalculateBounds(); }
-        public void SetTriangles(List<int> tris, int submesh) { SetTriangles(tris.ToArray(), submesh); }
-        public void SetIndices(int[] indices, MeshTopology topology, int submesh) { SetTriangles(indices, submesh); }
-        public void GetTriangles(List<int> list, int submesh) { list.Clear(); list.AddRange(GetTriangles(submesh)); }
-
-        public void SetVertices(List<Vector3> v) { vertices = v.ToArray(); }
-        public void GetVertices(List<Vector3> v) { v.Clear(); v.AddRange(m_Vertices); }
-        public void SetNormals(List<Vector3> v) { normals = v.ToArray(); }
-        public void GetNormals(List<Vector3> v) { v.Clear(); v.AddRange(m_Normals); }
-        public void SetTangents(List<Vector4> v) { tangents = v.ToArray(); }
-        public void SetColors(List<Color> v) { colors = v.ToArray(); }
-        public void SetUVs(int channel, List<Vector2> v)
-        {
-            Vector2[] a = v.ToArray();
-            switch (channel) { case 0: uv = a; break; case 1: uv2 = a; break; case 2: uv3 = a; break; default: uv4 = a; break; }
-        }
-        public void GetUVs(int channel, List<Vector2> v)
-        {
-            v.Clear();
-            v.AddRange(channel == 0 ? m_UV : channel == 1 ? m_UV2 : channel == 2 ? m_UV3 : m_UV4);
-        }
 
         public Bounds bounds { get { return m_Bounds; } set { m_Bounds = value; } }
         public void Clear() { Clear(true); }
@@ -128,80 +101,6 @@ namespace UnityEngine
             }
             for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
             m_Normals = n;
-        }
-        public void RecalculateTangents()
-        {
-            var tan = new Vector4[m_Vertices.Length];
-            for (int i = 0; i < tan.Length; i++)
-            {
-                Vector3 nrm = i < m_Normals.Length ? m_Normals[i] : Vector3.up;
-                Vector3 t = Vector3.Cross(nrm, Vector3.forward);
-                if (t.sqrMagnitude < 1e-6f) t = Vector3.Cross(nrm, Vector3.up);
-                t = t.normalized;
-                tan[i] = new Vector4(t.x, t.y, t.z, -1f);
-            }
-            m_Tangents = tan;
-        }
-        public void Optimize() { }
-        public void OptimizeIndexBuffers() { }
-        public void OptimizeReorderVertexBuffer() { }
-        public void MarkDynamic() { }
-        public void UploadMeshData(bool markNoLongerReadable) { }
-        public void CombineMeshes(CombineInstance[] combine) { CombineMeshes(combine, true, true); }
-        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes) { CombineMeshes(combine, mergeSubMeshes, true); }
-        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
-        {
-            var v = new List<Vector3>(); var nr = new List<Vector3>(); var uv0 = new List<Vector2>(); var uv1l = new List<Vector2>(); var cols = new List<Color>();
-            var subs = new List<List<int>>();
-            foreach (CombineInstance ci in combine)
-            {
-                Mesh m = ci.mesh;
-                if (m == null) continue;
-                int off = v.Count;
-                Matrix4x4 mat = useMatrices ? ci.transform : Matrix4x4.identity;
-                foreach (Vector3 p in m.m_Vertices) v.Add(mat.MultiplyPoint3x4(p));
-                for (int i = 0; i < m.m_Vertices.Length; i++)
-                {
-                    nr.Add(i < m.m_Normals.Length ? mat.MultiplyVector(m.m_Normals[i]).normalized : Vector3.up);
-                    uv0.Add(i < m.m_UV.Length ? m.m_UV[i] : Vector2.zero);
-                    uv1l.Add(i < m.m_UV2.Length ? m.m_UV2[i] : Vector2.zero);
-                    cols.Add(i < m.m_Colors.Length ? m.m_Colors[i] : Color.white);
-                }
-                int[] tri = m.GetTriangles(ci.subMeshIndex);
-                if (mergeSubMeshes || subs.Count == 0) { if (subs.Count == 0) subs.Add(new List<int>()); }
-                if (!mergeSubMeshes) subs.Add(new List<int>());
-                List<int> target = mergeSubMeshes ? subs[0] : subs[subs.Count - 1];
-                foreach (int i in tri) target.Add(i + off);
-            }
-            if (!mergeSubMeshes && subs.Count > 0 && subs[0].Count == 0 && subs.Count > 1) subs.RemoveAt(0);
-            Clear();
-            m_Vertices = v.ToArray(); m_Normals = nr.ToArray(); m_UV = uv0.ToArray(); m_UV2 = uv1l.ToArray(); m_Colors = cols.ToArray();
-            m_SubMeshes = subs.Count == 0 ? new List<int[]> { new int[0] } : subs.Select(s => s.ToArray()).ToList();
-            RecalculateBounds();
-        }
-
-        internal static Mesh CreatePrimitiveMesh(PrimitiveType type)
-        {
-            var m = new Mesh();
-            m.name = type.ToString();
-            if (type == PrimitiveType.Plane || type == PrimitiveType.Quad)
-            {
-                float s = type == PrimitiveType.Plane ? 5f : 0.5f;
-                m.vertices = new[] { new Vector3(-s, 0, -s), new Vector3(s, 0, -s), new Vector3(-s, 0, s), new Vector3(s, 0, s) };
-                m.uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) };
-                m.triangles = new[] { 0, 2, 1, 2, 3, 1 };
-            }
-            else
-            {
-                var v = new List<Vector3>(); var t = new List<int>();
-                for (int i = 0; i < 8; i++) v.Add(new Vector3((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, (i & 4) == 0 ? -0.5f : 0.5f));
-                int[][] faces = { new[] { 0, 2, 3, 1 }, new[] { 4, 5, 7, 6 }, new[] { 0, 1, 5, 4 }, new[] { 2, 6, 7, 3 }, new[] { 0, 4, 6, 2 }, new[] { 1, 3, 7, 5 } };
-                foreach (int[] f in faces) t.AddRange(new[] { f[0], f[1], f[2], f[0], f[2], f[3] });
-                m.vertices = v.ToArray(); m.triangles = t.ToArray();
-            }
-            m.RecalculateNormals();
-            m.RecalculateBounds();
-            return m;
         }
     }
 
@@ -242,9 +141,7 @@ namespace UnityEngine
         public Rendering.LightProbeUsage lightProbeUsage { get; set; } = Rendering.LightProbeUsage.BlendProbes;
         public Rendering.ReflectionProbeUsage reflectionProbeUsage { get; set; } = Rendering.ReflectionProbeUsage.BlendProbes;
         public Vector4 lightmapScaleOffset { get; set; }
-        public bool isVisible { get { return enabled; } }
         public int sortingOrder { get; set; }
-        public bool isPartOfStaticBatch { get { return false; } }
         public Bounds bounds
         {
             get
@@ -256,31 +153,16 @@ namespace UnityEngine
         }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } }
-    public class LineRenderer : Renderer
-    {
-        Vector3[] pts = new Vector3[0];
-        public int positionCount { get { return pts.Length; } set { Array.Resize(ref pts, value); } }
-        public void SetPosition(int i, Vector3 p) { pts[i] = p; }
-        public void SetPositions(Vector3[] p) { pts = (Vector3[])p.Clone(); }
-        public Vector3 GetPosition(int i) { return pts[i]; }
-        public float startWidth { get; set; }
-        public float endWidth { get; set; }
-        public bool useWorldSpace { get; set; } = true;
-    }
 
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
             return RaycastCollider(ray, maxDistance, ref hitInfo);
         }
-        public Vector3 ClosestPoint(Vector3 p) { return bounds.ClosestPoint(p); }
-        public Vector3 ClosestPointOnBounds(Vector3 p) { return bounds.ClosestPoint(p); }
         internal virtual bool RaycastCollider(Ray ray, float maxDistance, ref RaycastHit hit)
         {
             float d;
@@ -301,12 +183,10 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public override Bounds bounds { get { return Physics.WorldBounds(new Bounds(center, Vector3.one * radius * 2f), transform.localToWorldMatrix); } }
     }
-    public class CapsuleCollider : Collider { public float radius { get; set; } = 0.5f; public float height { get; set; } = 2f; }
+    public class CapsuleCollider : Collider { public float height { get; set; } = 2f; }
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
-        public bool smoothSphereCollisions { get; set; }
         public override Bounds bounds
         {
             get { return sharedMesh == null ? base.bounds : Physics.WorldBounds(sharedMesh.bounds, transform.localToWorldMatrix); }
@@ -347,12 +227,7 @@ namespace UnityEngine
     {
         int m_Mask;
         public int value { get { return m_Mask; } set { m_Mask = value; } }
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
         public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-        public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
-        public static int GetMask(params string[] layerNames) { int m = 0; foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
     }
 
     public struct RaycastHit
@@ -364,26 +239,13 @@ namespace UnityEngine
         public int triangleIndex { get; set; }
         public Vector3 barycentricCoordinate { get; set; }
         public Vector2 textureCoord { get; set; }
-        public Vector2 textureCoord2 { get { return textureCoord; } }
         public Collider collider { get { return m_Collider; } }
         public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
-        public Rigidbody rigidbody { get { return m_Collider == null ? null : m_Collider.GetComponent<Rigidbody>(); } }
-    }
-
-    public class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 4;
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
-        public static bool queriesHitTriggers { get; set; } = true;
 
         public static bool Raycast(Ray ray) { RaycastHit h; return Raycast(ray, out h, Mathf.Infinity, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, float maxDistance) { RaycastHit h; return Raycast(ray, out h, maxDistance, DefaultRaycastLayers); }
@@ -402,11 +264,6 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(new Ray(origin, direction), out hitInfo); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
-
-        // hits of the colliders of active objects, nearest first
-        public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return RaycastAll(new Ray(origin, direction), maxDistance, DefaultRaycastLayers); }
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
         {
             var hits = new List<RaycastHit>();
@@ -417,10 +274,6 @@ namespace UnityEngine
                 if (c.RaycastCollider(ray, maxDistance, ref h)) hits.Add(h);
             }
             return hits.OrderBy(h => h.distance).ToArray();
-        }
-        public static Collider[] OverlapSphere(Vector3 position, float radius)
-        {
-            return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && c.bounds.SqrDistance(position) <= radius * radius).ToArray();
         }
 
         // Moller-Trumbore, both faces

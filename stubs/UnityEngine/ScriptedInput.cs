@@ -66,6 +66,7 @@ namespace UnityEngine
         {
             if (v == null || t.IsInstanceOfType(v)) return v;
             if (t.IsEnum) return v is string s ? System.Enum.Parse(t, s.Trim(), true) : System.Enum.ToObject(t, System.Convert.ToInt64(v));
+            if (t == typeof(bool) && v is string b) return b.Trim() == "1" || b.Trim().Equals("true", System.StringComparison.OrdinalIgnoreCase);
             if (v is string text && (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Color)))
             {
                 // "x, y[, z[, a]]"
@@ -106,6 +107,48 @@ namespace UnityEngine
             return v;
         }
 
+        // an unlabeled toggle is named by the caption drawn right after it in its row (a label or foldout):
+        // the captions seen in a layout pass name the toggles of the later passes of the same GUI call
+        static Event captionEvent;
+        static int guiCall, toggleNo;
+        static bool awaitingCaption;
+        static readonly List<List<string>> captions = new List<List<string>>();
+
+        static List<string> Captions()
+        {
+            Event e = Event.current;
+            if (e != captionEvent)
+            {
+                guiCall = captionEvent != null && e.rawType == captionEvent.rawType ? guiCall + 1 : 0;
+                if (e.rawType == EventType.Layout)
+                {
+                    if (guiCall == 0) captions.Clear();
+                    captions.Add(new List<string>());
+                }
+                captionEvent = e;
+                toggleNo = 0;
+                awaitingCaption = false;
+            }
+            return guiCall < captions.Count ? captions[guiCall] : null;
+        }
+
+        public static bool Toggle(bool value)
+        {
+            List<string> c = Captions();
+            int no = toggleNo++;
+            awaitingCaption = true;
+            if (Event.current.rawType == EventType.Layout) { c.Add(null); return value; }
+            return c != null && no < c.Count && c[no] != null ? Toggle(c[no], value) : value;
+        }
+
+        public static void Caption(string text)
+        {
+            List<string> c = Captions();
+            if (!awaitingCaption || string.IsNullOrEmpty(Name(text))) return;
+            awaitingCaption = false;
+            if (Event.current.rawType == EventType.Layout) c[c.Count - 1] = text;
+        }
+
         // a popup / toolbar: a queued click of an entry, or a queued field value (entry text or index) under its label
         public static int Choose(string label, int selected, IList<string> options)
         {
@@ -130,14 +173,6 @@ namespace UnityEngine
             int i = Tabs.Count > 0 ? Tabs.Dequeue() : Pick(selected, options);
             if (i != selected) GUI.changed = true;
             return i;
-        }
-
-        public static string[] Labels(GUIContent[] contents)
-        {
-            if (contents == null) return null;
-            string[] r = new string[contents.Length];
-            for (int i = 0; i < r.Length; i++) r[i] = contents[i] != null ? contents[i].label : "";
-            return r;
         }
 
         public static string[] Labels(Texture[] images)

@@ -19,7 +19,6 @@ namespace UnityEngine
     public sealed class TreePrototype
     {
         public GameObject prefab { get; set; }
-        public float bendFactor { get; set; }
     }
 
     public enum DetailRenderMode { GrassBillboard, VertexLit, Grass }
@@ -27,17 +26,6 @@ namespace UnityEngine
     public sealed class DetailPrototype
     {
         public GameObject prototype { get; set; }
-        public Texture2D prototypeTexture { get; set; }
-        public float minWidth { get; set; } = 1f;
-        public float maxWidth { get; set; } = 2f;
-        public float minHeight { get; set; } = 1f;
-        public float maxHeight { get; set; } = 2f;
-        public float noiseSpread { get; set; } = 0.1f;
-        public float bendFactor { get; set; } = 0.1f;
-        public Color healthyColor { get; set; } = Color.white;
-        public Color dryColor { get; set; } = Color.white;
-        public DetailRenderMode renderMode { get; set; } = DetailRenderMode.Grass;
-        public bool usePrototypeMesh { get; set; }
     }
 
     public sealed class SplatPrototype
@@ -45,17 +33,12 @@ namespace UnityEngine
         public Texture2D texture { get; set; }
         public Texture2D normalMap { get; set; }
         public Vector2 tileSize { get; set; } = new Vector2(15, 15);
-        public Vector2 tileOffset { get; set; }
         public float metallic { get; set; }
         public float smoothness { get; set; }
     }
 
     public sealed class TerrainLayer : Object
     {
-        public Texture2D diffuseTexture { get; set; }
-        public Texture2D normalMapTexture { get; set; }
-        public Vector2 tileSize { get; set; } = new Vector2(15, 15);
-        public Vector2 tileOffset { get; set; }
     }
 
     public sealed class TerrainData : Object
@@ -65,7 +48,6 @@ namespace UnityEngine
         [SerializeField] Vector3 m_Size = new Vector3(1000, 600, 1000);
         [SerializeField] TreeInstance[] m_TreeInstances = new TreeInstance[0];
         [SerializeField] int m_DetailResolution = 1024;
-        [SerializeField] int m_DetailResolutionPerPatch = 8;
         [SerializeField] List<int[]> m_DetailLayers = new List<int[]>();
         [SerializeField] int m_AlphamapResolution = 16;
         [SerializeField] int m_AlphamapLayers = 1;
@@ -74,12 +56,6 @@ namespace UnityEngine
         public TreePrototype[] treePrototypes { get; set; } = new TreePrototype[0];
         DetailPrototype[] m_DetailPrototypes = new DetailPrototype[0];
         SplatPrototype[] m_Splats = new SplatPrototype[0];
-        TerrainLayer[] m_Layers = new TerrainLayer[0];
-        public float wavingGrassStrength { get; set; } = 0.5f;
-        public float wavingGrassAmount { get; set; } = 0.5f;
-        public float wavingGrassSpeed { get; set; } = 0.5f;
-        public Color wavingGrassTint { get; set; } = Color.white;
-        public int baseMapResolution { get; set; } = 1024;
 
         // ---- heights
         public int heightmapResolution
@@ -99,7 +75,6 @@ namespace UnityEngine
         public int heightmapWidth { get { return m_HeightmapResolution; } }
         public int heightmapHeight { get { return m_HeightmapResolution; } }
         public Vector3 size { get { return m_Size; } set { m_Size = value; } }
-        public Vector3 heightmapScale { get { return new Vector3(m_Size.x / (m_HeightmapResolution - 1), m_Size.y, m_Size.z / (m_HeightmapResolution - 1)); } }
         public Bounds bounds
         {
             get
@@ -135,8 +110,6 @@ namespace UnityEngine
                     if (xx >= 0 && yy >= 0 && xx < res && yy < res) m_Heights[yy * res + xx] = Mathf.Clamp01(heights[y, x]);
                 }
         }
-        public void SetHeightsDelayLOD(int xBase, int yBase, float[,] heights) { SetHeights(xBase, yBase, heights); }
-        public void SyncHeightmap() { }
         // world height above the terrain's origin at sample x, y
         public float GetHeight(int x, int y)
         {
@@ -163,14 +136,9 @@ namespace UnityEngine
             float dz = (GetInterpolatedHeight(x, y + e) - GetInterpolatedHeight(x, y - e)) / (2 * e * m_Size.z);
             return new Vector3(-dx, 1f, -dz).normalized;
         }
-        public float GetSteepness(float x, float y) { return Vector3.Angle(GetInterpolatedNormal(x, y), Vector3.up); }
 
         // ---- trees
         public TreeInstance[] treeInstances { get { return (TreeInstance[])m_TreeInstances.Clone(); } set { m_TreeInstances = value == null ? new TreeInstance[0] : (TreeInstance[])value.Clone(); } }
-        public int treeInstanceCount { get { return m_TreeInstances.Length; } }
-        public TreeInstance GetTreeInstance(int index) { return m_TreeInstances[index]; }
-        public void SetTreeInstance(int index, TreeInstance instance) { m_TreeInstances[index] = instance; }
-        public void RefreshPrototypes() { }
 
         // ---- details
         public DetailPrototype[] detailPrototypes
@@ -184,13 +152,9 @@ namespace UnityEngine
             }
         }
         public int detailResolution { get { return m_DetailResolution; } }
-        public int detailResolutionPerPatch { get { return m_DetailResolutionPerPatch; } }
-        public int detailWidth { get { return m_DetailResolution; } }
-        public int detailHeight { get { return m_DetailResolution; } }
         public void SetDetailResolution(int detailResolution, int resolutionPerPatch)
         {
             m_DetailResolution = Mathf.Clamp(detailResolution, 0, 4048);
-            m_DetailResolutionPerPatch = resolutionPerPatch;
             for (int i = 0; i < m_DetailLayers.Count; i++) m_DetailLayers[i] = new int[m_DetailResolution * m_DetailResolution];
         }
         public int[,] GetDetailLayer(int xBase, int yBase, int width, int height, int layer)
@@ -217,18 +181,12 @@ namespace UnityEngine
                     if (xx >= 0 && yy >= 0 && xx < res && yy < res) d[yy * res + xx] = details[y, x];
                 }
         }
-        public int[] GetSupportedLayers(int xBase, int yBase, int totalWidth, int totalHeight) { return Enumerable.Range(0, m_DetailLayers.Count).ToArray(); }
 
         // ---- splat maps
         public SplatPrototype[] splatPrototypes
         {
             get { return (SplatPrototype[])m_Splats.Clone(); }
             set { m_Splats = value == null ? new SplatPrototype[0] : (SplatPrototype[])value.Clone(); SetLayerCount(Math.Max(1, m_Splats.Length)); }
-        }
-        public TerrainLayer[] terrainLayers
-        {
-            get { return (TerrainLayer[])m_Layers.Clone(); }
-            set { m_Layers = value == null ? new TerrainLayer[0] : (TerrainLayer[])value.Clone(); SetLayerCount(Math.Max(1, m_Layers.Length)); }
         }
         void SetLayerCount(int n)
         {
@@ -256,7 +214,6 @@ namespace UnityEngine
         public int alphamapWidth { get { return m_AlphamapResolution; } }
         public int alphamapHeight { get { return m_AlphamapResolution; } }
         public int alphamapLayers { get { return m_AlphamapLayers; } }
-        public int alphamapTextureCount { get { return (m_AlphamapLayers + 3) / 4; } }
         public float[,,] GetAlphamaps(int x, int y, int width, int height)
         {
             var r = new float[height, width, m_AlphamapLayers];
@@ -281,8 +238,6 @@ namespace UnityEngine
                     for (int l = 0; l < m_AlphamapLayers && l < map.GetLength(2); l++) m_Alphamaps[(yy * res + xx) * m_AlphamapLayers + l] = map[j, i, l];
                 }
         }
-        public Texture2D[] alphamapTextures { get { return Enumerable.Range(0, alphamapTextureCount).Select(i => new Texture2D(m_AlphamapResolution, m_AlphamapResolution)).ToArray(); } }
-        public Texture2D GetAlphamapTexture(int index) { return new Texture2D(m_AlphamapResolution, m_AlphamapResolution); }
     }
 
     public enum TerrainRenderFlags { heightmap = 1, trees = 2, details = 4, all = 7 }
@@ -290,25 +245,8 @@ namespace UnityEngine
     public sealed class Terrain : Behaviour
     {
         public TerrainData terrainData { get; set; }
-        public Material materialTemplate { get; set; }
-        public float treeDistance { get; set; } = 5000f;
-        public float treeBillboardDistance { get; set; } = 50f;
-        public float treeCrossFadeLength { get; set; } = 5f;
-        public int treeMaximumFullLODCount { get; set; } = 50;
-        public float detailObjectDistance { get; set; } = 80f;
-        public float detailObjectDensity { get; set; } = 1f;
-        public float heightmapPixelError { get; set; } = 5f;
-        public int heightmapMaximumLOD { get; set; }
-        public float basemapDistance { get; set; } = 1000f;
-        public bool drawTreesAndFoliage { get; set; } = true;
-        public bool drawHeightmap { get; set; } = true;
         public bool castShadows { get; set; } = true;
         public int lightmapIndex { get; set; } = -1;
-        public TerrainRenderFlags editorRenderFlags { get; set; } = TerrainRenderFlags.all;
-        public Terrain leftNeighbor { get; private set; }
-        public Terrain rightNeighbor { get; private set; }
-        public Terrain topNeighbor { get; private set; }
-        public Terrain bottomNeighbor { get; private set; }
 
         public static Terrain activeTerrain { get { return FindObjectsOfType<Terrain>().FirstOrDefault(t => t.enabled); } }
         public static Terrain[] activeTerrains { get { return FindObjectsOfType<Terrain>().Where(t => t.enabled).ToArray(); } }
@@ -321,19 +259,10 @@ namespace UnityEngine
             return terrainData.GetInterpolatedHeight(s.x == 0 ? 0 : p.x / s.x, s.z == 0 ? 0 : p.z / s.z);
         }
         public void Flush() { }
-        public void ApplyDelayedHeightmapModification() { }
-        public void SetNeighbors(Terrain left, Terrain top, Terrain right, Terrain bottom) { leftNeighbor = left; topNeighbor = top; rightNeighbor = right; bottomNeighbor = bottom; }
         public void AddTreeInstance(TreeInstance instance)
         {
             var l = new List<TreeInstance>(terrainData.treeInstances) { instance };
             terrainData.treeInstances = l.ToArray();
-        }
-        public static GameObject CreateTerrainGameObject(TerrainData assignTerrain)
-        {
-            var go = new GameObject("Terrain");
-            go.AddComponent<Terrain>().terrainData = assignTerrain;
-            go.AddComponent<TerrainCollider>().terrainData = assignTerrain;
-            return go;
         }
     }
 

@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { public WaitForSeconds(float seconds) { } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public class CustomYieldInstruction { public virtual bool keepWaiting { get { return false; } } }
 
     // reads local files only ("file://" urls); other urls give an error
     public class WWW : IDisposable
@@ -25,14 +23,9 @@ namespace UnityEngine
         }
         public string url { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public byte[] bytes { get { return m_Bytes; } }
-        public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
         public Texture2D texture { get { var t = new Texture2D(2, 2); if (m_Bytes.Length > 0) t.LoadImage(m_Bytes); return t; } }
         public void LoadImageIntoTexture(Texture2D tex) { if (tex != null && m_Bytes.Length > 0) tex.LoadImage(m_Bytes); }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
         public void Dispose() { }
     }
 }

@@ -1,0 +1,101 @@
+using System.IO;
+using System.Linq;
+using EasyRoads3Dv3;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    // J7 Connections tab, J8 Build tab
+    public class ConnectionBuildTests
+    {
+        static Host NetworkWithRoad(float terrainHeight, params string[] markers)
+        {
+            Host host = NetworkTests.NewHost();
+            host.Run(new[] { "terrain 200 200 " + terrainHeight, "menu GameObject/3D Object/EasyRoads3D/New Road Network", "select Road Network", "tab 1", "click Add New Object" });
+            host.Run(markers.Select(m => "scene shift-click " + m));
+            return host;
+        }
+
+        static void Near(Vector3 expected, Vector3 actual) { Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual); }
+
+        static ERModularRoad[] Roads() { return Object.FindObjectsOfType<ERModularRoad>(); }
+
+        [Fact]
+        public void CrossingIsInsertedConnectedRotatedDeletedAndSplitsARoadAtAMarker()
+        {
+            Host host = NetworkWithRoad(0, "20 100", "50 100", "80 100");
+            host.Run(new[] { "tab 2", "click Instantiate New Connection Prefab", "click X Crossing", "scene shift-click 120 100" });
+            ERCrossingPrefabs crossing = Object.FindObjectOfType<ERCrossingPrefabs>();
+            Near(new Vector3(120, 0, 100), crossing.transform.position);
+            Assert.Equal("Connection Objects", crossing.transform.parent.name);
+
+            // the road end dragged onto the west connection, a new road dragged out of the east one
+            host.Run(new[] { "scene click 80 100", "scene click 80 100", "scene drag 80 100 112 100", "scene drag 128 100 170 100" });
+            ERModularRoad first = crossing.crossingElements[3].connectedRoad;
+            ERModularRoad dragged = crossing.crossingElements[1].connectedRoad;
+            Assert.Equal(crossing, first.endPrefabScript);
+            Assert.Equal(crossing, dragged.startPrefabScript);
+            Near(new Vector3(170, 0, 100), dragged.markersExt[1].position);
+
+            host.Run(new[] { "scene click 120 100", "scene click 120 100", "click Rotate Connections" });
+            Assert.Equal(first, crossing.crossingElements[1].connectedRoad);
+            Assert.Equal(dragged, crossing.crossingElements[3].connectedRoad);
+            host.Step("click Delete Connection");
+            Assert.True(Object.FindObjectOfType<ERCrossingPrefabs>() == null);
+            Assert.True(first.endPrefabScript == null);
+
+            // at the middle marker of the first road: the road is split into two roads that end at the crossing
+            host.Run(new[] { "scene click 50 100", "scene click 50 100", "tab 2", "click X Crossing" });
+            crossing = Object.FindObjectOfType<ERCrossingPrefabs>();
+            Near(new Vector3(50, 0, 100), crossing.transform.position);
+            Assert.Equal(3, Roads().Length);
+            Assert.Equal(3, Roads().Select(r => r.name).Distinct().Count());
+            Assert.Equal(first, crossing.crossingElements.Single(e => e.connectedRoad != null && e.connectedRoad.endPrefabScript == crossing).connectedRoad);
+            ERModularRoad rest = crossing.crossingElements.Single(e => e.connectedRoad != null && e.connectedRoad.startPrefabScript == crossing).connectedRoad;
+            Near(new Vector3(112, 0, 100), rest.markersExt.Last().position);
+            Assert.True(first.markersExt.Last().position.x < 50 && rest.markersExt[0].position.x > 50);
+        }
+
+        static Vector2 Heights()
+        {
+            TerrainData d = Terrain.activeTerrain.terrainData;
+            float[] h = d.GetHeights(0, 0, d.heightmapResolution, d.heightmapResolution).Cast<float>().ToArray();
+            return new Vector2(h.Min() * d.size.y, h.Max() * d.size.y);
+        }
+
+        [Fact]
+        public void BuildShapesTheTerrainBackToEditModeRestoresItAndTheBuildToolsRun()
+        {
+            Host host = NetworkWithRoad(5, "40 100", "100 100", "160 100");
+            host.Run(new[] { "tab 0", "set Position = 160, 8, 100", "scene click 100 100", "scene click 100 100", "set Position = 100, 8, 100",
+                "scene click 40 100", "scene click 40 100", "set Position = 40, 8, 100", "tab 3", "click Build Terrain(s)" });
+            Assert.Equal(5f, Heights().x, 2);
+            Assert.Equal(7.95f, Heights().y, 2);
+            host.Step("click Back to Edit Mode");
+            Assert.Equal(new Vector2(5, 5), Heights());
+
+            host.Run(new[] { "click Build Terrain(s)", "path " + Application.dataPath + "/network.obj", "click Export Road Network Geometry" });
+            string obj = File.ReadAllText(Application.dataPath + "/network.obj");
+            Assert.Contains("g road_0001-road material", obj);
+            Assert.Equal(120, obj.Split('\n').Count(l => l.StartsWith("f ")));
+            host.Step("click Store Mesh Assets in Project Folder");
+            Assert.Single(Directory.GetFiles(Application.dataPath + "/Road Network Tool/Scene Meshes", "*.asset", SearchOption.AllDirectories));
+
+            // smoothing the indent moves the terrain under the road; reapplying the road heights puts it back
+            TerrainData d = Terrain.activeTerrain.terrainData;
+            float[] built = d.GetHeights(0, 0, 65, 65).Cast<float>().ToArray();
+            int[] underRoad = Enumerable.Range(0, built.Length).Where(i => built[i] == built.Max()).ToArray();
+            host.Step("click Smoothen Indent Area");
+            float[] smooth = d.GetHeights(0, 0, 65, 65).Cast<float>().ToArray();
+            Assert.Contains(underRoad, i => smooth[i] < built[i]);
+            host.Run(new[] { "click Smoothen Surrounding Area", "click Reapply Critical Road Heights" });
+            float[] reapplied = d.GetHeights(0, 0, 65, 65).Cast<float>().ToArray();
+            Assert.All(underRoad, i => Assert.Equal(built[i], reapplied[i]));
+            host.Step("click Finalize");
+            Assert.Empty(Object.FindObjectsOfType<ERModularBase>());
+            Assert.Empty(Roads());
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using EasyRoads3Dv3;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    // J9 General settings tab
+    public class GeneralSettingsTests
+    {
+        static string Repo([CallerFilePath] string file = "") { return Path.GetDirectoryName(Path.GetDirectoryName(file)); }
+
+        [Fact]
+        public void SettingsScriptEditsTheSectionsImportsRoadsAndRestoresTheTerrain()
+        {
+            // the script's example/data paths and the resources resolve from the repo root
+            Directory.SetCurrentDirectory(Repo());
+            string resources = Path.Combine(Repo(), "runtime", "Resources");
+            if (!Resources.Root.Contains(resources)) Resources.Root.Add(resources);
+            Host host = NetworkTests.NewHost();
+            host.Run(File.ReadAllLines(Path.Combine(Repo(), "example", "scripts", "j9-general-settings.txt")));
+
+            ERModularBase scr = Object.FindObjectOfType<ERModularBase>();
+            Assert.Single(scr.localGrids);
+            Assert.Equal(new[] { -2f, 2f }, scr.roadTypes.Last().roadShape.Select(v => v.x));
+            Assert.Equal(3, scr.LODLevels);
+            ERSideObjectLog log = ((GameObject)Resources.Load("ERSideObjectsLog")).GetComponent<ERSideObjectLog>();
+            Assert.Equal(0.2f, log.textureData.Last().leftOffset, 3);
+
+            // OSM ways of the switched-on classes (not the track) over the file's bounds, KML paths over the set coordinates
+            Assert.Equal(new[] { "road_0_Main Street", "road_1_residential", "road_0_", "road_1_" }, scr.transform.Find("Road Objects").Cast<Transform>().Select(t => t.name));
+            Bounds main = Host.Find("road_0_Main Street").GetComponent<MeshFilter>().sharedMesh.bounds;
+            Bounds kml = Host.Find("road_0_").GetComponent<MeshFilter>().sharedMesh.bounds;
+            Assert.Equal(new[] { 50f, 5f, 150f, 5f }, new[] { main.min.x, main.min.y, main.max.x, main.max.y }.Select(f => Mathf.Round(f)));
+            Assert.Equal(new[] { 20f, 180f }, new[] { kml.min.x, kml.max.x }.Select(f => Mathf.Round(f)));
+            Assert.Contains("DIALOG: EasyRoads3Dv3: Remove existing objects?", ScriptedInput.Log);
+
+            TerrainData data = Terrain.activeTerrain.terrainData;
+            data.SetHeights(0, 0, new float[65, 65]);
+            host.Run(new[] { "click Terrain Management", "click Restore Terrains" });
+            Assert.Equal(5f, data.GetHeights(0, 0, 65, 65).Cast<float>().Min() * data.size.y, 3);
+        }
+    }
+}

@@ -1,0 +1,141 @@
+using System.IO;
+using System.Linq;
+using EasyRoads3Dv3;
+using Example;
+using UnityEditor;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    // J10 Side objects tab and the side object importer, J11 road presets <-> the project log, notifications
+    public class SideObjectTests
+    {
+        const string Menu = "menu GameObject/3D Object/EasyRoads3D/New Road Network";
+
+        // a road through (20 20) (60 40) (100 40) and a side object "Fence Posts" (a post prefab every 10 m) on it
+        static readonly string[] PostsOnARoad =
+        {
+            "terrain 200 200 0", "object Post MeshFilter MeshRenderer", "prefab Post Assets/Resources/Fence Post.prefab",
+            Menu, "select Road Network", "tab 1", "click Add New Object",
+            "scene shift-click 20 20", "scene shift-click 60 40", "scene shift-click 100 40",
+            "tab 5", "click Create New Side Object", "set Side Object Name = Fence Posts",
+            "set Source Object = Fence Post", "set Distance between objects = 10",
+            "tab 0", "click Side Objects", "click Fence Posts"
+        };
+
+        // a host without the windows and editor preferences of earlier hosts
+        static Host NewHost()
+        {
+            foreach (EditorWindow w in EditorWindow.OpenWindows.ToArray()) w.Close();
+            EditorPrefs.DeleteAll();
+            return NetworkTests.NewHost();
+        }
+
+        static Transform[] Posts()
+        {
+            ERSideObjectInstance si = Object.FindObjectOfType<ERSideObjectInstance>();
+            return si == null ? new Transform[0] : si.transform.Cast<Transform>().ToArray();
+        }
+
+        static ERSideObjectLog Log()
+        {
+            return ((GameObject)Resources.Load("ERSideObjectsLog")).GetComponent<ERSideObjectLog>();
+        }
+
+        [Fact]
+        public void SideObjectsArePlacedAlongTheRoadAndFollowTheirEdits()
+        {
+            Host host = NewHost();
+            host.Run(PostsOnARoad);
+            // sections of 44.7 m and 40 m: posts at 0, 10, 20, 30, 40 m of each, copies of the prefab
+            Assert.Equal(10, Posts().Length);
+            Assert.Equal(new Vector3(20, 0, 20), Posts()[0].position);
+            Assert.All(Posts(), p => Assert.Equal(4, p.GetComponent<MeshFilter>().sharedMesh.vertexCount));
+            host.Run(new[] { "tab 5", "set Distance between objects = 15", "set X Position = 5", "click Update Active Scene Instances" });
+            Assert.Equal(6, Posts().Length);
+            Vector3 right = new Vector3(40, 0, -20).normalized * 5f;
+            Assert.True(Vector3.Distance(new Vector3(20, 0, 20) + right, Posts()[0].position) < 0.01f);
+        }
+
+        [Fact]
+        public void TheImporterImportsExportsAndRemovesSideObjectsOfTheProjectLog()
+        {
+            Host host = NewHost();
+            host.Run(PostsOnARoad);
+            // leaving the network logs the side object; deleted from the scene, the log still offers it
+            host.Run(new[] { "select none", "select Road Network", "tab 5", "click Delete Side Object" });
+            Assert.Empty(Posts());
+            host.Run(new[] { "select none", "select Road Network", "tab 5", "click Add Project Side Objects", "set Fence Posts = true", "click Import" });
+            ERModularBase scr = Object.FindObjectOfType<ERModularBase>();
+            Assert.Equal("Fence Posts", Assert.Single(scr.sideObjects).name);
+            Assert.False(scr.updateSideObjectsAlert);
+            string package = Path.Combine(Application.dataPath, "Fence Posts.unityPackage");
+            host.Run(new[] { "click Export Side Objects", "set Fence Posts = true", "path /Assets/Fence Posts.prefab", "path " + package, "click Export" });
+            Assert.True(File.Exists(package));
+            Assert.False(File.Exists(Path.Combine(Application.dataPath, "Fence Posts.prefab")));
+            host.Run(new[] { "click Manage Project Side Objects", "set Fence Posts = true", "click Remove" });
+            Assert.Empty(Log().QOQDQOOQDDQOOQ);
+        }
+
+        [Fact]
+        public void RoadTypesGoToTheLogAndANewNetworkTakesThemFromIt()
+        {
+            Host host = NewHost();
+            host.Run(new[] { "terrain 200 200 0", Menu, "tab 4", "click Road Types", "click Add New Road Type", "set Road Name = Wide Road", "set Road Width = 8", "select none" });
+            Assert.Equal(new[] { "Road Type 1", "Wide Road" }, Log().roadPresets.Select(p => p.roadTypeName));
+            Assert.True(File.Exists(Path.Combine(Application.dataPath, "Resources", "ERSideObjectsLog.prefab")));
+            host.Run(new[] { "select Road Network", "tab 3", "click Finalize", Menu, "tab 1", "set Type = Wide Road", "click Add New Object", "scene shift-click 20 100", "scene shift-click 180 100" });
+            Assert.Contains(ScriptedInput.Log, l => l.StartsWith("DIALOG: Road Presets: Road type presets are available"));
+            Bounds b = Object.FindObjectOfType<ERModularRoad>().GetComponent<MeshFilter>().sharedMesh.bounds;
+            Assert.Equal(8f, b.size.z, 3);
+        }
+
+        [Fact]
+        public void RefusedPresetsStayOnOfferAndAMissingLogIsCreated()
+        {
+            Host host = NewHost();
+            host.Run(new[] { "terrain 200 200 0", Menu, "select none" });
+            // a new network, road types of the log refused: "Add Project Road Types" imports them later
+            host.Run(new[] { "select Road Network", "tab 3", "click Finalize", "answer 1", Menu });
+            ERModularBase scr = Object.FindObjectOfType<ERModularBase>();
+            Assert.True(scr.updateRoadPresetsAlert);
+            int types = scr.roadTypes.Count;
+            host.Run(new[] { "tab 4", "click Road Types", "click Add Project Road Types", "set Road Type 1 = true", "click Import" });
+            Assert.Equal(types + 1, scr.roadTypes.Count);
+            Assert.False(scr.updateRoadPresetsAlert);
+            // without a log resource, leaving the network creates one in the tool's Resources folder
+            string[] roots = Resources.Root.ToArray();
+            Resources.Root.Clear();
+            try
+            {
+                host.Step("select none");
+                Assert.True(File.Exists(Path.Combine(Application.dataPath, "Road Network Tool", "Resources", "ERSideObjectsLog.prefab")));
+            }
+            finally
+            {
+                Resources.Root.Clear();
+                Resources.Root.AddRange(roots);
+            }
+        }
+
+        [Fact]
+        public void TheNotificationsWindowShowsWelcomeThenFollowUp()
+        {
+            Host host = NewHost();
+            host.Run(new[] { "terrain 200 200 0", Menu });
+            EasyRoads3Dv3Editor.OOQDOCDDQO window = Assert.IsType<EasyRoads3Dv3Editor.OOQDOCDDQO>(Assert.Single(EditorWindow.OpenWindows));
+            Assert.Equal("Welcome to EasyRoads3Dv3 v3", window.headerString);
+            host.Run(new[] { "click Download Now", "click Close" });
+            Assert.Contains("URL: http://u3d.as/10K7", ScriptedInput.Log);
+            Assert.Empty(EditorWindow.OpenWindows);
+            // the follow-up shows on the next visit; "Remind Me Later" brings it back on the one after
+            host.Run(new[] { "select none", "select Road Network" });
+            Assert.Equal("Free Additional Assets Package", EasyRoads3Dv3Editor.OOQDOCDDQO.instance.headerString);
+            host.Run(new[] { "click Remind Me Later", "select none", "select Road Network" });
+            Assert.Single(EditorWindow.OpenWindows);
+            host.Run(new[] { "click Close", "select none", "select Road Network" });
+            Assert.Empty(EditorWindow.OpenWindows);
+        }
+    }
+}
