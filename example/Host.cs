@@ -22,6 +22,7 @@ namespace Example
         public Host()
         {
             SceneRegistry.Clear();
+            AssetStore.ClearCache();
             ScriptedInput.Reset();
             Selection.activeGameObject = null;
         }

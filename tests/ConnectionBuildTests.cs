@@ -56,6 +56,12 @@ namespace Tests
             ERModularRoad rest = crossing.crossingElements.Single(e => e.connectedRoad != null && e.connectedRoad.startPrefabScript == crossing).connectedRoad;
             Near(new Vector3(112, 0, 100), rest.markersExt.Last().position);
             Assert.True(first.markersExt.Last().position.x < 50 && rest.markersExt[0].position.x > 50);
+
+            // a custom prefab keeps its own mesh; a road dragged out of it takes its connection
+            host.Run(new[] { "tab 2", "click T Junction", "scene shift-click 120 160", "scene click 150 40", "scene click 150 40", "scene drag 128 160 170 160" });
+            ERCrossingPrefabs custom = Object.FindObjectsOfType<ERCrossingPrefabs>().Single(c => c.isCustomPrefab);
+            Assert.Equal(4, custom.GetComponent<MeshFilter>().sharedMesh.triangles.Length / 3);
+            Assert.Equal(custom, custom.crossingElements[1].connectedRoad.startPrefabScript);
         }
 
         static Vector2 Heights()

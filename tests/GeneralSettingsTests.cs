@@ -16,10 +16,8 @@ namespace Tests
         [Fact]
         public void SettingsScriptEditsTheSectionsImportsRoadsAndRestoresTheTerrain()
         {
-            // the script's example/data paths and the resources resolve from the repo root
+            // the script's example/data paths resolve from the repo root
             Directory.SetCurrentDirectory(Repo());
-            string resources = Path.Combine(Repo(), "runtime", "Resources");
-            if (!Resources.Root.Contains(resources)) Resources.Root.Add(resources);
             Host host = NetworkTests.NewHost();
             host.Run(File.ReadAllLines(Path.Combine(Repo(), "example", "scripts", "j9-general-settings.txt")));
 
@@ -30,11 +28,11 @@ namespace Tests
             ERSideObjectLog log = ((GameObject)Resources.Load("ERSideObjectsLog")).GetComponent<ERSideObjectLog>();
             Assert.Equal(0.2f, log.textureData.Last().leftOffset, 3);
 
-            // OSM ways of the switched-on classes (not the track) over the file's bounds, KML paths over the set coordinates
-            Assert.Equal(new[] { "road_0_Main Street", "road_1_residential", "road_0_", "road_1_" }, scr.transform.Find("Road Objects").Cast<Transform>().Select(t => t.name));
-            Bounds main = Host.Find("road_0_Main Street").GetComponent<MeshFilter>().sharedMesh.bounds;
+            // OSM ways of the switched-on classes (not the track; motorways 4 wide: Gravel) over the file's bounds, KML paths over the set coordinates
+            Assert.Equal(new[] { "road_0_Ring Road", "road_1_residential", "road_0_", "road_1_" }, scr.transform.Find("Road Objects").Cast<Transform>().Select(t => t.name));
+            Bounds main = Host.Find("road_0_Ring Road").GetComponent<MeshFilter>().sharedMesh.bounds;
             Bounds kml = Host.Find("road_0_").GetComponent<MeshFilter>().sharedMesh.bounds;
-            Assert.Equal(new[] { 50f, 5f, 150f, 5f }, new[] { main.min.x, main.min.y, main.max.x, main.max.y }.Select(f => Mathf.Round(f)));
+            Assert.Equal(new[] { 50f, 5f, 98f, 150f, 5f, 102f }, new[] { main.min.x, main.min.y, main.min.z, main.max.x, main.max.y, main.max.z }.Select(f => Mathf.Round(f)));
             Assert.Equal(new[] { 20f, 180f }, new[] { kml.min.x, kml.max.x }.Select(f => Mathf.Round(f)));
             Assert.Contains("DIALOG: EasyRoads3Dv3: Remove existing objects?", ScriptedInput.Log);
 

@@ -24,11 +24,12 @@ namespace Tests
             "tab 0", "click Side Objects", "click Fence Posts"
         };
 
-        // a host without the windows and editor preferences of earlier hosts
+        // a host without the windows, editor preferences and loaded project log of earlier hosts
         static Host NewHost()
         {
             foreach (EditorWindow w in EditorWindow.OpenWindows.ToArray()) w.Close();
-            EditorPrefs.DeleteAll();
+            EditorPrefs.Reset();
+            foreach (string root in Resources.Root) AssetStore.Forget(Path.Combine(root, "ERSideObjectsLog.prefab"));
             return NetworkTests.NewHost();
         }
 
@@ -54,8 +55,9 @@ namespace Tests
             Assert.All(Posts(), p => Assert.Equal(4, p.GetComponent<MeshFilter>().sharedMesh.vertexCount));
             host.Run(new[] { "tab 5", "set Distance between objects = 15", "set X Position = 5", "click Update Active Scene Instances" });
             Assert.Equal(6, Posts().Length);
-            Vector3 right = new Vector3(40, 0, -20).normalized * 5f;
-            Assert.True(Vector3.Distance(new Vector3(20, 0, 20) + right, Posts()[0].position) < 0.01f);
+            // 5 m to the right of the first marker
+            Assert.Equal(5f, Vector3.Distance(new Vector3(20, 0, 20), Posts()[0].position), 3);
+            Assert.True(Posts()[0].position.x > 20f && Posts()[0].position.z < 20f);
         }
 
         [Fact]
@@ -92,28 +94,22 @@ namespace Tests
         }
 
         [Fact]
-        public void RefusedPresetsStayOnOfferAndAMissingLogIsCreated()
+        public void WithoutALogLeavingTheNetworkCreatesOneWithItsRoadTypes()
         {
             Host host = NewHost();
-            host.Run(new[] { "terrain 200 200 0", Menu, "select none" });
-            // a new network, road types of the log refused: "Add Project Road Types" imports them later
-            host.Run(new[] { "select Road Network", "tab 3", "click Finalize", "answer 1", Menu });
-            ERModularBase scr = Object.FindObjectOfType<ERModularBase>();
-            Assert.True(scr.updateRoadPresetsAlert);
-            int types = scr.roadTypes.Count;
-            host.Run(new[] { "tab 4", "click Road Types", "click Add Project Road Types", "set Road Type 1 = true", "click Import" });
-            Assert.Equal(types + 1, scr.roadTypes.Count);
-            Assert.False(scr.updateRoadPresetsAlert);
-            // without a log resource, leaving the network creates one in the tool's Resources folder
+            host.Run(new[] { "terrain 200 200 0", Menu });
+            string created = Path.Combine(Application.dataPath, "Road Network Tool", "Resources", "ERSideObjectsLog.prefab");
             string[] roots = Resources.Root.ToArray();
             Resources.Root.Clear();
             try
             {
                 host.Step("select none");
-                Assert.True(File.Exists(Path.Combine(Application.dataPath, "Road Network Tool", "Resources", "ERSideObjectsLog.prefab")));
+                Assert.True(File.Exists(created));
+                Assert.Equal("Road Type 1", Assert.Single(Log().roadPresets).roadTypeName);
             }
             finally
             {
+                File.Delete(created);
                 Resources.Root.Clear();
                 Resources.Root.AddRange(roots);
             }

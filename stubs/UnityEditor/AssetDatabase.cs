@@ -12,9 +12,7 @@ using Object = UnityEngine.Object;
 namespace UnityEditor
 {
     [Flags]
-    public enum ImportAssetOptions { Default = 0 }
-    [Flags]
-    public enum ExportPackageOptions { Default = 0, Interactive = 1, IncludeDependencies = 4 }
+    public enum ExportPackageOptions { IncludeDependencies = 4 }
 
     public static class AssetDatabase
     {
@@ -119,7 +117,6 @@ namespace UnityEditor
             dirty.Clear();
         }
         public static void Refresh() { }
-        public static void Refresh(ImportAssetOptions options) { }
         public static void ImportAsset(string path) { }
         public static bool DeleteAsset(string path)
         {
@@ -196,7 +193,7 @@ namespace UnityEditor
     public class AssetImporter : Object
     {
     }
-    public enum TextureImporterType { Default = 0, Image = 0, Lightmap = 6 }
+    public enum TextureImporterType {  }
     public class TextureImporter : AssetImporter
     {
         public TextureImporterType textureType { get; set; }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace UnityEditor
 {
-    public enum DragAndDropVisualMode { None = 0, Copy = 1, Link = 2, Move = 16 }
+    public enum DragAndDropVisualMode { None = 0, Copy = 1 }
 
     public class DragAndDrop
     {

@@ -47,7 +47,6 @@ namespace UnityEditor
         public static EditorWindow focusedWindow { get; private set; }
 
         public void Show() { if (!open.Contains(this)) open.Add(this); }
-        public void Show(bool immediateDisplay) { Show(); }
         public void ShowUtility() { Show(); }
         public void Focus() { focusedWindow = this; }
         public void Close()

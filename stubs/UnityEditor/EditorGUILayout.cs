@@ -5,7 +5,7 @@ using Object = UnityEngine.Object;
 
 namespace UnityEditor
 {
-    public enum MessageType { None, Info, Warning, Error }
+    public enum MessageType { None = 0, Info = 1 }
 
     public class EditorGUILayout
     {

@@ -38,7 +38,6 @@ namespace UnityEditor
         public static bool IsPersistent(Object target) { return AssetDatabase.Contains(target); }
         public static void SetSelectedWireframeHidden(Renderer renderer, bool enabled) { }
     }
-    [Flags] public enum EditorSelectedRenderState { Hide = 0, Highlight = 2 }
 
     // editor preferences: a dictionary kept in memory (and in File when it is set)
     public static class EditorPrefs
@@ -75,13 +74,9 @@ namespace UnityEditor
         public static void Reset() { values = null; }
     }
 
-    public enum PlayModeStateChange { EnteredEditMode, ExitingEditMode, EnteredPlayMode, ExitingPlayMode }
-
     public static class EditorApplication
     {
         public delegate void CallbackFunction();
-        public delegate void HierarchyWindowItemCallback(int instanceID, Rect selectionRect);
-        public delegate void ProjectWindowItemCallback(string guid, Rect selectionRect);
         static readonly System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
 
         public static CallbackFunction update;
@@ -89,7 +84,6 @@ namespace UnityEditor
         public static double timeSinceStartup { get { return sw.Elapsed.TotalSeconds; } }
         // path of the open scene ("" = untitled); settable by the host
         public static string currentScene { get { return SceneRegistry.Path; } set { SceneRegistry.Path = value ?? ""; } }
-        public static void Exit(int returnValue) { }
     }
 }
 

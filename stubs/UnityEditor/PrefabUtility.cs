@@ -6,13 +6,11 @@ using Object = UnityEngine.Object;
 
 namespace UnityEditor
 {
-    public enum PrefabType { None, Prefab, ModelPrefab, PrefabInstance, ModelPrefabInstance, MissingPrefabInstance, DisconnectedPrefabInstance, DisconnectedModelPrefabInstance }
-    public enum PrefabInstanceStatus { NotAPrefab, Connected, Disconnected, MissingAsset }
+    public enum PrefabType { None = 0, Prefab = 1 }
     [Flags] public enum ReplacePrefabOptions { Default = 0, ConnectToPrefab = 1, ReplaceNameBased = 2 }
 
     public static class PrefabUtility
     {
-        public delegate void PrefabInstanceUpdated(GameObject instance);
 
         static GameObject RootOf(Object o)
         {

@@ -47,7 +47,7 @@ namespace UnityEditor
         public static void RepaintAll() { if (!ReferenceEquals(s_Last, null)) s_Last.Repaint(); }
     }
 
-    public enum Tool { View = 0, Move = 1, Rotate = 2, Scale = 3, Custom = 6, None = -1 }
+    public enum Tool { View = 0, Move = 1, Rotate = 2, Scale = 3, None = -1 }
 
     public sealed class Tools
     {

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace UnityEditor
 {
-    public enum SerializedPropertyType { Color = 4, Vector2 = 8, Vector3 = 9, Vector4 = 10, Bounds = 15, Quaternion = 17 }
+    public enum SerializedPropertyType { Bounds = 15 }
 
     public sealed class SerializedObject : IDisposable
     {
@@ -56,7 +56,6 @@ namespace UnityEditor
             return steps;
         }
         public string name { get { object s = m_Steps.LastOrDefault(); return s is int i ? "data[" + i + "]" : (string)s ?? ""; } }
-        public bool isExpanded { get; set; }
 
         // ---- path walking
         static FieldInfo FindField(Type t, string name)
@@ -142,19 +141,11 @@ namespace UnityEditor
         public Vector3 vector3Value { get { object v = Value; return v is Vector3 x ? x : default(Vector3); } set { SetValue(value); } }
         public Color colorValue { get { object v = Value; return v is Color x ? x : default(Color); } set { SetValue(value); } }
         public UnityEngine.Object objectReferenceValue { get { return Value as UnityEngine.Object; } set { SetValue(value); } }
-        static object Default(Type t)
-        {
-            if (t.IsValueType) return Activator.CreateInstance(t);
-            if (t == typeof(string)) return "";
-            if (typeof(UnityEngine.Object).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface) return null;
-            try { return Activator.CreateInstance(t, true); } catch { return null; }
-        }
         public SerializedProperty GetArrayElementAtIndex(int index)
         {
             var steps = new List<object>(m_Steps) { index };
             return new SerializedProperty(m_Owner, steps);
         }
-        public SerializedProperty Copy() { return new SerializedProperty(m_Owner, new List<object>(m_Steps)) { isExpanded = isExpanded }; }
         public void Reset() { m_IterIndex = -1; m_Steps.Clear(); }
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEditor
     public static class Undo
     {
         public delegate void UndoRedoCallback();
-        public delegate void WillFlushUndoRecord();
         public static UndoRedoCallback undoRedoPerformed;
 
         public static void RecordObject(Object objectToUndo, string name) { }
@@ -50,6 +49,5 @@ namespace UnityEditor
                 if (changed && selectionChanged != null) selectionChanged();
             }
         }
-        public static int count { get { return Live.Length; } }
     }
 }

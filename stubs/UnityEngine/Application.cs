@@ -6,13 +6,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Application
     {
         // asset root folder ("Assets"); settable by the host
         public static string dataPath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "Assets").Replace('\\', '/');
-        public static string version { get { return "1.0"; } }
         public static void OpenURL(string url) { ScriptedInput.Log.Add("URL: " + url); }
     }
 
@@ -26,47 +24,24 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random(12345);
-        public static float value { get { return (float)rng.NextDouble(); } }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
     }
 
-    public enum CameraClearFlags { Color = 2 }
-
     public sealed class Camera : Behaviour
     {
-        public static Camera main { get { return allCameras.FirstOrDefault(c => c.gameObject.tag == "MainCamera") ?? allCameras.FirstOrDefault(); } }
         // the camera that renders now (the scene view's camera while the host runs OnSceneGUI)
         public static Camera current { get; set; }
-        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
         // screen x / y are the scene's x / z: a ray straight down, like HandleUtility.GUIPointToWorldRay
         public Ray ScreenPointToRay(Vector3 pos) { return new Ray(new Vector3(pos.x, 1000f, pos.y), Vector3.down); }
     }
 
-    public enum LightType { Spot, Directional, Point, Area }
-    public enum LightShadows { None, Hard, Soft }
+    public enum LightType { Directional = 1, Area = 3 }
+    public enum LightShadows { None = 0 }
     public sealed class Light : Behaviour
     {
         public LightType type { get; set; } = LightType.Directional;
-    }
-
-    public static class Gizmos
-    {
-        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
-    }
-
-    public static class GL
-    {
-        public static void End() { }
-        public static void Color(Color c) { }
-        public static void Vertex(Vector3 v) { }
-    }
-
-    public static class PlayerPrefs
-    {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public static void Save() { }
     }
 
     // Resources.Load looks for <root>/<path>.<any extension> in each folder of Root, in order
@@ -103,7 +78,6 @@ namespace UnityEngine
             return null;
         }
         public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static Object Load(string path, Type systemTypeInstance)
         {
             string file = FindFile(path);

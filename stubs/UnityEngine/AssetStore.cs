@@ -25,6 +25,8 @@ namespace UnityEngine
     public static class AssetStore
     {
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>(StringComparer.Ordinal);
+        // a new editor session (the host) starts with nothing loaded
+        public static void ClearCache() { loaded.Clear(); }
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
         // maps an asset path ("Assets/...") to a file path; set by the editor stand-in
         public static Func<string, string> ResolveAssetPath = DefaultResolve;

@@ -22,11 +22,8 @@ namespace UnityEngine
         public static void Label(GUIContent content, params GUILayoutOption[] options) { ScriptedInput.Caption(content?.text); }
         public static void Label(Texture image, params GUILayoutOption[] options) { }
         public static void Box(string text, params GUILayoutOption[] options) { }
-        public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { }
-        public static void Box(GUIContent content, params GUILayoutOption[] options) { }
         public static void Box(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { }
         public static void Box(Texture image, params GUILayoutOption[] options) { }
-        public static void Box(Texture image, GUIStyle style, params GUILayoutOption[] options) { }
 
         // ---- controls
         public static bool Button(string text, params GUILayoutOption[] options) { return ScriptedInput.Button(text); }
@@ -43,6 +40,5 @@ namespace UnityEngine
         public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options) { return ScriptedInput.Choose(null, selected, texts); }
 
         public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options) { return GUI.Window(id, screenRect, func, text); }
-        public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, GUIContent content, params GUILayoutOption[] options) { return GUI.Window(id, screenRect, func, content.text); }
     }
 }

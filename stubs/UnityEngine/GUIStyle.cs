@@ -82,13 +82,13 @@ namespace UnityEngine
 
     public sealed class GUILayoutOption
     {
-        internal enum Type { fixedWidth, fixedHeight, minWidth, maxWidth, minHeight, maxHeight, stretchWidth, stretchHeight }
+        internal enum Type { fixedWidth = 0, fixedHeight = 1, minWidth = 2, maxWidth = 3, stretchWidth = 6 }
         internal readonly Type type;
         internal readonly object value;
         internal GUILayoutOption(Type type, object value) { this.type = type; this.value = value; }
     }
 
     public enum FocusType { Passive = 2 }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum TextAnchor { UpperCenter = 1, MiddleCenter = 4 }
+    public enum FontStyle { Bold = 1 }
 }

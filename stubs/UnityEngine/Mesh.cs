@@ -5,19 +5,14 @@ using System.Linq;
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
-    public enum IndexFormat { UInt16, UInt32 }
-    public enum LightProbeUsage { Off, BlendProbes, UseProxyVolume = 4, CustomProvided = 8 }
-    public enum ReflectionProbeUsage { Off, BlendProbes, BlendProbesAndSkybox, Simple }
+    public enum ShadowCastingMode { Off = 0, On = 1 }
+    public enum IndexFormat { UInt16 = 0 }
+    public enum LightProbeUsage { BlendProbes = 1 }
+    public enum ReflectionProbeUsage { BlendProbes = 1 }
 }
 
 namespace UnityEngine
 {
-
-    public struct CombineInstance
-    {
-        public Mesh mesh { get; set; }
-    }
 
     public sealed class Mesh : Object
     {
@@ -34,7 +29,6 @@ namespace UnityEngine
         [SerializeField] Bounds m_Bounds;
 
         public Mesh() { }
-        public Rendering.IndexFormat indexFormat { get; set; }
         public int vertexCount { get { return m_Vertices.Length; } }
         public Vector3[] vertices
         {
@@ -108,17 +102,6 @@ namespace UnityEngine
     {
         Mesh m_Mesh;
         public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
-        // like the engine: reading .mesh gives this filter its own copy of a shared mesh
-        public Mesh mesh
-        {
-            get
-            {
-                if (m_Mesh == null) { m_Mesh = new Mesh(); return m_Mesh; }
-                if (m_Mesh.AssetPath != null) { m_Mesh = Instantiate(m_Mesh); m_Mesh.AssetPath = null; }
-                return m_Mesh;
-            }
-            set { m_Mesh = value; }
-        }
     }
 
     public class Renderer : Component
@@ -132,16 +115,9 @@ namespace UnityEngine
         }
         public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); } }
         public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
-        public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public bool castShadows { get { return shadowCastingMode != Rendering.ShadowCastingMode.Off; } set { shadowCastingMode = value ? Rendering.ShadowCastingMode.On : Rendering.ShadowCastingMode.Off; } }
-        public bool receiveShadows { get; set; } = true;
-        public int lightmapIndex { get; set; } = -1;
         public bool useLightProbes { get; set; } = true;
-        public Rendering.LightProbeUsage lightProbeUsage { get; set; } = Rendering.LightProbeUsage.BlendProbes;
-        public Rendering.ReflectionProbeUsage reflectionProbeUsage { get; set; } = Rendering.ReflectionProbeUsage.BlendProbes;
-        public Vector4 lightmapScaleOffset { get; set; }
-        public int sortingOrder { get; set; }
         public Bounds bounds
         {
             get
@@ -183,7 +159,6 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public override Bounds bounds { get { return Physics.WorldBounds(new Bounds(center, Vector3.one * radius * 2f), transform.localToWorldMatrix); } }
     }
-    public class CapsuleCollider : Collider { public float height { get; set; } = 2f; }
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
@@ -246,11 +221,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-
-        public static bool Raycast(Ray ray) { RaycastHit h; return Raycast(ray, out h, Mathf.Infinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, float maxDistance) { RaycastHit h; return Raycast(ray, out h, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { RaycastHit h; return Raycast(ray, out h, maxDistance, layerMask); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
@@ -258,12 +228,7 @@ namespace UnityEngine
             hitInfo = all.Length > 0 ? all[0] : new RaycastHit();
             return all.Length > 0;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(new Ray(origin, direction), out h); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, maxDistance); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(new Ray(origin, direction), out hitInfo); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
         {
             var hits = new List<RaycastHit>();

@@ -55,8 +55,6 @@ namespace UnityEngine
             }
             else obj.m_Destroyed = true;
         }
-        public static void Destroy(Object obj) { DestroyImmediate(obj); }
-        public static void Destroy(Object obj, float t) { DestroyImmediate(obj); }
 
         // ---- find
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -78,33 +76,7 @@ namespace UnityEngine
 
         // ---- instantiate (deep copy of a GameObject tree, or a copy of a plain object)
         public static Object Instantiate(Object original) { return Cloner.Clone(original, null, true); }
-        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            Object o = Cloner.Clone(original, null, true);
-            Transform t = TransformOf(o);
-            if (t != null && parent != null) t.SetParent(parent, instantiateInWorldSpace);
-            return o;
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Cloner.Clone(original, null, true);
-            Transform t = TransformOf(o);
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return o;
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            Object o = Instantiate(original, position, rotation);
-            Transform t = TransformOf(o);
-            if (t != null && parent != null) t.SetParent(parent, true);
-            return o;
-        }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         // like the engine: the array's element type is the requested type, so (T[])FindObjectsOfType(typeof(T)) casts
         internal static Object[] TypedArray(IList<Object> items, Type type)
@@ -120,13 +92,6 @@ namespace UnityEngine
             var a = (Component[])Array.CreateInstance(type, items.Count);
             for (int i = 0; i < a.Length; i++) a[i] = items[i];
             return a;
-        }
-
-        static Transform TransformOf(Object o)
-        {
-            if (o is GameObject g) return g.transform;
-            if (o is Component c) return c.transform;
-            return null;
         }
     }
 
@@ -163,7 +128,6 @@ namespace UnityEngine
     {
         public Type m_Type0, m_Type1, m_Type2;
     }
-    public enum Space { World, Self }
 
 }
 

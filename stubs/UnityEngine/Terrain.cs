@@ -21,11 +21,8 @@ namespace UnityEngine
         public GameObject prefab { get; set; }
     }
 
-    public enum DetailRenderMode { GrassBillboard, VertexLit, Grass }
-
     public sealed class DetailPrototype
     {
-        public GameObject prototype { get; set; }
     }
 
     public sealed class SplatPrototype
@@ -35,10 +32,6 @@ namespace UnityEngine
         public Vector2 tileSize { get; set; } = new Vector2(15, 15);
         public float metallic { get; set; }
         public float smoothness { get; set; }
-    }
-
-    public sealed class TerrainLayer : Object
-    {
     }
 
     public sealed class TerrainData : Object
@@ -240,13 +233,12 @@ namespace UnityEngine
         }
     }
 
-    public enum TerrainRenderFlags { heightmap = 1, trees = 2, details = 4, all = 7 }
+    public enum TerrainRenderFlags { all = 7 }
 
     public sealed class Terrain : Behaviour
     {
         public TerrainData terrainData { get; set; }
         public bool castShadows { get; set; } = true;
-        public int lightmapIndex { get; set; } = -1;
 
         public static Terrain activeTerrain { get { return FindObjectsOfType<Terrain>().FirstOrDefault(t => t.enabled); } }
         public static Terrain[] activeTerrains { get { return FindObjectsOfType<Terrain>().Where(t => t.enabled).ToArray(); } }

@@ -7,8 +7,6 @@ using System.Text;
 namespace UnityEngine
 {
     public enum TextureFormat { RGBA32 = 4 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
 
     public class Texture : Object
     {
@@ -30,7 +28,6 @@ namespace UnityEngine
             for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = new Color(0.8f, 0.8f, 0.8f, 1f);
         }
         Texture2D() { m_Pixels = new Color[0]; }
-        public TextureFormat format { get { return m_Format; } }
 
         public Color GetPixel(int x, int y)
         {
@@ -51,8 +48,6 @@ namespace UnityEngine
         }
         public Color32[] GetPixels32() { var r = new Color32[m_Pixels.Length]; for (int i = 0; i < r.Length; i++) r[i] = m_Pixels[i]; return r; }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
         public bool Resize(int width, int height)
         {
             m_Width = Math.Max(1, width); m_Height = Math.Max(1, height);
@@ -151,13 +146,6 @@ namespace UnityEngine
         public TextAsset() { }
         internal static TextAsset FromBytes(byte[] b) { var t = new TextAsset(); t.m_Bytes = b; return t; }
         public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
-        public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
         public override string ToString() { return text; }
-    }
-
-    public class Sprite : Object { public Texture2D texture { get; set; } }
-    public struct Keyframe
-    {
-        public float value { get; set; }
     }
 }

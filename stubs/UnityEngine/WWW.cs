@@ -23,7 +23,6 @@ namespace UnityEngine
         }
         public string url { get; private set; }
         public string error { get; private set; }
-        public byte[] bytes { get { return m_Bytes; } }
         public Texture2D texture { get { var t = new Texture2D(2, 2); if (m_Bytes.Length > 0) t.LoadImage(m_Bytes); return t; } }
         public void LoadImageIntoTexture(Texture2D tex) { if (tex != null && m_Bytes.Length > 0) tex.LoadImage(m_Bytes); }
         public void Dispose() { }
