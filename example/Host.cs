@@ -23,6 +23,8 @@ namespace Example
         {
             SceneRegistry.Clear();
             AssetStore.ClearCache();
+            foreach (EditorWindow w in EditorWindow.OpenWindows.ToArray()) w.Close();
+            EditorPrefs.Reset();
             ScriptedInput.Reset();
             Selection.activeGameObject = null;
         }

@@ -24,15 +24,6 @@ namespace Tests
             "tab 0", "click Side Objects", "click Fence Posts"
         };
 
-        // a host without the windows, editor preferences and loaded project log of earlier hosts
-        static Host NewHost()
-        {
-            foreach (EditorWindow w in EditorWindow.OpenWindows.ToArray()) w.Close();
-            EditorPrefs.Reset();
-            foreach (string root in Resources.Root) AssetStore.Forget(Path.Combine(root, "ERSideObjectsLog.prefab"));
-            return NetworkTests.NewHost();
-        }
-
         static Transform[] Posts()
         {
             ERSideObjectInstance si = Object.FindObjectOfType<ERSideObjectInstance>();
@@ -47,7 +38,7 @@ namespace Tests
         [Fact]
         public void SideObjectsArePlacedAlongTheRoadAndFollowTheirEdits()
         {
-            Host host = NewHost();
+            Host host = NetworkTests.NewHost();
             host.Run(PostsOnARoad);
             // sections of 44.7 m and 40 m: posts at 0, 10, 20, 30, 40 m of each, copies of the prefab
             Assert.Equal(10, Posts().Length);
@@ -63,7 +54,7 @@ namespace Tests
         [Fact]
         public void TheImporterImportsExportsAndRemovesSideObjectsOfTheProjectLog()
         {
-            Host host = NewHost();
+            Host host = NetworkTests.NewHost();
             host.Run(PostsOnARoad);
             // leaving the network logs the side object; deleted from the scene, the log still offers it
             host.Run(new[] { "select none", "select Road Network", "tab 5", "click Delete Side Object" });
@@ -83,7 +74,7 @@ namespace Tests
         [Fact]
         public void RoadTypesGoToTheLogAndANewNetworkTakesThemFromIt()
         {
-            Host host = NewHost();
+            Host host = NetworkTests.NewHost();
             host.Run(new[] { "terrain 200 200 0", Menu, "tab 4", "click Road Types", "click Add New Road Type", "set Road Name = Wide Road", "set Road Width = 8", "select none" });
             Assert.Equal(new[] { "Road Type 1", "Wide Road" }, Log().roadPresets.Select(p => p.roadTypeName));
             Assert.True(File.Exists(Path.Combine(Application.dataPath, "Resources", "ERSideObjectsLog.prefab")));
@@ -96,7 +87,7 @@ namespace Tests
         [Fact]
         public void WithoutALogLeavingTheNetworkCreatesOneWithItsRoadTypes()
         {
-            Host host = NewHost();
+            Host host = NetworkTests.NewHost();
             host.Run(new[] { "terrain 200 200 0", Menu });
             string created = Path.Combine(Application.dataPath, "Road Network Tool", "Resources", "ERSideObjectsLog.prefab");
             string[] roots = Resources.Root.ToArray();
@@ -118,7 +109,7 @@ namespace Tests
         [Fact]
         public void TheNotificationsWindowShowsWelcomeThenFollowUp()
         {
-            Host host = NewHost();
+            Host host = NetworkTests.NewHost();
             host.Run(new[] { "terrain 200 200 0", Menu });
             EasyRoads3Dv3Editor.OOQDOCDDQO window = Assert.IsType<EasyRoads3Dv3Editor.OOQDOCDDQO>(Assert.Single(EditorWindow.OpenWindows));
             Assert.Equal("Welcome to EasyRoads3Dv3 v3", window.headerString);

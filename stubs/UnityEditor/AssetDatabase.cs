@@ -193,7 +193,7 @@ namespace UnityEditor
     public class AssetImporter : Object
     {
     }
-    public enum TextureImporterType {  }
+    public enum TextureImporterType { }
     public class TextureImporter : AssetImporter
     {
         public TextureImporterType textureType { get; set; }

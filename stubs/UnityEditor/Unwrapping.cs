@@ -1,4 +1,4 @@
-// Stand-in of the Unity editor (UnityEditor): Unwrapping, MonoScript, AssetPreview, GameObjectUtility and other small editor helpers.
+// Stand-in of the Unity editor (UnityEditor): Unwrapping, MonoScript, AssetPreview, Lightmapping and other small editor helpers.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine (UnityEngine): Application, Debug, Random, Time, Camera, Gizmos, Light, Resources.
+// Stand-in of the Unity engine (UnityEngine): Application, Debug, Random, Camera, Light, Resources.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -180,7 +180,7 @@ namespace UnityEngine
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.m_Name = "";
-            // editors get OnEnable once their targets are set (Editor.CreateEditor)
+            // editors get OnEnable once their targets are set (by the host)
             bool isEditor = false;
             for (Type t = type; t != null; t = t.BaseType) if (t.FullName == "UnityEditor.Editor") isEditor = true;
             if (!isEditor)

@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine (UnityEngine): Quaternion, Matrix4x4, Color, Rect, Bounds, Ray, Plane.
+// Stand-in of the Unity engine (UnityEngine): Quaternion, Matrix4x4, Color, Rect, Bounds, Ray.
 using System;
 
 namespace UnityEngine

@@ -4,8 +4,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0, Backspace = 8, Delete = 127, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275,
-        LeftArrow = 276, Insert = 277, End = 279, F1 = 282, F2 = 283, F3 = 284, F5 = 286, A = 97, B = 98,
-        D = 100, E = 101, F = 102, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109, N = 110, O = 111,
-        P = 112, R = 114, S = 115, T = 116, U = 117, W = 119, X = 120, Y = 121, Z = 122
+        LeftArrow = 276, B = 98, E = 101, F = 102, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
+        N = 110, O = 111, P = 112, R = 114, S = 115, U = 117, W = 119, Z = 122
     }
 }

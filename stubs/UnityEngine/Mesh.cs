@@ -6,9 +6,6 @@ using System.Linq;
 namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode { Off = 0, On = 1 }
-    public enum IndexFormat { UInt16 = 0 }
-    public enum LightProbeUsage { BlendProbes = 1 }
-    public enum ReflectionProbeUsage { BlendProbes = 1 }
 }
 
 namespace UnityEngine

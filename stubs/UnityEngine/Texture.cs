@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine (UnityEngine): textures, materials, shaders and text assets.
+// Stand-in of the Unity engine (UnityEngine): textures, materials and text assets.
 using System;
 using System.Collections.Generic;
 using System.IO;
