@@ -214,6 +214,7 @@ namespace Example
             e.delta = delta;
             e.button = 0;
             Event.current = e;
+            Camera.current = SceneView.lastActiveSceneView.camera;
             if (Inspector != null) Call(Inspector, "OnSceneGUI");
         }
 

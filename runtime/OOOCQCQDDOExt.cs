@@ -50,6 +50,10 @@ namespace EasyRoads3Dv3
             el.connectedMarker = marker;
             el.roadType = road.roadType;
             if (road.roadShapeMatchCount != 0) el.roadShapeMatchCount = road.roadShapeMatchCount;
+            // an I connector takes its roads from its two connections
+            ERIConnector ic = prefab.GetComponent<ERIConnector>();
+            if (ic != null && element == 0) ic.road1 = road;
+            if (ic != null && element == 1) ic.road2 = road;
         }
     }
 }

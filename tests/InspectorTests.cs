@@ -44,5 +44,44 @@ namespace Tests
             Vector3 post = posts.transform.GetChild(0).position;
             Assert.True(road.GetComponent<ERModularRoad>().splinePoints.Min(p => Vector3.Distance(p, post)) < 1f);
         }
+
+        // Undo / Redo Combine show for decal side objects only (no GUI sets that type): the combined mesh is the side object's own
+        [Fact]
+        public void UndoAndRedoCombineSwapTheSideObjectsMeshAndItsPosts()
+        {
+            Host host = NetworkTests.NewHost();
+            string[] script = Script("j12-road-inspectors.txt");
+            host.Run(script.Take(System.Array.IndexOf(script, "click Posts") + 1));
+            GameObject posts = Host.Find("Posts");
+            posts.GetComponent<ERSideObjectInstance>().so.objectType = SideObject.objTypes.Decal;
+            host.Run(new[] { "select Posts", "click Undo Combine" });
+            Assert.Null(posts.GetComponent<MeshFilter>());
+            Assert.All(posts.GetComponentsInChildren<MeshRenderer>(), r => Assert.True(r.enabled));
+            host.Step("click Redo Combine");
+            Assert.Equal(24, posts.GetComponent<MeshFilter>().sharedMesh.vertexCount);
+            Assert.Equal(6, posts.GetComponentsInChildren<MeshRenderer>().Count(r => !r.enabled));
+        }
+
+        [Fact]
+        public void ConnectorRoundaboutBendAndPrefabInspectorsRebuildTheirObjects()
+        {
+            Host host = NetworkTests.NewHost();
+            host.Run(Script("j13-connectors.txt"));
+            Assert.IsType<ODQOQOOCDC>(host.Inspector);
+            // the I Connector between the split road's halves, 6 m long on road 1's side
+            ERIConnector connector = Host.Find("I Connector").GetComponent<ERIConnector>();
+            Assert.Equal(6f, connector.connectorLength1);
+            Assert.Equal("Road_0001", connector.road2.name);
+            Assert.Equal(1, connector.roadType1);
+            Assert.Equal("BlendedTextures", connector.textureType.ToString());
+            Assert.Equal(54f, connector.road1.GetComponent<MeshFilter>().sharedMesh.bounds.max.x, 2);
+            Assert.Equal(-6f, connector.GetComponent<MeshFilter>().sharedMesh.bounds.min.z, 2);
+            // roundabout radius 15 + half width 5 + connection length 5
+            Assert.Equal(25f, Host.Find("Roundabout").GetComponent<MeshFilter>().sharedMesh.bounds.max.x, 2);
+            // a 90 degree bend of radius 12 to the right, 6 m wide
+            Bounds bend = Host.Find("Bend").GetComponent<MeshFilter>().sharedMesh.bounds;
+            Assert.Equal(-3f, bend.min.x, 2);
+            Assert.Equal(15f, bend.max.z, 2);
+        }
     }
 }
