@@ -275,6 +275,7 @@ namespace Example
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("Scene:");
             foreach (GameObject root in SceneRegistry.Roots()) Print(sb, root.transform, 1);
+            sb.AppendLine("Selected: " + (Selection.activeGameObject != null ? Selection.activeGameObject.name : "none"));
             sb.AppendLine("Files written:");
             if (Directory.Exists(Application.dataPath))
                 foreach (string f in Directory.GetFiles(Application.dataPath, "*", SearchOption.AllDirectories).Where(f => File.GetLastWriteTime(f) >= started).OrderBy(f => f))

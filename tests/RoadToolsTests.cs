@@ -96,29 +96,24 @@ namespace Tests
         [Fact]
         public void ConnectedRoadEndUndoesSelectsAndDeletesItsConnection()
         {
-            Host host = RoadHost(out ERModularBase scr);
-            ERModularRoad road = scr.OQODDCQDQQ;
-            host.Run(new[] { "scene click 80 60", "click Insert I Connector" });
-            ERModularRoad rest = scr.GetComponentsInChildren<ERModularRoad>().Single(r => r != road);
-            ERCrossingPrefabs connector = road.endPrefabScript;
+            string[] endMarker = { "select Road Network", "tab 0", "scene click 112 100", "scene click 112 100" };
+            foreach (string button in new[] { "Undo Connection", "Delete Connected Object" })
+            {
+                Host host = NetworkTests.NewHost();
+                host.Run(new[] { "terrain 200 200 0", "menu GameObject/3D Object/EasyRoads3D/New Road Network", "select Road Network",
+                    "tab 1", "click Add New Object", "scene shift-click 20 100", "scene shift-click 50 100", "scene shift-click 80 100",
+                    "tab 2", "click Instantiate New Connection Prefab", "click X Crossing", "scene shift-click 120 100",
+                    "scene click 80 100", "scene click 80 100", "scene drag 80 100 112 100" });
+                ERModularRoad road = Object.FindObjectOfType<ERModularRoad>();
+                ERCrossingPrefabs crossing = road.endPrefabScript;
 
-            scr.OQODDCQDQQ = road;
-            scr.OCQQOOQCDQ = road.markersExt.Count - 1;
-            host.Step("click Select Connected Object");
-            Assert.Equal(connector.gameObject, Selection.activeGameObject);
+                host.Run(endMarker.Append("click Select Connected Object"));
+                Assert.Equal(crossing.gameObject, Selection.activeGameObject);
 
-            host.Step("select Road Network");
-            scr.OQODDCQDQQ = road;
-            scr.OCQQOOQCDQ = road.markersExt.Count - 1;
-            host.Step("click Undo Connection");
-            Assert.Null(road.endPrefabScript);
-            Assert.Same(connector, rest.startPrefabScript);
-
-            scr.OQODDCQDQQ = rest;
-            scr.OCQQOOQCDQ = 0;
-            host.Step("click Delete Connected Object");
-            Assert.Null(rest.startPrefabScript);
-            Assert.Empty(scr.GetComponentsInChildren<ERCrossingPrefabs>());
+                host.Run(endMarker.Append("click " + button));
+                Assert.Null(road.endPrefabScript);
+                Assert.Equal(button == "Undo Connection", crossing != null);
+            }
         }
     }
 }
