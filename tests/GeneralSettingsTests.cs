@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using EasyRoads3Dv3;
 using Example;
 using UnityEngine;
@@ -11,15 +10,13 @@ namespace Tests
     // J9 General settings tab
     public class GeneralSettingsTests
     {
-        static string Repo([CallerFilePath] string file = "") { return Path.GetDirectoryName(Path.GetDirectoryName(file)); }
-
         [Fact]
         public void SettingsScriptEditsTheSectionsImportsRoadsAndRestoresTheTerrain()
         {
             // the script's example/data paths resolve from the repo root
-            Directory.SetCurrentDirectory(Repo());
+            Directory.SetCurrentDirectory(NetworkTests.Repo());
             Host host = NetworkTests.NewHost();
-            host.Run(File.ReadAllLines(Path.Combine(Repo(), "example", "scripts", "j9-general-settings.txt")));
+            host.Run(NetworkTests.Script("j9-general-settings.txt"));
 
             ERModularBase scr = Object.FindObjectOfType<ERModularBase>();
             Assert.Single(scr.localGrids);

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using EasyRoads3Dv3;
 using EasyRoads3Dv3Editor;
 using Example;
@@ -13,16 +12,11 @@ namespace Tests
     // J12 road / side object / prefab instance / surface inspectors, J13 connector, bend, roundabout, prefab inspectors
     public class InspectorTests
     {
-        static string[] Script(string name, [CallerFilePath] string file = "")
-        {
-            return File.ReadAllLines(Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(file)), "example", "scripts", name));
-        }
-
         [Fact]
         public void RoadInspectorsKeepTheRoadAtTheOriginAndSnapInstancesToTheRoad()
         {
             Host host = NetworkTests.NewHost();
-            string[] script = Script("j12-road-inspectors.txt");
+            string[] script = NetworkTests.Script("j12-road-inspectors.txt");
             int tab3 = System.Array.IndexOf(script, "tab 3");
             host.Run(script.Take(tab3));
             GameObject road = Host.Find("road_0001");
@@ -50,7 +44,7 @@ namespace Tests
         public void UndoAndRedoCombineSwapTheSideObjectsMeshAndItsPosts()
         {
             Host host = NetworkTests.NewHost();
-            string[] script = Script("j12-road-inspectors.txt");
+            string[] script = NetworkTests.Script("j12-road-inspectors.txt");
             host.Run(script.Take(System.Array.IndexOf(script, "click Posts") + 1));
             GameObject posts = Host.Find("Posts");
             posts.GetComponent<ERSideObjectInstance>().so.objectType = SideObject.objTypes.Decal;
@@ -66,7 +60,7 @@ namespace Tests
         public void ConnectorRoundaboutBendAndPrefabInspectorsRebuildTheirObjects()
         {
             Host host = NetworkTests.NewHost();
-            host.Run(Script("j13-connectors.txt"));
+            host.Run(NetworkTests.Script("j13-connectors.txt"));
             Assert.IsType<ODQOQOOCDC>(host.Inspector);
             // the I Connector between the split road's halves, 6 m long on road 1's side
             ERIConnector connector = Host.Find("I Connector").GetComponent<ERIConnector>();

@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using EasyRoads3Dv3;
 using EasyRoads3Dv3Editor;
 using Example;
@@ -14,6 +16,10 @@ namespace Tests
     public class NetworkTests
     {
         const string Menu = "GameObject/3D Object/EasyRoads3D/New Road Network";
+
+        // the repo's root, from this file's path, and a job script of example/scripts
+        public static string Repo([CallerFilePath] string file = "") { return Path.GetDirectoryName(Path.GetDirectoryName(file)); }
+        public static string[] Script(string name) { return File.ReadAllLines(Path.Combine(Repo(), "example", "scripts", name)); }
 
         // a host on an empty project folder
         public static Host NewHost()
