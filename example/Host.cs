@@ -107,11 +107,15 @@ namespace Example
             go.GetComponent<TerrainCollider>().terrainData = data;
         }
 
-        // object NAME COMPONENT...: a GameObject with those components; a MeshFilter gets a quad (x 0..4, z 0..8) saved as Assets/NAME.asset
+        // object NAME COMPONENT... [FIELD=VALUE...]: a GameObject with those components, serialized fields set as the debug
+        // inspector sets them; a MeshFilter gets a quad (x 0..4, z 0..8) saved as Assets/NAME.asset
         void MakeObject(string[] p)
         {
             Assembly[] assemblies = { typeof(GameObject).Assembly, typeof(EasyRoads3Dv3.ERModularBase).Assembly };
-            GameObject go = new GameObject(p[0], p.Skip(1).Select(n => assemblies.SelectMany(a => a.GetTypes()).First(t => t.Name == n)).ToArray());
+            GameObject go = new GameObject(p[0], p.Skip(1).Where(n => !n.Contains('=')).Select(n => assemblies.SelectMany(a => a.GetTypes()).First(t => t.Name == n)).ToArray());
+            foreach (string[] kv in p.Where(n => n.Contains('=')).Select(n => n.Split('=')))
+                foreach (Component c in go.GetComponents<Component>())
+                    c.GetType().GetField(kv[0])?.SetValue(c, Convert.ChangeType(kv[1], c.GetType().GetField(kv[0]).FieldType));
             MeshFilter mf = go.GetComponent<MeshFilter>();
             if (mf == null) return;
             Mesh mesh = new Mesh();
@@ -196,11 +200,14 @@ namespace Example
         {
             foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
             {
+                // the editor draws each inspector and window enabled
                 Event.current = new Event(type);
+                GUI.enabled = true;
                 if (Inspector != null && inspected != null) Call(Inspector, "OnInspectorGUI");
                 foreach (EditorWindow w in EditorWindow.OpenWindows.ToArray())
                 {
                     Event.current = new Event(type);
+                    GUI.enabled = true;
                     Call(w, "OnGUI");
                 }
             }

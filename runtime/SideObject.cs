@@ -8,15 +8,15 @@ namespace EasyRoads3Dv3
     [Serializable]
     public class SideObject : ScriptableObject
     {
-        // objectType values
+        // objectType values: 0 mesh copies (the only kind that is combined into one mesh), 1 shape (track), 2 procedural (wall)
         public static class objTypes
         {
             public const int UnityGameObject = 0;
             public const int Mesh = 0;
+            public const int Decal = 0;
             public const int Track = 1;
             public const int Wall = 2;
             public const int PrefabMarker = 3;
-            public const int Decal = 4;
         }
 
         public new string name = "";

@@ -39,7 +39,7 @@ namespace Tests
             Assert.True(road.GetComponent<ERModularRoad>().splinePoints.Min(p => Vector3.Distance(p, post)) < 1f);
         }
 
-        // Undo / Redo Combine show for decal side objects only (no GUI sets that type): the combined mesh is the side object's own
+        // Undo Combine shows the posts again, Redo Combine makes them one mesh on the side object again
         [Fact]
         public void UndoAndRedoCombineSwapTheSideObjectsMeshAndItsPosts()
         {
@@ -47,7 +47,6 @@ namespace Tests
             string[] script = NetworkTests.Script("j12-road-inspectors.txt");
             host.Run(script.Take(System.Array.IndexOf(script, "click Posts") + 1));
             GameObject posts = Host.Find("Posts");
-            posts.GetComponent<ERSideObjectInstance>().so.objectType = SideObject.objTypes.Decal;
             host.Run(new[] { "select Posts", "click Undo Combine" });
             Assert.Null(posts.GetComponent<MeshFilter>());
             Assert.All(posts.GetComponentsInChildren<MeshRenderer>(), r => Assert.True(r.enabled));
@@ -72,10 +71,19 @@ namespace Tests
             Assert.Equal(-6f, connector.GetComponent<MeshFilter>().sharedMesh.bounds.min.z, 2);
             // roundabout radius 15 + half width 5 + connection length 5
             Assert.Equal(25f, Host.Find("Roundabout").GetComponent<MeshFilter>().sharedMesh.bounds.max.x, 2);
+            // the roundabout prefab edited in the scene and saved under a new name: sidewalks at every connection, 3 m at the first corner
+            ERCrossingPrefabs saved = ((GameObject)Resources.Load("dynamic prefabs/Small Roundabout")).GetComponent<ERCrossingPrefabs>();
+            Assert.All(saved.crossingElements, e => Assert.True(e.includeLeftSidewalk && e.includeRightSidewalk));
+            Assert.Equal(3f, saved.sidewalkControlElements[0].sidewalkWidth1);
+            Assert.Null(GameObject.Find("Temp Crossing Prefabs"));
             // a 90 degree bend of radius 12 to the right, 6 m wide
             Bounds bend = Host.Find("Bend").GetComponent<MeshFilter>().sharedMesh.bounds;
             Assert.Equal(-3f, bend.min.x, 2);
             Assert.Equal(15f, bend.max.z, 2);
+            // the road type added to the presets log outside the network, and its connection prefab
+            QDQDOOQQDQODD lane = ((GameObject)Resources.Load("ERSideObjectsLog")).GetComponent<ERSideObjectLog>().roadPresets.Last();
+            Assert.Equal(("Lane", 6f), (lane.roadTypeName, lane.roadWidth));
+            Assert.True(File.Exists(Path.Combine(Application.dataPath, "Road Network Tool/Resources/dynamic prefabs/Connection - Lane.prefab")));
         }
     }
 }
