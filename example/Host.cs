@@ -115,7 +115,7 @@ namespace Example
             GameObject go = new GameObject(p[0], p.Skip(1).Where(n => !n.Contains('=')).Select(n => assemblies.SelectMany(a => a.GetTypes()).First(t => t.Name == n)).ToArray());
             foreach (string[] kv in p.Where(n => n.Contains('=')).Select(n => n.Split('=')))
                 foreach (Component c in go.GetComponents<Component>())
-                    c.GetType().GetField(kv[0])?.SetValue(c, Convert.ChangeType(kv[1], c.GetType().GetField(kv[0]).FieldType));
+                    if (c.GetType().GetField(kv[0]) is FieldInfo f) f.SetValue(c, Convert.ChangeType(kv[1], f.FieldType));
             MeshFilter mf = go.GetComponent<MeshFilter>();
             if (mf == null) return;
             Mesh mesh = new Mesh();

@@ -1404,7 +1404,7 @@ namespace EasyRoads3Dv3Editor
 					EditorUtility.DisplayProgressBar ("Backup Terrain Object(s)", "Backing up Terrain Splatmap " + (terrainCount + 1) + " of " + terrainArray.Length, (terrainCount * 3 + 2) / ((float)terrainArray.Length * 3));
 					try {
 						// Both splatmap calls share one try block, so if GetSplatmaps throws,
-						// ODOCQQCOCC is skipped for that terrain.
+						// SaveSplatmapData is skipped for that terrain.
 						ERTerrainHandling.GetSplatmaps (terrain, storePath);
 						ERTerrainHandling.SaveSplatmapData (terrain, storePath);
 					} catch {
@@ -1416,12 +1416,6 @@ namespace EasyRoads3Dv3Editor
 			}
 		}
 	
-		/// <summary>
-		/// While shape editing is active, draws the road shape preview. ODCDOQOCOO.vecs holds rows
-		/// of points in the local space of ODCDOQOCOO.rtg, and each point is moved to world space
-		/// through rtg's transform. In Sidewalks mode with a sidewalk chosen, it also adds drag
-		/// handles for the left and right sidewalk offsets of the selected road type.
-		/// </summary>
 		// Resets the selected road type's cross-section to nodeCount nodes spread evenly over its width.
 		public static void BuildRoadShape (List<QDQDOOQQDQODD> roadTypes, int selType, int nodeCount, bool resetVars)
 		{
@@ -1443,6 +1437,12 @@ namespace EasyRoads3Dv3Editor
 			ODCDOQOCOO.GetRoadShape (rt.roadWidth, rt.subSegments, ref rt.roadShape, ref rt.roadShapeUVs, ref rt.roadShapeUVs2, 1.0f);
 		}
 
+		/// <summary>
+		/// While shape editing is active, draws the road shape preview. ODCDOQOCOO.vecs holds rows
+		/// of points in the local space of ODCDOQOCOO.rtg, and each point is moved to world space
+		/// through rtg's transform. In Sidewalks mode with a sidewalk chosen, it also adds drag
+		/// handles for the left and right sidewalk offsets of the selected road type.
+		/// </summary>
 		public static void OnSceneGUI (ERModularBase scr)
 		{
 			if (ODQCDQOODO.roadShapeEditActive) {
