@@ -184,11 +184,10 @@ namespace EasyRoads3Dv3
                 segT.Add(segCount > 0 ? 1f : 0f);
             }
 
-            Terrain terrain = snapToTerrain ? Terrain.activeTerrain : null;
-            for (int k = 0; terrain != null && k < pts.Count; k++)
+            for (int k = 0; snapToTerrain && baseScript != null && k < pts.Count; k++)
             {
                 Vector3 p = pts[k];
-                p.y = terrain.SampleHeight(p) + terrain.transform.position.y;
+                baseScript.ODOOCODDCC(ref p);
                 pts[k] = p;
             }
             splinePoints = new List<Vector3>(pts);
@@ -379,14 +378,15 @@ namespace EasyRoads3Dv3
             }
         }
 
-        // spline points below the active terrain surface
+        // spline points below the ground under them
         void UpdateBelowTerrain()
         {
-            Terrain t = Terrain.activeTerrain;
-            if (t == null) return;
+            if (baseScript == null) return;
             foreach (Vector3 p in splinePoints)
             {
-                if (p.y < t.SampleHeight(p) + t.transform.position.y) vecsBelowTerrain.Add(p);
+                Vector3 g = p;
+                baseScript.ODOOCODDCC(ref g);
+                if (p.y < g.y) vecsBelowTerrain.Add(p);
             }
         }
 

@@ -108,21 +108,30 @@ namespace EasyRoads3Dv3
             UpdateRoadTypeByRoad(scr, scr.OQODDCQDQQ, roadTypeID, null);
         }
 
-        // Aligns the selected markers between the first and the last selected one:
+        // Aligns, per road, the markers between the lowest and the highest selected index (the ends stay):
         // mode 0 on the straight line (XYZ), 1 on the line in XZ snapped to the terrain, 2 heights spread evenly.
         public static void AlignMarkers(List<SelectedObject> selectedObjects, int mode)
         {
-            List<ERMarkerExt> ms = new List<ERMarkerExt>();
             if (selectedObjects == null) return;
             foreach (SelectedObject so in selectedObjects)
             {
                 if (so == null || so.roadScr == null) continue;
+                int lo = so.roadScr.markersExt.Count, hi = -1;
                 foreach (int i in so.markers)
                 {
-                    if (i >= 0 && i < so.roadScr.markersExt.Count && !ms.Contains(so.roadScr.markersExt[i])) ms.Add(so.roadScr.markersExt[i]);
+                    if (i >= 0 && i < so.roadScr.markersExt.Count)
+                    {
+                        lo = Mathf.Min(lo, i);
+                        hi = Mathf.Max(hi, i);
+                    }
                 }
+                if (hi - lo >= 2) AlignMarkers(so.roadScr.markersExt.GetRange(lo, hi - lo + 1), mode);
             }
-            if (ms.Count < 3) return;
+        }
+
+        // Aligns the markers between the first and the last one of ms.
+        static void AlignMarkers(List<ERMarkerExt> ms, int mode)
+        {
             Vector3 a = ms[0].position, b = ms[ms.Count - 1].position;
             float total = 0f;
             List<float> acc = new List<float> { 0f };

@@ -99,6 +99,7 @@ namespace EasyRoads3Dv3
             copy.name = road.baseScript != null ? road.baseScript.GetNewRoadName(road.roadType) : road.gameObject.name;
             if (road.transform.parent != null) copy.transform.SetParent(road.transform.parent, true);
             ERModularRoad newRoad = copy.GetComponent<ERModularRoad>();
+            newRoad.roadName = copy.name;
             // side object instances are rebuilt, not copied
             List<GameObject> dead = new List<GameObject>();
             foreach (Transform child in copy.transform)

@@ -46,6 +46,18 @@ namespace Tests
             Assert.Equal(new[] { 1f, 0f }, road.GetComponent<MeshFilter>().sharedMesh.uv.Take(2).Select(u => u.x));
         }
 
+        // a new object with "Side Object" ticked snaps to the terrain under each point (12 m at x 0-150, 0 m at x 150-300)
+        [Fact]
+        public void SideObjectFollowsTheTerrainUnderEachPoint()
+        {
+            Host host = NetworkTests.NewHost();
+            host.Run(new[] { "terrain 150 200 0", "move Terrain 150 0 0", "terrain 150 200 12", "menu GameObject/3D Object/EasyRoads3D/New Road Network",
+                "select Road Network", "tab 1", "click Side Object", "click Add New Object",
+                "scene shift-click 40 100", "scene shift-click 120 110", "scene shift-click 190 110", "scene shift-click 270 100" });
+            Vector3[] v = Object.FindObjectOfType<ERModularRoad>().GetComponent<MeshFilter>().sharedMesh.vertices;
+            Assert.All(v.Where(p => Mathf.Abs(p.x - 150f) > 3f), p => Assert.Equal(p.x < 150f ? 12f : 0f, p.y, 3));
+        }
+
         [Fact]
         public void MarkersAreSelectedMovedInsertedAndDeletedInTheScene()
         {

@@ -28,6 +28,9 @@ namespace Tests
         {
             Host host = RoadHost(out ERModularBase scr);
             ERModularRoad road = scr.OQODDCQDQQ;
+            float u0 = MeshOf(road).uv[0].x;
+            host.Run(new[] { "click Flip Road Texture / UVs" });
+            Assert.Equal(1f - u0, MeshOf(road).uv[0].x, 3);
             host.Run(new[] { "set Road Name: = Main Street", "set Road Width: = 8" });
             Assert.Equal("Main Street", road.gameObject.name);
             Mesh mesh = MeshOf(road);
@@ -76,6 +79,7 @@ namespace Tests
             Assert.Equal(6, road.markersExt.Count);
             host.Run(new[] { "scene click 130 140", "click Split Road at Selected Marker" });
             Assert.Equal(new[] { 4, 3 }, scr.GetComponentsInChildren<ERModularRoad>().Select(r => r.markersExt.Count));
+            Assert.All(scr.GetComponentsInChildren<ERModularRoad>(), r => Assert.Equal(r.gameObject.name, r.roadName));
 
             // an I connector at marker 1: the road ends there, the rest starts there
             host.Run(new[] { "scene click 80 62", "click Insert I Connector" });
@@ -84,9 +88,9 @@ namespace Tests
             Assert.Equal(2, road.markersExt.Count);
             Assert.Contains(scr.GetComponentsInChildren<ERModularRoad>(), r => r.startPrefabScript == connector && r.markersExt[0].position == connector.transform.position);
 
-            // Align XZ - Snap to Terrain: the raised middle marker goes onto the line between the ends, on the terrain
+            // Align XZ - Snap to Terrain with the two ends selected (last first): the raised middle marker goes onto the line between them, on the terrain
             host.Run(new[] { "tab 1", "click Add New Object", "scene shift-click 20 130", "scene shift-click 40 140", "scene shift-click 60 130",
-                "scene click 40 140", "set Position = 40, 3, 140", "scene click 20 130", "scene shift-click 40 140", "scene shift-click 60 130", "click Align XZ - Snap to Terrain" });
+                "scene click 40 140", "set Position = 40, 3, 140", "scene click 60 130", "scene shift-click 20 130", "click Align XZ - Snap to Terrain" });
             ERModularRoad aligned = scr.GetComponentsInChildren<ERModularRoad>().Last();
             Assert.Equal(new Vector3(40, 0, 130), aligned.markersExt[1].position);
             Assert.Equal(0f, MeshOf(aligned).bounds.size.y, 3);
