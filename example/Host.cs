@@ -46,7 +46,7 @@ namespace Example
             string rest = line.Length > verb.Length ? line.Substring(verb.Length).Trim() : "";
             switch (verb)
             {
-                case "terrain": MakeTerrain(Floats(rest)); break;
+                case "terrain": MakeTerrain(Floats(rest.Replace("painted", ""))); if (rest.EndsWith("painted")) Paint(Object.FindObjectsOfType<Terrain>().Last().terrainData); break;
                 case "object": MakeObject(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries)); break;
                 case "prefab": PrefabUtility.CreatePrefab(rest.Substring(rest.IndexOf(' ') + 1).Trim(), Find(rest.Split(' ')[0])); break;
                 case "menu": RunMenu(rest); break;
@@ -82,6 +82,22 @@ namespace Example
         static float[] Floats(string s)
         {
             return s.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+        }
+
+        // as the user paints a terrain: a tree every 10 m, grass on every detail cell, a second splat texture ("road")
+        static void Paint(TerrainData data)
+        {
+            List<TreeInstance> trees = new List<TreeInstance>();
+            for (float x = 0; x < data.size.x; x += 10)
+                for (float z = 0; z < data.size.z; z += 10) trees.Add(new TreeInstance { position = new Vector3(x / data.size.x, 0, z / data.size.z), widthScale = 1, heightScale = 1 });
+            data.treePrototypes = new[] { new TreePrototype() };
+            data.treeInstances = trees.ToArray();
+            int[,] grass = new int[data.detailResolution, data.detailResolution];
+            for (int z = 0; z < data.detailResolution; z++)
+                for (int x = 0; x < data.detailResolution; x++) grass[z, x] = 1;
+            data.detailPrototypes = new[] { new DetailPrototype() };
+            data.SetDetailLayer(0, 0, 0, grass);
+            data.splatPrototypes = new[] { new SplatPrototype { texture = new Texture2D(16, 16) { name = "ground" } }, new SplatPrototype { texture = new Texture2D(16, 16) { name = "road" } } };
         }
 
         public static GameObject Find(string path)
@@ -316,6 +332,15 @@ namespace Example
                 float[,] h = d.GetHeights(0, 0, d.heightmapResolution, d.heightmapResolution);
                 float min = h.Cast<float>().Min() * d.size.y, max = h.Cast<float>().Max() * d.size.y;
                 sb.Append(pad).AppendFormat(CultureInfo.InvariantCulture, "  terrain heights: {0:0.###} - {1:0.###}", min, max).AppendLine();
+                if (d.treePrototypes.Length + d.detailPrototypes.Length > 0 || d.alphamapLayers > 1)
+                {
+                    float[,,] a = d.GetAlphamaps(0, 0, d.alphamapResolution, d.alphamapResolution);
+                    int painted = 0;
+                    for (int z = 0; z < a.GetLength(0); z++)
+                        for (int x = 0; x < a.GetLength(1); x++) if (a.GetLength(2) > 1 && a[z, x, 1] > 0.5f) painted++;
+                    sb.Append(pad).AppendFormat("  terrain trees: {0}, detail cells: {1}, splat cells mostly layer 1: {2}", d.treeInstances.Length,
+                        d.GetDetailLayer(0, 0, d.detailResolution, d.detailResolution, 0).Cast<int>().Count(c => c > 0), painted).AppendLine();
+                }
             }
             foreach (Transform c in t) Print(sb, c, depth + 1);
         }

@@ -434,8 +434,8 @@ namespace EasyRoads3Dv3
             }
         }
 
-        // back to edit mode: the network leaves build mode; with restore the terrains take back their
-        // heights from before the build, without it the shaped terrain is kept
+        // back to edit mode: the network leaves build mode and the roads their LOD children; with restore the terrains
+        // take back their heights, trees, detail and splat maps from before the build, without it the built terrain is kept
         public void RestoreTerrainData(bool restore)
         {
             foreach (ERTerrain erTerrain in UnityEngine.Object.FindObjectsOfType<ERTerrain>())
@@ -444,6 +444,7 @@ namespace EasyRoads3Dv3
                 if (terrain == null) continue;
                 QDQDOOQQOOQDD.RestoreHeights(erTerrain, terrain, restore);
             }
+            QDQDOOQQOOQDD.RemoveLODs(this);
             terrainDone = false;
             isInBuildMode = false;
             baseVector = Vector3.zero;

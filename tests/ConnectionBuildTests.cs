@@ -10,10 +10,10 @@ namespace Tests
     // J7 Connections tab, J8 Build tab
     public class ConnectionBuildTests
     {
-        static Host NetworkWithRoad(float terrainHeight, params string[] markers)
+        static Host NetworkWithRoad(string terrain, params string[] markers)
         {
             Host host = NetworkTests.NewHost();
-            host.Run(new[] { "terrain 200 200 " + terrainHeight, "menu GameObject/3D Object/EasyRoads3D/New Road Network", "select Road Network", "tab 1", "click Add New Object" });
+            host.Run(new[] { "terrain 200 200 " + terrain, "menu GameObject/3D Object/EasyRoads3D/New Road Network", "select Road Network", "tab 1", "click Add New Object" });
             host.Run(markers.Select(m => "scene shift-click " + m));
             return host;
         }
@@ -25,7 +25,7 @@ namespace Tests
         [Fact]
         public void CrossingIsInsertedConnectedRotatedDeletedAndSplitsARoadAtAMarker()
         {
-            Host host = NetworkWithRoad(0, "20 100", "50 100", "80 100");
+            Host host = NetworkWithRoad("0", "20 100", "50 100", "80 100");
             host.Run(new[] { "tab 2", "click Instantiate New Connection Prefab", "click X Crossing", "scene shift-click 120 100" });
             ERCrossingPrefabs crossing = Object.FindObjectOfType<ERCrossingPrefabs>();
             Near(new Vector3(120, 0, 100), crossing.transform.position);
@@ -74,13 +74,29 @@ namespace Tests
         [Fact]
         public void BuildShapesTheTerrainBackToEditModeRestoresItAndTheBuildToolsRun()
         {
-            Host host = NetworkWithRoad(5, "40 100", "100 100", "160 100");
+            Host host = NetworkWithRoad("5 painted", "40 100", "100 100", "160 100");
             host.Run(new[] { "tab 0", "set Position = 160, 8, 100", "scene click 100 100", "scene click 100 100", "set Position = 100, 8, 100",
-                "scene click 40 100", "scene click 40 100", "set Position = 40, 8, 100", "tab 3", "click Build Terrain(s)" });
+                "scene click 40 100", "scene click 40 100", "set Position = 40, 8, 100", "click Add Shape to Terrain Splatmap", "click Activate",
+                "set Splatmap Texture = road", "tab 3", "click Build Terrain(s)" });
             Assert.Equal(5f, Heights().x, 2);
             Assert.Equal(7.95f, Heights().y, 2);
             host.Step("click Back to Edit Mode");
             Assert.Equal(new Vector2(5, 5), Heights());
+
+            // Update Heightmap off, Update Terrain Splatmaps on: the heights stay, the trees and detail under the road go, its splat
+            // layer is painted there; back in edit mode they are as painted before
+            TerrainData d = Terrain.activeTerrain.terrainData;
+            host.Run(new[] { "click Update Heightmap", "click Update Terrain Splatmaps", "click Build Terrain(s)" });
+            Assert.Equal(new Vector2(5, 5), Heights());
+            Assert.Equal(387, d.treeInstances.Length);
+            int[,] grass = d.GetDetailLayer(0, 0, 1024, 1024, 0);
+            Assert.True(grass[512, 512] == 0 && grass[100, 512] == 1);
+            float[,,] splat = d.GetAlphamaps(0, 0, 16, 16);
+            Assert.True(splat[8, 8, 1] > 0.5f && splat[3, 8, 1] == 0f);
+            host.Run(new[] { "click Back to Edit Mode", "click Update Heightmap" });
+            Assert.Equal(400, d.treeInstances.Length);
+            Assert.Equal(1, d.GetDetailLayer(0, 0, 1024, 1024, 0)[512, 512]);
+            Assert.Equal(0f, d.GetAlphamaps(0, 0, 16, 16)[8, 8, 1]);
 
             host.Run(new[] { "click Build Terrain(s)", "path " + Application.dataPath + "/network.obj", "click Export Road Network Geometry" });
             string obj = File.ReadAllText(Application.dataPath + "/network.obj");
@@ -90,7 +106,6 @@ namespace Tests
             Assert.Single(Directory.GetFiles(Application.dataPath + "/Road Network Tool/Scene Meshes", "*.asset", SearchOption.AllDirectories));
 
             // smoothing the indent moves the terrain under the road; reapplying the road heights puts it back
-            TerrainData d = Terrain.activeTerrain.terrainData;
             float[] built = d.GetHeights(0, 0, 65, 65).Cast<float>().ToArray();
             int[] underRoad = Enumerable.Range(0, built.Length).Where(i => built[i] == built.Max()).ToArray();
             host.Step("click Smoothen Indent Area");

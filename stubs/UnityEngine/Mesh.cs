@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine (UnityEngine): Mesh, mesh components, colliders and Physics raycasts.
+// Stand-in of the Unity engine (UnityEngine): Mesh, mesh components, LOD groups, colliders and Physics raycasts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -126,6 +126,18 @@ namespace UnityEngine
         }
     }
     public class MeshRenderer : Renderer { }
+
+    public struct LOD
+    {
+        public float screenRelativeTransitionHeight;
+        public Renderer[] renderers;
+        public LOD(float screenRelativeTransitionHeight, Renderer[] renderers) { this.screenRelativeTransitionHeight = screenRelativeTransitionHeight; this.renderers = renderers; }
+    }
+    public class LODGroup : Component
+    {
+        LOD[] m_LODs = new LOD[0];
+        public void SetLODs(LOD[] lods) { m_LODs = (LOD[])lods.Clone(); }
+    }
 
     public class Collider : Component
     {
