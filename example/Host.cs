@@ -68,6 +68,8 @@ namespace Example
                 default: throw new ArgumentException("unknown step: " + line);
             }
             FollowSelection();
+            // a click that no control took during its step is dropped
+            ScriptedInput.Clicks.Clear();
         }
 
         // a relative path that exists above the current or the program's folder (example/data/...), else as given
@@ -105,6 +107,9 @@ namespace Example
             GameObject go = new GameObject("Terrain", typeof(Terrain), typeof(TerrainCollider));
             go.GetComponent<Terrain>().terrainData = data;
             go.GetComponent<TerrainCollider>().terrainData = data;
+            // the editor's Create Terrain saves the data as an asset: New Terrain, New Terrain 1, ...
+            int n = SceneRegistry.AllGameObjects().Count(g => g.GetComponent<Terrain>() != null) - 1;
+            AssetDatabase.CreateAsset(data, "Assets/New Terrain" + (n > 0 ? " " + n : "") + ".asset");
         }
 
         // object NAME COMPONENT... [FIELD=VALUE...]: a GameObject with those components, serialized fields set as the debug
@@ -222,6 +227,7 @@ namespace Example
             e.button = 0;
             Event.current = e;
             Camera.current = SceneView.lastActiveSceneView.camera;
+            if (type == EventType.Layout) HandleUtility.nearestControl = -1;
             if (Inspector != null) Call(Inspector, "OnSceneGUI");
         }
 
@@ -234,6 +240,8 @@ namespace Example
             bool shift = p[0] == "shift-click";
             SceneEvent(EventType.Layout, pos, shift, Vector2.zero);
             SceneEvent(EventType.MouseDown, pos, shift, Vector2.zero);
+            // the events after a mouse down that selects another object go to the new selection's inspector
+            FollowSelection();
             if (p[0] == "drag")
             {
                 Vector2 to = new Vector2(v[2], v[3]);

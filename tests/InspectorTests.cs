@@ -63,7 +63,7 @@ namespace Tests
             Assert.IsType<ODQOQOOCDC>(host.Inspector);
             // the I Connector between the split road's halves, 6 m long on road 1's side
             ERIConnector connector = Host.Find("I Connector").GetComponent<ERIConnector>();
-            Assert.Equal(6f, connector.connectorLength1);
+            Assert.Equal((6f, 4f), (connector.connectorLength1, connector.connectorLength2));
             Assert.Equal("Road_0001", connector.road2.name);
             Assert.Equal(1, connector.roadType1);
             Assert.Equal("BlendedTextures", connector.textureType.ToString());
@@ -83,6 +83,8 @@ namespace Tests
             // the road type added to the presets log outside the network, and its connection prefab
             QDQDOOQQDQODD lane = ((GameObject)Resources.Load("ERSideObjectsLog")).GetComponent<ERSideObjectLog>().roadPresets.Last();
             Assert.Equal(("Lane", 6f), (lane.roadTypeName, lane.roadWidth));
+            // clicks in the scene that select the roundabout or the prefab go to their inspector, not back to the network's
+            Assert.DoesNotContain(ScriptedInput.Log, l => l.Contains("A source prefab is still in the scene"));
             Assert.True(File.Exists(Path.Combine(Application.dataPath, "Road Network Tool/Resources/dynamic prefabs/Connection - Lane.prefab")));
         }
     }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using EasyRoads3Dv3;
 using Example;
 using UnityEditor;
@@ -60,6 +61,16 @@ namespace Tests
             Assert.Equal(1f, td.GetAlphamaps(0, 0, 1, 1)[0, 0, 0]);
             Assert.Contains("LOG: Restore completed", ScriptedInput.Log);
             Assert.DoesNotContain(ScriptedInput.Log, l => l.StartsWith("ERROR"));
+        }
+
+        // the network backs up two terrains (each in the folder of its own terrain data asset); A restores its own heights
+        [Fact]
+        public void EachTerrainRestoresItsOwnBackup()
+        {
+            Host host = NetworkTests.NewHost();
+            host.Run(new[] { "terrain 150 150 3", "move Terrain 200 0 0", "terrain 150 150 12", "menu GameObject/3D Object/EasyRoads3D/New Road Network", "select Terrain", "click Restore Terrain" });
+            Terrain[] terrains = Object.FindObjectsOfType<Terrain>().OrderBy(t => t.transform.position.x).ToArray();
+            Assert.Equal(new[] { 0.12f, 0.03f }, terrains.Select(t => t.terrainData.GetHeights(0, 0, 1, 1)[0, 0]));
         }
     }
 }

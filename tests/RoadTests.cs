@@ -53,8 +53,8 @@ namespace Tests
             host.Run(NewRoad);
             ERModularRoad road = Object.FindObjectOfType<ERModularRoad>();
             ERModularBase scr = road.baseScript;
-            // select marker 1, shift adds marker 2, dragging marker 1's handle moves both
-            host.Run(new[] { "scene click 60 40", "scene shift-click 100 40", "scene drag 60 40 60 50" });
+            // select marker 1, shift adds marker 2, dragging the handle (drawn at marker 2, the last selected) moves both
+            host.Run(new[] { "scene click 60 40", "scene shift-click 100 40", "scene drag 100 40 100 50" });
             Assert.Equal(new[] { 1, 2 }, scr.selectedObjects[0].markers);
             Assert.Equal(new[] { 20f, 50f, 50f, 80f }, road.markersExt.Select(m => m.position.z));
             Assert.True(Vector3.Distance(new Vector3(100, 0, 50), MeshCenterAt(road, 2)) < 0.001f);

@@ -77,8 +77,8 @@ namespace Tests
             host.Run(new[] { "scene click 130 140", "click Split Road at Selected Marker" });
             Assert.Equal(new[] { 4, 3 }, scr.GetComponentsInChildren<ERModularRoad>().Select(r => r.markersExt.Count));
 
-            // an I connector at marker 1: the road ends there, the rest starts there
-            host.Run(new[] { "scene click 80 62", "click Insert I Connector" });
+            // a split refused at the road's start leaves no click behind; an I connector at marker 1: the road ends there, the rest starts there
+            host.Run(new[] { "scene click 50 50", "click Split Road at Selected Marker", "scene click 80 62", "click Insert I Connector" });
             ERCrossingPrefabs connector = Assert.Single(scr.GetComponentsInChildren<ERCrossingPrefabs>());
             Assert.Same(connector, road.endPrefabScript);
             Assert.Equal(2, road.markersExt.Count);
@@ -92,6 +92,17 @@ namespace Tests
             Assert.Equal(0f, MeshOf(aligned).bounds.size.y, 3);
         }
     
+        // a road built right after another: a click on the other road's end goes to no handle (the handle was at the last
+        // road's marker in the layout), so the end stays selected for the shift-click on the new road's start
+        [Fact]
+        public void TwoRoadsBuiltOneAfterTheOtherAreJoined()
+        {
+            Host host = RoadHost(out ERModularBase scr);
+            host.Run(new[] { "tab 1", "click Add New Object", "scene shift-click 150 160", "scene shift-click 170 190", "tab 0",
+                "scene click 130 140", "scene click 130 140", "scene shift-click 150 160", "click Join Selected Roads" });
+            Assert.Equal(6, Assert.Single(scr.GetComponentsInChildren<ERModularRoad>()).markersExt.Count);
+        }
+
         // a road end at a connector sits on the connector, so a scene click picks the connector: the end marker is set as the selection here
         [Fact]
         public void ConnectedRoadEndUndoesSelectsAndDeletesItsConnection()

@@ -49,6 +49,9 @@ namespace Tests
             // 5 m to the right of the first marker
             Assert.Equal(5f, Vector3.Distance(new Vector3(20, 0, 20), Posts()[0].position), 3);
             Assert.True(Posts()[0].position.x > 20f && Posts()[0].position.z < 20f);
+            // switched off on the road: its toggle is the first control of that caption (its foldout the second)
+            host.Run(new[] { "tab 0", "click Fence Posts #1" });
+            Assert.Empty(Posts());
         }
 
         [Fact]

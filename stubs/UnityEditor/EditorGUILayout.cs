@@ -63,7 +63,7 @@ namespace UnityEditor
         // a queued object, or a name: a scene object of that type, else a resource ("" / "None" clears)
         static Object Obj(string label, Object obj, Type objType)
         {
-            if (!GUI.enabled || !ScriptedInput.TakeField(label, out object v)) return obj;
+            if (!ScriptedInput.TakeField(label, out object v)) return obj;
             Type t = objType ?? typeof(Object);
             Object r = v as Object;
             if (v is string name)

@@ -31,19 +31,30 @@ namespace UnityEditor
         public static Vector3 Slider(Vector3 position, Vector3 direction) { return Drag(position, direction); }
         public static float ScaleSlider(float scale, Vector3 position, Vector3 direction, Quaternion rotation, float size, float snap) { return scale; }
 
-        // the host's mouse position is scene x z: a mouse down within pickDistance of a handle makes it the hot control
-        // (the event is used, like the engine); a drag that starts at it moves it by the drag in x z (along direction
-        // for a slider); mouse up releases it
+        // the host's mouse position is scene x z: like the engine, a layout event finds the handle nearest the mouse within
+        // pickDistance (HandleUtility.nearestControl, handles told apart by their order in the event), and a mouse down
+        // goes to that handle alone: it becomes the hot control (the event is used); a drag that starts at it moves it by
+        // the drag in x z (along direction for a slider); mouse up releases it
         const float pickDistance = 2f;
-        static Event s_GrabEvent;
+        static Event s_GrabEvent, s_Event;
+        static int s_Handle;
+        static float s_NearestDistance;
         static Vector3 Drag(Vector3 position, Vector3 direction)
         {
             int id = GUIUtility.GetControlID(FocusType.Passive);
             Event e = Event.current;
             if (e == null || e.button != 0) return position;
             Vector2 p = HandleUtility.WorldToGUIPoint(position);
+            if (!ReferenceEquals(s_Event, e)) { s_Event = e; s_Handle = 0; }
+            int handle = s_Handle++;
+            float distance = (e.mousePosition - p).magnitude;
+            if (e.type == EventType.Layout && distance <= pickDistance && (HandleUtility.nearestControl < 0 || distance < s_NearestDistance))
+            {
+                HandleUtility.nearestControl = handle;
+                s_NearestDistance = distance;
+            }
             if (e.type == EventType.MouseDown && !ReferenceEquals(s_GrabEvent, e)) s_GrabEvent = null;
-            if (e.type == EventType.MouseDown && (e.mousePosition - p).magnitude <= pickDistance)
+            if (e.type == EventType.MouseDown && handle == HandleUtility.nearestControl)
             {
                 s_GrabEvent = e;
                 GUIUtility.hotControl = id;
@@ -74,5 +85,7 @@ namespace UnityEditor
         public static Ray GUIPointToWorldRay(Vector2 position) { return new Ray(new Vector3(position.x, 1000f, position.y), Vector3.down); }
         public static Vector2 WorldToGUIPoint(Vector3 world) { return new Vector2(world.x, world.z); }
         public static float GetHandleSize(Vector3 position) { return 1f; }
+        // the handle a mouse down goes to (its order in the scene view's last layout event); the host clears it (-1) before each layout
+        public static int nearestControl = -1;
     }
 }

@@ -21,11 +21,31 @@ namespace UnityEngine
         // a label as a script names it: trimmed, without a trailing colon
         public static string Name(string label) { return label == null ? null : label.Trim().TrimEnd(':').TrimEnd(); }
 
+        // a queued label with " #N" names only the N-th control of that label in one GUI pass (disabled ones counted,
+        // clicks and fields each counted apart); without it, the first control of that label that is enabled
+        static Event countEvent;
+        static readonly Dictionary<string, int> clicksSeen = new Dictionary<string, int>(), fieldsSeen = new Dictionary<string, int>();
+
+        static int Count(Dictionary<string, int> seen, string n)
+        {
+            if (Event.current != countEvent) { countEvent = Event.current; clicksSeen.Clear(); fieldsSeen.Clear(); }
+            seen.TryGetValue(n, out int k);
+            return seen[n] = k + 1;
+        }
+
+        static bool Names(string queued, string n, int no)
+        {
+            int h = queued.LastIndexOf(" #");
+            if (h >= 0 && int.TryParse(queued.Substring(h + 2), out int k)) return k == no && Name(queued.Substring(0, h)) == n;
+            return Name(queued) == n;
+        }
+
         public static bool Click(string label)
         {
             if (label == null) return false;
             string n = Name(label);
-            int i = Clicks.FindIndex(c => Name(c) == n);
+            int no = Count(clicksSeen, n);
+            int i = GUI.enabled ? Clicks.FindIndex(c => Names(c, n, no)) : -1;
             if (i < 0) return false;
             Clicks.RemoveAt(i);
             return true;
@@ -51,8 +71,10 @@ namespace UnityEngine
             value = null;
             if (label == null) return false;
             string n = Name(label);
+            int no = Count(fieldsSeen, n);
+            if (!GUI.enabled) return false;
             foreach (string k in Fields.Keys)
-                if (Name(k) == n)
+                if (Names(k, n, no))
                 {
                     value = Fields[k];
                     Fields.Remove(k);
@@ -83,7 +105,7 @@ namespace UnityEngine
         // IMGUI helpers: a click / changed value also sets GUI.changed; a disabled control (GUI.enabled false) takes no input
         public static bool Button(string label)
         {
-            if (!GUI.enabled || !Click(label)) return false;
+            if (!Click(label)) return false;
             GUI.changed = true;
             return true;
         }
@@ -92,7 +114,6 @@ namespace UnityEngine
 
         public static T Value<T>(string label, T value)
         {
-            if (!GUI.enabled) return value;
             T v = Field(label, value);
             if (!Equals(v, value)) GUI.changed = true;
             return v;
@@ -101,7 +122,6 @@ namespace UnityEngine
         // a toggle flips on a click of its label, or takes a queued value
         public static bool Toggle(string label, bool value)
         {
-            if (!GUI.enabled) return value;
             bool v = Click(label) ? !value : Field(label, value);
             if (v != value) GUI.changed = true;
             return v;
@@ -146,13 +166,16 @@ namespace UnityEngine
             List<string> c = Captions();
             if (!awaitingCaption || string.IsNullOrEmpty(Name(text))) return;
             awaitingCaption = false;
-            if (Event.current.rawType == EventType.Layout) c[c.Count - 1] = text;
+            if (Event.current.rawType != EventType.Layout) return;
+            // the toggle counts as a control of its caption, as it does in the later passes
+            c[c.Count - 1] = text;
+            Count(clicksSeen, Name(text));
+            Count(fieldsSeen, Name(text));
         }
 
         // a popup / toolbar: a queued click of an entry, or a queued field value (entry text or index) under its label
         public static int Choose(string label, int selected, IList<string> options)
         {
-            if (!GUI.enabled) return selected;
             int i = Pick(selected, options);
             if (i == selected && TakeField(label, out object v))
             {
