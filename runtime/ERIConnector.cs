@@ -146,8 +146,10 @@ namespace EasyRoads3Dv3
                 while (pr.crossingElements.Count < 2) pr.crossingElements.Add(new QDOODOQQDQODD());
                 SetElement(pr.crossingElements[0], new Vector3(0, 0, -Mathf.Max(l1, 0.01f)), roadWidth1, roadType1ID, road1Material);
                 SetElement(pr.crossingElements[1], new Vector3(0, 0, Mathf.Max(l2, 0.01f)), roadWidth2, roadType2ID, road2Material);
-                // the road ends follow the connection points
-                pr.ODOQODCODD(false, null);
+                // a road with a preset at its connection takes it; the road ends follow the connection points
+                if (road1 != null && roadType1ID != 0) road1.ODODODCDDQ(pr, 0, true, true);
+                if (road2 != null && roadType2ID != 0) road2.ODODODCDDQ(pr, 1, true, true);
+                pr.ODOQODCODD(true, null);
             }
         }
 

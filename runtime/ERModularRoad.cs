@@ -548,6 +548,7 @@ namespace EasyRoads3Dv3
                 roadShapeUVs = new List<float>(el.roadShapeUVY);
                 roadShapeUVs2 = new List<float>(el.roadShapeUVY2);
                 roadWidth = GetRoadWidth();
+                foreach (ERMarkerExt m in markersExt) if (m != null) m.roadShape = new List<Vector2>(roadShape);
             }
             if (materials)
             {

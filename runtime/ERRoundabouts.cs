@@ -260,17 +260,86 @@ namespace EasyRoads3Dv3
                 verts.Add(e - perp * c.roadWidth * 0.5f); uvs.Add(new Vector2(0, c.connectionLength / Mathf.Max(0.01f, c.roadWidth)));
                 verts.Add(e + perp * c.roadWidth * 0.5f); uvs.Add(new Vector2(1, c.connectionLength / Mathf.Max(0.01f, c.roadWidth)));
                 conn.AddRange(new int[] { b, b + 2, b + 1, b + 1, b + 2, b + 3 });
+                // the rounded corners on both sides: a fan from where the road edge meets the ring over the arc
+                for (int side = 1; side >= -1; side -= 2)
+                {
+                    float hw = Mathf.Min(c.roadWidth * 0.5f, OuterRadius * 0.99f);
+                    int k = verts.Count;
+                    verts.Add(perp * side * hw + d * Mathf.Sqrt(OuterRadius * OuterRadius - hw * hw));
+                    foreach (Vector3 v in CornerArc(c, side)) verts.Add(v);
+                    for (int j = k; j < verts.Count; j++) uvs.Add(new Vector2(verts[j].x, verts[j].z) / Mathf.Max(0.01f, c.roadWidth));
+                    for (int j = k + 1; j < verts.Count - 1; j++) Tri(conn, verts, k, j, j + 1);
+                }
+            }
+            // the sidewalk strips of the corners: corner i runs from connection i's left road edge along its rounded
+            // corner, the ring's outer edge and the next connection's rounded corner out along that one's right edge
+            List<int> walks = new List<int>();
+            ERCrossingPrefabs pr = Prefab();
+            for (int i = 0; activeSidewalks && pr != null && i < connections.Count && i < pr.sidewalkControlElements.Count; i++)
+            {
+                ERRoundaboutConnection ca = connections[i], cb = connections[(i + 1) % connections.Count];
+                List<Vector3> line = CornerArc(ca, 1);
+                float ea = OuterRadius + ca.connectionLength - Vector3.Dot(line[0], Dir(ca.angle));
+                if (ea > 0.01f) line.Insert(0, line[0] + Dir(ca.angle) * ea);
+                List<Vector3> arcB = CornerArc(cb, -1);
+                arcB.Reverse();
+                float from = Mathf.Repeat(Angle(line[line.Count - 1]), 360f);
+                float span = Mathf.Repeat(Angle(arcB[0]) - from, 360f);
+                for (int j = Mathf.FloorToInt(from * n / 360f) + 1; 360f * j / n - from < span; j++) line.Add(mainLeftPoints[j % n]);
+                line.AddRange(arcB);
+                float eb = OuterRadius + cb.connectionLength - Vector3.Dot(line[line.Count - 1], Dir(cb.angle));
+                if (eb > 0.01f) line.Add(line[line.Count - 1] + Dir(cb.angle) * eb);
+                QDOQDSQOOQDDD walk = pr.sidewalkControlElements[i];
+                float w = Mathf.Max(0.01f, walk.sidewalkWidth1), dist = 0f;
+                for (int k = 0; k < line.Count; k++)
+                {
+                    Vector3 t = line[Mathf.Min(k + 1, line.Count - 1)] - line[Mathf.Max(k - 1, 0)];
+                    Vector3 outward = new Vector3(-t.z, 0, t.x).normalized;
+                    if (k > 0) dist += Vector3.Distance(line[k - 1], line[k]);
+                    verts.Add(line[k] + Vector3.up * walk.curbHeight); uvs.Add(new Vector2(0, dist / w));
+                    verts.Add(line[k] + outward * w + Vector3.up * walk.curbHeight); uvs.Add(new Vector2(1, dist / w));
+                    int b = verts.Count - 4;
+                    if (k > 0) { Tri(walks, verts, b, b + 2, b + 1); Tri(walks, verts, b + 1, b + 2, b + 3); }
+                }
             }
             mesh.vertices = verts.ToArray();
             mesh.uv = uvs.ToArray();
-            mesh.subMeshCount = conn.Count > 0 ? 2 : 1;
+            mesh.subMeshCount = walks.Count > 0 ? 3 : conn.Count > 0 ? 2 : 1;
             mesh.SetTriangles(ring.ToArray(), 0);
             if (conn.Count > 0) mesh.SetTriangles(conn.ToArray(), 1);
+            if (walks.Count > 0) mesh.SetTriangles(walks.ToArray(), 2);
             mesh.RecalculateNormals();
             mesh.RecalculateBounds();
             mf.sharedMesh = mesh;
             MeshCollider mc = GetComponent<MeshCollider>();
             if (mc != null) mc.sharedMesh = mesh;
+        }
+
+        // the rounded corner on one side of a connection (1 left, -1 right): its arc from the road edge to the ring's
+        // outer edge, around a centre that lies the rounding radius beside the road edge and beyond the ring
+        List<Vector3> CornerArc(ERRoundaboutConnection c, int side)
+        {
+            float r = Mathf.Max(0f, side > 0 ? c.leftRoundingRadius : c.rightRoundingRadius);
+            float hw = Mathf.Min(c.roadWidth * 0.5f, OuterRadius * 0.99f);
+            Vector3 p = Dir(c.angle + 90f) * side;
+            Vector3 centre = p * (hw + r) + Dir(c.angle) * Mathf.Sqrt(Mathf.Max(0f, (OuterRadius + r) * (OuterRadius + r) - (hw + r) * (hw + r)));
+            float a0 = Angle(-p), a1 = Angle(-centre);
+            int segs = r > 0f ? Mathf.Max(1, c.roundingSegments) : 0;
+            List<Vector3> pts = new List<Vector3>();
+            for (int j = 0; j <= segs; j++) pts.Add(centre + Dir(a0 + Mathf.DeltaAngle(a0, a1) * j / segs) * r);
+            return pts;
+        }
+
+        static float Angle(Vector3 v)
+        {
+            return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg;
+        }
+
+        // adds a triangle that faces up
+        static void Tri(List<int> tris, List<Vector3> v, int a, int b, int c)
+        {
+            if (Vector3.Cross(v[b] - v[a], v[c] - v[a]).y < 0f) { int t = b; b = c; c = t; }
+            tris.AddRange(new int[] { a, b, c });
         }
 
         public void CalcBounds()

@@ -143,6 +143,9 @@ namespace EasyRoads3Dv3
             ERSORoadExt entry = OCQQODQQCO(road, so);
             if (entry == null || !entry.active) return;
             if (road.soSplinePoints == null || road.soSplinePoints.Count < 2) return;
+            // the road's own x / y position once changed on the road, else the side object's
+            if (!entry.xPosChange) entry.xPosition = so.xPosition;
+            if (!entry.yPosChange) entry.yPosition = so.yPosition;
 
             GameObject holder = new GameObject(so.name);
             holder.transform.SetParent(road.transform, false);
@@ -155,23 +158,27 @@ namespace EasyRoads3Dv3
             List<Vector2> uvs = new List<Vector2>();
             List<int> tris = new List<int>();
             int last = road.closedTrack ? road.markersExt.Count : road.markersExt.Count - 1;
+            // copies run on over a marker into the next active section: the distance of the next copy there (-1: none)
+            float carry = -1f;
             for (int mi = 0; mi < last; mi++)
             {
+                float next = carry;
+                carry = -1f;
                 ERSOMarkerExt d = OQDQDCCQOQ(road.markersExt[mi], so);
                 if (d == null || !d.active) continue;
                 List<Vector3> pts = OCDQOQDQCQ(road, mi);
                 if (pts.Count < 2) continue;
                 float length = OQDDCQQCOC(pts);
-                float start = d.startOffsetActive ? d.startOffset : 0f;
+                float start = next >= 0f ? next : (d.startOffsetActive ? d.startOffset : 0f);
                 float end = length - (d.endOffsetActive ? d.endOffset : 0f);
-                if (end <= start) continue;
-                // the road's own x / y position once changed on the road, else the side object's
-                float side = d.sidewaysDistance + (entry.xPosChange ? entry.xPosition : so.xPosition);
-                float up = entry.yPosChange ? entry.yPosition : so.yPosition;
+                if (end <= start && next < 0f) continue;
+                float side = d.sidewaysDistance + entry.xPosition;
+                float up = entry.yPosition;
                 if (so.objectType == SideObject.objTypes.UnityGameObject)
                 {
                     float step = Mathf.Max(0.1f, so.m_distance);
-                    for (float s = start; s <= end + 0.0001f; s += step)
+                    float s = start;
+                    for (; s <= end + 0.0001f; s += step)
                     {
                         Vector3 p = OOCDOQQQCO(pts, s, out Vector3 dir);
                         Vector3 pos = p + OCODCDQQOO(dir) * side + Vector3.up * up;
@@ -188,6 +195,7 @@ namespace EasyRoads3Dv3
                         pi.soData = entry;
                         inst.childs.Add(go);
                     }
+                    if (end >= length) carry = s - length;
                 }
                 else
                 {

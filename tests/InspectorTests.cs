@@ -27,16 +27,17 @@ namespace Tests
             Assert.Equal(3, Assert.IsType<OCODQODCOO>(host.Inspector).scr.toolbarInt);
             host.Run(script.Skip(tab3 + 1));
             Assert.IsType<ERSurfaceEditorScript>(host.Inspector);
-            // the combined side object: one mesh of its 6 posts, flattened, the object lifted to the terrain's height
+            // the combined side object: one mesh of its 5 posts (sections of 44.7 m and 40 m, a post every 20 m running
+            // on over the middle marker), flattened, the object lifted to the terrain's height
             GameObject posts = road.transform.Find("Posts").gameObject;
             Mesh combined = posts.GetComponent<MeshFilter>().sharedMesh;
-            Assert.Equal(24, combined.vertexCount);
+            Assert.Equal(20, combined.vertexCount);
             Assert.Equal(0f, combined.bounds.max.y);
             Assert.Equal(2f, posts.transform.position.y);
             Assert.All(posts.GetComponentsInChildren<MeshRenderer>().Skip(1), r => Assert.False(r.enabled));
-            // the moved post is back on the road's spline
+            // the moved post is back on its row, 3 m beside the road's spline
             Vector3 post = posts.transform.GetChild(0).position;
-            Assert.True(road.GetComponent<ERModularRoad>().splinePoints.Min(p => Vector3.Distance(p, post)) < 1f);
+            Assert.Equal(3f, road.GetComponent<ERModularRoad>().splinePoints.Min(p => Vector3.Distance(p, post)), 0);
         }
 
         // Undo Combine shows the posts again, Redo Combine makes them one mesh on the side object again
@@ -51,15 +52,20 @@ namespace Tests
             Assert.Null(posts.GetComponent<MeshFilter>());
             Assert.All(posts.GetComponentsInChildren<MeshRenderer>(), r => Assert.True(r.enabled));
             host.Step("click Redo Combine");
-            Assert.Equal(24, posts.GetComponent<MeshFilter>().sharedMesh.vertexCount);
-            Assert.Equal(6, posts.GetComponentsInChildren<MeshRenderer>().Count(r => !r.enabled));
+            Assert.Equal(20, posts.GetComponent<MeshFilter>().sharedMesh.vertexCount);
+            Assert.Equal(5, posts.GetComponentsInChildren<MeshRenderer>().Count(r => !r.enabled));
         }
 
         [Fact]
         public void ConnectorRoundaboutBendAndPrefabInspectorsRebuildTheirObjects()
         {
             Host host = NetworkTests.NewHost();
-            host.Run(NetworkTests.Script("j13-connectors.txt"));
+            string[] script = NetworkTests.Script("j13-connectors.txt");
+            int exit = System.Array.IndexOf(script, "click Exit Prefab Editor");
+            host.Run(script.Take(exit));
+            // the roundabout prefab edited in the scene: sidewalk strips at curb height along its corners
+            Assert.Equal(0.15f, Host.Find("Small Roundabout").GetComponent<MeshFilter>().sharedMesh.bounds.max.y, 3);
+            host.Run(script.Skip(exit));
             Assert.IsType<ODQOQOOCDC>(host.Inspector);
             // the I Connector between the split road's halves, 6 m long on road 1's side
             ERIConnector connector = Host.Find("I Connector").GetComponent<ERIConnector>();
@@ -68,9 +74,15 @@ namespace Tests
             Assert.Equal(1, connector.roadType1);
             Assert.Equal("BlendedTextures", connector.textureType.ToString());
             Assert.Equal(54f, connector.road1.GetComponent<MeshFilter>().sharedMesh.bounds.max.x, 2);
+            // road 1 takes the preset's 5 m, road 2 keeps the road's 8 m
+            Assert.Equal(102.5f, connector.road1.GetComponent<MeshFilter>().sharedMesh.bounds.max.z, 2);
+            Assert.Equal(104f, connector.road2.GetComponent<MeshFilter>().sharedMesh.bounds.max.z, 2);
             Assert.Equal(-6f, connector.GetComponent<MeshFilter>().sharedMesh.bounds.min.z, 2);
             // roundabout radius 15 + half width 5 + connection length 5
-            Assert.Equal(25f, Host.Find("Roundabout").GetComponent<MeshFilter>().sharedMesh.bounds.max.x, 2);
+            Mesh roundabout = Host.Find("Roundabout").GetComponent<MeshFilter>().sharedMesh;
+            Assert.Equal(25f, roundabout.bounds.max.x, 2);
+            // the 6 m rounded corners of the first connection (6 m wide, along +z) meet its road edges at z = sqrt(26^2 - 9^2)
+            Assert.Equal(2, roundabout.vertices.Count(v => Mathf.Abs(Mathf.Abs(v.x) - 3f) < 0.01f && Mathf.Abs(v.z - Mathf.Sqrt(595f)) < 0.01f));
             // the roundabout prefab edited in the scene and saved under a new name: sidewalks at every connection, 3 m at the first corner
             ERCrossingPrefabs saved = ((GameObject)Resources.Load("dynamic prefabs/Small Roundabout")).GetComponent<ERCrossingPrefabs>();
             Assert.All(saved.crossingElements, e => Assert.True(e.includeLeftSidewalk && e.includeRightSidewalk));

@@ -30,6 +30,8 @@ namespace Tests
             Assert.Equal(new Vector3(0, 0, -8), right.min);
             Assert.Equal(new Vector3(4, 0, 0), right.max);
             Assert.Contains("LOG: Done, path: Assets/ - Prefab base name: Corner", ScriptedInput.Log);
+            // the prefab name is the tool's own: the object keeps its name
+            Assert.Equal("Piece", Selection.activeGameObject.name);
         }
 
         [Fact]

@@ -40,8 +40,8 @@ namespace Tests
         {
             Host host = NetworkTests.NewHost();
             host.Run(PostsOnARoad);
-            // sections of 44.7 m and 40 m: posts at 0, 10, 20, 30, 40 m of each, copies of the prefab
-            Assert.Equal(10, Posts().Length);
+            // sections of 44.7 m and 40 m: posts every 10 m running on over the middle marker, copies of the prefab
+            Assert.Equal(9, Posts().Length);
             Assert.Equal(new Vector3(20, 0, 20), Posts()[0].position);
             Assert.All(Posts(), p => Assert.Equal(4, p.GetComponent<MeshFilter>().sharedMesh.vertexCount));
             host.Run(new[] { "tab 5", "set Distance between objects = 15", "set X Position = 5", "click Update Active Scene Instances" });
