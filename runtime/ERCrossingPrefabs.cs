@@ -28,6 +28,8 @@ namespace EasyRoads3Dv3
         public bool isRoundabout;
         public bool isCustomPrefab;
         public bool isSceneObject;
+        public bool isSnapConnector;
+        public string guid = "";
         public bool tCrossing;
         public bool tStraightBending;
         public bool lightmapAdjusted;

@@ -11,6 +11,14 @@ namespace EasyRoads3Dv3
         public int tCrossingLeftRight;
         public bool tStraightBending;
         public bool isSceneObject;
+        // a connection prefab made for a road type: the road type of its four roads, its sidewalk and corner settings
+        public double frontRoadTypeID;
+        public double backRoadTypeID;
+        public double leftRoadTypeID;
+        public double rightRoadTypeID;
+        public bool includeSidewalks;
+        public bool defaultSidewalkEnabledStatus;
+        public bool uniformCornersFlag;
 
         public Vector3[] sidewalkControlPoints;
         public bool[] sidewalkControlStatus;

@@ -29,6 +29,26 @@ namespace EasyRoads3Dv3
             }
         }
 
+        // The road type's width changed from oldWidth: its own cross-section and the shape editor's nodes are scaled across
+        // to the new width, the uvs spread over it (0..uvScale). A road type without a shape (or width) gets a flat one.
+        public static void GetRoadShape(float oldWidth, QDQDOOQQDQODD roadType, float uvScale)
+        {
+            if (roadType.roadShape.Count < 2 || oldWidth <= 0f)
+            {
+                GetRoadShape(roadType.roadWidth, roadType.subSegments, ref roadType.roadShape, ref roadType.roadShapeUVs, ref roadType.roadShapeUVs2, uvScale);
+                return;
+            }
+            float f = roadType.roadWidth / oldWidth;
+            for (int i = 0; i < roadType.roadShape.Count; i++) roadType.roadShape[i] = new Vector2(roadType.roadShape[i].x * f, roadType.roadShape[i].y);
+            if (roadType.roadShapeData != null)
+            {
+                List<Vector2> nodes = roadType.roadShapeData.nodes;
+                for (int i = 0; i < nodes.Count; i++) nodes[i] = new Vector2(nodes[i].x * f, nodes[i].y);
+            }
+            roadType.roadShapeUVs = OOOCQCQDDO.OCOCCQOCCQ(roadType.roadShape).ConvertAll(u => u * uvScale);
+            roadType.roadShapeUVs2 = new List<float>(roadType.roadShapeUVs);
+        }
+
         // Rebuilds the preview of the road type being edited: rtg gets a short straight piece of road made from the
         // road type's shape; vecs holds one row per shape point (left to right), each row running along the piece.
         public static void OCQOCCDOQO(QDQDOOQQDQODD roadType)
@@ -178,12 +198,17 @@ namespace EasyRoads3Dv3
                 roadType.roadShapeUVs2.Add(u);
             }
             roadType.roadWidth = Mathf.Abs(nodes[nodes.Count - 1].x - nodes[0].x);
+            roadType.roadShapeExt2 = new List<Vector2>(nodes);
+            roadType.roadShapeExtUVs2 = new List<float>(roadType.roadShapeUVs);
         }
 
-        // The road type's shape changed: every road of that type in the scene takes it and is rebuilt.
+        // The road type's shape changed: its main shape is made from the shape editor's nodes and their uvs (roadShapeExt2,
+        // roadShapeExtUVs2); every road of that type in the scene takes it and is rebuilt.
         public static void RebuildMainRoadShape(QDQDOOQQDQODD roadType)
         {
             if (roadType == null) return;
+            roadType.roadShape = new List<Vector2>(roadType.roadShapeExt2);
+            roadType.roadShapeUVs = new List<float>(roadType.roadShapeExtUVs2);
             foreach (ERModularRoad road in Object.FindObjectsOfType<ERModularRoad>())
             {
                 if (road != null && road.roadType == roadType.id) QDQDOOQQDQODD.OCDQCQCQDQ(roadType, road, false, 1, true);

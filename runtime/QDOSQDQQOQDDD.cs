@@ -7,13 +7,14 @@ namespace EasyRoads3Dv3
     // Locates the tool's asset folder (the folder holding its Resources) and lists its assets.
     public static class QDOSQDQQOQDDD
     {
-        // Tool asset folder below the project's asset folder, relative to the current directory, ending with "/".
+        // Tool asset folder below the project's asset folder (the folder the editor code reads by path),
+        // relative to the current directory, ending with "/".
         // Its Resources folder is a Resources root (searched first), so assets written there load by name.
         public static string OOCCCDDCQO
         {
             get
             {
-                string dir = Path.Combine(Application.dataPath, "Road Network Tool").Replace("\\", "/");
+                string dir = Path.Combine(Application.dataPath, "EasyRoads3D").Replace("\\", "/");
                 string res = dir + "/Resources";
                 if (!Resources.Root.Contains(res)) Resources.Root.Insert(0, res);
                 return Path.GetRelativePath(Directory.GetCurrentDirectory(), dir).Replace("\\", "/") + "/";

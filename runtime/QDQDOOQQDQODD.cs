@@ -17,6 +17,10 @@ namespace EasyRoads3Dv3
         public List<float> roadShapeUVs2 = new List<float>();
         public List<bool> hardEdge = new List<bool>();
         public List<bool> doConnectionTri = new List<bool>();
+        public List<bool> doConnectionTriExt = new List<bool>();
+        // the shape editor's nodes and their uvs, from which the main shape (roadShape) is made
+        public List<Vector2> roadShapeExt2 = new List<Vector2>();
+        public List<float> roadShapeExtUVs2 = new List<float>();
         public ERRoadShape roadShapeData;
         public List<ERSORoad> soData = new List<ERSORoad>();
         public List<ERSORoadExt> soDataExt = new List<ERSORoadExt>();

@@ -76,8 +76,6 @@ namespace EasyRoads3Dv3Editor
 					cnt--;
 				}
 			}
-			SortSideObjects(scr);
-			if(scr.selSideObject >= scr.sideObjects.Count) scr.selSideObject = scr.sideObjects.Count - 1;
 		}
 		
 		public static void SetProperties(ERModularBase scr,OCODQODCOO eScr){

@@ -611,48 +611,94 @@ namespace EasyRoads3Dv3Editor
 		}
 
 		public static GameObject CreatePrefab(string prefabname,string source,GameObject sourceObject,QDQDOOQQDQODD roadType,bool overwrite,bool newPrefab){
-			GameObject newObj = null;
-			if(sourceObject != null) newObj = sourceObject;
-			else newObj = Instantiate(Resources.Load(source)) as GameObject;
-			ERCrossingPrefabs newPrefabScript = newObj.GetComponent<ERCrossingPrefabs>();
-			if(roadType != null){
-				for(int i = 0; i < newPrefabScript.crossingElements.Count; i++){
-					if(newPrefabScript.crossingElements[i] != null) newPrefabScript.crossingElements[i].roadType = roadType.id;
+			GameObject prefab2 = null;
+			if(sourceObject != null) prefab2 = sourceObject;
+			else prefab2 = Instantiate(Resources.Load(source)) as GameObject;
+			ERCrossingPrefabs crossingPrefabs = prefab2.GetComponent<ERCrossingPrefabs>();
+			if(crossingPrefabs.prefabId == 0) crossingPrefabs.prefabId = Random.Range(0,1000000000);
+			if(roadType != null && prefab2.GetComponent<ERCrossings>() != null){
+				ERCrossings crossings = prefab2.GetComponent<ERCrossings>();
+				crossings.isSceneObject = false;
+				crossings.frontRoadTypeID = roadType.id;
+				crossings.backRoadTypeID = roadType.id;
+				crossings.leftRoadTypeID = roadType.id;
+				crossings.rightRoadTypeID = roadType.id;
+				crossings.includeSidewalks = false;
+				crossings.defaultSidewalkEnabledStatus = false;
+				crossings.uniformCornersFlag = true;
+				for(int i = 0; i < crossingPrefabs.crossingElements.Count; i++){
+					if(crossingPrefabs.crossingElements[i] != null) crossingPrefabs.crossingElements[i].roadType = roadType.id;
 				}
-				ERCrossings crossings = newObj.GetComponent<ERCrossings>();
-				if(crossings != null && !newPrefab){
+				crossingPrefabs.isSceneObject = false;
+				if(!newPrefab){
 					List<ERModularRoad> tmp = new List<ERModularRoad>();
-					crossings.UpdateToRoadType(roadType, ref tmp);
+					crossings.UpdateToRoadType(roadType,ref tmp);
+					crossings.OCQCQDQDDO(true,false);
 				}
 			}
-			string name = prefabname;
+			prefab2.name = prefabname;
+			prefab2.GetComponent<MeshFilter>().sharedMesh = null;
+			prefab2.GetComponent<MeshCollider>().sharedMesh = null;
+			string name = QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname + ".prefab";
+			string path = QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname;
 			if(!overwrite){
-				int x = 1;
-				while(System.IO.File.Exists(QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/dynamic prefabs/" + name + ".prefab")){
-					name = prefabname + " (" + x + ")";
-					x++;
+				if(System.IO.File.Exists(name)){
+					int x = 1;
+					name = QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname + " (" + x + ").prefab";
+					path = "Resources/dynamic prefabs/" + prefabname + " (" + x + ")";
+					while(System.IO.File.Exists(name)){
+						x++;
+						name = QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname + " (" + x + ").prefab";
+						path = "Resources/dynamic prefabs/" + prefabname + " (" + x + ")";
+					}
 				}
 			}
-			return CreatePrefab(name, source, newObj);
+			PrefabUtility.CreatePrefab(name, prefab2);
+			DestroyImmediate(prefab2);
+			AssetDatabase.SaveAssets();
+			string guid = AssetDatabase.AssetPathToGUID(name);
+			prefab2 = (GameObject)AssetDatabase.LoadAssetAtPath(name,typeof(GameObject));
+			prefab2.GetComponent<ERCrossingPrefabs>().guid = guid;
+			PrefabUtility.SavePrefabAsset(prefab2);
+			Debug.Log("EasyRoads3Dv3: new connection prefab created: " + path);
+			return prefab2;
 		}
 
 		public static GameObject OCCODDQQCQ(string prefabname,QDQDOOQQDQODD roadType){
-			GameObject newObj = new GameObject(prefabname);
-			ERCrossingPrefabs newPrefab = newObj.AddComponent<ERCrossingPrefabs>();
-			if(newPrefab.prefabId == 0) newPrefab.prefabId = Random.Range(0,1000000000);
-			QDOODOQQDQODD element = new QDOODOQQDQODD();
-			element.roadType = roadType.id;
-			element.centerPoint = element.tmpCenterPoint = new Vector3(0,0.001f,0);
-			newPrefab.crossingElements.Clear();
-			newPrefab.crossingElements.Add(element);
-			newPrefab.isSceneObject = true;
+			GameObject prefab2 = new GameObject(prefabname);
+			ERCrossingPrefabs crossingPrefabs = prefab2.AddComponent<ERCrossingPrefabs>();
+			if(crossingPrefabs.prefabId == 0) crossingPrefabs.prefabId = Random.Range(0,1000000000);
+			QDOODOQQDQODD tmps = new QDOODOQQDQODD();
+			tmps.roadType = roadType.id;
+			tmps.centerPoint = tmps.tmpCenterPoint = new Vector3(0,0.001f,0);
+			crossingPrefabs.crossingElements.Clear();
+			crossingPrefabs.crossingElements.Add(tmps);
+			prefab2.name = prefabname;
+			crossingPrefabs.isSceneObject = true;
+			crossingPrefabs.isSnapConnector = true;
 			string path = QDOSQDQQOQDDD.OOCCCDDCQO + "prefab sources/Snap Connectors/";
-			if(!System.IO.Directory.Exists(path)) System.IO.Directory.CreateDirectory(path);
+			if(!System.IO.Directory.Exists(path)){
+				string oldPath = QDOSQDQQOQDDD.OOCCCDDCQO + "prefab sources/snap connectors/";
+				if(System.IO.Directory.Exists(oldPath)){
+					System.IO.Directory.Move(oldPath,path);
+				}
+				if(!System.IO.Directory.Exists(path)){
+					try {
+						System.IO.Directory.CreateDirectory(path);
+					} catch {
+						Debug.LogError("EasyRoads3D: Failed to create directory: " + path);
+						return null;
+					}
+				}
+			}
 			path = path + prefabname + ".prefab";
-			PrefabUtility.CreatePrefab(path,newObj);
-			DestroyImmediate(newObj);
+			string name = QDOSQDQQOQDDD.OOCCCDDCQO + "prefab sources\\Snap Connectors\\" + prefabname;
+			PrefabUtility.CreatePrefab(path, prefab2);
+			DestroyImmediate(prefab2);
 			AssetDatabase.SaveAssets();
-			return AssetDatabase.LoadAssetAtPath(path, typeof(GameObject)) as GameObject;
+			prefab2 = (GameObject)AssetDatabase.LoadAssetAtPath(path,typeof(GameObject));
+			Debug.Log("EasyRoads3Dv3: new snap connector created: " + name);
+			return prefab2;
 		}
 
 		public static void SetRoadShapeMatchCount(string[] dynTextures, string[] custTextures){

@@ -1416,25 +1416,48 @@ namespace EasyRoads3Dv3Editor
 			}
 		}
 	
-		// Resets the selected road type's cross-section to nodeCount nodes spread evenly over its width.
+		/// <summary>
+		/// Replaces the selected road type's cross-section with nodeCount nodes spaced evenly
+		/// across its width at height 0. The node list and its three parallel lists are cleared and
+		/// refilled together, so all of them end up with nodeCount entries.
+		/// </summary>
 		public static void BuildRoadShape (List<QDQDOOQQDQODD> roadTypes, int selType, int nodeCount, bool resetVars)
 		{
-			QDQDOOQQDQODD rt = roadTypes [selType];
-			if (resetVars) {
-				rt.roadShapeData.outerLaneMarkingLeftIndex = -1;
-				rt.roadShapeData.outerLaneMarkingRightIndex = -1;
-				rt.roadShapeData.priorityNodeIndexLeft = -1;
-				rt.roadShapeData.priorityNodeIndexRight = -1;
+
+			if (resetVars) 
+			{
+				// With resetVars set, the outer lane marking indices and the priority node indices
+				// are set to -1, the value used for "none".
+				roadTypes [selType].roadShapeData.outerLaneMarkingLeftIndex = -1;
+				roadTypes [selType].roadShapeData.outerLaneMarkingRightIndex = -1;
+				roadTypes [selType].roadShapeData.priorityNodeIndexLeft = -1;
+				roadTypes [selType].roadShapeData.priorityNodeIndexRight = -1;
 			}
-			rt.roadShapeData.nodes.Clear ();
-			rt.roadShapeData.hardEdge.Clear ();
-			float xSpacing = rt.roadWidth / ((nodeCount - 1) * 1f);
-			float posX = -0.5f * rt.roadWidth;
-			for (int i = 0; i < nodeCount; i++) {
-				rt.roadShapeData.nodes.Add (new Vector2 (posX + xSpacing * i, 0));
-				rt.roadShapeData.hardEdge.Add (false);
+			int storedLCMLIndex = roadTypes [selType].roadShapeData.outerLaneMarkingLeftIndex;
+			int storedLCMRIndex = roadTypes [selType].roadShapeData.outerLaneMarkingRightIndex;
+			
+			roadTypes [selType].roadShapeData.nodes.Clear ();
+			roadTypes [selType].roadShapeData.hardEdge.Clear ();
+			// For example, roadWidth 8 and nodeCount 5 give a spacing of 2 and a start of -4, so
+			// the nodes land at x = -4, -2, 0, 2, 4.
+			float xSpacing = roadTypes [selType].roadWidth / ((nodeCount - 1) * 1f);
+			float posX = -0.5f * roadTypes [selType].roadWidth;
+			float posY = 0;
+			roadTypes [selType].doConnectionTri.Clear ();
+			roadTypes [selType].doConnectionTriExt.Clear ();
+			for (int i = 0; i < nodeCount; i++) 
+			{
+				roadTypes [selType].roadShapeData.nodes.Add (new Vector2 (posX + xSpacing * i, 0));
+				roadTypes [selType].roadShapeData.hardEdge.Add (false);
+				roadTypes [selType].doConnectionTri.Add (true);
+				roadTypes [selType].doConnectionTriExt.Add (true);
 			}
-			ODCDOQOCOO.GetRoadShape (rt.roadWidth, rt.subSegments, ref rt.roadShape, ref rt.roadShapeUVs, ref rt.roadShapeUVs2, 1.0f);
+			// roadShapeExt2 gets its own copy of the node list, so later edits to one list do not
+			// change the other. UVs are then made from the nodes, and RebuildMainRoadShape derives
+			// the final shape from both.
+			roadTypes [selType].roadShapeExt2 = new List<Vector2> (roadTypes [selType].roadShapeData.nodes);
+			roadTypes [selType].roadShapeExtUVs2 = OOOCQCQDDO.OCOCCQOCCQ (roadTypes [selType].roadShapeData.nodes);
+			ODCDOQOCOO.RebuildMainRoadShape (roadTypes [selType]);
 		}
 
 		/// <summary>

@@ -407,7 +407,7 @@ namespace EasyRoads3Dv3Editor
 				if(roadTypes[si].roadWidth <=0) roadTypes[si].roadWidth = 6;
 				
 				if(oldWidth != roadTypes[si].roadWidth) {
-					ODCDOQOCOO.GetRoadShape(roadTypes[si].roadWidth, roadTypes[si].subSegments, ref roadTypes[si].roadShape, ref roadTypes[si].roadShapeUVs, ref roadTypes[si].roadShapeUVs2, 1);
+					ODCDOQOCOO.GetRoadShape(oldWidth, roadTypes[si], 1);
 					if(ODCDOQOCOO.rtg != null && roadShapeVisualFlag) ODCDOQOCOO.OCQOCCDOQO(roadTypes[si]);
 				}
 				

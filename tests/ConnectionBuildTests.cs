@@ -87,7 +87,7 @@ namespace Tests
             Assert.Contains("g road_0001-road material", obj);
             Assert.Equal(120, obj.Split('\n').Count(l => l.StartsWith("f ")));
             host.Step("click Store Mesh Assets in Project Folder");
-            Assert.Single(Directory.GetFiles(Application.dataPath + "/Road Network Tool/Scene Meshes", "*.asset", SearchOption.AllDirectories));
+            Assert.Single(Directory.GetFiles(Application.dataPath + "/EasyRoads3D/Scene Meshes", "*.asset", SearchOption.AllDirectories));
 
             // smoothing the indent moves the terrain under the road; reapplying the road heights puts it back
             TerrainData d = Terrain.activeTerrain.terrainData;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using EasyRoads3Dv3;
@@ -83,7 +84,11 @@ namespace Tests
             // the road type added to the presets log outside the network, and its connection prefab
             QDQDOOQQDQODD lane = ((GameObject)Resources.Load("ERSideObjectsLog")).GetComponent<ERSideObjectLog>().roadPresets.Last();
             Assert.Equal(("Lane", 6f), (lane.roadTypeName, lane.roadWidth));
-            Assert.True(File.Exists(Path.Combine(Application.dataPath, "Road Network Tool/Resources/dynamic prefabs/Connection - Lane.prefab")));
+            Assert.True(File.Exists(Path.Combine(Application.dataPath, "EasyRoads3D/Resources/dynamic prefabs/Connection - Lane.prefab")));
+            // a custom cross-section (raised in the middle) keeps its form, scaled, when the road type gets wider
+            lane.roadShape = new List<Vector2> { new Vector2(-3, 0), new Vector2(0, 0.2f), new Vector2(3, 0) };
+            host.Step("set Road Width = 9");
+            Assert.Equal(new[] { -4.5f, 0f, 4.5f, 0f, 0.2f, 0f }, lane.roadShape.Select(v => v.x).Concat(lane.roadShape.Select(v => v.y)));
         }
     }
 }

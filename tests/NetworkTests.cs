@@ -21,10 +21,14 @@ namespace Tests
         public static string Repo([CallerFilePath] string file = "") { return Path.GetDirectoryName(Path.GetDirectoryName(file)); }
         public static string[] Script(string name) { return File.ReadAllLines(Path.Combine(Repo(), "example", "scripts", name)); }
 
-        // a host on an empty project folder
+        // a host on an empty project folder (the Resources folders of earlier projects are not its)
+        static readonly string[] PackageRoots = Resources.Root.ToArray();
         public static Host NewHost()
         {
+            string[] package = PackageRoots;
             Application.dataPath = System.IO.Directory.CreateTempSubdirectory("roads").FullName;
+            Resources.Root.Clear();
+            Resources.Root.AddRange(package);
             return new Host();
         }
 

@@ -77,7 +77,7 @@ namespace Tests
             Host host = NetworkTests.NewHost();
             host.Run(new[] { "terrain 200 200 0", Menu, "tab 4", "click Road Types", "click Add New Road Type", "set Road Name = Wide Road", "set Road Width = 8", "select none" });
             Assert.Equal(new[] { "Road Type 1", "Wide Road" }, Log().roadPresets.Select(p => p.roadTypeName));
-            Assert.True(File.Exists(Path.Combine(Application.dataPath, "Resources", "ERSideObjectsLog.prefab")));
+            Assert.True(File.Exists(Path.Combine(Application.dataPath, "EasyRoads3D", "Resources", "ERSideObjectsLog.prefab")));
             host.Run(new[] { "select Road Network", "tab 3", "click Finalize", Menu, "tab 1", "set Type = Wide Road", "click Add New Object", "scene shift-click 20 100", "scene shift-click 180 100" });
             Assert.Contains(ScriptedInput.Log, l => l.StartsWith("DIALOG: Road Presets: Road type presets are available"));
             Bounds b = Object.FindObjectOfType<ERModularRoad>().GetComponent<MeshFilter>().sharedMesh.bounds;
@@ -89,7 +89,7 @@ namespace Tests
         {
             Host host = NetworkTests.NewHost();
             host.Run(new[] { "terrain 200 200 0", Menu });
-            string created = Path.Combine(Application.dataPath, "Road Network Tool", "Resources", "ERSideObjectsLog.prefab");
+            string created = Path.Combine(Application.dataPath, "EasyRoads3D", "Resources", "ERSideObjectsLog.prefab");
             string[] roots = Resources.Root.ToArray();
             Resources.Root.Clear();
             try

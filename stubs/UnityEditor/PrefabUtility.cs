@@ -51,6 +51,12 @@ namespace UnityEditor
             if ((options & ReplacePrefabOptions.ConnectToPrefab) != 0 && asset != null) go.PrefabSource = asset;
             return asset;
         }
+        // writes a prefab asset changed in memory to its file
+        public static GameObject SavePrefabAsset(GameObject asset)
+        {
+            AssetStore.Save(asset, AssetDatabase.FullPath(AssetDatabase.GetAssetPath(asset)));
+            return asset;
+        }
 
         // ---- instances
         public static Object InstantiatePrefab(Object target)

@@ -37,17 +37,14 @@ namespace UnityEngine
             p = p.Replace('\\', '/');
             if (!(p == "Assets" || p.StartsWith("Assets/"))) return p;
             string file = Application.dataPath + p.Substring(6);
-            // a package's ".../Resources/<x>" that the project lacks: the Resources folders (project first, then Root)
-            int r = p.LastIndexOf("/Resources/", StringComparison.Ordinal);
-            if (r >= 0 && !File.Exists(file) && !Directory.Exists(file))
-            {
-                string rel = p.Substring(r + 11);
-                foreach (string root in new[] { Resources.ProjectFolder }.Concat(Resources.Root))
+            // a file of the package's Resources folder in the project (PackageFolder) that the project lacks: the package's copy
+            string pkg = PackageFolder(), rel = pkg == null ? ".." : Path.GetRelativePath(pkg, file);
+            if (!rel.StartsWith("..") && !File.Exists(file) && !Directory.Exists(file))
+                foreach (string root in Resources.Root)
                 {
                     string f = Path.Combine(root, rel);
                     if (File.Exists(f) || Directory.Exists(f)) return f;
                 }
-            }
             return file;
         }
         static readonly string[] imageExt = { ".png", ".jpg", ".jpeg", ".tga", ".psd", ".tif", ".bmp", ".exr" };
@@ -362,7 +359,7 @@ namespace UnityEngine
         }
 
         // writes o to file and returns the file written: a file of a Resources.Root folder (read-only package content)
-        // is written to the project's own Resources folder instead (Application.dataPath/Resources), which Resources.Load reads first
+        // is written to the package's Resources folder in the project instead (PackageFolder, else Application.dataPath/Resources)
         public static string Save(Object o, string file)
         {
             file = WritableFile(file);
@@ -378,9 +375,15 @@ namespace UnityEngine
             foreach (string root in Resources.Root)
             {
                 string rel = Path.GetRelativePath(root, full);
-                if (!rel.StartsWith("..") && !Path.IsPathRooted(rel)) return Path.Combine(Resources.ProjectFolder, rel);
+                if (!rel.StartsWith("..") && !Path.IsPathRooted(rel)) return Path.Combine(PackageFolder() ?? Resources.ProjectFolder, rel);
             }
             return file;
+        }
+        // the package's Resources folder in the project: the Resources.Root folder under Application.dataPath (the runtime adds it)
+        static string PackageFolder()
+        {
+            string data = Path.GetFullPath(Application.dataPath) + Path.DirectorySeparatorChar;
+            return Resources.Root.FirstOrDefault(r => Path.GetFullPath(r).StartsWith(data, StringComparison.Ordinal));
         }
 
         public static JsonObject ToJson(Object o, string file)
