@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using EasyRoads3Dv3;
@@ -97,7 +98,11 @@ namespace Tests
             Assert.Equal(("Lane", 6f), (lane.roadTypeName, lane.roadWidth));
             // clicks in the scene that select the roundabout or the prefab go to their inspector, not back to the network's
             Assert.DoesNotContain(ScriptedInput.Log, l => l.Contains("A source prefab is still in the scene"));
-            Assert.True(File.Exists(Path.Combine(Application.dataPath, "Road Network Tool/Resources/dynamic prefabs/Connection - Lane.prefab")));
+            Assert.True(File.Exists(Path.Combine(Application.dataPath, "EasyRoads3D/Resources/dynamic prefabs/Connection - Lane.prefab")));
+            // a custom cross-section (raised in the middle) keeps its form, scaled, when the road type gets wider
+            lane.roadShape = new List<Vector2> { new Vector2(-3, 0), new Vector2(0, 0.2f), new Vector2(3, 0) };
+            host.Step("set Road Width = 9");
+            Assert.Equal(new[] { -4.5f, 0f, 4.5f, 0f, 0.2f, 0f }, lane.roadShape.Select(v => v.x).Concat(lane.roadShape.Select(v => v.y)));
         }
     }
 }
