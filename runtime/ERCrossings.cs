@@ -67,6 +67,7 @@ namespace EasyRoads3Dv3
             startConnectionV3.Clear(); endConnectionV3.Clear(); leftConnectionV3.Clear(); rightConnectionV3.Clear();
             debugVecs.Clear();
             if (pr == null) return;
+            TakeRoadTypes(pr);
 
             List<int> order = new List<int>();
             // a T crossing leaves out the connection without a road (2 or 3)
@@ -123,6 +124,34 @@ namespace EasyRoads3Dv3
             }
 
             BuildSurface(outline);
+        }
+
+        // a connection prefab made for a road type (its road type ids set): its connections of those types take the
+        // shape and material of the road preset in the project log
+        void TakeRoadTypes(ERCrossingPrefabs pr)
+        {
+            double[] ids = { frontRoadTypeID, backRoadTypeID, leftRoadTypeID, rightRoadTypeID };
+            GameObject go = Array.TrueForAll(ids, id => id == 0) ? null : Resources.Load("ERSideObjectsLog") as GameObject;
+            ERSideObjectLog log = go != null ? go.GetComponent<ERSideObjectLog>() : null;
+            if (log == null) return;
+            foreach (QDOODOQQDQODD el in pr.crossingElements)
+            {
+                int i = Array.IndexOf(ids, el.roadType) < 0 ? 0 : QDQDOOQQDQODD.GetRoadTypeByID(log.roadPresets, el.roadType);
+                if (i == 0) continue;
+                TakeRoadType(el, log.roadPresets[i - 1]);
+            }
+        }
+
+        // a connection takes the shape and material of its road type
+        static void TakeRoadType(QDOODOQQDQODD el, QDQDOOQQDQODD roadType)
+        {
+            if (roadType.roadShape.Count >= 2)
+            {
+                el.roadShapeVecs = new List<Vector2>(roadType.roadShape);
+                el.roadShapeUVY = new List<float>(roadType.roadShapeUVs);
+                el.hardEdge = new List<bool>(roadType.hardEdge);
+            }
+            if (roadType.roadMaterial != null) el.roadMaterial = roadType.roadMaterial;
         }
 
         static float Angle(Vector3 v)
@@ -198,13 +227,7 @@ namespace EasyRoads3Dv3
             {
                 if (el.roadType != roadType.id) continue;
                 changed = true;
-                if (roadType.roadShape.Count >= 2)
-                {
-                    el.roadShapeVecs = new List<Vector2>(roadType.roadShape);
-                    el.roadShapeUVY = new List<float>(roadType.roadShapeUVs);
-                    el.hardEdge = new List<bool>(roadType.hardEdge);
-                }
-                if (roadType.roadMaterial != null) el.roadMaterial = roadType.roadMaterial;
+                TakeRoadType(el, roadType);
                 if (el.connectedRoad != null && !otherRoads.Contains(el.connectedRoad)) otherRoads.Add(el.connectedRoad);
             }
             if (changed) OCQCQDQDDO(false, true);

@@ -103,6 +103,10 @@ namespace Tests
             lane.roadShape = new List<Vector2> { new Vector2(-3, 0), new Vector2(0, 0.2f), new Vector2(3, 0) };
             host.Step("set Road Width = 9");
             Assert.Equal(new[] { -4.5f, 0f, 4.5f, 0f, 0.2f, 0f }, lane.roadShape.Select(v => v.x).Concat(lane.roadShape.Select(v => v.y)));
+            // placed (rebuilt in the scene), the Lane connection prefab is as wide as the road type (the X crossing template: 5 m)
+            ERCrossingPrefabs placed = Object.Instantiate((GameObject)Resources.Load("dynamic prefabs/Connection - Lane")).GetComponent<ERCrossingPrefabs>();
+            placed.ODOQODCODD();
+            Assert.All(placed.crossingElements, e => Assert.Equal(4.5f, ERCrossings.HalfWidth(e)));
         }
     }
 }
