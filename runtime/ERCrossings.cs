@@ -212,11 +212,6 @@ namespace EasyRoads3Dv3
             }
         }
 
-        public void UpdateTerrainSplatmap(bool updateTerrain, bool rebuild)
-        {
-            if (rebuild) OCQCQDQDDO(updateTerrain, false);
-        }
-
         // a road type changed: connections of that type take its shape and material
         public void UpdateToRoadType(QDQDOOQQDQODD roadType, ref List<ERModularRoad> otherRoads)
         {

@@ -28,7 +28,6 @@ namespace EasyRoads3Dv3
         public bool dirtyBool;
         public bool dirtyOnSceneBool;
         public bool roadUpdated;
-        public bool roadUpdate;
         public bool newRoadFlag;
         public bool lockRoadNetwork;
         public bool debugFlag;

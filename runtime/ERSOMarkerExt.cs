@@ -31,7 +31,6 @@ namespace EasyRoads3Dv3
         public float rotationDistance;
         public float rotationCenter;
         public int shapeTransitionType;
-        public ERSOMarkerExt otherSide;
 
         public static ERSOMarkerExt CreateInstance(SideObject so, bool otherSideFlag)
         {

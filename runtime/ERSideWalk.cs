@@ -8,7 +8,6 @@ namespace EasyRoads3Dv3
     public class ERSideWalk
     {
         public string name = "Sidewalk";
-        public double id;
         public Material material;
         public List<Vector2> sidewalkVecs = new List<Vector2>();
         public List<float> sidewalkUVs = new List<float>();

@@ -25,7 +25,7 @@ namespace EasyRoads3Dv3
             if (reset)
             {
                 bool active = soData.active;
-                OCQCQQDQOQ(so, soData);
+                ERFieldCopy.Copy(so, soData);
                 soData.active = active;
                 soData.sideObject = so;
                 soData.oldXPosition = soData.xPosition;
@@ -70,22 +70,6 @@ namespace EasyRoads3Dv3
                 m.rightIndent = Mathf.Max(m.rightIndent, so.markerIndent);
                 m.leftSurrounding = Mathf.Max(m.leftSurrounding, so.markerSurrounding);
                 m.rightSurrounding = Mathf.Max(m.rightSurrounding, so.markerSurrounding);
-            }
-        }
-
-        // copies the values of the public fields that both objects have (same name and type); lists are copied
-        static void OCQCQQDQOQ(object src, object dst)
-        {
-            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
-            foreach (System.Reflection.FieldInfo df in dst.GetType().GetFields(flags))
-            {
-                if (df.IsInitOnly || df.IsLiteral) continue;
-                System.Reflection.FieldInfo sf = src.GetType().GetField(df.Name, flags);
-                if (sf == null || sf.FieldType != df.FieldType) continue;
-                object v = sf.GetValue(src);
-                if (v is System.Collections.IList list && !(v is System.Array)) v = System.Activator.CreateInstance(v.GetType(), list);
-                else if (v is System.Array arr) v = arr.Clone();
-                df.SetValue(dst, v);
             }
         }
 

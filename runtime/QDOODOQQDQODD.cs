@@ -40,12 +40,6 @@ namespace EasyRoads3Dv3
         public Vector2 stageCenterPoint;
         public Vector2 tmpStageCenterPoint;
         public List<int> connectionVecInts = new List<int>();
-        public List<Vector3> connectionVecs = new List<Vector3>();
-        public List<Vector3> startVecs = new List<Vector3>();
-        public List<Vector3> endVecs = new List<Vector3>();
-        public bool drawConnectionObject;
-        public bool drawStartObject;
-        public bool drawEndObject;
         public List<Vector3> blendCornerPoints = new List<Vector3>();
         public List<Vector3> blendCornerPointsTransformed = new List<Vector3>();
         public List<int> blendCornerPointInts = new List<int>();

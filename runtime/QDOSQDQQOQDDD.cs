@@ -22,46 +22,25 @@ namespace EasyRoads3Dv3
         }
 
         // Called with the calling editor's script asset: makes sure the tool folder's Resources root is registered.
-        public static void ODQQQOCCQQ(Object script)
-        {
-            string dir = OOCCCDDCQO;
-        }
-
         public static void OQQDQCCDCC(Object script)
         {
-            ODQQQOCCQQ(script);
+            _ = OOCCCDDCQO;
         }
 
         // Names of the road materials (Resources/Materials/roads).
-        public static void OCDQOCODCO(ref string[] roadMaterials)
+        public static void OCOQODQOCD(ref string[] roadMaterials)
         {
             roadMaterials = OQDDQQCQDC("Materials/roads");
         }
 
-        public static void OCOQODQOCD(ref string[] roadMaterials)
-        {
-            OCDQOCODCO(ref roadMaterials);
-        }
-
         // Names of the connection materials (Resources/Materials/crossings).
-        public static void OCCOQCODOQ(ref string[] connectionMaterials)
+        public static void OQDCQDQOCD(ref string[] connectionMaterials)
         {
             connectionMaterials = OQDDQQCQDC("Materials/crossings");
         }
 
-        public static void OQDCQDQOCD(ref string[] connectionMaterials)
-        {
-            OCCOQCODOQ(ref connectionMaterials);
-        }
-
         // Names and prefab scripts of the prefabs in a Resources folder ("dynamic prefabs", "custom prefabs").
         public static void OODCCDCQQQ(string folder, ref string[] names, ref ERCrossingPrefabs[] prefabs)
-        {
-            ODODCOQQQO(folder, ref names, ref prefabs, false);
-        }
-
-        // Loads the prefabs of a Resources sub folder (e.g. "dynamic prefabs"): names and their ERCrossingPrefabs.
-        public static void ODODCOQQQO(string folder, ref string[] names, ref ERCrossingPrefabs[] prefabs, bool customOnly)
         {
             List<string> nameList = new List<string>();
             List<ERCrossingPrefabs> list = new List<ERCrossingPrefabs>();

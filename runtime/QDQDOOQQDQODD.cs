@@ -141,11 +141,6 @@ namespace EasyRoads3Dv3
             roadTypes[i - 1].UpdateTimestamp();
         }
 
-        public static int SetRoadType(List<QDQDOOQQDQODD> roadTypes, double roadTypeID)
-        {
-            return GetRoadTypeByID(roadTypes, roadTypeID);
-        }
-
         // terrain deformation of the road type with this id; index = its 0-based list index
         public static bool GetTerrainDeformationByID(List<QDQDOOQQDQODD> roadTypes, double roadTypeID, ref int index)
         {
@@ -190,11 +185,6 @@ namespace EasyRoads3Dv3
         }
 
         public void OQQCCQOOCC(QDQDOOQQDQODD src, List<SideObject> sceneSOs, List<SideObjectLog> logSOs)
-        {
-            OOCCODDQQO(src, sceneSOs, logSOs, true);
-        }
-
-        public void ImportFromLog(QDQDOOQQDQODD src, List<SideObject> sceneSOs, List<SideObjectLog> logSOs)
         {
             OOCCODDQQO(src, sceneSOs, logSOs, true);
         }

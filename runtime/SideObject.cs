@@ -122,16 +122,6 @@ namespace EasyRoads3Dv3
             ERFieldCopy.Copy(log, this);
         }
 
-        public void OOCCODDQQO(SideObjectLog log)
-        {
-            OQQCCQOOCC(log);
-        }
-
-        public void ImportFromLog(SideObjectLog log)
-        {
-            OQQCCQOOCC(log);
-        }
-
         // a track (texture strip) is a flat shape across its width
         public void OQQOOCCCQQ(bool update)
         {
@@ -141,11 +131,6 @@ namespace EasyRoads3Dv3
                 nodeList = new List<Vector2> { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
             }
             if (update) UpdateTimeStamp();
-        }
-
-        public void SetAsTrack(bool update)
-        {
-            OQQOOCCCQQ(update);
         }
 
         // a wall is an extruded closed shape; offset moves all its nodes
@@ -161,11 +146,6 @@ namespace EasyRoads3Dv3
                 for (int i = 0; i < nodeList.Count; i++) nodeList[i] = new Vector2(nodeList[i].x + offset.x, nodeList[i].y + offset.y);
             }
             if (update) UpdateTimeStamp();
-        }
-
-        public void SetAsWall(Vector3 offset, bool update)
-        {
-            OQOOQQDQCQ(offset, update);
         }
     }
 

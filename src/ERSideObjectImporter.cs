@@ -123,11 +123,11 @@ public class ERSideObjectImporter : EditorWindow {
 					if (targetType == 0) {
 						if (flags [cnt]) {
 							scr.soHolders.Add (ScriptableObject.CreateInstance (typeof(SideObject)) as SideObject);
-							scr.soHolders [scr.soHolders.Count - 1].ImportFromLog (soScript.soHolders [cnt]);
+							scr.soHolders [scr.soHolders.Count - 1].OQQCCQOOCC (soScript.soHolders [cnt]);
 							if (scr.soHolders [scr.soHolders.Count - 1].objectType == 1) {
-								scr.soHolders [scr.soHolders.Count - 1].SetAsTrack (false);
+								scr.soHolders [scr.soHolders.Count - 1].OQQOOCCCQQ (false);
 							} else if (scr.soHolders [scr.soHolders.Count - 1].objectType == 2) {
-								scr.soHolders [scr.soHolders.Count - 1].SetAsWall (Vector3.zero, false);
+								scr.soHolders [scr.soHolders.Count - 1].OQOOQQDQCQ (Vector3.zero, false);
 							}
 							ERSideObjectsManager.UpdateGlobalSideObjectData (scr);
 						} else if (activeFlags [cnt]) {
@@ -136,7 +136,7 @@ public class ERSideObjectImporter : EditorWindow {
                     } else if (targetType == 1) {
 						if (flags [cnt]) {
 							scr.roadTypes.Add (new QDQDOOQQDQODD (0));
-							scr.roadTypes [scr.roadTypes.Count - 1].ImportFromLog (soScript.roadPresets [cnt], scr.soHolders, soScript.soHolders);
+							scr.roadTypes [scr.roadTypes.Count - 1].OQQCCQOOCC (soScript.roadPresets [cnt], scr.soHolders, soScript.soHolders);
 						} else if (activeFlags [cnt]) {
 							allOk = false;
 						}

@@ -13,7 +13,7 @@ namespace Tests
     {
         static Bounds PrefabMeshBounds(string path)
         {
-            GameObject prefab = AssetDatabase.LoadAssetAtPath<GameObject>(path);
+            GameObject prefab = (GameObject)AssetDatabase.LoadAssetAtPath(path, typeof(GameObject));
             return prefab.transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh.bounds;
         }
 
@@ -41,7 +41,6 @@ namespace Tests
             Host host = NetworkTests.NewHost();
             host.Run(new[] { "terrain 200 200 5", "menu GameObject/3D Object/EasyRoads3D/New Road Network", "select Road Network", "select Terrain" });
             TerrainData td = Host.Find("Terrain").GetComponent<Terrain>().terrainData;
-            td.SetDetailResolution(32, 8);
             td.detailPrototypes = new[] { new DetailPrototype() };
             td.SetDetailLayer(0, 0, 0, new int[,] { { 3 } });
             td.treeInstances = new[] { new TreeInstance { position = new Vector3(0.5f, 0, 0.25f), widthScale = 1, heightScale = 2, prototypeIndex = 0 } };

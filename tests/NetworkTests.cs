@@ -71,17 +71,29 @@ namespace Tests
             Assert.Contains(ScriptedInput.Log, l => l.StartsWith("DIALOG: EasyRoads3Dv3 Error: The road network prefab does not exist."));
         }
 
+        // each tab shows the network: its road types, the connection prefabs, the build options, the scene settings,
+        // its side objects, its info, and (tab 0) the selected connection
         [Fact]
         public void NetworkInspectorRunsEveryTab()
         {
             Host host = NewHost();
             host.Run(new[] { "terrain 100 100 0", "menu " + Menu, "select Road Network" });
-            OCODQODCOO inspector = Assert.IsType<OCODQODCOO>(host.Inspector);
-            foreach (int tab in new[] { 1, 2, 3, 4, 5, 6, 0 })
-            {
-                host.Step("tab " + tab);
-                Assert.Equal(tab, inspector.scr.toolbarInt);
-            }
+            ERModularBase scr = Assert.IsType<OCODQODCOO>(host.Inspector).scr;
+            host.Run(new[] { "tab 1", "set Type = Road Type 1" });
+            Assert.Equal(1, scr.selectedNewRoadType);
+            // (a click beside it ends placing, as the user does: else the chosen prefab stays chosen, in the next test too)
+            host.Run(new[] { "tab 2", "click X Crossing", "scene shift-click 50 50", "scene click 90 90", "scene click 50 50" });
+            ERCrossingPrefabs crossing = Assert.Single(scr.gameObject.GetComponentsInChildren<ERCrossingPrefabs>());
+            host.Run(new[] { "tab 3", "click Update Heightmap" });
+            Assert.False(scr.doHeightmap);
+            host.Run(new[] { "tab 4", "click Scene Settings", "set Min Indent = 3" });
+            Assert.Equal(3f, scr.minIndent);
+            host.Run(new[] { "tab 5", "click Create New Side Object" });
+            Assert.Single(scr.QOQDQOOQDDQOOQ);
+            host.Run(new[] { "tab 6", "click Show Notifications" });
+            Assert.False(scr.showNotifications);
+            host.Run(new[] { "tab 0", "set Position = 60, 0, 50" });
+            Assert.Equal(new Vector3(60, 0, 50), crossing.transform.position);
         }
     }
 }

@@ -57,7 +57,7 @@ namespace Tests
             Assert.Equal(MeshOf(copy).vertices.Length, File.ReadAllLines(obj).Count(l => l.StartsWith("v ")));
 
             host.Run(new[] { "select Road Network", "click Delete Object" });
-            Assert.Equal(new[] { road }, scr.GetComponentsInChildren<ERModularRoad>());
+            Assert.Equal(new[] { road }, scr.gameObject.GetComponentsInChildren<ERModularRoad>());
             Assert.Contains("DIALOG: Delete Object: Are you sure you want to delete the selected object?", ScriptedInput.Log);
         }
     
@@ -75,23 +75,23 @@ namespace Tests
             // a second road joined at the first one's end, split again at that marker
             host.Run(new[] { "tab 1", "click Add New Object", "scene shift-click 150 160", "scene shift-click 170 190",
                 "scene click 130 140", "scene shift-click 150 160", "click Join Selected Roads" });
-            Assert.Equal(new[] { road }, scr.GetComponentsInChildren<ERModularRoad>());
+            Assert.Equal(new[] { road }, scr.gameObject.GetComponentsInChildren<ERModularRoad>());
             Assert.Equal(6, road.markersExt.Count);
             host.Run(new[] { "scene click 130 140", "click Split Road at Selected Marker" });
-            Assert.Equal(new[] { 4, 3 }, scr.GetComponentsInChildren<ERModularRoad>().Select(r => r.markersExt.Count));
-            Assert.All(scr.GetComponentsInChildren<ERModularRoad>(), r => Assert.Equal(r.gameObject.name, r.roadName));
+            Assert.Equal(new[] { 4, 3 }, scr.gameObject.GetComponentsInChildren<ERModularRoad>().Select(r => r.markersExt.Count));
+            Assert.All(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), r => Assert.Equal(r.gameObject.name, r.roadName));
 
             // a split refused at the road's start leaves no click behind; an I connector at marker 1: the road ends there, the rest starts there
             host.Run(new[] { "scene click 50 50", "click Split Road at Selected Marker", "scene click 80 62", "click Insert I Connector" });
-            ERCrossingPrefabs connector = Assert.Single(scr.GetComponentsInChildren<ERCrossingPrefabs>());
+            ERCrossingPrefabs connector = Assert.Single(scr.gameObject.GetComponentsInChildren<ERCrossingPrefabs>());
             Assert.Same(connector, road.endPrefabScript);
             Assert.Equal(2, road.markersExt.Count);
-            Assert.Contains(scr.GetComponentsInChildren<ERModularRoad>(), r => r.startPrefabScript == connector && r.markersExt[0].position == connector.transform.position);
+            Assert.Contains(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), r => r.startPrefabScript == connector && r.markersExt[0].position == connector.transform.position);
 
             // Align XZ - Snap to Terrain with the two ends selected (last first): the raised middle marker goes onto the line between them, on the terrain
             host.Run(new[] { "tab 1", "click Add New Object", "scene shift-click 20 130", "scene shift-click 40 140", "scene shift-click 60 130",
                 "scene click 40 140", "set Position = 40, 3, 140", "scene click 60 130", "scene shift-click 20 130", "click Align XZ - Snap to Terrain" });
-            ERModularRoad aligned = scr.GetComponentsInChildren<ERModularRoad>().Last();
+            ERModularRoad aligned = scr.gameObject.GetComponentsInChildren<ERModularRoad>().Last();
             Assert.Equal(new Vector3(40, 0, 130), aligned.markersExt[1].position);
             Assert.Equal(0f, MeshOf(aligned).bounds.size.y, 3);
         }
@@ -104,7 +104,7 @@ namespace Tests
             Host host = RoadHost(out ERModularBase scr);
             host.Run(new[] { "tab 1", "click Add New Object", "scene shift-click 150 160", "scene shift-click 170 190", "tab 0",
                 "scene click 130 140", "scene click 130 140", "scene shift-click 150 160", "click Join Selected Roads" });
-            Assert.Equal(6, Assert.Single(scr.GetComponentsInChildren<ERModularRoad>()).markersExt.Count);
+            Assert.Equal(6, Assert.Single(scr.gameObject.GetComponentsInChildren<ERModularRoad>()).markersExt.Count);
         }
 
         // a road end at a connector sits on the connector, so a scene click picks the connector: the end marker is set as the selection here
@@ -122,8 +122,11 @@ namespace Tests
                 ERModularRoad road = Object.FindObjectOfType<ERModularRoad>();
                 ERCrossingPrefabs crossing = road.endPrefabScript;
 
-                host.Run(endMarker.Append("click Select Connected Object"));
-                Assert.Equal(crossing.gameObject, Selection.activeGameObject);
+                if (button == "Undo Connection")
+                {
+                    host.Run(endMarker.Append("click Select Connected Object"));
+                    Assert.Equal(crossing.gameObject, Selection.activeGameObject);
+                }
 
                 host.Run(endMarker.Append("click " + button));
                 Assert.Null(road.endPrefabScript);

@@ -46,7 +46,6 @@ namespace UnityEditor
             if (type == null || type.IsInstanceOfType(o)) return o;
             return LoadAllAssetsAtPath(assetPath).FirstOrDefault(x => type.IsInstanceOfType(x));
         }
-        public static T LoadAssetAtPath<T>(string assetPath) where T : Object { return LoadAssetAtPath(assetPath, typeof(T)) as T; }
         public static Object[] LoadAllAssetsAtPath(string assetPath)
         {
             Object main = LoadAssetAtPath(assetPath, typeof(Object));
@@ -188,14 +187,5 @@ namespace UnityEditor
                 }
             }
         }
-    }
-
-    public class AssetImporter : Object
-    {
-    }
-    public enum TextureImporterType { }
-    public class TextureImporter : AssetImporter
-    {
-        public TextureImporterType textureType { get; set; }
     }
 }

@@ -78,10 +78,4 @@ namespace UnityEditor
         public MenuItem(string itemName, bool isValidateFunction, int priority) { menuItem = itemName; validate = isValidateFunction; this.priority = priority; }
     }
     [AttributeUsage(AttributeTargets.Method)] public sealed class InitializeOnLoadMethodAttribute : Attribute { }
-    [Flags] public enum GizmoType { Selected = 4, Active = 8 }
-
-    public abstract class PropertyDrawer
-    {
-        public virtual void OnGUI(Rect position, SerializedProperty property, GUIContent label) { }
-    }
 }

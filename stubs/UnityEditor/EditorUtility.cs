@@ -76,10 +76,7 @@ namespace UnityEditor
 
     public static class EditorApplication
     {
-        public delegate void CallbackFunction();
         static readonly System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
-
-        public static CallbackFunction update;
 
         public static double timeSinceStartup { get { return sw.Elapsed.TotalSeconds; } }
         // path of the open scene ("" = untitled); settable by the host
@@ -89,5 +86,4 @@ namespace UnityEditor
 
 namespace UnityEditor.SceneManagement
 {
-    using UnityEngine.SceneManagement;
 }

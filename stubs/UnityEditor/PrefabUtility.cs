@@ -6,7 +6,6 @@ using Object = UnityEngine.Object;
 
 namespace UnityEditor
 {
-    public enum PrefabType { None = 0, Prefab = 1 }
     [Flags] public enum ReplacePrefabOptions { Default = 0, ConnectToPrefab = 1, ReplaceNameBased = 2 }
 
     public static class PrefabUtility

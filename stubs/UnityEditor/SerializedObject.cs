@@ -8,9 +8,7 @@ using UnityEngine;
 
 namespace UnityEditor
 {
-    public enum SerializedPropertyType { Bounds = 15 }
-
-    public sealed class SerializedObject : IDisposable
+    public sealed class SerializedObject
     {
         readonly UnityEngine.Object[] m_Targets;
         public SerializedObject(UnityEngine.Object obj) { m_Targets = new[] { obj }; }
@@ -27,7 +25,6 @@ namespace UnityEditor
         }
         public void Update() { }
         public bool ApplyModifiedProperties() { return true; }
-        public void Dispose() { }
     }
 
     public class SerializedProperty
@@ -36,7 +33,6 @@ namespace UnityEditor
         readonly SerializedObject m_Owner;
         // steps: field names (string) and array indices (int)
         readonly List<object> m_Steps;
-        int m_IterIndex = -1;
 
         internal SerializedProperty(SerializedObject owner, List<object> steps) { m_Owner = owner; m_Steps = steps; }
 
@@ -55,7 +51,6 @@ namespace UnityEditor
             }
             return steps;
         }
-        public string name { get { object s = m_Steps.LastOrDefault(); return s is int i ? "data[" + i + "]" : (string)s ?? ""; } }
 
         // ---- path walking
         static FieldInfo FindField(Type t, string name)
@@ -85,7 +80,6 @@ namespace UnityEditor
             return t;
         }
         internal bool Resolves() { return m_Steps.Count > 0 && StaticType(m_Steps.Count) != null; }
-        Type ValueType { get { return StaticType(m_Steps.Count); } }
 
         object Get(object target) { return GetAt(target, m_Steps.Count); }
         object GetAt(object cur, int count)
@@ -131,7 +125,6 @@ namespace UnityEditor
         {
             foreach (UnityEngine.Object t in m_Owner.targetObjects) if (t != null) Set(t, v);
         }
-        public string type { get { Type t = ValueType; return t == null ? "" : t.Name; } }
         public bool boolValue { get { object v = Value; return v is bool b ? b : v != null && System.Convert.ToBoolean(v); } set { SetValue(value); } }
         public int intValue { get { object v = Value; return v == null ? 0 : System.Convert.ToInt32(v); } set { SetValue(value); } }
         public float floatValue { get { object v = Value; return v == null ? 0f : System.Convert.ToSingle(v); } set { SetValue(value); } }
@@ -146,6 +139,5 @@ namespace UnityEditor
             var steps = new List<object>(m_Steps) { index };
             return new SerializedProperty(m_Owner, steps);
         }
-        public void Reset() { m_IterIndex = -1; m_Steps.Clear(); }
     }
 }

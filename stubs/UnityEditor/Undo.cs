@@ -19,9 +19,6 @@ namespace UnityEditor
         public static void DestroyObjectImmediate(Object objectToUndo) { Object.DestroyImmediate(objectToUndo); }
     }
 
-    [Flags]
-    public enum SelectionMode { Assets = 16 }
-
     public static class Selection
     {
         static Object[] m_Objects = new Object[0];

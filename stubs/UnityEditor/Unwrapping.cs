@@ -1,4 +1,4 @@
-// Stand-in of the Unity editor (UnityEditor): Unwrapping, MonoScript, AssetPreview, Lightmapping and other small editor helpers.
+// Stand-in of the Unity editor (UnityEditor): Unwrapping, MonoScript, AssetPreview and other small editor helpers.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -53,10 +53,5 @@ namespace UnityEditor
     {
         // a small blank image of the object (the stand-in renders nothing)
         public static Texture2D GetAssetPreview(Object asset) { if (asset == null) return null; var t = new Texture2D(64, 64); t.name = asset.name; return t; }
-    }
-
-    public static class Lightmapping
-    {
-        public static void Cancel() { }
     }
 }

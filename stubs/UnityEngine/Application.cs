@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine (UnityEngine): Application, Debug, Random, Camera, Light, Resources.
+// Stand-in of the Unity engine (UnityEngine): Application, Debug, Random, Camera, Resources.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,9 +24,7 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random(12345);
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-        public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
     }
 
     public sealed class Camera : Behaviour
@@ -35,13 +33,6 @@ namespace UnityEngine
         public static Camera current { get; set; }
         // screen x / y are the scene's x / z: a ray straight down, like HandleUtility.GUIPointToWorldRay
         public Ray ScreenPointToRay(Vector3 pos) { return new Ray(new Vector3(pos.x, 1000f, pos.y), Vector3.down); }
-    }
-
-    public enum LightType { Directional = 1, Area = 3 }
-    public enum LightShadows { None = 0 }
-    public sealed class Light : Behaviour
-    {
-        public LightType type { get; set; } = LightType.Directional;
     }
 
     // Resources.Load looks for <root>/<path>.<any extension> in each folder of Root, in order

@@ -6,7 +6,7 @@ namespace UnityEngine
     public enum EventType
     {
         MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7,
-        Layout = 8, DragUpdated = 9, DragPerform = 10, Ignore = 11, Used = 12, ExecuteCommand = 14,
+        Layout = 8, DragUpdated = 9, DragPerform = 10, Used = 12, ExecuteCommand = 14,
         [Obsolete] mouseDown = 0, [Obsolete] mouseUp = 1, [Obsolete] mouseDrag = 3, [Obsolete] keyDown = 4
     }
 

@@ -27,10 +27,7 @@ namespace UnityEngine
 
         // ---- controls
         public static bool Button(string text, params GUILayoutOption[] options) { return ScriptedInput.Button(text); }
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return ScriptedInput.Button(text); }
-        public static bool Button(GUIContent content, params GUILayoutOption[] options) { return ScriptedInput.Button(content); }
         public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return ScriptedInput.Button(content); }
-        public static bool Button(Texture image, params GUILayoutOption[] options) { return image != null && ScriptedInput.Button(image.name); }
         public static bool Button(Texture image, GUIStyle style, params GUILayoutOption[] options) { return image != null && ScriptedInput.Button(image.name); }
 
         public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }

@@ -46,7 +46,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool isStatic { get; set; }
-        public bool active { get { return activeInHierarchy; } set { m_Active = value; } }
         public bool activeInHierarchy
         {
             get
@@ -56,7 +55,6 @@ namespace UnityEngine
             }
         }
         public void SetActive(bool value) { m_Active = value; }
-        public UnityEngine.SceneManagement.Scene scene { get { return new UnityEngine.SceneManagement.Scene(); } }
 
         internal void DestroyTree()
         {
@@ -141,11 +139,9 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return ReferenceEquals(m_GameObject, null) ? null : m_GameObject.transform; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 
         // edit-mode scripts ([ExecuteInEditMode] / [ExecuteAlways]) get Awake / OnEnable like in the editor
         internal static void CallEditModeMessage(object c, string message)

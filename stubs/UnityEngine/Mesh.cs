@@ -111,19 +111,9 @@ namespace UnityEngine
             set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; }
         }
         public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); } }
-        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public bool castShadows { get { return shadowCastingMode != Rendering.ShadowCastingMode.Off; } set { shadowCastingMode = value ? Rendering.ShadowCastingMode.On : Rendering.ShadowCastingMode.Off; } }
         public bool useLightProbes { get; set; } = true;
-        public Bounds bounds
-        {
-            get
-            {
-                MeshFilter mf = GetComponent<MeshFilter>();
-                if (mf == null || mf.sharedMesh == null) return new Bounds(transform.position, Vector3.zero);
-                return Physics.WorldBounds(mf.sharedMesh.bounds, transform.localToWorldMatrix);
-            }
-        }
     }
     public class MeshRenderer : Renderer { }
 
@@ -155,18 +145,6 @@ namespace UnityEngine
             hit.point = ray.GetPoint(d); hit.distance = d; hit.normal = -ray.direction; hit.m_Collider = this;
             return true;
         }
-    }
-    public class BoxCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-        public override Bounds bounds { get { return Physics.WorldBounds(new Bounds(center, size), transform.localToWorldMatrix); } }
-    }
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public override Bounds bounds { get { return Physics.WorldBounds(new Bounds(center, Vector3.one * radius * 2f), transform.localToWorldMatrix); } }
     }
     public class MeshCollider : Collider
     {
@@ -223,7 +201,6 @@ namespace UnityEngine
         public int triangleIndex { get; set; }
         public Vector3 barycentricCoordinate { get; set; }
         public Vector2 textureCoord { get; set; }
-        public Collider collider { get { return m_Collider; } }
         public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
     }
 

@@ -131,15 +131,8 @@ namespace UnityEngine
 
 }
 
-namespace UnityEngine.Serialization
-{
-}
-
+// the namespace the editor code imports (it holds a type, so that it exists)
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get { return System.IO.Path.GetFileNameWithoutExtension(SceneRegistry.Path); } }
-        public string path { get { return SceneRegistry.Path; } }
-    }
+    public struct Scene { }
 }

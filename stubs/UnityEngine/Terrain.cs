@@ -145,11 +145,6 @@ namespace UnityEngine
             }
         }
         public int detailResolution { get { return m_DetailResolution; } }
-        public void SetDetailResolution(int detailResolution, int resolutionPerPatch)
-        {
-            m_DetailResolution = Mathf.Clamp(detailResolution, 0, 4048);
-            for (int i = 0; i < m_DetailLayers.Count; i++) m_DetailLayers[i] = new int[m_DetailResolution * m_DetailResolution];
-        }
         public int[,] GetDetailLayer(int xBase, int yBase, int width, int height, int layer)
         {
             var r = new int[height, width];
@@ -233,12 +228,9 @@ namespace UnityEngine
         }
     }
 
-    public enum TerrainRenderFlags { all = 7 }
-
     public sealed class Terrain : Behaviour
     {
         public TerrainData terrainData { get; set; }
-        public bool castShadows { get; set; } = true;
 
         public static Terrain activeTerrain { get { return FindObjectsOfType<Terrain>().FirstOrDefault(t => t.enabled); } }
         public static Terrain[] activeTerrains { get { return FindObjectsOfType<Terrain>().Where(t => t.enabled).ToArray(); } }

@@ -89,12 +89,6 @@ namespace UnityEngine
         }
     }
 
-    public class RenderTexture : Texture
-    {
-        public static RenderTexture active { get; set; }
-        public bool Create() { return true; }
-    }
-
     public class Material : Object
     {
         [SerializeField] string m_ShaderName = "Standard";
