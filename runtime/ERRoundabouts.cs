@@ -326,7 +326,7 @@ namespace EasyRoads3Dv3
             float a0 = Angle(-p), a1 = Angle(-centre);
             int segs = r > 0f ? Mathf.Max(1, c.roundingSegments) : 0;
             List<Vector3> pts = new List<Vector3>();
-            for (int j = 0; j <= segs; j++) pts.Add(centre + Dir(a0 + Mathf.DeltaAngle(a0, a1) * j / segs) * r);
+            for (int j = 0; j <= segs; j++) pts.Add(centre + Dir(a0 + Mathf.DeltaAngle(a0, a1) * j / Mathf.Max(1, segs)) * r);
             return pts;
         }
 

@@ -107,6 +107,9 @@ namespace Tests
             ERCrossingPrefabs placed = Object.Instantiate((GameObject)Resources.Load("dynamic prefabs/Connection - Lane")).GetComponent<ERCrossingPrefabs>();
             placed.ODOQODCODD();
             Assert.All(placed.crossingElements, e => Assert.Equal(4.5f, ERCrossings.HalfWidth(e)));
+            // no rounding (radius 0): the corner is the point where the road edge meets the ring
+            host.Run(new[] { "select Roundabout", "set Left Rounding Radius: = 0", "click Refresh Roundabout" });
+            Assert.All(Host.Find("Roundabout").GetComponent<MeshFilter>().sharedMesh.vertices, v => Assert.False(float.IsNaN(v.x)));
         }
     }
 }
