@@ -46,7 +46,7 @@ namespace Example
             string rest = line.Length > verb.Length ? line.Substring(verb.Length).Trim() : "";
             switch (verb)
             {
-                case "terrain": MakeTerrain(Floats(rest.Replace("painted", ""))); if (rest.EndsWith("painted")) Paint(Object.FindObjectsOfType<Terrain>().Last().terrainData); break;
+                case "terrain": TerrainData data = MakeTerrain(Floats(rest.Replace("painted", ""))); if (rest.EndsWith("painted")) Paint(data); break;
                 case "object": MakeObject(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries)); break;
                 case "prefab": PrefabUtility.CreatePrefab(rest.Substring(rest.IndexOf(' ') + 1).Trim(), Find(rest.Split(' ')[0])); break;
                 case "menu": RunMenu(rest); break;
@@ -111,7 +111,7 @@ namespace Example
         }
 
         // a flat terrain: size x, size z, height y of its surface
-        void MakeTerrain(float[] v)
+        TerrainData MakeTerrain(float[] v)
         {
             TerrainData data = new TerrainData();
             data.heightmapResolution = 65;
@@ -126,6 +126,7 @@ namespace Example
             // the editor's Create Terrain saves the data as an asset: New Terrain, New Terrain 1, ...
             int n = SceneRegistry.AllGameObjects().Count(g => g.GetComponent<Terrain>() != null) - 1;
             AssetDatabase.CreateAsset(data, "Assets/New Terrain" + (n > 0 ? " " + n : "") + ".asset");
+            return data;
         }
 
         // object NAME COMPONENT... [FIELD=VALUE...]: a GameObject with those components, serialized fields set as the debug
