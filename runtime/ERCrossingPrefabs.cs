@@ -118,6 +118,11 @@ namespace EasyRoads3Dv3
             if (crossingsScript == null) crossingsScript = GetComponent<ERCrossings>();
             if (roundaboutScript == null) roundaboutScript = GetComponent<ERRoundabouts>();
             if (crossingsScript != null) crossingsScript.OCQCQDQDDO(false, false);
+            if (roundaboutScript != null)
+            {
+                roundaboutScript.CalcBounds();
+                roundaboutScript.OCOCOQDOCO();
+            }
             for (int i = 0; i < crossingElements.Count; i++)
             {
                 QDOODOQQDQODD el = crossingElements[i];

@@ -59,9 +59,10 @@ namespace EasyRoads3Dv3
             float cellX = size.x / (res - 1);
             float cellZ = size.z / (res - 1);
 
-            // per cell: smallest weight-distance and the road height there
+            // per cell: smallest weight-distance, the road height there and (between equal weights) the nearest centre line
             float[,] best = new float[res, res];
             float[,] roadY = new float[res, res];
+            float[,] near = new float[res, res];
             for (int z = 0; z < res; z++)
                 for (int x = 0; x < res; x++) best[z, x] = float.MaxValue;
 
@@ -90,10 +91,11 @@ namespace EasyRoads3Dv3
                 {
                     // 0 inside the flat part, rising to 1 at the end of the surrounding
                     float w = d <= flat ? 0f : (surround > 0f ? (d - flat) / surround : 1f);
-                    if (w < best[z, x])
+                    if (w < best[z, x] || (w == best[z, x] && d < near[z, x]))
                     {
                         best[z, x] = w;
                         roadY[z, x] = y;
+                        near[z, x] = d;
                     }
                 });
                 // Remove Trees / Remove Detail Objects: under the road and its indent, widened by the network's perimeters

@@ -102,6 +102,8 @@ public class ERPrefabInstanceEditor : Editor
 			{
 				v = (closestPoint - point1).normalized;
 			}
+			if (v == Vector3.zero)
+				v = (point2 - scr.roadScript.splinePoints[Mathf.Max(closestInt - 1, 0)]).normalized;
 			
 			float lerpValue = distance/(distance+distance2);
 			if (distance == 0 && distance2 == 0)

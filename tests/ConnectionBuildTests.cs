@@ -71,6 +71,15 @@ namespace Tests
             return new Vector2(h.Min() * d.size.y, h.Max() * d.size.y);
         }
 
+        // under a rising road the terrain takes the road's height at the nearest point of its centre line (less 0.05)
+        [Fact]
+        public void BuildUnderASlopedRoadFollowsItsCentreLine()
+        {
+            NetworkWithRoad("10", "30 100", "170 100").Run(new[] { "tab 0", "set Position = 170, 45, 100", "tab 3", "click Build Terrain(s)" });
+            TerrainData d = Terrain.activeTerrain.terrainData;
+            Assert.Equal(27.45f, d.GetHeights(32, 32, 1, 1)[0, 0] * d.size.y, 2);
+        }
+
         [Fact]
         public void BuildShapesTheTerrainBackToEditModeRestoresItAndTheBuildToolsRun()
         {

@@ -13,6 +13,8 @@ namespace Tests
     // J12 road / side object / prefab instance / surface inspectors, J13 connector, bend, roundabout, prefab inspectors
     public class InspectorTests
     {
+        const string PostPath = "Road Network/Road Objects/road_0001/Posts/Posts";
+
         [Fact]
         public void RoadInspectorsKeepTheRoadAtTheOriginAndSnapInstancesToTheRoad()
         {
@@ -39,6 +41,9 @@ namespace Tests
             // the moved post is back on its row, 3 m beside the road's spline
             Vector3 post = posts.transform.GetChild(0).position;
             Assert.Equal(3f, road.GetComponent<ERModularRoad>().splinePoints.Min(p => Vector3.Distance(p, post)), 0);
+            // moved beside the road's start, it goes onto its row there too: 3 m beside the first spline point
+            host.Run(new[] { "select " + PostPath, "move " + PostPath + " 18 3 18", "scene click 18 18" });
+            Assert.Equal(3f, Vector3.Distance(road.GetComponent<ERModularRoad>().splinePoints[0], posts.transform.GetChild(0).position), 2);
         }
 
         // Undo Combine shows the posts again, Redo Combine makes them one mesh on the side object again
@@ -63,7 +68,11 @@ namespace Tests
             Host host = NetworkTests.NewHost();
             string[] script = NetworkTests.Script("j13-connectors.txt");
             int exit = System.Array.IndexOf(script, "click Exit Prefab Editor");
-            host.Run(script.Take(exit));
+            // the roundabout placed from the network's connections tab has its ring mesh before its inspector opens
+            int select = System.Array.IndexOf(script, "select Roundabout");
+            host.Run(script.Take(select));
+            Assert.Equal(168, Host.Find("Roundabout").GetComponent<MeshFilter>().sharedMesh.vertexCount);
+            host.Run(script.Take(exit).Skip(select));
             // the roundabout prefab edited in the scene: sidewalk strips at curb height along its corners
             Assert.Equal(0.15f, Host.Find("Small Roundabout").GetComponent<MeshFilter>().sharedMesh.bounds.max.y, 3);
             host.Run(script.Skip(exit));

@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using EasyRoads3Dv3;
 using Example;
@@ -68,7 +69,9 @@ namespace Tests
             Assert.False(scr.updateSideObjectsAlert);
             string package = Path.Combine(Application.dataPath, "Fence Posts.unityPackage");
             host.Run(new[] { "click Export Side Objects", "set Fence Posts = true", "path /Assets/Fence Posts.prefab", "path " + package, "click Export" });
-            Assert.True(File.Exists(package));
+            // with its dependencies: the side object's source prefab and that prefab's mesh
+            using (ZipArchive zip = ZipFile.OpenRead(package))
+                Assert.Equal(new[] { "Assets/Fence Posts.prefab", "Assets/Resources/Fence Post.prefab", "Assets/Post.asset" }, zip.Entries.Select(e => e.FullName));
             Assert.False(File.Exists(Path.Combine(Application.dataPath, "Fence Posts.prefab")));
             host.Run(new[] { "click Manage Project Side Objects", "set Fence Posts = true", "click Remove" });
             Assert.Empty(Log().QOQDQOOQDDQOOQ);

@@ -6,6 +6,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -171,21 +172,26 @@ namespace UnityEditor
             foreach (string ap in GetAllAssetPaths()) if (AssetPathToGUID(ap) == guid) return ap;
             return "";
         }
-        // a zip of the files
+        // a zip of the files; with IncludeDependencies also the files they reference ("res:" / "asset:"), and the files those reference
         public static void ExportPackage(string[] assetPathNames, string fileName, ExportPackageOptions flags)
         {
             if (string.IsNullOrEmpty(fileName)) return;
             if (File.Exists(fileName)) File.Delete(fileName);
-            using (ZipArchive zip = ZipFile.Open(fileName, ZipArchiveMode.Create))
+            List<string> files = new List<string>();
+            foreach (string p in assetPathNames.Distinct())
             {
-                foreach (string p in assetPathNames.Distinct())
-                {
-                    string full = FullPath(p);
-                    if (File.Exists(full)) zip.CreateEntryFromFile(full, ToAssetPath(p));
-                    else if (Directory.Exists(full))
-                        foreach (string f in Directory.GetFiles(full, "*", SearchOption.AllDirectories)) zip.CreateEntryFromFile(f, ToAssetPath(f));
-                }
+                string full = FullPath(p);
+                if (File.Exists(full)) files.Add(Path.GetFullPath(full));
+                else if (Directory.Exists(full)) files.AddRange(Directory.GetFiles(Path.GetFullPath(full), "*", SearchOption.AllDirectories));
             }
+            for (int i = 0; flags.HasFlag(ExportPackageOptions.IncludeDependencies) && i < files.Count; i++)
+                foreach (Match m in Regex.Matches(File.ReadAllText(files[i]), "\"(res|asset):([^\"]+)\""))
+                {
+                    string dep = m.Groups[1].Value == "res" ? Resources.FindFile(m.Groups[2].Value) : FullPath(m.Groups[2].Value);
+                    if (dep != null && File.Exists(dep) && !files.Contains(Path.GetFullPath(dep))) files.Add(Path.GetFullPath(dep));
+                }
+            using (ZipArchive zip = ZipFile.Open(fileName, ZipArchiveMode.Create))
+                foreach (string f in files) zip.CreateEntryFromFile(f, ToAssetPath(AssetStore.WritableFile(f)));
         }
     }
 }

@@ -55,7 +55,7 @@ namespace UnityEngine
         // the project's own Resources folder: read before Root, and where changed resources are written
         public static string ProjectFolder { get { return Path.Combine(Application.dataPath, "Resources"); } }
         static IEnumerable<string> Folders() { return new[] { ProjectFolder }.Concat(Root); }
-        static string FindFile(string path)
+        internal static string FindFile(string path)
         {
             if (string.IsNullOrEmpty(path)) return null;
             foreach (string root in Folders())
