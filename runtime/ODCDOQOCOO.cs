@@ -172,8 +172,7 @@ namespace EasyRoads3Dv3
                 {
                     Vector3 q = OOOCQCQDDO.ODOOQOQOQQ(new Vector3(a.x, 0f, a.z), new Vector3(b.x, 0f, b.z), new Vector3(p.x, 0f, p.z));
                     // snapped to the terrain surface below the aligned position
-                    Terrain t = Terrain.activeTerrain;
-                    float y = t != null ? t.SampleHeight(q) + t.transform.position.y : p.y;
+                    float y = OOOCQCQDDO.ODOODDDDQD(new Vector3(q.x, p.y, q.z), null);
                     ms[i].position = new Vector3(q.x, y, q.z);
                 }
                 else
