@@ -19,6 +19,8 @@ public class BinaryReaderEx : BinaryReader
 	    Type type = typeof(T);
 	    int size = Marshal.SizeOf(type);
 	    byte[] buffer = ReadBytes(size);
+	    if (buffer.Length < size)
+	        throw new EndOfStreamException();
 	 
 	    GCHandle handle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
 	    T temp = (T) Marshal.PtrToStructure(handle.AddrOfPinnedObject(), type);
