@@ -5,7 +5,7 @@ public class BufferedFileReader : BinaryReaderEx
 {
 	public string FileName { get; private set; }
 	
-	public BufferedFileReader(string fileName, int size) : base(new BufferedStream(new FileStream(fileName, FileMode.Open), size))
+	public BufferedFileReader(string fileName, int size) : base(new BufferedStream(new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read), size))
 	{
 		FileName = fileName;
 	}
