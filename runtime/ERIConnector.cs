@@ -179,11 +179,11 @@ namespace EasyRoads3Dv3
             ODDQOOCQDC(changedRoad);
         }
 
-        // takes the material of a road's texture settings (1 = road 1, 2 = road 2)
+        // takes the material of a road's texture settings (1 = road 1, 2 = road 2); a material picked for the road stays
         public void UpdateERTexture(int road)
         {
-            if (road == 1) { road1MaterialActive = road1Material; }
-            else if (road == 2) { road2MaterialActive = road2Material; }
+            if (road == 1) { if (road1MaterialActive == null) road1MaterialActive = road1Material; }
+            else if (road == 2) { if (road2MaterialActive == null) road2MaterialActive = road2Material; }
         }
     }
 }

@@ -192,6 +192,9 @@ namespace EasyRoads3Dv3Editor
 
       baseScript = FindObjectOfType(typeof(ERModularBase)) as ERModularBase;
 
+      road1ERTexture = scr.road1ERTexture;
+      road2ERTexture = scr.road2ERTexture;
+
       scr.roadTypesDynamic.Clear();
       foreach (QDQDOOQQDQODD rt in baseScript.roadTypes)
       {
@@ -281,13 +284,13 @@ namespace EasyRoads3Dv3Editor
       }
       
       if (scr.road1 == null) GUI.enabled = false;     
-      Material testMaterial1 = m_road1Material.objectReferenceValue as Material;
+      Material testMaterial1 = m_road1MaterialActive.objectReferenceValue as Material;
       m_road1MaterialActive.objectReferenceValue = EditorGUILayout.ObjectField(" Material", m_road1MaterialActive.objectReferenceValue, typeof(Material), false) as Material;     
      
-      if (testMaterial1 != m_road1Material.objectReferenceValue)
+      if (testMaterial1 != m_road1MaterialActive.objectReferenceValue)
       {
         Debug.Log(m_road1Material.objectReferenceValue);
-        road1ERTexture = ERTexture.GetERTexture(m_road1Material.objectReferenceValue as Material);
+        road1ERTexture = ERTexture.GetERTexture(m_road1MaterialActive.objectReferenceValue as Material);
         road1Changed = true;
       }
 
@@ -332,12 +335,12 @@ namespace EasyRoads3Dv3Editor
         }
 
         if (scr.road2 == null) GUI.enabled = false;   
-        Material testMaterial2 = m_road2Material.objectReferenceValue as Material;
+        Material testMaterial2 = m_road2MaterialActive.objectReferenceValue as Material;
         m_road2MaterialActive.objectReferenceValue = EditorGUILayout.ObjectField(" Material", m_road2MaterialActive.objectReferenceValue, typeof(Material), false) as Material;
-        if (testMaterial2 != m_road2Material.objectReferenceValue)
+        if (testMaterial2 != m_road2MaterialActive.objectReferenceValue)
         {
           Debug.Log(m_road2Material.objectReferenceValue);
-          road2ERTexture = ERTexture.GetERTexture(m_road2Material.objectReferenceValue as Material);
+          road2ERTexture = ERTexture.GetERTexture(m_road2MaterialActive.objectReferenceValue as Material);
           road2Changed = true;
         }
 
@@ -369,7 +372,7 @@ namespace EasyRoads3Dv3Editor
 
         int tempTextureType = m_textureType.intValue;
         m_textureType.intValue = EditorGUILayout.Popup(" Transition Type", m_textureType.intValue, textureTypeStrings);
-        if (tempTextureType != m_textureType.intValue && m_blend.boolValue && m_blendMaterial == null)
+        if (tempTextureType != m_textureType.intValue && m_blend.boolValue && m_blendMaterial.objectReferenceValue == null)
         {
           int presetCount = 0;
           int presetIndex = 0;
