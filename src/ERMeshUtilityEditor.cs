@@ -57,6 +57,7 @@ namespace EasyRoads3Dv3Editor
 			
 			Mesh sm = null;
 			Mesh mesh = CombineChildren(scr.gameObject, 0, ref mat, ref materials, ref sm);
+			if (mesh == null) return;
 			
 			if (scr.sourceInt == 1)
 			{
@@ -87,6 +88,19 @@ namespace EasyRoads3Dv3Editor
 		public void Mirror(Mesh m, int type)
 		{
 			Vector3[] baseVerts = m.vertices;
+			Vector3[] baseNormals = m.normals;
+			Vector4[] baseTangents = m.tangents;
+			for (int i = 0; i < baseNormals.Length; i ++)
+			{
+				if (type == 0) baseNormals[i].z = baseNormals[i].z * -1;
+				else baseNormals[i].x = baseNormals[i].x * -1;
+			}
+			for (int i = 0; i < baseTangents.Length; i ++)
+			{
+				if (type == 0) baseTangents[i].z = baseTangents[i].z * -1;
+				else baseTangents[i].x = baseTangents[i].x * -1;
+				baseTangents[i].w = baseTangents[i].w * -1;
+			}
 			for (int i = 0; i < baseVerts.Length; i ++)
 			{
 				if (type == 0)
@@ -111,6 +125,8 @@ namespace EasyRoads3Dv3Editor
 				m.SetTriangles(baseIndices, i);
 			}
 			m.vertices = baseVerts;
+			m.normals = baseNormals;
+			m.tangents = baseTangents;
 			m.RecalculateBounds();
 		}
 		
@@ -192,6 +208,8 @@ namespace EasyRoads3Dv3Editor
 			if (meshFilter == null)
 			{
 				Debug.LogError("This object does not have a meshfilter component!");
+				sourceObject.transform.position = pos;
+				sourceObject.transform.eulerAngles = rot;
 				return null;
 			}
 			
