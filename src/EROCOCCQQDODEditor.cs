@@ -26,7 +26,7 @@ namespace EasyRoads3Dv3Editor
             Vector3 vc = dirVect;
             dirVect.y = 0;
             float w = Vector3.Angle(dirVect, vc);
-            if (dirVect.y < 0)
+            if (vc.y > 0)
                 w *= -1;
             Vector3 z2 = new Vector3(w, x, 0);
             q.eulerAngles = z2;
@@ -64,7 +64,7 @@ namespace EasyRoads3Dv3Editor
             ref Vector3 rayEnd,
             ref Vector3 hitPos)
         {
-            Collider col = Terrain.activeTerrain.GetComponent<TerrainCollider>();
+            Collider col = Terrain.activeTerrain != null ? Terrain.activeTerrain.GetComponent<TerrainCollider>() : null;
             RaycastHit hit;
             Vector2 mPos = new Vector2();
             mPos.x = Screen.width * 0.5f;
@@ -152,6 +152,7 @@ namespace EasyRoads3Dv3Editor
             }
             else if(OOOOQCQCCC.rtg != null && OOOOQCQCCC.swgLeft != null)
             {
+                DestroyImmediate(OOOOQCQCCC.swgLeft);
                 OOOOQCQCCC.swgLeft = new GameObject(sidewalk.name);
             }
             OOOOQCQCCC.swgLeft.transform.position = OOOOQCQCCC.rtg.transform.position;
@@ -175,6 +176,7 @@ namespace EasyRoads3Dv3Editor
             }
             else if (OOOOQCQCCC.rtg != null && OOOOQCQCCC.swgRight != null)
             {
+                DestroyImmediate(OOOOQCQCCC.swgRight);
                 OOOOQCQCCC.swgRight = new GameObject(sidewalk.name);
             }
             OOOOQCQCCC.swgRight.transform.position = OOOOQCQCCC.rtg.transform.position;
@@ -275,7 +277,7 @@ namespace EasyRoads3Dv3Editor
                         bool thisRoad = false;
                         if (scrRoad == otherRoad) thisRoad = true;
                         otherRoad.OCQDOQCOCO(pos, ref otherMarker, scr.OODOQODCCO, thisRoad);
-                        if (otherMarker <= 0) return false;
+                        if (otherMarker <= 0) { DestroyImmediate(_prefab); return false; }
                         d0 = Vector3.Distance(pos, otherRoad.markersExt[otherMarker - 1].position);
                         d1 = Vector3.Distance(pos, otherRoad.markersExt[otherMarker].position);
                         if (scr.OODOQODCCO > 0)
@@ -344,8 +346,8 @@ namespace EasyRoads3Dv3Editor
                             otherRoad.nodeWithinRange = -1;
                             markerInserted = otherRoad.OCOOQQQDDQ(pos);
                         }
-                        if (markerInserted == 0 && otherRoad.startPrefabScript != null) return false;
-                        if (markerInserted == otherRoad.markersExt.Count - 1 && otherRoad.endPrefabScript != null) return false;
+                        if (markerInserted == 0 && otherRoad.startPrefabScript != null) { DestroyImmediate(_prefab); return false; }
+                        if (markerInserted == otherRoad.markersExt.Count - 1 && otherRoad.endPrefabScript != null) { DestroyImmediate(_prefab); return false; }
                         if (markerInserted == 0)
                         {
 
