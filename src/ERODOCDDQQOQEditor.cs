@@ -24,7 +24,7 @@ namespace EasyRoads3Dv3Editor{
             Vector3 flatDir = dir;
             dir.y = 0f;
             float rotValX = Vector3.Angle(dir, flatDir);
-            if(dir.y < 0f)
+            if(flatDir.y > 0f)
                 rotValX *= -1f;
                 
             Vector3 eulerAngles = new Vector3(rotValX, rotValY , 0f);
@@ -64,7 +64,7 @@ namespace EasyRoads3Dv3Editor{
 
 		
 		public static void GetCamInfo(ref Vector3 pos, ref Vector3 rayEnd, ref Vector3 hitPos){
-			Collider c = Terrain.activeTerrain.GetComponent<TerrainCollider>();
+			Collider c = Terrain.activeTerrain != null ? Terrain.activeTerrain.GetComponent<TerrainCollider>() : null;
 			RaycastHit hit;
 		
 		    Vector2 center = Vector2.zero;
@@ -123,6 +123,7 @@ namespace EasyRoads3Dv3Editor{
 			if(ODCDOQOCOO.rtg != null && ODCDOQOCOO.swgLeft == null){
 				ODCDOQOCOO.swgLeft = new GameObject(swSettings.name);
 			}else if(ODCDOQOCOO.rtg != null && ODCDOQOCOO.swgLeft != null){
+				DestroyImmediate(ODCDOQOCOO.swgLeft);
 				ODCDOQOCOO.swgLeft = new GameObject(swSettings.name);
 			}
 			ODCDOQOCOO.swgLeft.transform.position = ODCDOQOCOO.rtg.transform.position;
@@ -142,6 +143,7 @@ namespace EasyRoads3Dv3Editor{
 			if(ODCDOQOCOO.rtg != null && ODCDOQOCOO.swgRight == null){
 				ODCDOQOCOO.swgRight = new GameObject(swSettings.name);
 			}else if(ODCDOQOCOO.rtg != null && ODCDOQOCOO.swgRight != null){
+				DestroyImmediate(ODCDOQOCOO.swgRight);
 				ODCDOQOCOO.swgRight = new GameObject(swSettings.name);
 			}
 			ODCDOQOCOO.swgRight.transform.position = ODCDOQOCOO.rtg.transform.position;
@@ -243,7 +245,7 @@ namespace EasyRoads3Dv3Editor{
                 
             }else{ //Adding the connection to the same road          
 	            prefList = OQDOQCCCCO(dynPrefabs, custPrefabs, otherRoad, currentRoad, ref index1, ref index2, ref target, 3, leftright);
-				if(prefList.Count == 0) return false; //if no prefab then stop                
+				if(prefList.Count < 2) return false; //if no second prefab then stop                
 				//must take the second entry as the first entry with be the one.
 				prefab = prefList[1]; //second prefab
             }
