@@ -28,7 +28,7 @@ namespace EasyRoads3Dv3Editor
 			Vector3 saveVec = dirNorm;
 			dirNorm.y = 0f;
 			float angle2 = Vector3.Angle (dirNorm, saveVec);;
-			if (dirNorm.y < 0f)
+			if (saveVec.y > 0f)
 				angle2 *= -1;
 			
 			Vector3 vec = new Vector3 (angle2, angle, 0f);
@@ -68,7 +68,7 @@ namespace EasyRoads3Dv3Editor
 		
 		public static void GetCamInfo (ref Vector3 pos, ref Vector3 rayEnd, ref Vector3 hitPos)
 		{
-			Collider col = Terrain.activeTerrain.GetComponent<TerrainCollider> ();
+			Collider col = Terrain.activeTerrain != null ? Terrain.activeTerrain.GetComponent<TerrainCollider> () : null;
 			
 			RaycastHit hit;
 			Vector2 vec2 = Vector2.zero;
@@ -132,6 +132,7 @@ namespace EasyRoads3Dv3Editor
 			if (OQOQCQDOOO.rtg != null && OQOQCQDOOO.swgLeft == null) {
 				OQOQCQDOOO.swgLeft = new GameObject (sw.name);
 			} else if (OQOQCQDOOO.rtg != null && OQOQCQDOOO.swgLeft != null) {
+				DestroyImmediate (OQOQCQDOOO.swgLeft);
 				OQOQCQDOOO.swgLeft = new GameObject (sw.name);
 			}
 			OQOQCQDOOO.swgLeft.transform.position = OQOQCQDOOO.rtg.transform.position;
@@ -148,6 +149,7 @@ namespace EasyRoads3Dv3Editor
 			if (OQOQCQDOOO.rtg != null && OQOQCQDOOO.swgRight == null) {
 				OQOQCQDOOO.swgRight = new GameObject (sw.name);
 			} else if (OQOQCQDOOO.rtg != null && OQOQCQDOOO.swgRight != null) {
+				DestroyImmediate (OQOQCQDOOO.swgRight);
 				OQOQCQDOOO.swgRight = new GameObject (sw.name);
 			}
 			OQOQCQDOOO.swgRight.transform.position = OQOQCQDOOO.rtg.transform.position;
@@ -345,8 +347,8 @@ namespace EasyRoads3Dv3Editor
 				if ((tPointIndex1 != otherRoad.markersExt.Count - 1) || otherRoad.endPrefabScript == null) {
 					Undo.RecordObject (otherRoad.markersExt [tPointIndex1], "Split Road");
 					otherRoad.markersExt [tPointIndex1].position = pos;
-					atIndex = tPointIndex1;
 				} 
+				atIndex = tPointIndex1;
 			} else {
 				otherRoad.nodeWithinRange = -1;
 				atIndex = otherRoad.OCDCQQQODC (pos);
