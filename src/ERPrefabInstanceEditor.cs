@@ -58,7 +58,7 @@ public class ERPrefabInstanceEditor : Editor
 	{		
 		Tools.hidden = false;
 		
-		if (scr.locked)
+		if (scr.locked && scr.roadScript && scr.roadScript.splinePoints.Count > 0)
 		{
 			Vector3 currentPos = scr.transform.position;
 			Vector3 closestPoint = Vector3.zero;
