@@ -90,7 +90,7 @@ public class ERRoundaboutsEditor : Editor {
         QDOSQDQQOQDDD.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
 
         List<string> lst = new List<string>();
-        for (int i = 0; i < baseScript.sidewalkPresets.Count; i++)
+        for (int i = 0; baseScript != null && i < baseScript.sidewalkPresets.Count; i++)
         {
             lst.Add(baseScript.sidewalkPresets[i].presetName);
         }
@@ -117,7 +117,7 @@ public class ERRoundaboutsEditor : Editor {
                 {
                     GameObject go = new GameObject("Temp Crossing Prefabs");
                     tempCrossing = go.transform;
-                    tempCrossing.parent = baseScript.transform;
+                    if (baseScript != null) tempCrossing.parent = baseScript.transform;
                     scr.transform.parent = tempCrossing;
                 }
                 else
@@ -129,7 +129,7 @@ public class ERRoundaboutsEditor : Editor {
 
         // get a road types list of only segmented roads
         scr.roadTypesDynamic.Clear();
-        foreach (var item in baseScript.roadTypes)
+        if (baseScript != null) foreach (var item in baseScript.roadTypes)
         {
             if (item.roadShape.Count == 2 && !item.isSideObject && !item.isCustomRoad) scr.roadTypesDynamic.Add(item);
         }
@@ -315,7 +315,7 @@ public class ERRoundaboutsEditor : Editor {
         bool temp = GUI.changed;
 		GUI.changed = false;
 
-        roadWidth.floatValue = EditorGUILayout.Slider(new GUIContent(" Road Width:", ""), roadWidth.floatValue, baseScript.minRoadWidth, baseScript.maxRoadWidth);
+        if (baseScript != null) roadWidth.floatValue = EditorGUILayout.Slider(new GUIContent(" Road Width:", ""), roadWidth.floatValue, baseScript.minRoadWidth, baseScript.maxRoadWidth);
 		
         connectionMaterial.objectReferenceValue = EditorGUILayout.ObjectField(new GUIContent(" Connection Material:", ""), connectionMaterial.objectReferenceValue, typeof(Material), false);
 		if (scr.roundAboutTypes[0] != "None")
@@ -335,8 +335,8 @@ public class ERRoundaboutsEditor : Editor {
         newSegmentInt.intValue = EditorGUILayout.IntSlider(new GUIContent(" Position:", ""), newSegmentInt.intValue, 0, scr.mainLeftPoints.Count);
 
         lockLeftRightRoundingRadius.boolValue = EditorGUILayout.Toggle(new GUIContent(" Lock Rounding Radius:", ""), lockLeftRightRoundingRadius.boolValue);
-        leftRoundingRadius.floatValue = EditorGUILayout.Slider(new GUIContent(" Left Rounding Radius:", ""), leftRoundingRadius.floatValue, baseScript.minCornerRadius, baseScript.maxCornerRadius);
-        rightRoundingRadius.floatValue = EditorGUILayout.Slider(new GUIContent(" Right Rounding Radius:", ""), rightRoundingRadius.floatValue, baseScript.minCornerRadius, baseScript.maxCornerRadius);
+        if (baseScript != null) leftRoundingRadius.floatValue = EditorGUILayout.Slider(new GUIContent(" Left Rounding Radius:", ""), leftRoundingRadius.floatValue, baseScript.minCornerRadius, baseScript.maxCornerRadius);
+        if (baseScript != null) rightRoundingRadius.floatValue = EditorGUILayout.Slider(new GUIContent(" Right Rounding Radius:", ""), rightRoundingRadius.floatValue, baseScript.minCornerRadius, baseScript.maxCornerRadius);
         roundingSegments.intValue = EditorGUILayout.IntSlider(new GUIContent(" Rounding Segments:", ""), roundingSegments.intValue, 0, scr.mainCenterPoints.Count - 1);
         
         connectionLength.floatValue = EditorGUILayout.Slider(new GUIContent(" Connection Length:", ""), connectionLength.floatValue, 0f, 15f);
@@ -417,7 +417,7 @@ public class ERRoundaboutsEditor : Editor {
             scr.prefabScript.sidewalkControlElements[selectedCorner.intValue].sidewalkMaterial = EditorGUILayout.ObjectField(new GUIContent("Material:", ""), scr.prefabScript.sidewalkControlElements[selectedCorner.intValue].sidewalkMaterial, typeof(Material), false) as Material;
         }
 
-        if (GUILayout.Button("Sidewalk UV Editor"))
+        if (GUILayout.Button("Sidewalk UV Editor") && scr.prefabScript.sidewalkControlElements.Count > 0 && scr.connections.Count > 0)
         {
             OOCQDCQCOO window = null;
             if (OOCQDCQCOO.instance == null)
@@ -444,7 +444,7 @@ public class ERRoundaboutsEditor : Editor {
 
 		GUILayout.Space(5);
         sidewalkPresetName.stringValue = EditorGUILayout.TextField(new GUIContent("Sidewalk Preset Name", ""), sidewalkPresetName.stringValue);
-        if (GUILayout.Button("Save as Sidewalk Preset"))
+        if (GUILayout.Button("Save as Sidewalk Preset") && baseScript != null && scr.prefabScript.sidewalkControlElements.Count > 0)
         {
             baseScript.sidewalkPresets.Add(new SidewalkPresetClass(scr.prefabScript.sidewalkControlElements[selectedCorner.intValue], sidewalkPresetName.stringValue));
             List<string> lst = new List<string>();
@@ -593,7 +593,7 @@ public class ERRoundaboutsEditor : Editor {
     
     public void OnSceneGUI()
     {
-        if (baseScript.debugFlag) ERModularBaseGUICore.DrawHandles(scr, baseScript);
+        if (baseScript != null && baseScript.debugFlag) ERModularBaseGUICore.DrawHandles(scr, baseScript);
         
         Event sceneEvent = Event.current;
         bool selected = false;
