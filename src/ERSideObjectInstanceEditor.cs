@@ -164,11 +164,12 @@ namespace EasyRoads3Dv3Editor
 			}
 
 			float lowY = sharedMesh.vertices[0].y;
+			for (int i = 1; i < sharedMesh.vertices.Length ; i++) lowY = Mathf.Min(lowY, sharedMesh.vertices[i].y);
 			List<Vector3> verts = new List<Vector3>();
 			for (int i = 0; i < sharedMesh.vertices.Length ; i++)
 			{
 				Vector3 newPos = sharedMesh.vertices[i];
-				newPos.y = 0;
+				newPos.y -= lowY;
 				verts.Add(newPos); 
 			}
 			sharedMesh.vertices = verts.ToArray();
