@@ -212,7 +212,7 @@ namespace EasyRoads3Dv3Editor
 					if(scr.selSideObject >= scr.sideObjects.Count)scr.selSideObject = 0;
 					if(scr.sideObjects[scr.selSideObject])
 					{
-						if(scr.sideObjects[scr.selSideObject].terrainTree > vegetationTypes.Length)
+						if(scr.sideObjects[scr.selSideObject].terrainTree >= vegetationTypes.Length)
 						{
 							scr.sideObjects[scr.selSideObject].terrainTree = 0;
 							if(scr.sideObjects[scr.selSideObject].objectType == 0)scr.sideObjects[scr.selSideObject].sourceObject = null;
@@ -295,7 +295,7 @@ namespace EasyRoads3Dv3Editor
 			
 		  	   eScr.m_SerSOObj = null;
 		   	   SetProperties(scr,eScr);
-		   	   UpdateGlobalSideObjectData(scr);
+		   	   EasyRoads3Dv3.OQQOCODCQD.OOQDQQDCDO(scr,scr.sideObjects[scr.selSideObject]);
 		   	}
 		   	
             GUI.enabled = false;
@@ -450,7 +450,7 @@ namespace EasyRoads3Dv3Editor
 		   			}
 		   		}
 		   		UpdateSelectedSO(scr,eScr);
-		        EasyRoads3Dv3.OQQOCODCQD.OOQDQQDCDO(scr,scr.sideObjects[scr.sideObjects.Count-1]);
+		        EasyRoads3Dv3.OQQOCODCQD.OOQDQQDCDO(scr,so);
 		    }
 		    if(eScr.m_SerSOObj != null)eScr.m_SerSOObj.Update();
 		    GUILayout.Space(20);
