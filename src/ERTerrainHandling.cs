@@ -112,6 +112,7 @@ namespace EasyRoads3Dv3Editor {
 		
 			if( !File.Exists( path+"0.png" ) ) {			// if no splatmap in use for the terrain
 				Debug.LogWarning( "Could not find splatmap at path: "+path+"0.png." );
+				GameObject.DestroyImmediate( roadAlpha );
 				return;
 			}else {
 
@@ -122,6 +123,8 @@ namespace EasyRoads3Dv3Editor {
 				}
 
 				SetSplatmaps( msg, terrain, path, roadSplat, opacity, splatmapLayer, a, null );
+				for( int k=0;k<a.Length;k++ ) if( a[k]!=null ) GameObject.DestroyImmediate( a[k] );
+				GameObject.DestroyImmediate( roadAlpha );
 				a = new Texture2D[0];
 				a = null;
 			}
@@ -383,7 +386,7 @@ namespace EasyRoads3Dv3Editor {
 				BufferedFileReader bfr = new BufferedFileReader( path );
 				int widthBU 	= bfr.ReadInt32();
 				int heightBU 	= bfr.ReadInt32();
-				float[] backUpMap 		= bfr.ReadFloatArray( td.heightmapHeight*td.heightmapWidth );
+				float[] backUpMap 		= bfr.ReadFloatArray( widthBU*heightBU );
 				bfr.Close();
 
 				if( widthBU!=td.heightmapWidth || heightBU!=td.heightmapHeight ) {
@@ -433,10 +436,11 @@ namespace EasyRoads3Dv3Editor {
 			Texture2D roadSplat = new Texture2D( terrain.terrainData.alphamapWidth, terrain.terrainData.alphamapHeight, TextureFormat.RGBA32, false );
 		
 			if( path.Length!=0 ) {
-				WWW splatLoad = new WWW("file:// "+path);
+				WWW splatLoad = new WWW("file://"+path);
 				splatLoad.LoadImageIntoTexture(roadSplat);
 				RestoreSplatmaps( msg, terrain, splatpath, roadSplat, opacity, tLayer );
 			}else RestoreSplatmaps( msg, terrain, splatpath, null, opacity, tLayer );
+			GameObject.DestroyImmediate( roadSplat );
 		}
 
 		public static void SaveSplatmapData( Terrain terrain, string path ) {
@@ -510,8 +514,10 @@ namespace EasyRoads3Dv3Editor {
 				int height = bfr.ReadInt32();				
 				if( td.alphamapLayers!=layers ) {
 					Debug.LogError( "The alphamap layer count backup data does not match the terrains alphamap layer count, terrain: "+tobject.name );
+					bfr.Close();
 				}else if( td.alphamapWidth!=width || td.alphamapHeight!=height ) {
 					Debug.LogError( "The backup alphamap size data does not match the terrains alphamap size, terrain: "+tobject.name );
+					bfr.Close();
 				}else {
 					int arrayCount = bfr.ReadInt32();
 					float[] layer0 		= bfr.ReadFloatArray( arrayCount );

@@ -16,7 +16,7 @@ namespace UnityEngine
         {
             this.url = url;
             string p = url ?? "";
-            if (p.StartsWith("file://")) p = p.Substring(7).Trim();
+            if (p.StartsWith("file://")) p = p.Substring(7);
             else { error = "network access is not available"; m_Bytes = new byte[0]; return; }
             if (File.Exists(p)) m_Bytes = File.ReadAllBytes(p);
             else { error = "file not found: " + p; m_Bytes = new byte[0]; }
