@@ -1316,6 +1316,7 @@ public partial class EasyRoads3DEditor : Editor
 
            for (int i = 0;i < scr.selectedObjects.Count;i++)
            {
+            if (scr.selectedObjects[i].roadScr == null) continue;
             Undo.RecordObject(scr.selectedObjects[i].roadScr, "Delete Object");
 
             if (scr.selectedObjects[i].roadScr.startPrefabScript != null)
@@ -1498,9 +1499,9 @@ public partial class EasyRoads3DEditor : Editor
          {
           scr.selectedRoad = ERRoadDuplicator.DuplicateObject(scr.selectedRoad);
           Undo.RecordObject(scr, "Duplicate Object");
-          Undo.RegisterCreatedObjectUndo(scr.selectedRoad.gameObject, "Duplicate object");
           if (scr.selectedRoad != null)
           {
+           Undo.RegisterCreatedObjectUndo(scr.selectedRoad.gameObject, "Duplicate object");
            SetSerializedRoad(scr.selectedRoad, 0);
            roadScripts.Add(scr.selectedRoad);
            scr.selectedObjects.Clear();
@@ -1559,7 +1560,7 @@ public partial class EasyRoads3DEditor : Editor
         EditorGUILayout.EndHorizontal();
         GUILayout.Space(12);
 
-        if (scr.selectedRoad.markersExt.Count >= scr.selectedMarker && scr.selectedMarker != -1)
+        if (scr.selectedRoad.markersExt.Count > scr.selectedMarker && scr.selectedMarker != -1)
         {
          if (srPosition == null)
          {
@@ -2278,7 +2279,7 @@ public partial class EasyRoads3DEditor : Editor
 
           tce = scr.selectedConnectionScript.crossingElements[
            scr.selectedConnectionScript.sidewalkControlElements[i].crossingElementRightIndex];
-          if (tce.connectedRoad != null) enableRotorToolsFinal =
+          if (tce.connectedRoad != null) enableRotorToolsFinal = enableRotorToolsFinal &&
              tce.connectedRoad.HasSidewalks(scr.selectedConnectionScript);
           else enableRotorToolsFinal = false;
 
@@ -2772,7 +2773,7 @@ public partial class EasyRoads3DEditor : Editor
        if (v_roadWidth == 0) v_roadWidth = 5;
        scr.selectedRoad.roadWidth = v_roadWidth;
        scr.selectedRoad.subSegments = v_subSegments;
-       scr.selectedRoad.faceDistance = v_decalFaceDistance;
+       if (scr.selectedNewRoadType > 0) scr.selectedRoad.faceDistance = v_decalFaceDistance;
        scr.selectedRoad.uvTiling = v_uvTiling;
 
        scr.selectedRoad.uv4Type = v_uvType;
