@@ -233,6 +233,7 @@ namespace EasyRoads3Dv3Editor
                         {
                             Debug.Log("so: " + roadScr.markersExt[index].soData[i]);
                         }
+                        m_serERSOMarker = null;
                         roadScr.selectedSO = 0;
                     }
                 }
@@ -256,7 +257,7 @@ namespace EasyRoads3Dv3Editor
             //SO
             if (roadScr.markersExt[index].soData.Count > 0)
             {
-                if (roadScr.markersExt[index].soData.Count > roadScr.selectedSO)
+                if (roadScr.markersExt[index].soData.Count > soIndex)
                 {
                     m_serERSOMarker2 = new SerializedObject(roadScr.markersExt[index].soData[soIndex]);
 
