@@ -210,7 +210,7 @@ namespace EasyRoads3Dv3Editor
 		EditorGUILayout.BeginHorizontal ();
         GUILayout.Label(new GUIContent("Terrain", "Drag the terrain you want to level to this slot"), GUILayout.Width(150));
 
-		terrain = (Terrain)EditorGUILayout.ObjectField (terrain, typeof(Terrain), false, GUILayout.Width (150));
+		terrain = (Terrain)EditorGUILayout.ObjectField (terrain, typeof(Terrain), true, GUILayout.Width (150));
 		EditorGUILayout.EndHorizontal ();
 		if (pTerrain != terrain)
 			SetTerrain ();
@@ -218,7 +218,7 @@ namespace EasyRoads3Dv3Editor
 		EditorGUILayout.BeginHorizontal ();
         GUILayout.Label(new GUIContent("Road Mesh", "Drag the source road GameObject to this slot"), GUILayout.Width(150));
 	
-		roadObject = (GameObject)EditorGUILayout.ObjectField (roadObject, typeof(GameObject), false, GUILayout.Width (150));
+		roadObject = (GameObject)EditorGUILayout.ObjectField (roadObject, typeof(GameObject), true, GUILayout.Width (150));
 		EditorGUILayout.EndHorizontal ();
 
 		float pIndent = indent;
@@ -267,6 +267,9 @@ namespace EasyRoads3Dv3Editor
             if (roadObject == null)
             {
                 EditorUtility.DisplayDialog("Alert", "Please select the source GameObject first!", "Close");
+                EditorGUILayout.EndHorizontal();
+                GUILayout.EndArea();
+                GUILayout.EndArea();
                 return;
             }
 
@@ -274,6 +277,9 @@ namespace EasyRoads3Dv3Editor
             if (mf == null)
             {
                 EditorUtility.DisplayDialog("Alert", "The selected source GameObject does not have a MeshFilter attached!", "Close");
+                EditorGUILayout.EndHorizontal();
+                GUILayout.EndArea();
+                GUILayout.EndArea();
                 return;
             }
             ProcessTerrain();
@@ -500,11 +506,11 @@ namespace EasyRoads3Dv3Editor
 		int size = 0;
 		if (aType == 0)
 		{
-			size = Mathf.RoundToInt (Mathf.Ceil (indent / sampleWidth));
+			size = Mathf.RoundToInt (Mathf.Ceil (indent * accuracy / sampleWidth));
 			indentSize = size + 2;
 		} else
 		{
-			size = Mathf.RoundToInt (Mathf.Ceil (surrounding / sampleWidth));
+			size = Mathf.RoundToInt (Mathf.Ceil (surrounding * accuracy / sampleWidth));
 			surroundingSize = size + 2;
 		}
 		int intSize = 2 * size + 1;
