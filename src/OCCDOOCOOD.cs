@@ -106,7 +106,7 @@ namespace EasyRoads3Dv3Editor
 			int num = 0;
 			for (int i = 0; i < mapWidth; i++)
 			{
-				for (int j = 0; j < mapWidth; j++)
+				for (int j = 0; j < mapHeight; j++)
 				{
 					if (surroundingHitData[i, j] != 0f)
 					{
