@@ -965,7 +965,7 @@ namespace EasyRoads3Dv3Editor
 			Vector3 dist = dirV3;
 			dirV3.y = 0;
 			float angle2 = Vector3.Angle (dirV3, dist);
-			if (dirV3.y < 0)
+			if (dist.y > 0)
 				angle2 *= -1;
 
 			// Euler x is the pitch and y is the yaw, with no roll. LookAtDirect then applies the
@@ -1019,7 +1019,7 @@ namespace EasyRoads3Dv3Editor
 					ERFileHandling.CheckTerrainBackupFolder (fPath);
 					// Each stage has its own try block, so a failure logs an error and moves on to
 					// the next stage and the next terrain. The splatmap stage also runs
-					// ERTerrainHandling.ODODDOCQQO and logs nothing if it fails.
+					// ERTerrainHandling.ODODDOCQQO.
 					try 
 					{
 						ERTerrainHandling.GetHeightData (tScr, fPath);
@@ -1040,6 +1040,7 @@ namespace EasyRoads3Dv3Editor
 						ERTerrainHandling.ODODDOCQQO (tScr, fPath);
 					} catch 
 					{
+						Debug.LogError ("EasyRoads3Dv3: the splatmap backup for terrain: " + erTerrain.gameObject.name + "failed!");
 					}
 					count++;
 				}
