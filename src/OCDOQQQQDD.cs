@@ -149,9 +149,13 @@ namespace EasyRoads3Dv3Editor
                     string file_path = UnityEditor.EditorUtility.OpenFilePanel("Overwrite with png", "", "png");
                     if (file_path.Length != 0)
                     {
-                        WWW www = new WWW("file://" + file_path);
-                        ODQQODDDQO.tex = new Texture2D(www.texture.width, www.texture.height);
-                        www.LoadImageIntoTexture(ODQQODDDQO.tex);
+                        using (WWW www = new WWW("file://" + file_path))
+                        {
+                            Texture2D _wwwTex = www.texture;
+                            ODQQODDDQO.tex = new Texture2D(_wwwTex.width, _wwwTex.height);
+                            www.LoadImageIntoTexture(ODQQODDDQO.tex);
+                            DestroyImmediate(_wwwTex);
+                        }
                     }
                 }
                 if (GUILayout.Button("X", GUILayout.Width(25)))
@@ -232,7 +236,7 @@ namespace EasyRoads3Dv3Editor
                         }
                         else
                         {
-                            EditorGUILayout.Toggle(new GUIContent("  Hard Edge ", ""), _cEl.hardEdge[ODQQODDDQO.selectedNode]);
+                            _cEl.hardEdge[ODQQODDDQO.selectedNode] = EditorGUILayout.Toggle(new GUIContent("  Hard Edge ", ""), _cEl.hardEdge[ODQQODDDQO.selectedNode]);
                         }
                     }
                 }
