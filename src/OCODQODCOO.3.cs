@@ -10,6 +10,7 @@ namespace EasyRoads3Dv3Editor {
 		public void OnSceneGUI() {
 			if(scr.lockRoadNetwork) return;
 			
+			if(scr.localGridActive && scr.localGrids.Count == 0) scr.localGridActive = false;
 			if (scr.globalGridActive || scr.localGridActive){
 				Handles.BeginGUI();
 				Rect grab = GUILayout.Window(0,new Rect(Screen.width - 170, Screen.height - 85,150,50), DoGrid, "Active Grid");
@@ -60,8 +61,9 @@ namespace EasyRoads3Dv3Editor {
 			//destroy road network
 			if(e.keyCode == KeyCode.Delete){
 				GUIUtility.hotControl = 0;
+				bool deleteKeyUp = e.type == EventType.KeyUp;
 				Event.current.Use();
-				if(e.type != EventType.KeyUp){
+				if(!deleteKeyUp){
 					if(EditorUtility.DisplayDialog("Destroy Road Network", "Are you sure you want to delete the complete road network?\n\nTo delete the selected object use; SHIFT + R", "yes", "no")){
 						DestroyImmediate(scr.gameObject);
 						return;
@@ -99,7 +101,7 @@ namespace EasyRoads3Dv3Editor {
 					if(OQDDCQDQDC != null){
 						if(OQDDCQDQDC.nodeWithinRange != -1){
 							if(OQDDCQDQDC != null){
-								if(OQDDCQDQDC.crossingElements[OCDQQOCDDO].connectedRoad == null){
+								if(OQDDCQDQDC.crossingElements[OQDDCQDQDC.nodeWithinRange].connectedRoad == null){
 									scr.OQODDCQDQQ = null;
 									OOODODOQOD = null;
 									scr.OCQQOOQCDQ = scr.selectedRoadSOMarker = scr.selectedMarkerNode = -1;
@@ -274,7 +276,7 @@ namespace EasyRoads3Dv3Editor {
 			}
 			
 			if(e.keyCode == KeyCode.L && e.type == EventType.KeyUp && !e.shift){
-				if(!scr.localGridActive){
+				if(!scr.localGridActive && scr.localGrids.Count > 0){
 					scr.localGridActive = true;
 					if(scr.selectedLocalGrid >= scr.localGrids.Count) scr.selectedLocalGrid = 0;
 					scr.localGrids[scr.selectedLocalGrid].gridActive = scr.localGridActive;
@@ -358,7 +360,7 @@ namespace EasyRoads3Dv3Editor {
 			
 			if(e.keyCode == KeyCode.B && e.type == EventType.KeyUp){
 				if(scr.OQODDCQDQQ != null){
-					if(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData.Count > 0){
+					if(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData.Count > scr.OQODDCQDQQ.selectedSO && scr.OQODDCQDQQ.selectedSO >= 0){
 						if(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject != null){
 							if(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject.objectType == 1){
 								scr.enableSOShapeNodeHandles = !scr.enableSOShapeNodeHandles;
@@ -524,9 +526,9 @@ namespace EasyRoads3Dv3Editor {
 			}else if(OQQODDQDOD && rayHit != Vector3.zero && e.type == EventType.MouseDown && (e.shift || e.control) && !scr.terrainDone){
 				OQCOOCCQDQ = scr.OOCQDCQDDD(OQDOCODQOC, rayHit, ref ODCDOCDCCO, ref scr.ODCDOCDCCOScript, ref ODCDOCDCCOCrossingsScript);
 
-                Undo.RegisterCreatedObjectUndo(OQCOOCCQDQ, "Create Connection Prefab");
-
 				if(OQCOOCCQDQ == null) return;
+
+                Undo.RegisterCreatedObjectUndo(OQCOOCCQDQ, "Create Connection Prefab");
 				lockPrefabSelection = true;
 				BFAAA = true;
 
@@ -946,7 +948,7 @@ namespace EasyRoads3Dv3Editor {
 									markerPos = Handles.Slider(markerPos, -soMarkerDir[n]);
 								}
 								if(markerPos != soMarkerVecs[n]){
-									markerPos.y = scr.OQODDCQDQQ.markersExt[n].position.y;
+									markerPos.y = scr.OQODDCQDQQ.markersExt[soMarkerInt[n]].position.y;
 									
 									//fill distance with new value
 									dist = Vector3.Distance(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position, markerPos);
