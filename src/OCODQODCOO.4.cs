@@ -565,7 +565,7 @@ namespace EasyRoads3Dv3Editor
                                         Vector3 changedDeltaVect = (ODDOCQOCQD - oldPos);
                                         if (scr.selectedObjects.Count > 0)
                                         {
-                                            if (scr.selectedObjects.Count == 1 && scr.selectedObjects[0].roadScr != scr.OQODDCQDQQ)
+                                            if (scr.selectedObjects.Count == 1 && scr.selectedObjects[0] != null && scr.selectedObjects[0].roadScr != scr.OQODDCQDQQ)
                                             {
                                                 scr.selectedObjects[0].roadScr = scr.OQODDCQDQQ;
                                             }
@@ -582,6 +582,7 @@ namespace EasyRoads3Dv3Editor
                                                 else
                                                 {
                                                     scr.selectedObjects.Clear();
+                                                    break;
                                                 }
                                             }
                                             if (scr.selectedObjects.Count > 0)
