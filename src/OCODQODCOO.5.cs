@@ -97,7 +97,7 @@ namespace EasyRoads3Dv3Editor
                         {
                             tmpScript = prefabScripts[i];
                             tmpElementFound = -1;
-                            OOOQOOCQCQPosition = markerPosition = tmpMarkerPos;
+                            OOOQOOCQCQPosition = markerPosition = prefabScripts[i].transform.position;
                             distance = OCOCOQODDQ = dist;
                         }
 
@@ -258,7 +258,7 @@ namespace EasyRoads3Dv3Editor
                                     if (OQDODCQDOOElement == 0)
                                         tmpConnectingElement = 1;
 
-                                    if (baseScript.OQDODCQDOOScript.crossingElements[tmpConnectingElement].connectedRoad.roadType != 0)
+                                    if (baseScript.OQDODCQDOOScript.crossingElements[tmpConnectingElement].connectedRoad == null || baseScript.OQDODCQDOOScript.crossingElements[tmpConnectingElement].connectedRoad.roadType != 0)
                                     {
                                         if (baseScript.OQDODCQDOOScript.crossingElements[tmpConnectingElement].roadMaterials != null)
                                         {
@@ -343,7 +343,7 @@ namespace EasyRoads3Dv3Editor
                                         tmpRoadType = baseScript.OQDODCQDOOScript.GetComponent<ERIConnector>().roadType2ID;
                                 }
 
-                                if (tmpRoadType == 0)
+                                if (tmpRoadType == 0 && baseScript.OQDODCQDOOScript.crossingElements[tmpConnectingElement].connectedRoad != null)
                                 {
                                     tmpRoadType = baseScript.OQDODCQDOOScript.crossingElements[tmpConnectingElement].connectedRoad.roadType;
                                 }
@@ -356,7 +356,7 @@ namespace EasyRoads3Dv3Editor
                             }
 
                             ODOOQDDQQD.QDDDQODQQDQDQQD = true;
-                            if (roadTypeID != 0)
+                            if (QDQDOOQQDQODD.GetRoadTypeByID(baseScript.roadTypes, ODOOQDDQQD.roadType) != 0)
                             {
                                 QDQDOOQQDQODD.AssignSideObjects(baseScript, roadTypeID + 1, ODOOQDDQQD);
                             }
