@@ -414,7 +414,7 @@ namespace EasyRoads3Dv3Editor
 					Undo.DestroyObjectImmediate (scr.selectedObjects[i].roadScr.gameObject);
                         scr.OQODDCQDQQ = null;
 						scr.OCQQOOQCDQ = scr.selectedRoadSOMarker = -1;
-						scr.selectedObjects.Clear();
+						if (i == scr.selectedObjects.Count - 1) scr.selectedObjects.Clear();
                     }
 			}
 
