@@ -15,6 +15,13 @@ namespace EasyRoads3Dv3Editor
 
 		static Vector3 OQQDQOQCQD_LastValue;
 		static Vector3 GetLocalLines_LastValue;
+		static float OQQDQOQCQD_LastSize;
+		static float OQQDQOQCQD_LastRotation;
+		static int GetLocalLines_LastGrid;
+		static float GetLocalLines_LastSize;
+		static float GetLocalLines_LastRotation;
+		static float GetLocalLines_LastXOffset;
+		static float GetLocalLines_LastYOffset;
 		public static void ODOQOCCDDD (ERModularBase scr, Vector3 pos)
 		{
 			if (pos == Vector3.zero)
@@ -74,7 +81,7 @@ namespace EasyRoads3Dv3Editor
 		
 		public static void OOCCDDDQQC (ERModularBase scr, Vector3 pos)
 		{
-			if (OQQDQOQCQD_LastValue != pos)
+			if (OQQDQOQCQD_LastValue != pos || OQQDQOQCQD_LastSize != scr.globalGridSize || OQQDQOQCQD_LastRotation != scr.globalGridRotation)
 				OQQDQOQCQD (scr, pos);
 
 			Handles.color = scr.globalGridColor;
@@ -88,7 +95,9 @@ namespace EasyRoads3Dv3Editor
 		
 		public static void DrawLocalGrid (ERModularBase scr, Vector3 pos)
 		{
-			if (GetLocalLines_LastValue != pos)
+			ERLocalGrid lGrid = scr.localGrids [scr.selectedLocalGrid];
+			if (GetLocalLines_LastValue != pos || GetLocalLines_LastGrid != scr.selectedLocalGrid || GetLocalLines_LastSize != lGrid.gridSize
+				|| GetLocalLines_LastRotation != lGrid.gridRotation || GetLocalLines_LastXOffset != lGrid.xOffset || GetLocalLines_LastYOffset != lGrid.yOffset)
 				GetLocalLines (scr, pos);
 			
 			Handles.color = scr.localGrids[scr.selectedLocalGrid].gridColor;
@@ -173,6 +182,8 @@ namespace EasyRoads3Dv3Editor
 			}
 			
 			OQQDQOQCQD_LastValue = pos;
+			OQQDQOQCQD_LastSize = scr.globalGridSize;
+			OQQDQOQCQD_LastRotation = scr.globalGridRotation;
 		}
 		
 		public static void GetLocalLines (ERModularBase scr, Vector3 pos)
@@ -254,6 +265,11 @@ namespace EasyRoads3Dv3Editor
 			}
 			
 			GetLocalLines_LastValue = pos;
+			GetLocalLines_LastGrid = scr.selectedLocalGrid;
+			GetLocalLines_LastSize = grid.gridSize;
+			GetLocalLines_LastRotation = grid.gridRotation;
+			GetLocalLines_LastXOffset = grid.xOffset;
+			GetLocalLines_LastYOffset = grid.yOffset;
 		}
 
 		public static void OCOQQDQQOQ (ERModularBase scr)
@@ -311,8 +327,7 @@ namespace EasyRoads3Dv3Editor
 	
 		public static Vector3 OQDDDOOCDQ (ERModularBase scr, Vector3 pos, Transform prefab, Event cEvent)
 		{
-			if(cEvent != null)
-			if (cEvent.keyCode == KeyCode.K || !scr.globalGridActive) {
+			if (!scr.globalGridActive || (cEvent != null && cEvent.keyCode == KeyCode.K)) {
 				
 		
 				return SnapPrefabToLocalGrid(scr, pos, prefab);
