@@ -225,7 +225,11 @@ namespace EasyRoads3Dv3Editor
 						
 						ERLocalGrid lGrid = scr.localGrids[ scr.selectedLocalGrid ];
 						
-						if( lGrid == null ) scr.localGrids.Clear();
+						if( lGrid == null )
+						{
+							scr.localGrids.Clear();
+							return;
+						}
 						
 						sEdit = lGrid.gridActive;
 						lGrid.gridActive = EditorGUILayout.Toggle( "    Active", lGrid.gridActive );
@@ -260,7 +264,7 @@ namespace EasyRoads3Dv3Editor
 							lGrid.SetOffsets( scr, lGrid.OOCCDDCOQO, offsetPos );
 						}
 							
-						tempColor = scr.globalGridColor;
+						tempColor = lGrid.gridColor;
 						lGrid.gridColor = EditorGUILayout.ColorField( "    Grid Color: ", lGrid.gridColor );
 						if( tempColor != lGrid.gridColor ) SceneView.lastActiveSceneView.Repaint();
 						
@@ -535,9 +539,9 @@ namespace EasyRoads3Dv3Editor
 				}
 				else
 				{
+					bool err = false;
 					for( int m = 0; m < scr.roadTypes[ rts ].soDataExt.Count; m++ )
 					{
-						bool err = false;
 						if( scr.roadTypes[rts].soDataExt[m] != null )
 						{
 							EditorGUILayout.BeginHorizontal();
@@ -938,7 +942,7 @@ namespace EasyRoads3Dv3Editor
 					}
 					else
 					{
-						for( int j = scr.LODLevelValues.Count; j < scr.LODLevelValues.Count; j++ )
+						for( int j = scr.LODLevelResolution.Count - 1; j >= scr.LODLevelValues.Count; j-- )
 						{
 							scr.LODLevelResolution.RemoveAt( j );
 						}
@@ -1262,7 +1266,7 @@ namespace EasyRoads3Dv3Editor
 			tVec.y = 0;
 			float angX = Vector3.Angle( tVec, tVec2 );
 			
-			if( tVec.y < 0 ) angX *= ( -1 );
+			if( tVec2.y > 0 ) angX *= ( -1 );
 			
 			Vector3 tPrefRot = new Vector3( angX, angY, 0 );
 			
@@ -1335,6 +1339,7 @@ namespace EasyRoads3Dv3Editor
 					}
 					catch
 					{
+						Debug.LogError( "EasyRoads3Dv3: the splatmap backup for terrain: " + eTerr.gameObject.name + "failed!" );
 					}
 					tCount++;
 					
