@@ -97,7 +97,7 @@ public class OCQDODQQCO : MonoBehaviour
 		
 		for(int mapRow = 0; mapRow < mapWidth;mapRow ++)
 		{
-			for(int mapColumn = 0; mapColumn < mapWidth; mapColumn ++)
+			for(int mapColumn = 0; mapColumn < mapHeight; mapColumn ++)
 			{
 				if(surroundingHitData[mapRow,mapColumn] != 0)
 				{
