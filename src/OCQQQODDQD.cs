@@ -493,7 +493,7 @@ namespace EasyRoads3Dv3Editor
 			if (oVecs!=null) DrawObjectEdges(oVecs,faces,m_objectSelected);
 			
 			{
-				Vector2[] arrP = points.ToArray();
+				Vector2[] arrP = stageVecs;
 				Vector2[] arrU= tmpStageOuterVecs;
 				int[] holdEdge = meshEdges;
 
@@ -981,8 +981,11 @@ namespace EasyRoads3Dv3Editor
 		{
 			ObjectSettingsClass ocl = new ObjectSettingsClass();
 			
-			objectSettingsArray.Add(ocl);
-			ClearMesh(1);
+			if (objectSettingsArray.Count <= selectedShape)
+			{
+				objectSettingsArray.Add(ocl);
+				ClearMesh(1);
+			}
 			
 			ocl.traceAxisStart = traceInt;
 			ocl.offSetStart = Vector2.zero;
@@ -1035,7 +1038,10 @@ namespace EasyRoads3Dv3Editor
 			
 			int midPt = pointsArr.Count;
 			
-			meshVecsV3 = m.vertices;
+			Vector3[] prevV3 = meshVecsV3;
+			meshVecsV3 = new Vector3[midPt + m.vertices.Length];
+			if (midPt > 0 && prevV3 != null) System.Array.Copy(prevV3, meshVecsV3, Mathf.Min(midPt, prevV3.Length));
+			System.Array.Copy(m.vertices, 0, meshVecsV3, midPt, m.vertices.Length);
 			Vector3 mPos = mainPos;
 			int[] ledges = new int[m.vertices.Length];
 			
@@ -1043,7 +1049,7 @@ namespace EasyRoads3Dv3Editor
 			for (int i =0;i<t1.Length;i+=3)
 			{
 				edgesArr.Add(t1[i]+midPt);edgesArr.Add(t1[i+1]+midPt);
-				edgesArr.Add(t1[i]+midPt);edgesArr.Add(t1[i+1]+midPt);
+				edgesArr.Add(t1[i]+midPt);edgesArr.Add(t1[i+2]+midPt);
 				edgesArr.Add(t1[i+1]+midPt);edgesArr.Add(t1[i+2]+midPt);
 				ledges[t1[i]]++;
 				ledges[t1[i+1]]++;
@@ -1061,7 +1067,7 @@ namespace EasyRoads3Dv3Editor
 					if (ledges[i]<=3) 
 					{
 						outerVecs.Add(tmpV);
-						stageVecInts.Add(i);
+						stageVecInts.Add(i+midPt);
 					}
 				}
 				else if (traceInt == 1)
@@ -1071,7 +1077,7 @@ namespace EasyRoads3Dv3Editor
 					if (ledges[i]<=3) 
 					{
 						outerVecs.Add(tmpV);
-						stageVecInts.Add(i);
+						stageVecInts.Add(i+midPt);
 					}
 				}
 				else
@@ -1081,7 +1087,7 @@ namespace EasyRoads3Dv3Editor
 					if (ledges[i]<=3) 
 					{
 						outerVecs.Add(tmpV);
-						stageVecInts.Add(i);
+						stageVecInts.Add(i+midPt);
 					}
 				}
 			}
@@ -1278,6 +1284,7 @@ namespace EasyRoads3Dv3Editor
 			Vector3 p1,p2;
 			p1 = p2 = meshVecsV3[vecInts[0]];
 			Vector3 n = meshVecsV3[vecInts[vecInts.Count-1]];
+			p1.y = 0;
 			p2.y = 0;
 			n.y = 0;
 			float dist = Vector3.Distance(p2,n);
@@ -1294,7 +1301,7 @@ namespace EasyRoads3Dv3Editor
 				v3.y=0;
 				v3 = OODOQDOQDC(p2,n,v3);
 				total =  startU+Vector3.Distance(p1,v3);
-				v2 =new Vector2(total,meshVecsV3[vecInts[0]].y);
+				v2 =new Vector2(total,meshVecsV3[vecInts[i]].y);
 				
 				crossingElements[selectedConnection].roadShapeVecs.Add(v2);
 				sidewaysEdges.Add(i-1);
@@ -1373,7 +1380,7 @@ namespace EasyRoads3Dv3Editor
 				if (OODCCDCOQQ.ODQCOQQOQO(5,tmpV2,stageVecs[i].x,stageVecs[i].y))
 				{
 					cr.blendCornerPointInts.Add(i);
-					cr.blendCornerPointWeights.Add(OQCQCQDCOQ(cr,i,leftV2,rightV2,dir));
+					cr.blendCornerPointWeights.Add(OQCQCQDCOQ(cr,i,new Vector3(leftV2.x,0,leftV2.y),new Vector3(rightV2.x,0,rightV2.y),dir));
 				}
 			}
 			for (int i=0;i<cr.connectionVecInts.Count;i++)
@@ -1401,7 +1408,7 @@ namespace EasyRoads3Dv3Editor
 		
 		public void OCQOQQQDQO()
 		{
-			if (crossingElements.Count>0)
+			if (crossingElements.Count>0 && selectedConnection != -1)
 			{
 				EasyRoads3Dv3.QDOODOQQDQODD cr = crossingElements[selectedConnection];
 				cr.blendCornerPointsTransformed.Clear();
@@ -1446,7 +1453,7 @@ namespace EasyRoads3Dv3Editor
 				Vector3 n3 = OODOQDOQDC(leftVec,fLeftV,meshVecsV3[i]);
 				float nDist = Vector3.Distance(meshVecsV3[i],n3);
 				float L1 = Vector3.Distance(oV3,IntV3)/offDist;
-				float L2 = Vector3.Distance(oV3,IntV3l)/offDistl;
+				float L2 = Vector3.Distance(n3,IntV3l)/offDistl;
 				
 				temp = L1*(oDist/(oDist+nDist));
 				temp += L2*(nDist/(oDist+nDist));
@@ -1896,7 +1903,7 @@ namespace EasyRoads3Dv3Editor
 				{
 					eNodes.Add(tmp[cr]);
 					if (holdeUVs.Count > 0) eUV.Add(holdeUVs[cr]);
-					if ((int)holdConn[cr] == 1) 
+					if (holdConn[cr] is int && (int)holdConn[cr] == 1) 
 					{
 						eSmooth.Add(false);
 					} 
