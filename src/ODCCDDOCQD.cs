@@ -13,6 +13,10 @@ public class ODCCDDOCQD : MonoBehaviour {
 	
 	private static Vector3 oldCamPos;
 	private static Vector3 oldPos;
+	private static Vector3 oldLocalPos;
+	private static float oldSize, oldRotation;
+	private static int oldLocalGrid;
+	private static float oldLocalSize, oldLocalRotation, oldLocalXOffset, oldLocalYOffset;
 	
 	
 	public static void DrawProjectGrid (ERModularBase scr, Vector3 pos) {
@@ -66,7 +70,7 @@ public class ODCCDDOCQD : MonoBehaviour {
 	
 	public static void DrawGlobalGrid (ERModularBase scr, Vector3 pos) {
 
-		if (oldPos != pos) GetGlobalLines (scr, pos);
+		if (oldPos != pos || oldSize != scr.globalGridSize || oldRotation != scr.globalGridRotation) GetGlobalLines (scr, pos);
 		
 		Handles.color = scr.globalGridColor;
 		
@@ -77,7 +81,9 @@ public class ODCCDDOCQD : MonoBehaviour {
 	
 	public static void DrawLocalGrid (ERModularBase scr, Vector3 pos) {
 		
-		if (oldPos != pos) GetLocalLines (scr, pos);
+		ERLocalGrid lGrid = scr.localGrids[scr.selectedLocalGrid];
+		if (oldLocalPos != pos || oldLocalGrid != scr.selectedLocalGrid || oldLocalSize != lGrid.gridSize || oldLocalRotation != lGrid.gridRotation
+			|| oldLocalXOffset != lGrid.xOffset || oldLocalYOffset != lGrid.yOffset) GetLocalLines (scr, pos);
 		
 		Handles.color = scr.localGrids[scr.selectedLocalGrid].gridColor;
 		
@@ -150,6 +156,8 @@ public class ODCCDDOCQD : MonoBehaviour {
 		}
 		
 		oldPos = pos;
+		oldSize = scr.globalGridSize;
+		oldRotation = scr.globalGridRotation;
 	}
 	
 	public static void GetLocalLines (ERModularBase scr, Vector3 pos) {
@@ -216,7 +224,12 @@ public class ODCCDDOCQD : MonoBehaviour {
 			tmpB.Clear();
 		}
 		
-		oldPos = pos;
+		oldLocalPos = pos;
+		oldLocalGrid = scr.selectedLocalGrid;
+		oldLocalSize = lGrid.gridSize;
+		oldLocalRotation = lGrid.gridRotation;
+		oldLocalXOffset = lGrid.xOffset;
+		oldLocalYOffset = lGrid.yOffset;
 	}
 	
 	
@@ -277,8 +290,8 @@ public class ODCCDDOCQD : MonoBehaviour {
 	
 	public static Vector3 SnapPrefabToGrid (ERModularBase scr, Vector3 pos, Transform prefab, Event cEvent) {
 		
-		if (cEvent != null) {
-			if (cEvent.keyCode == KeyCode.K || !scr.globalGridActive) {
+		if (cEvent != null || !scr.globalGridActive) {
+			if (!scr.globalGridActive || cEvent.keyCode == KeyCode.K) {
 				
 				// snap to local grid
 				return SnapPrefabToLocalGrid (scr, pos, prefab);
