@@ -238,7 +238,7 @@ namespace EasyRoads3Dv3Editor
                                 if (valid_index)
                                 {
                                     TreeInstance instance = new TreeInstance();
-                                    instance.prototypeIndex = scr_so.so.terrainTree - 1;
+                                    instance.prototypeIndex = terrainIndex;
                                     Vector3 position = tree.position - scr.activeTerrain.gameObject.transform.position;
                                     position = new Vector3(position.x / scr.activeTerrain.terrainData.size.x,
                                                            position.y / scr.activeTerrain.terrainData.size.y,
@@ -347,7 +347,7 @@ namespace EasyRoads3Dv3Editor
                                                 foreach (Transform tree in ((Transform)scr_so.transform))
                                                 {
 
-                                                    if (((Component)scr_so).gameObject.GetComponent<MeshFilter>())
+                                                    if (((Component)tree).GetComponent<MeshFilter>())
                                                     {
                                                         if (((Component)tree).GetComponent<MeshRenderer>())
                                                         {
@@ -366,9 +366,10 @@ namespace EasyRoads3Dv3Editor
                                                                         t_mesh = (Mesh)Instantiate(mesh);
                                                                         t_mesh.name = "";
                                                                         DestroyImmediate(mesh);
-                                                                        ((Component)scr_so).gameObject.GetComponent<MeshFilter>().sharedMesh = t_mesh;
-                                                                        if (((Component)scr_so).gameObject.GetComponent<MeshCollider>())
-                                                                            ((Component)scr_so).gameObject.GetComponent<MeshCollider>().sharedMesh = t_mesh;
+                                                                        ((Component)tree).GetComponent<MeshFilter>().sharedMesh = t_mesh;
+                                                                        if (((Component)tree).GetComponent<MeshCollider>())
+                                                                            ((Component)tree).GetComponent<MeshCollider>().sharedMesh = t_mesh;
+                                                                        mesh = t_mesh;
                                                                     }
                                                                 }
 
@@ -486,7 +487,8 @@ namespace EasyRoads3Dv3Editor
                                         DestroyImmediate(mesh);
 
                                         MeshFilter m_Filter = ((Component)prefab).gameObject.GetComponent<MeshFilter>();
-                                        ((Component)prefab).gameObject.GetComponent<MeshCollider>().sharedMesh = t_mesh;
+                                        if (((Component)prefab).gameObject.GetComponent<MeshCollider>())
+                                            ((Component)prefab).gameObject.GetComponent<MeshCollider>().sharedMesh = t_mesh;
                                         m_Filter.sharedMesh = t_mesh;
                                     }
                                     catch
@@ -523,7 +525,8 @@ namespace EasyRoads3Dv3Editor
                                         DestroyImmediate(mesh);
 
                                         MeshFilter m_Filter = ((Component)road).gameObject.GetComponent<MeshFilter>();
-                                        ((Component)road).gameObject.GetComponent<MeshCollider>().sharedMesh = t_mesh;
+                                        if (((Component)road).gameObject.GetComponent<MeshCollider>())
+                                            ((Component)road).gameObject.GetComponent<MeshCollider>().sharedMesh = t_mesh;
                                         m_Filter.sharedMesh = t_mesh;
                                     }
                                 }
@@ -547,7 +550,8 @@ namespace EasyRoads3Dv3Editor
                                                     DestroyImmediate(mesh);
 
                                                     MeshFilter m_Filter = ((Component)child).gameObject.GetComponent<MeshFilter>();
-                                                    ((Component)child).gameObject.GetComponent<MeshCollider>().sharedMesh = t_mesh;
+                                                    if (((Component)child).gameObject.GetComponent<MeshCollider>())
+                                                        ((Component)child).gameObject.GetComponent<MeshCollider>().sharedMesh = t_mesh;
                                                     m_Filter.sharedMesh = t_mesh;
 
                                                     if (i == 0)
@@ -1990,7 +1994,7 @@ namespace EasyRoads3Dv3Editor
                                             (counter * 1.0f) / ((erScrs.Length) * 1.0f));
 
                 try { scr1.OODDQDODQQ(true); }
-                catch { }
+                catch { Debug.Log("Refresh failed: " + ((UnityEngine.Object)((Component)scr1).gameObject).name); }
             }
 
             EasyRoads3Dv3.ERModularRoad[] roadScripts = FindObjectsOfType(typeof(EasyRoads3Dv3.ERModularRoad)) as EasyRoads3Dv3.ERModularRoad[];
@@ -2130,6 +2134,7 @@ namespace EasyRoads3Dv3Editor
                         try { AssetDatabase.CreateAsset(m.sharedMesh, filePath); }
                         catch
                         {
+                            Debug.LogError("Unable to create mesh asset: " + filePath);
                         }
                     }
                     cnt++;
@@ -2199,15 +2204,16 @@ namespace EasyRoads3Dv3Editor
                         {
                             break;
                         }
-                        prefab = null;
                     }
+                    prefab = null;
                 }
                 if (prefab == null)
                 {
                     prefab = new GameObject(((UnityEngine.Object)td).name + " " + (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds.ToString());
                     prefab.AddComponent<ERTerrain>();
-                    PrefabUtility.CreatePrefab(dirName + ((UnityEngine.Object)prefab).name + ".prefab", prefab);
+                    GameObject created = PrefabUtility.CreatePrefab(dirName + ((UnityEngine.Object)prefab).name + ".prefab", prefab);
                     UnityEngine.Object.DestroyImmediate(prefab);
+                    prefab = created;
                     AssetDatabase.SaveAssets();
                     AssetDatabase.Refresh();
                 }
