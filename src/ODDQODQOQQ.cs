@@ -135,9 +135,11 @@ namespace EasyRoads3Dv3Editor
 		        
 				try
 				{
-					XmlTextReader reader = new XmlTextReader(path);
-					reader.XmlResolver = null;
-					doc.Load(reader);
+					using (XmlTextReader reader = new XmlTextReader(path))
+					{
+						reader.XmlResolver = null;
+						doc.Load(reader);
+					}
 				}
 				catch
 				{
@@ -247,11 +249,11 @@ namespace EasyRoads3Dv3Editor
 									{
 										char[] seperators = new char[] {','};
 										string[] s2 = ltr.Split(seperators);
-										if (s2.Length == 3)
+										if (s2.Length == 2 || s2.Length == 3)
 										{
-											float tx = float.Parse(s2[0]);
-											float ty = float.Parse(s2[1]);
-											float tz = float.Parse(s2[2]) * baseScript.heightRatio;
+											float tx = float.Parse(s2[0], System.Globalization.CultureInfo.InvariantCulture);
+											float ty = float.Parse(s2[1], System.Globalization.CultureInfo.InvariantCulture);
+											float tz = s2.Length == 3 ? float.Parse(s2[2], System.Globalization.CultureInfo.InvariantCulture) * baseScript.heightRatio : 0f;
 											
 											newWay.nodes.Add(new Node(0, ty,tx, tz));
 											
@@ -330,7 +332,7 @@ namespace EasyRoads3Dv3Editor
 						x = wp.lat;
 						y = wp.lon;
 						
-						if(x > minlat && x < maxlat && y > minlon && y < maxlon)
+						if(x >= minlat && x <= maxlat && y >= minlon && y <= maxlon)
 						{	
 			              	currentHit.z = minsize.y+((x-minlat)/(maxlat - minlat)) * tb.y;
 			              	currentHit.x = minsize.x+((y-minlon)/(maxlon - minlon) * tb.x);
@@ -390,7 +392,7 @@ namespace EasyRoads3Dv3Editor
 
 				}
 
-				ERModularRoad[] AllRoadScripts1= FindObjectsOfType(typeof(ERModularRoad)) as ERModularRoad[];
+				ERModularRoad[] AllRoadScripts1= roadScripts.ToArray();
 				int all1 = AllRoadScripts1.Length;
 				int all2 = 0;
 				foreach (ERModularRoad road in AllRoadScripts1)
@@ -491,7 +493,7 @@ namespace EasyRoads3Dv3Editor
 			foreach( OsmCrossing crossing in data)
 			{
 				
-				if(road != crossing.road1 && marker != crossing.marker1)
+				if(road != crossing.road1 || marker != crossing.marker1)
 				{
 					try{
 					if(Vector3.Distance(crossing.road1.markersExt[crossing.marker1].position, road.markersExt[marker].position) < 25)
