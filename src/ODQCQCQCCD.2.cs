@@ -991,7 +991,7 @@ namespace EasyRoads3Dv3Editor {
                         EditorGUILayout.EndHorizontal();
 
                         GUILayout.Space(12);
-                        if (scr.OCCQDDCDOD.markersExt.Count >= scr.OQQCDOODQD && scr.OQQCDOODQD != -1) {
+                        if (scr.OCCQDDCDOD.markersExt.Count > scr.OQQCDOODQD && scr.OQQCDOODQD != -1) {
                             if (mk_position == null) {
                                 SetSerializedMarker(scr.OCCQDDCDOD, scr.OQQCDOODQD);
                                 m_SerMarker.Update();
@@ -1583,7 +1583,7 @@ namespace EasyRoads3Dv3Editor {
                                 else tmpSidewalkFlag = false;
 
                                 cCrossEl = scr.ODDCQCCQDQScript.crossingElements[scr.ODDCQCCQDQScript.sidewalkControlElements[i].crossingElementRightIndex];
-                                if (cCrossEl.connectedRoad != null) tmpSidewalkFlag = cCrossEl.connectedRoad.OCCODQCOQC(scr.ODDCQCCQDQScript);
+                                if (cCrossEl.connectedRoad != null) tmpSidewalkFlag = tmpSidewalkFlag && cCrossEl.connectedRoad.OCCODQCOQC(scr.ODDCQCCQDQScript);
                                 else tmpSidewalkFlag = false;
                             }
                         }
@@ -1821,12 +1821,13 @@ namespace EasyRoads3Dv3Editor {
                     if (roadWidth == 0) roadWidth = 5f;
                     scr.OCCQDDCDOD.roadWidth = roadWidth;
                     scr.OCCQDDCDOD.subSegments = subSegments;
-                    scr.OCCQDDCDOD.faceDistance = faceDistance;
+                    if (scr.selectedNewRoadType > 0) scr.OCCQDDCDOD.faceDistance = faceDistance;
                     scr.OCCQDDCDOD.uvTiling = uvTiling;
                     scr.OCCQDDCDOD.uv4Type = uv4Type;
                     scr.OCCQDDCDOD.detailDistance = detailDistance;
                     scr.OCCQDDCDOD.planarUVs = planarUVs;
                     scr.OCCQDDCDOD.angleTreshold = angleTreshold;
+                    if (mats == null && scr.selectedNewRoadType > 0 && roadMaterial == scr.roadTypes[scr.selectedNewRoadType - 1].roadMaterial) mats = scr.roadTypes[scr.selectedNewRoadType - 1].roadMaterials;
                     if (mats == null) {
                         mats = new Material[1];
                         mats[0] = roadMaterial;
