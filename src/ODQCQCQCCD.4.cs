@@ -763,7 +763,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         // With only one selection entry, that entry is tied to the road being
                         // edited.
-                        if (scr.selectedObjects.Count == 1)
+                        if (scr.selectedObjects.Count == 1 && scr.selectedObjects[0] != null)
                         {
                             if (scr.selectedObjects[0].roadScr != scr.OCCQDDCDOD)
                             {
@@ -786,6 +786,7 @@ namespace EasyRoads3Dv3Editor
                             else
                             {
                                 scr.selectedObjects.Clear();
+                                break;
                             }
                         }
                         // The undo group is recorded only if the selection is still non-empty.
