@@ -362,16 +362,16 @@ namespace EasyRoads3Dv3Editor
 						go.name = roadName;
 						// An IConnector connection without materials borrows them from the
 						// opposite connection, with 0 and 1 swapped. They come from that
-						// connection's own materials when its road has a road type, else from its
-						// connected road. The list copy gives the element its own array, and the
-						// opposite connection must already hold a road.
+						// connection's own materials when it has no road or its road has a road
+						// type, else from its connected road. The list copy gives the element its
+						// own array.
 						if (baseScript.OQCOODCOCQScript.crossingElements[OCOODDODOQ].roadMaterials == null)
 						{
 							if (baseScript.OQCOODCOCQScript.isIConnector)
 							{
 								int connectedNode = 0;
 								if (OQCOODCOCQElement == 0) connectedNode = 1;
-								if (baseScript.OQCOODCOCQScript.crossingElements[connectedNode].connectedRoad.roadType != 0)
+								if (baseScript.OQCOODCOCQScript.crossingElements[connectedNode].connectedRoad == null || baseScript.OQCOODCOCQScript.crossingElements[connectedNode].connectedRoad.roadType != 0)
 								{
 									if (baseScript.OQCOODCOCQScript.crossingElements[connectedNode].roadMaterials != null) //set the iConnector defaults
 									{
@@ -438,9 +438,11 @@ namespace EasyRoads3Dv3Editor
 						// baseScript.roadTypes directly, while UpdateRoadTypeByRoad and
 						// AssignSideObjects below receive it plus one.
 						int activeRoadTypeIndex = 0;
+						bool roadTypeApplied = false;
 						if (ODOOOCQQCO.roadType != 0)
 						{
 							ODOOOCQQCO.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, ODOOOCQQCO.roadType, ref activeRoadTypeIndex);
+							roadTypeApplied = true;
 							ODOOOCQQCO.faceDistance = baseScript.roadTypes[activeRoadTypeIndex].faceDistance;
 							ODOOOCQQCO.uvTiling = baseScript.roadTypes[activeRoadTypeIndex].uvTiling;
 							ODOOOCQQCO.uv4Type = baseScript.roadTypes[activeRoadTypeIndex].uv4Type;
@@ -482,7 +484,7 @@ namespace EasyRoads3Dv3Editor
 								else roadType = baseScript.OQCOODCOCQScript.GetComponent<ERIConnector>().roadType2ID;
 							}
 
-							if (roadType == 0)
+							if (roadType == 0 && baseScript.OQCOODCOCQScript.crossingElements[connectedNode].connectedRoad != null)
 							{
 								roadType = baseScript.OQCOODCOCQScript.crossingElements[connectedNode].connectedRoad.roadType;
 							}
@@ -490,15 +492,16 @@ namespace EasyRoads3Dv3Editor
 							if (roadType != 0)
 							{
 								ODOOOCQQCO.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, roadType, ref activeRoadTypeIndex);
+								roadTypeApplied = true;
 								OQOQCQDOOO.UpdateRoadTypeByRoad(baseScript, ODOOOCQQCO, activeRoadTypeIndex + 1, null);
 							}
 						}
 
 						ODOOOCQQCO.QDDDQODQQDQDQQD = true;
-						// With a nonzero index the road type's side objects and decal presets are
+						// When a road type was looked up, its side objects and decal presets are
 						// applied. Otherwise the road deforms terrain unless it is a side object,
 						// and its side objects are reset.
-						if (activeRoadTypeIndex != 0)
+						if (roadTypeApplied)
 						{
 							QDQDOOQQDQODD.AssignSideObjects(baseScript, activeRoadTypeIndex + 1, ODOOOCQQCO);
 							ODOOOCQQCO.OCDCOOCQDC(baseScript.roadTypes[activeRoadTypeIndex].decalPresets);
