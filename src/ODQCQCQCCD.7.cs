@@ -316,13 +316,13 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         // Each other marker of the first selected object gets the same active
-                        // state and bridge flag. The loop skips the list position that equals
+                        // state and bridge flag. The loop skips the marker whose number equals
                         // scr.OQQCDOODQD.
                         if (markerGroup)
                         {
                             for (int i = 0; i < scr.selectedObjects[0].markers.Count; i++)
                             {
-                                if (i != scr.OQQCDOODQD)
+                                if (scr.selectedObjects[0].markers[i] != scr.OQQCDOODQD)
                                 {
                                     // The mkso2 group is bound to the marker's entry at
                                     // roadScr.selectedSO. The active value copied here is
@@ -478,7 +478,7 @@ namespace EasyRoads3Dv3Editor
                             mkso2_active.boolValue = false;
                             if (m_serERSOMarker2.targetObject != null) m_serERSOMarker2.ApplyModifiedProperties();
                         }
-                        else if (!scr.OCCQDDCDOD.markersExt[scr.OQQCDOODQD + 1].soData[scr.OCCQDDCDOD.selectedSO].active)
+                        else if (mkso_endOffset.floatValue == 0 && !scr.OCCQDDCDOD.markersExt[scr.OQQCDOODQD + 1].soData[scr.OCCQDDCDOD.selectedSO].active)
                         {
                             SetSerializedSOMarker2(scr.OCCQDDCDOD, scr.OQQCDOODQD + 1, scr.OCCQDDCDOD.selectedSO);
                             m_serERSOMarker2.Update();
