@@ -151,6 +151,8 @@ namespace EasyRoads3Dv3Editor
                     scr.OCQQDQOCDC();
                 }
 
+                bool upgradeDeclined = false;
+
                 //Convert old side objects scriptable object container to side objects folder method and upgrade Road Network to new version
                 if (!EditorUtility.IsPersistent(scr.gameObject))
                 {
@@ -280,11 +282,12 @@ namespace EasyRoads3Dv3Editor
                         else
                         {
                             Selection.activeGameObject = null;
+                            upgradeDeclined = true;
                         }
                     }
                 }
 
-                if (scr.updateInt < 9)
+                if (!upgradeDeclined && scr.updateInt < 9)
                 {
 
                     EasyRoads3Dv3.ERModularRoad[] allRoads = FindObjectsOfType(typeof(EasyRoads3Dv3.ERModularRoad)) as EasyRoads3Dv3.ERModularRoad[];
@@ -300,7 +303,7 @@ namespace EasyRoads3Dv3Editor
                 }
 
 
-                if (scr.updateInt < 10)
+                if (!upgradeDeclined && scr.updateInt < 10)
                 {
                     if (EditorUtility.DisplayDialog("Road Network Upgrade", "The selected road network will be upgraded to v3.1.\n\nIt is recommended to backup your project first.\n\nStart the upgrade process now?", "yes", "no"))
                     {
