@@ -37,6 +37,8 @@ namespace EasyRoads3Dv3Editor
                 return;
             // The grid window is drawn whenever either grid is on, even for the right-click and
             // Alt events that skip the input handling below.
+            if (this.scr.localGridActive && (this.scr.localGrids.Count == 0))
+                this.scr.localGridActive = false;
             if (this.scr.globalGridActive || this.scr.localGridActive)
             {
                 Handles.BeginGUI();
@@ -107,8 +109,9 @@ namespace EasyRoads3Dv3Editor
                 if (current.keyCode == KeyCode.Delete)
                 {
                     UnityEngine.GUIUtility.hotControl = 0;
+                    bool deleteKeyUp = current.type == EventType.KeyUp;
                     Event.current.Use();
-                    if ((current.type != EventType.KeyUp) && EditorUtility.DisplayDialog("Destroy Road Network", "Are you sure you want to delete the complete road network?\n\nTo delete the selected object use; SHIFT + R", "yes", "no"))
+                    if (!deleteKeyUp && EditorUtility.DisplayDialog("Destroy Road Network", "Are you sure you want to delete the complete road network?\n\nTo delete the selected object use; SHIFT + R", "yes", "no"))
                     {
                         UnityEngine.Object.DestroyImmediate(this.scr.gameObject);
                         return;
@@ -153,7 +156,7 @@ namespace EasyRoads3Dv3Editor
                     }
                     else if ((this.OCOCCCOCQD != null) && (this.OCOCCCOCQD.nodeWithinRange != -1))
                     {
-                        if ((this.OCOCCCOCQD != null) && (this.OCOCCCOCQD.crossingElements[this.OCOODDODOQ].connectedRoad == null))
+                        if ((this.OCOCCCOCQD != null) && (this.OCOCCCOCQD.crossingElements[this.OCOCCCOCQD.nodeWithinRange].connectedRoad == null))
                         {
                             this.OCCCODDQOC = null;
                             this.scr.OCCQDDCDOD = null;
@@ -442,7 +445,7 @@ namespace EasyRoads3Dv3Editor
                 // switches the toolbar to slot 4 and focuses the control named SelectedGrid.
                 if (((current.keyCode == KeyCode.L) && (current.type == EventType.KeyUp)) && !current.shift)
                 {
-                    if (!this.scr.localGridActive)
+                    if (!this.scr.localGridActive && (this.scr.localGrids.Count > 0))
                     {
                         this.scr.localGridActive = true;
                         if (this.scr.selectedLocalGrid >= this.scr.localGrids.Count)
@@ -756,11 +759,11 @@ namespace EasyRoads3Dv3Editor
                 else if ((this.OQCOCOODQC && (hitPosition != Vector3.zero)) && ((current.type == EventType.MouseDown) && ((current.shift || current.control) && !this.scr.terrainDone)))
                 {
                     this.OCOCODCQOO = this.scr.ODDQODQOCQ(this.ODCDCQDDOD, hitPosition, ref this.ODDCQCCQDQ, ref this.scr.ODDCQCCQDQScript, ref this.ODDCQCCQDQCrossingsScript);
-                    Undo.RegisterCreatedObjectUndo(this.OCOCODCQOO, "Create Connection Prefab");
                     if (this.OCOCODCQOO == null)
                     {
                         return;
                     }
+                    Undo.RegisterCreatedObjectUndo(this.OCOCODCQOO, "Create Connection Prefab");
                     // lockPrefabSelection keeps the plain-click deselection near the end from
                     // dropping the prefab that was just created.
                     this.lockPrefabSelection = true;
@@ -872,7 +875,7 @@ namespace EasyRoads3Dv3Editor
                 {
                     if (this.scr.selectedObjects.Count > 0)
                     {
-                        if (((this.scr.OQQCDOODQD < (this.scr.OCCQDDCDOD.markersExt.Count - 1)) && (this.scr.selectedObjects.Count == 0)) && (this.scr.selectedObjects[0].markers.Count == 1))
+                        if (((this.scr.OQQCDOODQD < (this.scr.OCCQDDCDOD.markersExt.Count - 1)) && (this.scr.selectedObjects.Count == 1)) && (this.scr.selectedObjects[0].markers.Count == 1))
                         {
                             this.scr.OQQCDOODQD++;
                             this.scr.selectedObjects[0].markers[0] = this.scr.OQQCDOODQD;
@@ -1410,7 +1413,7 @@ namespace EasyRoads3Dv3Editor
                                     }
                                     if (soHandlePosition != this.soMarkerVecs[i])
                                     {
-                                        soHandlePosition.y = this.scr.OCCQDDCDOD.markersExt[i].position.y;
+                                        soHandlePosition.y = this.scr.OCCQDDCDOD.markersExt[this.scr.OQQCDOODQD].position.y;
                                         // The new sideways distance is the straight distance to
                                         // the selected road marker. Its sign comes from
                                         // OODQOOOQOC, run on the segment to the next marker, or
