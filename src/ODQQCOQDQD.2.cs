@@ -312,7 +312,10 @@ namespace EasyRoads3Dv3Editor
                         B70AA = true;
                     }
                     else
+                    {
                         Selection.activeGameObject = null;
+                        return;
+                    }
                 }
 
                 if (!isPrefabMode)
