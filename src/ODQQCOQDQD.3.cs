@@ -276,6 +276,8 @@ public partial class ODQQCOQDQD : Editor
                 }
                 else
                 {
+                    this.m_serERSOMarker = null;
+                    this.mOther_serERSOMarker = null;
                     for(int i=0; i<roadScr.markersExt[index].soData.Count; i++)
                     {
                         Debug.Log("so: " + roadScr.markersExt[index].soData[i]);
@@ -306,7 +308,7 @@ public partial class ODQQCOQDQD : Editor
 
         if (roadScr.markersExt[index].soData.Count > 0)
         {
-            if (roadScr.markersExt[index].soData.Count > roadScr.selectedSO)
+            if (roadScr.markersExt[index].soData.Count > soIndex)
             {
                 m_serERSOMarker2 = new SerializedObject(roadScr.markersExt[index].soData[soIndex]);
                 this.B00AA = m_serERSOMarker2.FindProperty("active");
