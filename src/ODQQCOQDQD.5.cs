@@ -42,7 +42,7 @@ namespace EasyRoads3Dv3Editor
 						soRoad = scr.OOCCOCQODO;
 					}
 					Handles.BeginGUI();
-					Rect window = GUILayout.Window(0, new Rect(10f, 25f, 225f, 50f), OQDDDQQCCO.SOSectionGUI, "Auto Generated Side Object", new GUILayoutOption[0]);
+					Rect window = GUILayout.Window(1, new Rect(10f, 25f, 225f, 50f), OQDDDQQCCO.SOSectionGUI, "Auto Generated Side Object", new GUILayoutOption[0]);
 					Handles.EndGUI();
 				}
 				if (current.type == EventType.MouseUp)
@@ -86,8 +86,9 @@ namespace EasyRoads3Dv3Editor
 					if (current.keyCode == KeyCode.Delete)
 					{
 						GUIUtility.hotControl = 0;
+						bool deleteKeyUp = current.type == EventType.KeyUp;
 						Event.current.Use();
-						if (current.type != EventType.KeyUp && EditorUtility.DisplayDialog("Destroy Road Network", "Are you sure you want to delete the entire road network?\n\nTo delete the selected object use SHIFT + R", "yes", "no"))
+						if (!deleteKeyUp && EditorUtility.DisplayDialog("Destroy Road Network", "Are you sure you want to delete the entire road network?\n\nTo delete the selected object use SHIFT + R", "yes", "no"))
 						{
 							DestroyImmediate(scr.gameObject);
 							return;
@@ -141,7 +142,7 @@ namespace EasyRoads3Dv3Editor
 								}
 							}
 						}
-						else if (OODCOOOQDO != null && OODCOOOQDO.nodeWithinRange != -1 && OODCOOOQDO != null && OODCOOOQDO.crossingElements[OODCCDOQDD].connectedRoad == null)
+						else if (OODCOOOQDO != null && OODCOOOQDO.nodeWithinRange != -1 && OODCOOOQDO != null && OODCOOOQDO.crossingElements[OODCOOOQDO.nodeWithinRange].connectedRoad == null)
 						{
 							OOCCODCCQD = (scr.OOCCOCQODO = null);
 							scr.selectedExitRoad = (soSectionListIndex = -1);
@@ -771,11 +772,11 @@ namespace EasyRoads3Dv3Editor
 					else if (OCQODCODDO && hitPoint != Vector3.zero && current.type == EventType.MouseDown && (current.shift || current.control) && !scr.terrainDone)
 					{
 						ODOOQODDCD = scr.OOCQOCCQOO(OODQODQOQD, hitPoint, ref OQDOODDQCQ, ref scr.OQDOODDQCQScript, ref OQDOODDQCQCrossingsScript);
-						Undo.RegisterCreatedObjectUndo(ODOOQODDCD, "Create Connection Prefab");
 						if (ODOOQODDCD == null)
 						{
 							return;
 						}
+						Undo.RegisterCreatedObjectUndo(ODOOQODDCD, "Create Connection Prefab");
 						lockPrefabSelection = true;
 						B10AA = true;
 						if (ODODDDOCOD)
@@ -1389,7 +1390,7 @@ namespace EasyRoads3Dv3Editor
 									}
 									if (sliderPos != soMarkerVecs[soIndex])
 									{
-										sliderPos.y = scr.OOCCOCQODO.markersExt[soIndex].position.y;
+										sliderPos.y = scr.OOCCOCQODO.markersExt[soMarkerInt[soIndex]].position.y;
 										distance = Vector3.Distance(scr.OOCCOCQODO.markersExt[scr.OODOQODCCO].position, sliderPos);
 										if (scr.OODOQODCCO < scr.OOCCOCQODO.markersExt.Count - 1)
 										{
