@@ -280,6 +280,9 @@ namespace EasyRoads3Dv3Editor {
                         }
                     } else if (scr.handleSelection == 1 && scr.positionHandleSelection == 1) {
                         if (mouseUpEvent) markerChange = true;
+                        if (sectionSelection == -1) {
+                            sectionSelection = scr.sectionSelection;
+                        }
                         if (markerChange) {
                             Vector3 dir0 = tempRoad.markersExt[sectionSelection].direction;
                             if (scr.markerDirXZ) dir0 = tempRoad.markersExt[sectionSelection].direction1;
@@ -524,7 +527,7 @@ namespace EasyRoads3Dv3Editor {
                     }
                     Vector3 vPos = rMarkerPos - oldPosition;
                     if (scr.selectedObjects.Count > 0) {
-                        if (scr.selectedObjects.Count == 1 && scr.selectedObjects[0].roadScr != scr.selectedObject) {
+                        if (scr.selectedObjects.Count == 1 && scr.selectedObjects[0] != null && scr.selectedObjects[0].roadScr != scr.selectedObject) {
                             scr.selectedObjects[0].roadScr = scr.selectedObject;
                         }
                         List<Object> objs = new List<Object>();
@@ -535,6 +538,7 @@ namespace EasyRoads3Dv3Editor {
                                 }
                             } else {
                                 scr.selectedObjects.Clear();
+                                break;
                             }
                         }
                         if (scr.selectedObjects.Count > 0) Undo.RecordObjects(objs.ToArray(), "Marker Position Change");
