@@ -169,7 +169,7 @@ namespace EasyRoads3Dv3Editor
                 {
                     if (!road.closedTrack && 
                         (road.roadShapeMatchCount == prefabScript.crossingElements[tmpC].roadShapeMatchCount || prefabScript.isIConnector || prefabScript.isFlexConnector ||
-                        prefabScript.isSnapConnector && scr.OOCCOCQODO.roadType == prefabScript.crossingElements[tmpC].roadType)) 
+                        prefabScript.isSnapConnector && road.roadType == prefabScript.crossingElements[tmpC].roadType)) 
                     {
                         Vector3 direction;
                         if (scr.OODOQODCCO == 0) direction = road.markersExt[1].position;
@@ -275,7 +275,7 @@ namespace EasyRoads3Dv3Editor
                             { 
                                 int tmp2 = 0;
                                 if (OCQDCOCDODElement == 0) tmp2 = 1;
-                                if (baseScript.OCQDCOCDODScript.crossingElements[tmp2].connectedRoad.roadType != 0) {
+                                if (baseScript.OCQDCOCDODScript.crossingElements[tmp2].connectedRoad == null || baseScript.OCQDCOCDODScript.crossingElements[tmp2].connectedRoad.roadType != 0) {
                                     if (baseScript.OCQDCOCDODScript.crossingElements[tmp2].roadMaterials != null) {
                                         List<Material> tmp4 = new List<Material>(baseScript.OCQDCOCDODScript.crossingElements[tmp2].roadMaterials);
                                         baseScript.OCQDCOCDODScript.crossingElements[OODCCDOQDD].roadMaterials = tmp4.ToArray();
@@ -377,7 +377,7 @@ namespace EasyRoads3Dv3Editor
                                 else roadType = baseScript.OCQDCOCDODScript.GetComponent<ERIConnector>().roadType2ID;
                             }
 
-                            if (roadType == 0) {
+                            if (roadType == 0 && baseScript.OCQDCOCDODScript.crossingElements[target].connectedRoad != null) {
                                 roadType = baseScript.OCQDCOCDODScript.crossingElements[target].connectedRoad.roadType;
                             }
                             if (roadType != 0) {
