@@ -177,6 +177,7 @@ namespace EasyRoads3Dv3Editor
 					// for obsolete road ids there is no road type in the current road list
 					if(roadIndex == -1)
 					{
+						DestroyImmediate(n);
 						return;
 					}
 					n.name = newRoadName;
