@@ -236,7 +236,7 @@ public bool ODOQODQDQQ(ref bool roadUpdate, UnityEngine.Event cEvent)
 								{
 									for (int i = 0; i < scr.selectedObjects[0].markers.Count; i++)
 									{
-										if (i != scr.OODOQODCCO)
+										if (scr.selectedObjects[0].markers[i] != scr.OODOQODCCO)
 										{
 											SetSerializedSOMarker2(scr.selectedObjects[0].roadScr, scr.selectedObjects[0].markers[i], scr.selectedObjects[0].roadScr.selectedSO);
 
