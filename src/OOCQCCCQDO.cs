@@ -6,6 +6,10 @@ namespace EasyRoads3Dv3Editor {
     public class OOCQCCCQDO : MonoBehaviour {
 
         private static Vector3 prevPos;
+        private static Vector3 prevLocalPos;
+        private static float prevSize, prevRotation, prevRadius;
+        private static int prevLocalGrid;
+        private static float prevLocalSize, prevLocalRotation, prevLocalRadius, prevLocalXOffset, prevLocalYOffset;
         private static List<Vector3[]> Lines = new List<Vector3[]>();
         private static List<Vector3[]> localLines = new List<Vector3[]>();
 
@@ -46,7 +50,7 @@ namespace EasyRoads3Dv3Editor {
         }
         
         public static void OCDCQQQOCC(ERModularBase scr, Vector3 pos) {
-            if(prevPos != pos) OQDODCOCDC(scr, pos);
+            if(prevPos != pos || prevSize != scr.globalGridSize || prevRotation != scr.globalGridRotation || prevRadius != scr.globalGridRadius) OQDODCOCDC(scr, pos);
                 Handles.color = scr.globalGridColor;
             for(int i=0;i<Lines.Count; i++) {
                 Handles.DrawPolyLine(Lines[i]);
@@ -55,7 +59,9 @@ namespace EasyRoads3Dv3Editor {
         }
         
         public static void DrawLocalGrid(ERModularBase scr, Vector3 pos) {
-            if(prevPos != pos) GetLocalLines(scr, pos);
+            ERLocalGrid localGrid = scr.localGrids[scr.selectedLocalGrid];
+            if(prevLocalPos != pos || prevLocalGrid != scr.selectedLocalGrid || prevLocalSize != localGrid.gridSize || prevLocalRotation != localGrid.gridRotation
+                || prevLocalRadius != localGrid.gridRadius || prevLocalXOffset != localGrid.xOffset || prevLocalYOffset != localGrid.yOffset) GetLocalLines(scr, pos);
                 Handles.color = scr.localGrids[scr.selectedLocalGrid].gridColor;
             for(int i=0;i<localLines.Count; i++) {
                 Handles.DrawPolyLine(localLines[i]);
@@ -110,6 +116,9 @@ namespace EasyRoads3Dv3Editor {
                 _linesX.Clear();
             }
             prevPos = pos;
+            prevSize = scr.globalGridSize;
+            prevRotation = scr.globalGridRotation;
+            prevRadius = scr.globalGridRadius;
         }
         
         public static void GetLocalLines(ERModularBase scr, Vector3 pos) {
@@ -159,7 +168,13 @@ namespace EasyRoads3Dv3Editor {
                 _linesB.Clear();
                 _linesX.Clear();
             }
-            prevPos = pos;
+            prevLocalPos = pos;
+            prevLocalGrid = scr.selectedLocalGrid;
+            prevLocalSize = localGrid.gridSize;
+            prevLocalRotation = localGrid.gridRotation;
+            prevLocalRadius = localGrid.gridRadius;
+            prevLocalXOffset = localGrid.xOffset;
+            prevLocalYOffset = localGrid.yOffset;
         }
 
         public static void OCOQCDQDCQ(ERModularBase scr) {
@@ -198,8 +213,8 @@ namespace EasyRoads3Dv3Editor {
         }
         
         public static Vector3 OCODQQCQOO(ERModularBase scr, Vector3 pos, Transform prefab, Event cEvent) {
-            if(cEvent != null) {
-                if(cEvent.keyCode == KeyCode.K || !scr.globalGridActive) {
+            if(cEvent != null || !scr.globalGridActive) {
+                if((cEvent != null && cEvent.keyCode == KeyCode.K) || !scr.globalGridActive) {
                     return SnapPrefabToLocalGrid(scr, pos, prefab);
                 }
             }
