@@ -120,9 +120,12 @@ namespace EasyRoads3Dv3Editor {
 				if(GUILayout.Button("Load Image",GUILayout.Width(125))) {
 					string path = EditorUtility.OpenFilePanel("Overwrite with png","","png");
 					if(path.Length!=0) {
-						WWW www = new WWW("file://" + path);
-						OQCQQCODOD.tex = new Texture2D(www.texture.width, www.texture.height);
-						www.LoadImageIntoTexture(OQCQQCODOD.tex);
+						using(WWW www = new WWW("file://" + path)) {
+							Texture2D wwwTex = www.texture;
+							OQCQQCODOD.tex = new Texture2D(wwwTex.width, wwwTex.height);
+							www.LoadImageIntoTexture(OQCQQCODOD.tex);
+							DestroyImmediate(wwwTex);
+						}
 					}
 				}
 				if(GUILayout.Button("X",GUILayout.Width(25))) {
@@ -184,7 +187,7 @@ namespace EasyRoads3Dv3Editor {
 							GUI.enabled = false;
 							EditorGUILayout.Toggle(new GUIContent("  Hard Edge ",""),false);
 						}else{
-							EditorGUILayout.Toggle(new GUIContent("  Hard Edge ",""),crossingElement.hardEdge[OQCQQCODOD.selectedNode]);
+							crossingElement.hardEdge[OQCQQCODOD.selectedNode] = EditorGUILayout.Toggle(new GUIContent("  Hard Edge ",""),crossingElement.hardEdge[OQCQQCODOD.selectedNode]);
 						}
 						
 					}

@@ -9,7 +9,7 @@ namespace UnityEngine
     public sealed class WaitForSeconds : YieldInstruction { public WaitForSeconds(float seconds) { } }
 
     // reads local files only ("file://" urls); other urls give an error
-    public class WWW
+    public class WWW : IDisposable
     {
         byte[] m_Bytes;
         public WWW(string url)
@@ -25,5 +25,6 @@ namespace UnityEngine
         public string error { get; private set; }
         public Texture2D texture { get { var t = new Texture2D(2, 2); if (m_Bytes.Length > 0) t.LoadImage(m_Bytes); return t; } }
         public void LoadImageIntoTexture(Texture2D tex) { if (tex != null && m_Bytes.Length > 0) tex.LoadImage(m_Bytes); }
+        public void Dispose() { }
     }
 }
