@@ -169,6 +169,7 @@ namespace EasyRoads3Dv3Editor
 							{
                                 int k = i / accuracy + l - num;
                                 int k2 = j / accuracy + kk - num;
+								if (k < 0 || k2 < 0 || k >= heights.GetLength(1) || k2 >= heights.GetLength(0)) continue;
 								float y = heights[k2, k];
                                 y = Mathf.Lerp(y, OCOOQDDCOC.SmoothM2Terrain(k, k2, terrainData), alpha);
 								heights[k2, k] = y;
