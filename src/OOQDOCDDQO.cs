@@ -71,7 +71,7 @@ namespace EasyRoads3Dv3Editor
 
                 if (instance == null)
 
-                    new OOQDOCDDQO();
+                    instance = ScriptableObject.CreateInstance<OOQDOCDDQO>();
 
                 return instance;
             }
