@@ -195,8 +195,8 @@ namespace EasyRoads3Dv3Editor{
 		/// </summary>
 		public List<bool> hardEdge = new List<bool>();
 		/// <summary>
-		/// meshVecsV3 is replaced by each traced mesh's local-space vertices, so after a multi-mesh
-		/// trace it holds only the last one's. meshVecs and meshEdges are the combined 2D
+		/// meshVecsV3 holds the traced meshes' local-space vertices, appended in trace order like
+		/// meshVecs. meshVecs and meshEdges are the combined 2D
 		/// projection and the flat vertex-index pairs of all traced meshes.
 		/// </summary>
 		public Vector3[] meshVecsV3 = new Vector3[0];
@@ -607,10 +607,10 @@ namespace EasyRoads3Dv3Editor{
 			if(hlVecs!=null)
 				DrawObjectEdges(hlVecs,hlEdges,selObjectEdgeColor);
 			
-			// By default nodes come from points, outer vertices from the rotated tmpStageOuterVecs
+			// By default vertices come from stageVecs, outer vertices from the rotated tmpStageOuterVecs
 			// and edges from meshEdges; tab 1 swaps in the selected element's roadShapeVecs and
 			// sidewaysEdges.
-			Vector2[] ptsT = points.ToArray();
+			Vector2[] ptsT = stageVecs;
 			Vector2[] ptsTO = (Vector2[])tmpStageOuterVecs;
 			int[] ptsT2 = (int[])meshEdges;
 			
@@ -1249,7 +1249,7 @@ namespace EasyRoads3Dv3Editor{
 				
 		
 		/// <summary>
-		/// Each call appends a new ObjectSettingsClass, clears the end outline of the settings at
+		/// Each call appends a new ObjectSettingsClass when selectedShape has none yet, clears the end outline of the settings at
 		/// selectedShape, and traces m_go into meshVecs, meshEdges and stageOuterVecs. Array.Copy
 		/// then gives stageVecs and tmpStageOuterVecs their own unrotated copies, so later rotation
 		/// or blending leaves the traced source intact.
@@ -1257,7 +1257,8 @@ namespace EasyRoads3Dv3Editor{
 		public void DoOOCOQODQQO(GameObject m_go, int traceInt, string objType){
 			objType = "Start Object";
 			ObjectSettingsClass objSettings = new ObjectSettingsClass();
-			objectSettingsArray.Add(objSettings);
+			if(objectSettingsArray.Count <= selectedShape)
+				objectSettingsArray.Add(objSettings);
 			
 			ClearMesh(1);
 			
@@ -1322,7 +1323,10 @@ namespace EasyRoads3Dv3Editor{
 			// points already added.
 			int offset = pointsArr.Count;
 			
-			meshVecsV3 = mesh.vertices;
+			Vector3[] prevV3 = meshVecsV3;
+			meshVecsV3 = new Vector3[offset + mesh.vertices.Length];
+			System.Array.Copy(prevV3, meshVecsV3, Mathf.Min(offset, prevV3.Length));
+			System.Array.Copy(mesh.vertices, 0, meshVecsV3, offset, mesh.vertices.Length);
 			Vector3 zeroPos = mainPos;
 			int[] indCount = new int[mesh.vertices.Length];
 			int[] indices = mesh.triangles;
@@ -1357,7 +1361,7 @@ namespace EasyRoads3Dv3Editor{
 					// one or two.
 					if(indCount[j]<=3){
 						outerVecs.Add(v_);
-						stageVecInts.Add(j);
+						stageVecInts.Add(j+offset);
 					}
 				}else if(traceInt == 1){
 					Vector3 vv = m_go.transform.TransformPoint(verticesUn[j]) - zeroPos;
@@ -1365,7 +1369,7 @@ namespace EasyRoads3Dv3Editor{
 					pointsArr.Add(v_);
 					if(indCount[j]<=3){
 						outerVecs.Add(v_);
-						stageVecInts.Add(j);
+						stageVecInts.Add(j+offset);
 					}
 				}else{
 					Vector3 vv = m_go.transform.TransformPoint(verticesUn[j]) - zeroPos;
@@ -1373,7 +1377,7 @@ namespace EasyRoads3Dv3Editor{
 					pointsArr.Add(v_);	
 					if(indCount[j]<=3){
 						outerVecs.Add(v_);
-						stageVecInts.Add(j);
+						stageVecInts.Add(j+offset);
 					}
 				}
 			}
@@ -1599,11 +1603,11 @@ namespace EasyRoads3Dv3Editor{
 		
 		
 		/// <summary>
-		/// Builds a flat road profile from the connection vertices: the first sits at x = -d/2,
+		/// Builds a road profile from the connection vertices: the first sits at x = -d/2,
 		/// where d is the horizontal distance between the end vertices, and each later vertex is
 		/// projected onto the first-to-last segment and placed by its distance from the first.
-		/// Example: (0,0,0), (1,0,3), (4,0,0) give x = -2, -1, 2. Every profile point takes the
-		/// first vertex's height.
+		/// Example: (0,0,0), (1,0,3), (4,0,0) give x = -2, -1, 2. Every profile point takes its
+		/// vertex's height.
 		/// </summary>
 		public void OCQQCCQODD(List<int> vecInts){
 			crossingElements[selectedConnection].roadShapeVecs.Clear();
@@ -1631,9 +1635,9 @@ namespace EasyRoads3Dv3Editor{
 				
 				nVec3 = OCQOCDDQQD(v3__,v3_2,nVec3);
 				
-				distToAdd = posX+Vector3.Distance (firstV3,nVec3);
+				distToAdd = posX+Vector3.Distance (v3__,nVec3);
 				
-				outVec = new Vector2(distToAdd,meshVecsV3[vecInts[0]].y);
+				outVec = new Vector2(distToAdd,meshVecsV3[vecInts[i]].y);
 				crossingElements[selectedConnection].roadShapeVecs.Add(outVec);
 				sidewaysEdges.Add(i-1);
 				sidewaysEdges.Add(i);
@@ -1771,7 +1775,7 @@ namespace EasyRoads3Dv3Editor{
 		/// stored positions as they are.
 		/// </summary>
 		public void ODODDCOCQO(){
-			if(crossingElements.Count>0){
+			if(crossingElements.Count>0 && selectedConnection != -1){
 			QDOODOQQDQODD el = (QDOODOQQDQODD)crossingElements[selectedConnection];
 			el.blendCornerPointsTransformed.Clear();
 			for(int i = 0; i < el.blendCornerPoints.Count; i++){
@@ -1836,7 +1840,7 @@ namespace EasyRoads3Dv3Editor{
 				
 				Vector3 cPointLeft = OCQOCDDQQD(leftVec,rayLeft,meshVecsV3[i]);
 				float distCLeft = Vector3.Distance(meshVecsV3[i],cPointLeft);
-				float ratio = Vector3.Distance(cPointRight,el2)/distLeft;
+				float ratio = Vector3.Distance(cPointLeft,el2)/distLeft;
 				
 				float ratioValue = distCRight/(distCRight+distCLeft);
 				calcVal = ratio2*ratioValue;
@@ -2179,7 +2183,11 @@ namespace EasyRoads3Dv3Editor{
 								"~");
 							objSettings.traceAxisEnd = int.Parse(e_arr[0]);
 							selectedShape = n;
+							Vector2[] keptEndVecs = objSettings.endVecs;
+							int[] keptEndEdges = objSettings.endEdges;
 							DoOOCOQODQQO(g,objSettings.traceAxisEnd, "End Object");
+							objSettings.endVecs = keptEndVecs;
+							objSettings.endEdges = keptEndEdges;
 							if(e_arr[1]=="True")
 								objSettings.mirrorHorizontallyEnd = true;
 							else
@@ -2248,7 +2256,11 @@ namespace EasyRoads3Dv3Editor{
 								"~");
 							objSettings.traceAxisConnection = int.Parse(e_arr[0]);
 							selectedShape = n;
+							Vector2[] keptEndVecs = objSettings.endVecs;
+							int[] keptEndEdges = objSettings.endEdges;
 							DoOOCOQODQQO(g,objSettings.traceAxisConnection, "Connection Object");
+							objSettings.endVecs = keptEndVecs;
+							objSettings.endEdges = keptEndEdges;
 							if(e_arr[1]=="True")
 								objSettings.mirrorHorizontallyConnection = true;
 							else
@@ -2387,7 +2399,7 @@ namespace EasyRoads3Dv3Editor{
 						
 						eNodes.Add(tmpPoints[nj]);
 						if(tmpUV.Count>0)eUV.Add(tmpUV[nj]);
-						if ((int)tmpSmooth[nj] == 1) {
+						if (tmpSmooth[nj] is int && (int)tmpSmooth[nj] == 1) {
 							eSmooth.Add(false);
 						}else
 							eSmooth.Add(true);
