@@ -105,6 +105,8 @@ namespace EasyRoads3Dv3Editor
         private static void Init(ERIConnector target)
         {
             scr = target;
+            road1ERTexture = scr.road1ERTexture;
+            road2ERTexture = scr.road2ERTexture;
             if (!scr.gameObject.activeInHierarchy) return;
             if (scr.blend) scr.textureType = 1;
             m_SerObj = new SerializedObject(target);
@@ -274,12 +276,12 @@ namespace EasyRoads3Dv3Editor
             if (scr.road1 == null) GUI.enabled = false;
 
 
-            Material matTemp = m_road1Material.objectReferenceValue as Material;
+            Material matTemp = m_road1MaterialActive.objectReferenceValue as Material;
             m_road1MaterialActive.objectReferenceValue = EditorGUILayout.ObjectField(" Material", m_road1MaterialActive.objectReferenceValue, typeof(Material), false) as Material;
-            if (matTemp != m_road1Material.objectReferenceValue)
+            if (matTemp != m_road1MaterialActive.objectReferenceValue)
             {
-                Debug.Log(m_road1Material.objectReferenceValue);
-                road1ERTexture = ERTexture.GetERTexture(m_road1Material.objectReferenceValue as Material);
+                Debug.Log(m_road1MaterialActive.objectReferenceValue);
+                road1ERTexture = ERTexture.GetERTexture(m_road1MaterialActive.objectReferenceValue as Material);
                 road1Changed = true;
                 if (road1ERTexture != null)
                 {
@@ -335,12 +337,12 @@ namespace EasyRoads3Dv3Editor
             }
 
             if (scr.road2 == null) GUI.enabled = false;
-            matTemp = m_road2Material.objectReferenceValue as Material;
+            matTemp = m_road2MaterialActive.objectReferenceValue as Material;
             m_road2MaterialActive.objectReferenceValue = EditorGUILayout.ObjectField(" Material", m_road2MaterialActive.objectReferenceValue, typeof(Material), false) as Material;
-            if (matTemp != m_road2Material.objectReferenceValue)
+            if (matTemp != m_road2MaterialActive.objectReferenceValue)
             {
-                Debug.Log(m_road2Material.objectReferenceValue);
-                road2ERTexture = ERTexture.GetERTexture(m_road2Material.objectReferenceValue as Material);
+                Debug.Log(m_road2MaterialActive.objectReferenceValue);
+                road2ERTexture = ERTexture.GetERTexture(m_road2MaterialActive.objectReferenceValue as Material);
                 road2Changed = true;
                 if (road2ERTexture != null)
                 {
@@ -386,7 +388,7 @@ namespace EasyRoads3Dv3Editor
 
             int tempTextureType = m_textureType.intValue;
             m_textureType.intValue = EditorGUILayout.Popup(" Transition Type", m_textureType.intValue, textureTypeStrings);
-            if (tempTextureType != m_textureType.intValue && m_blend.boolValue && m_blendMaterial == null)
+            if (tempTextureType != m_textureType.intValue && m_blend.boolValue && m_blendMaterial.objectReferenceValue == null)
             {
                 int p1 = 0;
                 int p2 = 0;
