@@ -141,6 +141,8 @@ namespace EasyRoads3Dv3Editor
                                 {
                                     int _x = (int)(x / accuracy) + i - _loops;
                                     int _y = (int)(y / accuracy) + z - _loops;
+                                    if (_x < 0 || _y < 0 || _y >= _heights.GetLength(0) || _x >= _heights.GetLength(1))
+                                        continue;
                                     float anglex = _heights[_y, _x];
                                     anglex = Mathf.Lerp(anglex, OQDDQOCDOD.SmoothM2Terrain(_x, _y, terrainInfo), _strength);
                                     _heights[_y, _x] = anglex;
