@@ -127,7 +127,7 @@ namespace EasyRoads3Dv3Editor{
 		/// </summary>
 		public Vector2[]				tmpStageOuterVecs = new Vector2[0];
 		/// <summary>
-		/// Parallel to stageOuterVecs: for each outer vertex, its vertex index within the traced
+		/// Parallel to stageOuterVecs: for each outer vertex, its vertex index in the combined traced
 		/// mesh, which DrawCurve compares with the selected connection's connectionVecInts to
 		/// colour the dot.
 		/// </summary>
@@ -1526,7 +1526,7 @@ namespace EasyRoads3Dv3Editor{
 			Vector3 lastPoint = Vector3.zero;
 
 			proceed = false;
-			Vector2[] vecs = points.ToArray();
+			Vector2[] vecs = stageVecs;
 			Vector2[] vecs2 = tmpStageOuterVecs;
 			int[] eds =  meshEdges;
 			
@@ -2243,12 +2243,14 @@ namespace EasyRoads3Dv3Editor{
 		public void DoOQQCDQOQOQ(GameObject m_go, int traceInt, string objType)
 		{
 			objType = "Start Object";
-			// A new settings entry is appended on every call, while ClearMesh works on the entry
-			// at selectedShape.
+			// A settings entry is appended only when none exists at selectedShape, and ClearMesh
+			// then empties that new entry's end outline.
 			ObjectSettingsClass os = new ObjectSettingsClass();
-			objectSettingsArray.Add(os);
-			
-			ClearMesh(1);
+			if(objectSettingsArray.Count <= selectedShape)
+			{
+				objectSettingsArray.Add(os);
+				ClearMesh(1);
+			}
 
 			if(objType == "Start Object"){
 				
@@ -2343,15 +2345,18 @@ namespace EasyRoads3Dv3Editor{
 			if(m_go == null)return;
 			
 			MeshFilter meshFilter = (MeshFilter)m_go.GetComponent(typeof(MeshFilter));
-			// Reads the shared mesh and stores its raw local vertices in meshVecsV3; with several
-			// meshes, meshVecsV3 ends up holding only the last one.
+			// Reads the shared mesh and appends its raw local vertices to meshVecsV3 at
+			// nodeOffSet, so it lines up with pointsArr.
 			Mesh mesh = meshFilter.sharedMesh;
 
 			//To keep track of added nodes
 			int nodeOffSet = pointsArr.Count;
 			
 			//Get the vertices
-			meshVecsV3 = mesh.vertices;
+			Vector3[] prevV3 = meshVecsV3;
+			meshVecsV3 = new Vector3[nodeOffSet + mesh.vertices.Length];
+			System.Array.Copy(prevV3, meshVecsV3, Mathf.Min(nodeOffSet, prevV3.Length));
+			System.Array.Copy(mesh.vertices, 0, meshVecsV3, nodeOffSet, mesh.vertices.Length);
 			
 			//Indicate global center point
 			Vector3 globalPos1 = mainPos;
@@ -2367,9 +2372,9 @@ namespace EasyRoads3Dv3Editor{
 				{
 					// Edge indices are shifted by nodeOffSet, the number of points already in
 					// pointsArr, so they point at this mesh's own entries; each triangle
-					// contributes the pairs (a,b), (a,b) and (b,c).
+					// contributes the pairs (c,a), (a,b) and (b,c).
+					edgesArr.Add(tris[i+2]+nodeOffSet);
 					edgesArr.Add(tris[i]+nodeOffSet);
-					edgesArr.Add(tris[i+1]+nodeOffSet);
 					
 					edgesArr.Add(tris[i]+nodeOffSet);
 					edgesArr.Add(tris[i+1]+nodeOffSet);
@@ -2403,13 +2408,13 @@ namespace EasyRoads3Dv3Editor{
 					pointsArr.Add(newNode);
 					
 					// A vertex used by three or fewer triangles is taken as an outer vertex and
-					// recorded with its index within this mesh, without nodeOffSet.
+					// recorded with its index shifted by nodeOffSet.
 					if( vecTotalArr[i] <= 3)
 					{
 						//Save as visible outer vetices to pick from
 						outerVecs.Add(newNode);
 						//Save as visible outer vetices stage3D Id's
-						stageVecInts.Add(i);
+						stageVecInts.Add(i+nodeOffSet);
 					}
 					
 					
@@ -2424,7 +2429,7 @@ namespace EasyRoads3Dv3Editor{
 						//Save as visible outer vetices to pick from
 						outerVecs.Add(newNode);
 						//Save as visible outer vetices stage3D Id's
-						stageVecInts.Add(i);
+						stageVecInts.Add(i+nodeOffSet);
 					}
 
 				}
@@ -2438,7 +2443,7 @@ namespace EasyRoads3Dv3Editor{
 						//Save as visible outer vetices to pick from
 						outerVecs.Add(newNode);
 						//Save as visible outer vetices stage3D Id's
-						stageVecInts.Add(i);
+						stageVecInts.Add(i+nodeOffSet);
 					}
 
 				}
@@ -2752,9 +2757,9 @@ namespace EasyRoads3Dv3Editor{
 		/// <param name="vecInts">Vec ints.</param>
 		public void OOOOODQQQD(List<int> vecInts)
 		{
-			// Builds a flat road cross-section for the selected connection: each vertex becomes a
+			// Builds a road cross-section for the selected connection: each vertex becomes a
 			// point whose x is its position across the connection, centered on zero, and whose y
-			// is the first vertex's height.
+			// is the vertex's height.
 			crossingElements[selectedConnection].roadShapeVecs.Clear();
 			sidewaysEdges.Clear();
 			List<Vector3> vecs = new List<Vector3>();
@@ -2762,10 +2767,10 @@ namespace EasyRoads3Dv3Editor{
 			Vector3 p2 = meshVecsV3[vecInts[0]];
 			Vector3 sourcePoint = meshVecsV3[vecInts[0]];
 			Vector3 p4 = meshVecsV3[vecInts[vecInts.Count-1]];
-			// The ends are flattened to y = 0 so the width is measured on the ground plane;
-			// sourcePoint keeps its own height.
+			// The ends are flattened to y = 0 so the width is measured on the ground plane.
 			p2.y = 0;
 			p4.y = 0;
+			sourcePoint.y = 0;
 
 			float dist = Vector3.Distance(p2,p4);// Get the distance between p2 and p4
 			// Starting at −dist/2 centres the shape; e.g. ends 4 units apart start at −2.
@@ -2784,7 +2789,7 @@ namespace EasyRoads3Dv3Editor{
 				// 2.
 				v3 = ODOOQOQOQQ(p2, p4, v3);
 				absoluteDist = lineOffset+Vector3.Distance(sourcePoint,v3);
-				currentPoint = new Vector2(absoluteDist,meshVecsV3[vecInts[0]].y);
+				currentPoint = new Vector2(absoluteDist,meshVecsV3[vecInts[i]].y);
 				crossingElements[selectedConnection].roadShapeVecs.Add(currentPoint);
 				// Sideways edges chain each point to the previous one: (0,1), (1,2) and so on.
 				sidewaysEdges.Add(i-1);
@@ -2916,7 +2921,7 @@ namespace EasyRoads3Dv3Editor{
 				if(OQOCDOODOQ.OOCCOQQQOD(5,cornerArr,stageVecs[i].x,stageVecs[i].y))
 				{
 					cScript.blendCornerPointInts.Add(i);
-					cScript.blendCornerPointWeights.Add(OQDDCQDCOQ(cScript,i,iStart,iEnd,up));
+					cScript.blendCornerPointWeights.Add(OQDDCQDCOQ(cScript,i,new Vector3(iStart.x,0,iStart.y),new Vector3(iEnd.x,0,iEnd.y),up));
 				}
 			}
 
@@ -2963,9 +2968,9 @@ namespace EasyRoads3Dv3Editor{
 		{
 
 			// Caches the blend corners in pixel coordinates through the current transform, which
-			// is why pan and zoom call this; it needs selectedConnection to be valid whenever
-			// crossingElements is not empty.
-			if(crossingElements.Count > 0)
+			// is why pan and zoom call this; it does nothing while crossingElements is empty or
+			// no connection is selected.
+			if(crossingElements.Count > 0 && selectedConnection != -1)
 			{
 				QDOODOQQDQODD cScript = crossingElements[selectedConnection];
 				//Clear transformed vectors
@@ -3011,7 +3016,7 @@ namespace EasyRoads3Dv3Editor{
 			float distRelLV = Vector3.Distance(leftVec,destLV);
 			
 			//Set the controlpoint
-			el.controlPointV3 = new Vector3(Mathf.Lerp(v3.x,v32.x,0.5f),0,Mathf.Lerp(v3.y,v32.y,0.5f));
+			el.controlPointV3 = new Vector3(Mathf.Lerp(v3.x,v32.x,0.5f),0,Mathf.Lerp(v3.z,v32.z,0.5f));
 			// Every call rewrites el.controlPointV3 and el.controlPoint; the values depend only on
 			// corners 1 and 2.
 			el.controlPoint = (Vector3)new Vector3(el.controlPointV3.x,el.controlPointV3.z);
@@ -3046,7 +3051,7 @@ namespace EasyRoads3Dv3Editor{
 
 				Vector3 ppp5 = ODOOQOQOQQ(leftVec,leftVec2,meshVecsV3[i]);
 				float distIILeft = Vector3.Distance( meshVecsV3[i],ppp5);
-				float pppppp1235 = Vector3.Distance(ppp4,destLV);
+				float pppppp1235 = Vector3.Distance(ppp5,destLV);
 				float pppppp12345 = pppppp1235/distRelLV;
 				
 				float maxFactor = distIIRight/(distIIRight+distIILeft);
@@ -3770,7 +3775,7 @@ namespace EasyRoads3Dv3Editor{
 				{
 					eNodes.Add(nodes[i]);
 					if(uvs.Count > 0)eUV.Add(uvs[i]);
-					if((int)smoothFlags[i] == 1)
+					if(smoothFlags[i] is int && (int)smoothFlags[i] == 1)
 					{
 						eSmooth.Add(false);
 					}
