@@ -668,6 +668,7 @@ using EasyRoads3Dv3;
             road.markersExt[marker].position = refPoint;
             if(prefab.isFlexConnector) return ret;
             pScript = scr.ODCQQQQCDO(prefab.gameObject,road,marker,index1);
+            if(pScript == null) return ret;
             pScript.ODDCDCQCDC(refPoint,refPoint + -roadDir,index1,road);
             road.OOCDQDQQDO(false,false);
             if(ret != null)
@@ -1843,14 +1844,15 @@ using EasyRoads3Dv3;
                     }
                     catch
                     {
+                        Debug.LogError("EasyRoads3Dv3: the splatmap backup for terrain: " + script.gameObject.name + "failed!");
                     }
 
                     p++;
 
                 }
-                if(backupFlag) Debug.Log("Backup completed");
-                EditorUtility.ClearProgressBar();
             }
+            if(backupFlag) Debug.Log("Backup completed");
+            EditorUtility.ClearProgressBar();
             Transform connectionObjects = scr.transform.Find("Connection Objects");
             Transform roadObjects = scr.transform.Find("Road Objects");
             scr.transform.position = Vector3.zero;
@@ -1914,7 +1916,7 @@ using EasyRoads3Dv3;
             	
             	track.markersExt.Clear();
             	int counter = 0;
-            	foreach(ERMarker oldMarker in track.markers)
+            	foreach(ERMarker oldMarker in track.markers.ToArray())
             	{
             		ERMarkerExt markerExt = ERMarkerExt.CreateInstance(Vector3.zero,track,0);
             		markerExt.activeSplineNode = oldMarker.activeSplineNode;
