@@ -476,7 +476,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 		Vector3 v2 = dirVec;
 		dirVec.y = 0;
 		float angleX = Vector3.Angle(dirVec, v2);
-		if(dirVec.y < 0) angleX *= -1;
+		if(v2.y > 0) angleX *= -1;
 		
 		Vector3 targetEuler = new Vector3(angleX, angle, 0);
 
@@ -523,6 +523,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 					ERTerrainHandling.GetSplatmaps(terrainData,terrainFolder);
 					ERTerrainHandling.ODCCQCCOOD(terrainData,terrainFolder);
 				}catch{
+					UnityEngine.Debug.LogError("EasyRoads3Dv3: the splatmap / detail backup for terrain: " + t.gameObject.name + "failed!");
 				}
 				nr++;
 			}
