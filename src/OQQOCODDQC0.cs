@@ -242,11 +242,13 @@ namespace EasyRoads3Dv3Editor
             EditorGUILayout.BeginHorizontal();
             GUILayout.Label(" ", GUILayout.Width(150));
             if (GUILayout.Button("Process terrain", EditorStyles.toolbarButton, GUILayout.Width(125))) {
-                if (roadObject == null) { EditorUtility.DisplayDialog("Alert", "Please select the source GameObject first!", "Close"); return; }
+                if (roadObject == null) { EditorUtility.DisplayDialog("Alert", "Please select the source GameObject first!", "Close"); }
+                else {
                 Mesh roadMesh = null;
                 MeshFilter df = (MeshFilter)roadObject.GetComponent(typeof(MeshFilter));
-                if (df == null) { EditorUtility.DisplayDialog("Alert", "The selected source GameObject does not have a MeshFilter attached!", "Close"); return; }
-                ProcessTerrain();
+                if (df == null) { EditorUtility.DisplayDialog("Alert", "The selected source GameObject does not have a MeshFilter attached!", "Close"); }
+                else ProcessTerrain();
+                }
             }
             EditorGUILayout.EndHorizontal();
             EditorGUILayout.Space();
@@ -364,7 +366,7 @@ namespace EasyRoads3Dv3Editor
             foreach (object obj in vPoints)
             {
                 tPoint aPoint = ((tPoint)obj);
-                if (aPoint.z * mapWidth + aPoint.x < sharedVertArray.Length)
+                if (aPoint.x >= 0 && aPoint.x < mapWidth && aPoint.z >= 0 && aPoint.z < mapHeight)
                 {
                     Vector3 newPos = new Vector3(terrainPosX + aPoint.x * twX, 0.0f, terrainPosZ + aPoint.z * twZ);
                     LayerMask layerMask = ((int)1 << 30);
@@ -470,7 +472,7 @@ namespace EasyRoads3Dv3Editor
             {
                 for (int bb = 0; bb < size; bb++)
                 {
-                    if (iPos - startInt + aa + 1 >= 0 && jPos - startInt + bb + 1 >= 0 && (iPos - startInt + aa) < tex.width && (jPos - startInt + bb) < tex.height)
+                    if (iPos - startInt + aa >= 0 && jPos - startInt + bb >= 0 && (iPos - startInt + aa) < tex.width && (jPos - startInt + bb) < tex.height)
                     {
                         int hitInt1 = iPos - startInt + aa;
                         int hitInt2 = jPos - startInt + bb;
