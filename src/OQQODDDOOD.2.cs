@@ -281,7 +281,8 @@ namespace EasyRoads3Dv3Editor
                     else
                     {
                         // On a null entry, every item of the list is written to the log and the
-                        // selection is reset to 0. m_serERSOMarker is not reassigned on this path.
+                        // selection is reset to 0. m_serERSOMarker is cleared on this path.
+                        this.m_serERSOMarker = null;
                         for (int i = 0; i < roadScr.markersExt[index].soData.Count; i++)
                         {
                             Debug.Log("so: " + roadScr.markersExt[index].soData[i]);
@@ -311,7 +312,7 @@ namespace EasyRoads3Dv3Editor
         {
             if (roadScr.markersExt[index].soData.Count > 0)
             {
-                if (roadScr.markersExt[index].soData.Count > roadScr.selectedSO)
+                if ((roadScr.markersExt[index].soData.Count > roadScr.selectedSO) && (roadScr.markersExt[index].soData.Count > soIndex))
                 {
                     // The entry bound here is soData[soIndex], whatever the road's selectedSO
                     // holds.
