@@ -440,7 +440,7 @@ GUILayout.Label("Segment Length: "+scr.OCQDDODOQO.markersExt[scr.OCCDCQCOQC].tot
 ", Avg Grade: " + scr.OCQDDODOQO.markersExt[scr.OCCDCQCOQC].gradeString);}
 EditorGUILayout.EndHorizontal();
 }
-if(scr.OCQDDODOQO.markersExt.Count >= scr.OCCDCQCOQC && scr.OCCDCQCOQC != -1){
+if(scr.OCQDDODOQO.markersExt.Count > scr.OCCDCQCOQC && scr.OCCDCQCOQC != -1){
 if(db==null){SetSerializedMarker(scr.OCQDDODOQO,scr.OCCDCQCOQC);m_SerMarker.Update();}
 if(al.boolValue){EditorGUILayout.Space();EditorGUILayout.Space();
 position = db.vector3Value;
@@ -791,6 +791,7 @@ sourcePrefab = sourceObject.GetComponent<ERCrossingPrefabs>();
 if(sourcePrefab!=null){
 if(sourcePrefab.prefabId==scr.ODDDDDOCCDScript.prefabId){
 break;}
+sourcePrefab = null;
 }else{Debug.Log("EasyRoads3Dv3 Warning: The source prefab "+sourceObject.name+" does not have a crossings script attached");}
 }}
 if(sourcePrefab!=null){
@@ -921,12 +922,13 @@ scr.OCQDDODOQO.faceDistance = 2;
 scr.OCQDDODOQO.roadName = gm;scr.OCQDDODOQO.roadType = gr;
 if(CGAA1==0)CGAA1 = 5;scr.OCQDDODOQO.roadWidth = CGAA1;
 scr.OCQDDODOQO.subSegments = hb;
-scr.OCQDDODOQO.faceDistance = BGAAA;
+if(scr.selectedNewRoadType>0)scr.OCQDDODOQO.faceDistance = BGAAA;
 scr.OCQDDODOQO.uvTiling = gn;
 scr.OCQDDODOQO.uv4Type = hc;
 scr.OCQDDODOQO.detailDistance = hd;
 scr.OCQDDODOQO.planarUVs = gp;
 scr.OCQDDODOQO.angleTreshold = gx;
+if(materials==null && scr.selectedNewRoadType>0 && he==scr.roadTypes[scr.selectedNewRoadType-1].roadMaterial)materials = scr.roadTypes[scr.selectedNewRoadType-1].roadMaterials;
 if(materials==null){materials = new Material[1];materials[0] = he;}
 else if(materials.Length==0){materials= new Material[1];materials[0] = he;}
 scr.OCQDDODOQO.roadMaterial = he;
@@ -953,7 +955,7 @@ scr.OCQDDODOQO.QDDDQODQQDQDQQD = true;
 if(scr.selectedNewRoadType > 0){
 EasyRoads3Dv3.QDQDOOQQDQODD.AssignSideObjects(scr,scr.selectedNewRoadType,scr.OCQDDODOQO);
 if(scr.roadTypes[scr.selectedNewRoadType-1].isCustomRoad){
-EasyRoads3Dv3.OCCCCDCOOQ.UpdateRoadType(scr,at.intValue);}
+EasyRoads3Dv3.OCCCCDCOOQ.UpdateRoadType(scr,scr.selectedNewRoadType);}
 }else{
 if(!scr.OCQDDODOQO.isSideObject)scr.OCQDDODOQO.terrainDeformation = true;
 OCQQOCDCQQ.ResetSideObjectsOnRoad(scr,scr.OCQDDODOQO);
