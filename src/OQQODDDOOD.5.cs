@@ -30,6 +30,7 @@ namespace EasyRoads3Dv3Editor {
 
 			// The grid window is drawn only while a global or local grid is on, anchored 170 by 85
 			// pixels from the bottom-right corner of the view.
+			if( scr.localGridActive && scr.localGrids.Count == 0 ) scr.localGridActive = false;
 			if( scr.globalGridActive || scr.localGridActive ) {
 				Handles.BeginGUI();
 				Rect guiRect;
@@ -77,13 +78,14 @@ namespace EasyRoads3Dv3Editor {
 				// Taking hot control and using the event keeps Unity's own Delete handling from
 				// removing the objects selected in the Hierarchy.
 				if (eventData.keyCode == KeyCode.Delete) {
+					EventType deleteEventType = eventData.type;
 					GUIUtility.hotControl = 0;
 					UnityEngine.Event.current.Use ();
 
                     // Only the non-KeyUp event asks the question, so one key press shows one
                     // dialog. After the network is destroyed, scr no longer exists, which is why
                     // the method returns at once.
-                    if (eventData.type != EventType.KeyUp) {
+                    if (deleteEventType != EventType.KeyUp) {
                         if (EditorUtility.DisplayDialog("Destroy Road Network", "Are you sure you want to delete the complete road network?\n\nTo delete the selected object use; SHIFT + R", "yes", "no")) {
                             DestroyImmediate(scr.gameObject);
                             return;
@@ -126,7 +128,7 @@ namespace EasyRoads3Dv3Editor {
 						}
 					} else if( OOCOQCCODC != null ) {
 						if( OOCOQCCODC.nodeWithinRange != -1 ) {
-							if( OOCOQCCODC != null && OOCOQCCODC.crossingElements[ODDOQOCOCD].connectedRoad == null ) {
+							if( OOCOQCCODC != null && OOCOQCCODC.crossingElements[OOCOQCCODC.nodeWithinRange].connectedRoad == null ) {
 								OQCCDOQCOQ = null;
 								scr.OCQDDODOQO = null;
 								scr.selectedMarkerNode = -1;
@@ -315,7 +317,7 @@ namespace EasyRoads3Dv3Editor {
 				
 				// Draw Local Grids
 				if( scr.localGrids.Count > 0 ) { // Check whether there are local grids first
-					if( scr.localGrids[scr.selectedLocalGrid] != null ) {
+					if( scr.selectedLocalGrid < scr.localGrids.Count && scr.localGrids[scr.selectedLocalGrid] != null ) {
 						if( scr.localGrids[scr.selectedLocalGrid].gridActive ) {
 							Ray ray1 = HandleUtility.GUIPointToWorldRay( new Vector2( 0.5f * Screen.width, 0.5f * Screen.height ) );
 							RaycastHit hit1;
@@ -387,7 +389,7 @@ namespace EasyRoads3Dv3Editor {
 					// markersExt with scr.OCCDCQCOQC, so it relies on a marker being selected
 					// whenever a road is selected.
 					if( scr.OCQDDODOQO != null ) {
-						if( scr.OCQDDODOQO.markersExt[scr.OCCDCQCOQC].soData.Count > 0 ) {
+						if( scr.OCQDDODOQO.markersExt[scr.OCCDCQCOQC].soData.Count > scr.OCQDDODOQO.selectedSO && scr.OCQDDODOQO.selectedSO >= 0 ) {
 							if( scr.OCQDDODOQO.markersExt[scr.OCCDCQCOQC].soData[scr.OCQDDODOQO.selectedSO].sideObject != null ) {
 								if( scr.OCQDDODOQO.markersExt[scr.OCCDCQCOQC].soData[scr.OCQDDODOQO.selectedSO].sideObject.objectType == 1 ) { // ExtrusionType
 									scr.enableSOShapeNodeHandles = !scr.enableSOShapeNodeHandles;
@@ -539,9 +541,9 @@ namespace EasyRoads3Dv3Editor {
 				// Instantiate Crossing Prefab
 				} else if( OCQDDCCDCQ && mouseHit != Vector3.zero && eventData.type == EventType.MouseDown && ( eventData.shift || eventData.control ) && !scr.terrainDone ) {
 					OQDCCDQQQC = scr.ODOCCCDDDQ( OCQQDQOOOQ, mouseHit, ref ODDDDDOCCD, ref scr.ODDDDDOCCDScript, ref ODDDDDOCCDCrossingsScript );
-					Undo.RegisterCreatedObjectUndo( OQDCCDQQQC, "Create Connection Prefab" );
 					// When ODOCCCDDDQ returns null, nothing else in this pass runs.
 					if( OQDCCDQQQC == null ) return;
+					Undo.RegisterCreatedObjectUndo( OQDCCDQQQC, "Create Connection Prefab" );
 					lockPrefabSelection = true;
 					gd = true;
 					// When OCQQCQDOCO is set, placement mode ends after this single prefab. The
@@ -1031,7 +1033,7 @@ namespace EasyRoads3Dv3Editor {
 									}
 									
 									if( tmpMarkerPos != soMarkerVecs[i] ) {
-										tmpMarkerPos.y = scr.OCQDDODOQO.markersExt[i].position.y; // Lock Marker Height
+										tmpMarkerPos.y = scr.OCQDDODOQO.markersExt[soMarkerInt[i]].position.y; // Lock Marker Height
 										// Sideways Distance Setting
 										float sdd = Vector3.Distance( scr.OCQDDODOQO.markersExt[scr.OCCDCQCOQC].position, tmpMarkerPos );
 										if( scr.OCCDCQCOQC < scr.OCQDDODOQO.markersExt.Count - 1 ) {
