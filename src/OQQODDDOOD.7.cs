@@ -124,7 +124,7 @@ namespace EasyRoads3Dv3Editor
                             closestCrossing = prefabScripts[i];
                             targetElement2 = -1;
 
-                            OCDDQOCQDDPosition = closestPosition = cNodeV3;
+                            OCDDQOCQDDPosition = closestPosition = prefabScripts[i].transform.position;
 
                             distance = OODOQCQOOO = distance3;
                         }
@@ -339,7 +339,7 @@ namespace EasyRoads3Dv3Editor
                                         if (OQCQDCCDQCElement == 0)
                                             roadTypeIndex = 1;
 
-                                        if (baseScript.OQCQDCCDQCScript.crossingElements[roadTypeIndex].connectedRoad.roadType != 0)
+                                        if (baseScript.OQCQDCCDQCScript.crossingElements[roadTypeIndex].connectedRoad == null || baseScript.OQCQDCCDQCScript.crossingElements[roadTypeIndex].connectedRoad.roadType != 0)
                                         {
                                             if (baseScript.OQCQDCCDQCScript.crossingElements[roadTypeIndex].roadMaterials != null)
                                             {
@@ -405,6 +405,8 @@ namespace EasyRoads3Dv3Editor
 
                                 int roadTypesIndex = 0; 
 
+                                bool hasRoadType = OOQOCCQDDQ.roadType != 0;
+
                                 if (OOQOCCQDDQ.roadType != 0)
                                 {
                                     OOQOCCQDDQ.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, OOQOCCQDDQ.roadType, ref roadTypesIndex);
@@ -438,7 +440,7 @@ namespace EasyRoads3Dv3Editor
                                             thisRoadsTypeID = baseScript.OQCQDCCDQCScript.GetComponent<ERIConnector>().roadType2ID;
                                     }
 
-                                    if (thisRoadsTypeID == 0)
+                                    if (thisRoadsTypeID == 0 && baseScript.OQCQDCCDQCScript.crossingElements[roadTypeIndex].connectedRoad != null)
                                     {
                                         thisRoadsTypeID = baseScript.OQCQDCCDQCScript.crossingElements[roadTypeIndex].connectedRoad.roadType;
                                     }
@@ -446,6 +448,7 @@ namespace EasyRoads3Dv3Editor
                                     if (thisRoadsTypeID != 0)
                                     {
                                         OOQOCCQDDQ.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, thisRoadsTypeID, ref roadTypesIndex);
+                                        hasRoadType = true;
 
                                         OCCCCDCOOQ.UpdateRoadTypeByRoad(baseScript, OOQOCCQDDQ, roadTypesIndex + 1);
                                     }
@@ -453,7 +456,7 @@ namespace EasyRoads3Dv3Editor
 
                                 OOQOCCQDDQ.QDDDQODQQDQDQQD = true;
 
-                                if (roadTypesIndex != 0)
+                                if (hasRoadType)
                                 {
                                     QDQDOOQQDQODD.AssignSideObjects(baseScript, roadTypesIndex + 1, OOQOCCQDDQ);
                                 }
