@@ -394,7 +394,7 @@ namespace EasyRoads3Dv3Editor
 						{
 							for(int i = 0; i < scr.selectedObjects[0].markers.Count; i++)
 							{
-								if(i != scr.OCCDCQCOQC)
+								if(scr.selectedObjects[0].markers[i] != scr.OCCDCQCOQC)
 								{
 									SetSerializedSOMarker2(scr.selectedObjects[0].roadScr, scr.selectedObjects[0].markers[i], scr.selectedObjects[0].roadScr.selectedSO);
 									
@@ -525,7 +525,7 @@ namespace EasyRoads3Dv3Editor
 							gc.boolValue = false;
 							if (m_serERSOMarker2.targetObject != null) m_serERSOMarker2.ApplyModifiedProperties();
 						}
-						else if(!scr.OCQDDODOQO.markersExt[scr.OCCDCQCOQC+1].soData[scr.OCQDDODOQO.selectedSO].active)
+						else if(CEAA1.floatValue == 0 && !scr.OCQDDODOQO.markersExt[scr.OCCDCQCOQC+1].soData[scr.OCQDDODOQO.selectedSO].active)
 						{
 							SetSerializedSOMarker2(scr.OCQDDODOQO, scr.OCCDCQCOQC+1, scr.OCQDDODOQO.selectedSO);
 							m_serERSOMarker2.Update();
