@@ -334,7 +334,7 @@ namespace EasyRoads3Dv3Editor
 					UnityEditor.Undo.DestroyObjectImmediate (scr.selectedObjects[i].roadScr.gameObject);
 					scr.OCQDDODOQO = null;
 					scr.OCCDCQCOQC = scr.selectedRoadSOMarker = -1;
-					scr.selectedObjects.Clear ();
+					if (i == scr.selectedObjects.Count - 1) scr.selectedObjects.Clear ();
 				}
 			}
 			
