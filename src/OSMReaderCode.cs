@@ -122,9 +122,10 @@ namespace EasyRoads3Dv3Editor{
 				t_terrainSize.y = t_terrainSize.y-t_offset.y;
 				
 				try{
-					XmlTextReader t_reader = new XmlTextReader(path);
-					t_reader.XmlResolver = null;
-					doc.Load(t_reader);
+					using(XmlTextReader t_reader = new XmlTextReader(path)){
+						t_reader.XmlResolver = null;
+						doc.Load(t_reader);
+					}
 				}catch{
 					EditorUtility.ClearProgressBar();
 					Debug.Log("EasyRoads3Dv3: Unable to read KML file, please contact us including the KML file");
@@ -209,10 +210,10 @@ namespace EasyRoads3Dv3Editor{
 										//split number in array, read into lat and lon, create a node, add it to the way
 										foreach(string t_coordinate in t_lines){
 											t_values = t_coordinate.Split(',');
-											if(t_values.Length==3){
+											if(t_values.Length==2 || t_values.Length==3){
 												float t_easting = float.Parse(t_values[0],CultureInfo.InvariantCulture);
 												float t_northing = float.Parse(t_values[1],CultureInfo.InvariantCulture);
-												float t_height = float.Parse(t_values[2],CultureInfo.InvariantCulture)*baseScript.heightRatio;
+												float t_height = t_values.Length==3 ? float.Parse(t_values[2],CultureInfo.InvariantCulture)*baseScript.heightRatio : 0f;
 												t_way.nodes.Add(new Node(0,t_northing,t_easting, t_height));
 												
 												if(t_maxlat<t_northing) t_maxlat = t_northing;
@@ -260,7 +261,7 @@ namespace EasyRoads3Dv3Editor{
 						t_nodeCount++;
 						x = node.lat;
 						y = node.lon;
-						if(x>minlat && x<maxlat && y>minlon && y<maxlon){
+						if(x>=minlat && x<=maxlat && y>=minlon && y<=maxlon){
 							t_markerpos.z = t_offset.y+((x-minlat)/(maxlat-minlat))*t_terrainSize.y;
 							t_markerpos.x = t_offset.x+((y-minlon)/(maxlon-minlon))*t_terrainSize.x;
 							t_markerpos.y = node.height;
@@ -330,7 +331,7 @@ namespace EasyRoads3Dv3Editor{
 		
 					}
 				}
-					ERModularRoad[] t_ERroads = FindObjectsOfType(typeof(ERModularRoad)) as ERModularRoad[];
+					ERModularRoad[] t_ERroads = roadScripts.ToArray();
 					int t_progress = t_ERroads.Length;
 					int m = 0;
 					foreach(ERModularRoad t_ERroad in t_ERroads){
@@ -392,7 +393,7 @@ namespace EasyRoads3Dv3Editor{
 				int j=0;
 				
 				foreach(OSMCrossing t_data in data){
-					if(road!=t_data.road1 && marker!=t_data.marker1){
+					if(road!=t_data.road1 || marker!=t_data.marker1){
 						try{
 							if(Vector3.Distance(t_data.road1.markersExt[t_data.marker1].position,road.markersExt[marker].position)<25)
 							return true;
