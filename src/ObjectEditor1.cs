@@ -20,8 +20,8 @@ namespace EasyRoads3Dv3Editor {
 		
 		public ObjectEditor1(Rect rect, List<Vector2> arr, List<float> t_uvs, List<bool> snapArray, List<float> snapWeightArray, List<Color> colorArray, bool clamped) {
 			clampHeight = clamped;
-			FrameSelected(rect);
 			points = arr;
+			FrameSelected(rect);
 			uvs = t_uvs;
 			snapList = snapArray;
 			snapWeightList = snapWeightArray;
@@ -107,6 +107,7 @@ namespace EasyRoads3Dv3Editor {
 			}
 			else if ((Event.current.type == EventType.MouseDown) && (Event.current.clickCount == 2) && Event.current.control) {			    
 				var insertIndex = FindInsertNode (this.transformedMousePosition);
+				if (insertIndex < 0) insertIndex = points.Count;
 			    var newPoint = new Vector2 {
 			        x = this.transformedMousePosition.x,
 			        y = this.transformedMousePosition.y
@@ -424,7 +425,7 @@ namespace EasyRoads3Dv3Editor {
 
 		        }	
             }
-		    if (((this.closed && (first != Vector3.zero)) && (last != Vector3.zero)))
+		    if (this.closed && points.Count > 1)
 			{
 				Handles.DrawLine(transform.MultiplyPoint(first), transform.MultiplyPoint(last));
 			}
@@ -516,6 +517,7 @@ namespace EasyRoads3Dv3Editor {
 			snapList.Clear();
 			snapWeightList.Clear();
 			colorList.Clear();
+			uvs.Clear();
 
 			if(sortedVectors.Count > 1){
 				for(int j=0;j<sortedVectors.Count;j++){
@@ -535,6 +537,7 @@ namespace EasyRoads3Dv3Editor {
 					for(int x=0;x<vecs.Length;x++){
 						if(sortedVectors[j] == vecs[x]){
 							uvs.Add(uv[x].x);
+							break;
 						}
 					}
 				}
@@ -631,7 +634,7 @@ namespace EasyRoads3Dv3Editor {
 				}
 				
 				//anti endless while
-				firstCheck++;
+				if(!connectionFound) firstCheck++;
 				if(firstCheck>100) escape = true;
 			}
 			
@@ -724,7 +727,7 @@ namespace EasyRoads3Dv3Editor {
 			float totalDiff = 0.0f;
 			int start = 0;
 			bool found = false;
-			int end = 1;
+			int end = points.Count - 1;
 			
 			for (int i = 0; i < colors.Count - 1; i++)
             {
