@@ -74,6 +74,7 @@ namespace EasyRoads3Dv3Editor
 
             EditorUtility.SetSelectedRenderState(crossingPrefab.gameObject.GetComponent<Renderer>(), EditorSelectedRenderState.Hidden);
             selectedConnector = null;
+            Undo.undoRedoPerformed -= ERUndoRedoCallback;
             Undo.undoRedoPerformed += ERUndoRedoCallback;
             initialized = true;
         }
@@ -191,6 +192,7 @@ namespace EasyRoads3Dv3Editor
                         }
                     }
 
+                    var oldRoadType = crossingPrefab.siblings[i].roadType;
                     crossingPrefab.siblings[i].ODCQDQQODQ(crossingPrefab.siblings[i].roadTypeIndex, crossingPrefab.crossingsScript.roadTypesDynamic);
 
                     float minRadius = crossingPrefab.siblings[i].roadType.roadWidth * 0.2f;
@@ -217,7 +219,7 @@ namespace EasyRoads3Dv3Editor
                             if (dialogResult == 0)
                             {
                                 // remove road type so automatically replaced with new side objects
-                                List<ERSORoadExt> roadTypeObjects = crossingPrefab.siblings[i].roadType.soDataExt;
+                                List<ERSORoadExt> roadTypeObjects = oldRoadType.soDataExt;
                                 List<ERSORoadExt> roadObjects = crossingPrefab.crossingElements[i].connectedRoad.soDataExt;
                                 foreach (ERSORoadExt so in roadTypeObjects)
                                 {
@@ -257,7 +259,7 @@ namespace EasyRoads3Dv3Editor
                             if (EditorUtility.DisplayDialog("Active Side Objects", "The selected road has side objects active related to the current road type.\n\nShould these side objects be removed?", "Yes", "No"))
                             {
                                 // remove road type so automatically replaced with new side objects
-                                List<ERSORoadExt> roadTypeObjects = crossingPrefab.siblings[i].roadType.soDataExt;
+                                List<ERSORoadExt> roadTypeObjects = oldRoadType.soDataExt;
                                 List<ERSORoadExt> roadObjects = crossingPrefab.crossingElements[i].connectedRoad.soDataExt;
                                 foreach (ERSORoadExt so in roadTypeObjects)
                                 {
@@ -327,7 +329,7 @@ namespace EasyRoads3Dv3Editor
                     }
                 }
 
-                if (crossingPrefab.siblings[i].roadType.type != crossingPrefab.crossingsScript.priorityWayType) GUI.enabled = false;
+                if (crossingPrefab.siblings[i].roadType == null || crossingPrefab.siblings[i].roadType.type != crossingPrefab.crossingsScript.priorityWayType) GUI.enabled = false;
                 bool oldPrimarySection = crossingPrefab.siblings[i].primarySection;
                 crossingPrefab.siblings[i].primarySection = EditorGUILayout.Toggle(new GUIContent(" Primary Section", "Attach other road types to this road type"), crossingPrefab.siblings[i].primarySection);
                 if (crossingPrefab.siblings[i].primarySection && !oldPrimarySection)
@@ -743,7 +745,7 @@ namespace EasyRoads3Dv3Editor
                                             value = 0.35f;
                                             if (Event.current.type == EventType.MouseDown)
                                             {
-                                                if (selectedSiblingIndex == sib && selectedLaneIndex == _i)
+                                                if (selectedConnector != null && selectedSiblingIndex == sib && selectedLaneIndex == _i)
                                                 {
                                                     selectedSiblingIndex = -1;
                                                     selectedLaneIndex = -1;
