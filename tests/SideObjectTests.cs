@@ -56,6 +56,19 @@ namespace Tests
         }
 
         [Fact]
+        public void TheShapeEditorInsertsANodeIntoAnEmptyShape()
+        {
+            NetworkTests.NewHost();
+            SideObject so = ScriptableObject.CreateInstance<SideObject>();
+            EasyRoads3Dv3Editor.ProceduralObjectsEditor window = ScriptableObject.CreateInstance<EasyRoads3Dv3Editor.ProceduralObjectsEditor>();
+            window.OODODODDCQ(0, so);
+            // ctrl + double-click with no segment to insert into appends the node
+            Event.current = new Event(EventType.MouseDown) { clickCount = 2, control = true };
+            window.objectEditor.OnGUI(new Rect(0, 0, 500, 400), window);
+            Assert.Single(so.nodeList);
+        }
+
+        [Fact]
         public void TheImporterImportsExportsAndRemovesSideObjectsOfTheProjectLog()
         {
             Host host = NetworkTests.NewHost();
