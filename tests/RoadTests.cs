@@ -1,6 +1,7 @@
 using System.Linq;
 using EasyRoads3Dv3;
 using Example;
+using UnityEditor;
 using UnityEngine;
 using Xunit;
 
@@ -80,6 +81,12 @@ namespace Tests
             // a road left without markers is removed
             host.Run(new[] { "scene click 60 50", "scene shift-click 100 50", "scene shift-click 140 80", "key shift-R" });
             Assert.Empty(Object.FindObjectsOfType<ERModularRoad>());
+            // F turns the scene camera to the point under the mouse: from below it, it looks up
+            Camera cam = SceneView.lastActiveSceneView.camera;
+            cam.transform.position = new Vector3(0, -100, 0);
+            host.Step("key F 60 40");
+            Assert.True(cam.transform.forward.y > 0.5f);
+            SceneView.lastActiveSceneView = null;
         }
     }
 }
