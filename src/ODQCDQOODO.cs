@@ -247,8 +247,10 @@ namespace EasyRoads3Dv3Editor
 							return;
 						}
 						ERLocalGrid localGrid = scr.localGrids [scr.selectedLocalGrid];
-						if (localGrid == null)
+						if (localGrid == null) {
 							scr.localGrids.Clear ();
+							return;
+						}
 						bool localGridActive = localGrid.gridActive;
 						localGrid.gridActive = EditorGUILayout.Toggle ("    Active", localGrid.gridActive);
 						if (localGridActive != localGrid.gridActive) {
@@ -634,7 +636,6 @@ namespace EasyRoads3Dv3Editor
 					bool reportErrorFlag = false;
 					bool switchFold;
 					for (int i = 0; i < scr.roadTypes [intRoadtype].soDataExt.Count; i++) {
-						reportErrorFlag = false;
 						if (scr.roadTypes [intRoadtype].soDataExt [i] != null) {
 							EditorGUILayout.BeginHorizontal ();
 							if (scr.roadTypes [intRoadtype].soDataExt [i].active) {
@@ -1350,7 +1351,7 @@ namespace EasyRoads3Dv3Editor
 			Vector3 dir = dirForward;
 			dirForward.y = 0;
 			float angleYX = Vector3.Angle (dirForward, dir);
-			if (dirForward.y < 0)
+			if (dir.y > 0)
 				angleYX = angleYX * -1;
 			Vector3 euler = new Vector3 (angleYX, angleXZ, 0f);
 			q.eulerAngles = euler;
@@ -1408,6 +1409,7 @@ namespace EasyRoads3Dv3Editor
 						ERTerrainHandling.GetSplatmaps (terrain, storePath);
 						ERTerrainHandling.SaveSplatmapData (terrain, storePath);
 					} catch {
+						Debug.LogError ("EasyRoads3Dv3: the splatmap backup for terrain: " + terrainData.gameObject.name + "failed!");
 					}
 					terrainCount++;
 				}
