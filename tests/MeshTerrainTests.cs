@@ -33,6 +33,9 @@ namespace Tests
             Assert.Contains("LOG: Done, path: Assets/ - Prefab base name: Corner", ScriptedInput.Log);
             // the prefab name is the tool's own: the object keeps its name
             Assert.Equal("Piece", Selection.activeGameObject.name);
+            // an object without a mesh filter: the error is logged and the object stays where it was
+            host.Run(new[] { "object Bare ERMeshUtility", "move Bare 5 1 5", "select Bare", "click Build Prefabs" });
+            Assert.Equal(new Vector3(5, 1, 5), Selection.activeGameObject.transform.position);
         }
 
         [Fact]
