@@ -60,6 +60,13 @@ namespace Tests
             host.Step("click Redo Combine");
             Assert.Equal(20, posts.GetComponent<MeshFilter>().sharedMesh.vertexCount);
             Assert.Equal(5, posts.GetComponentsInChildren<MeshRenderer>().Count(r => !r.enabled));
+            // Adjust Height keeps the mesh's relief and lifts the object to its lowest vertex
+            Mesh mesh = posts.GetComponent<MeshFilter>().sharedMesh;
+            Vector3[] v = mesh.vertices;
+            v[5].y = 1;
+            mesh.vertices = v;
+            host.Step("click Adjust Height");
+            Assert.Equal((1f, 1f), (posts.transform.position.y, mesh.bounds.max.y));
         }
 
         [Fact]
