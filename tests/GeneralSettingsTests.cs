@@ -37,6 +37,10 @@ namespace Tests
             data.SetHeights(0, 0, new float[65, 65]);
             host.Run(new[] { "click Terrain Management", "click Restore Terrains" });
             Assert.Equal(5f, data.GetHeights(0, 0, 65, 65).Cast<float>().Min() * data.size.y, 3);
+            // a local grid lost from the scene: the list is cleared and the tab still draws
+            scr.localGrids[0] = null;
+            host.Step("click Scene Settings");
+            Assert.Empty(scr.localGrids);
         }
     }
 }
