@@ -126,6 +126,10 @@ namespace Tests
             // no rounding (radius 0): the corner is the point where the road edge meets the ring
             host.Run(new[] { "select Roundabout", "set Left Rounding Radius: = 0", "click Refresh Roundabout" });
             Assert.All(Host.Find("Roundabout").GetComponent<MeshFilter>().sharedMesh.vertices, v => Assert.False(float.IsNaN(v.x)));
+            // a roundabout in a scene without a network, without connections: its inspector, scene view and sidewalk buttons run
+            NetworkTests.NewHost().Run(new[] { "object Ring ERRoundabouts MeshFilter MeshRenderer", "select Ring", "click Refresh Roundabout",
+                "scene click 0 0", "click Sidewalk UV Editor", "click Save as Sidewalk Preset" });
+            Assert.True(Host.Find("Ring").GetComponent<MeshFilter>().sharedMesh.vertexCount > 0);
         }
     }
 }
