@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using EasyRoads3Dv3;
@@ -41,6 +42,26 @@ namespace Tests
             scr.localGrids[0] = null;
             host.Step("click Scene Settings");
             Assert.Empty(scr.localGrids);
+        }
+
+        // KML roads under a comma-decimal locale (coordinates set), and from lon,lat tuples laid out by their extremes
+        [Fact]
+        public void KmlImportReadsAnyLocaleAndTuplesWithoutAltitudeToTheExtremePoints()
+        {
+            Directory.SetCurrentDirectory(NetworkTests.Repo());
+            string[] open = { "terrain 200 200 5", "menu GameObject/3D Object/EasyRoads3D/New Road Network", "select Road Network", "tab 4", "click Import Road Data" };
+            Host host = NetworkTests.NewHost();
+            host.Run(open.Concat(new[] { "set Top Latitude = 34.01", "set Bottom Latitude = 34.0", "set Left Longitude = -118.01", "set Right Longitude = -118.0" }));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { host.Run(new[] { "path example/data/roads.kml", "click Open KML File" }); }
+            finally { CultureInfo.CurrentCulture = culture; }
+            Assert.Equal(2, Object.FindObjectsOfType<ERModularRoad>().Length);
+
+            string kml = Path.Combine(Application.dataPath, "lonlat.kml");
+            File.WriteAllText(kml, File.ReadAllText("example/data/roads.kml").Replace(",0", ""));
+            NetworkTests.NewHost().Run(open.Concat(new[] { "path " + kml, "click Open KML File" }));
+            Assert.Equal(2, Object.FindObjectsOfType<ERModularRoad>().Length);
         }
     }
 }
