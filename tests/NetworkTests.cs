@@ -94,6 +94,11 @@ namespace Tests
             Assert.False(scr.showNotifications);
             host.Run(new[] { "tab 0", "set Position = 60, 0, 50" });
             Assert.Equal(new Vector3(60, 0, 50), crossing.transform.position);
+            // Delete asks once whether to destroy the network; L with no local grid, and after the active one is deleted, does nothing
+            host.Run(new[] { "answer 1", "key Delete 50 50", "key L 50 50", "tab 4", "click Grid Control", "click Add Local Grid", "key L 50 50",
+                "click Delete Selected Local Grid", "key L 50 50" });
+            Assert.Single(ScriptedInput.Log, l => l.StartsWith("DIALOG: Destroy Road Network"));
+            Assert.False(scr.localGridActive);
         }
     }
 }
