@@ -953,10 +953,9 @@ namespace EasyRoads3Dv3Editor
 
                                 Undo.RecordObject(scr, "Duplicate Object");
 
-                                Undo.RegisterCreatedObjectUndo(scr.OQODDCQDQQ.gameObject, "Duplicate object");
-
                                 if (scr.OQODDCQDQQ != null)
                                 {
+                                    Undo.RegisterCreatedObjectUndo(scr.OQODDCQDQQ.gameObject, "Duplicate object");
                                     SetSerializedRoad(scr.OQODDCQDQQ, 0);
                                     roadScripts.Add(scr.OQODDCQDQQ);
                                     scr.selectedObjects.Clear();
@@ -1021,7 +1020,7 @@ namespace EasyRoads3Dv3Editor
 
                         GUILayout.Space(12);
 
-                        if (scr.OQODDCQDQQ.markersExt.Count >= scr.OCQQOOQCDQ && scr.OCQQOOQCDQ != -1)
+                        if (scr.OQODDCQDQQ.markersExt.Count > scr.OCQQOOQCDQ && scr.OCQQOOQCDQ != -1)
                         {
 
                             if (cy == null)
@@ -1879,7 +1878,7 @@ namespace EasyRoads3Dv3Editor
                                 else sidewalkConnections = false;
 
                                 tmpCE = scr.ODCDOCDCCOScript.crossingElements[scr.ODCDOCDCCOScript.sidewalkControlElements[i].crossingElementRightIndex];
-                                if (tmpCE.connectedRoad != null) sidewalkConnections = tmpCE.connectedRoad.HasSidewalkConnection(scr.ODCDOCDCCOScript);
+                                if (tmpCE.connectedRoad != null) sidewalkConnections = sidewalkConnections && tmpCE.connectedRoad.HasSidewalkConnection(scr.ODCDOCDCCOScript);
                                 else sidewalkConnections = false;
                             }
                         }
@@ -1976,6 +1975,7 @@ namespace EasyRoads3Dv3Editor
                                         {
                                             break;
                                         }
+                                        tmpPrefab = null;
 
                                     }
                                     else
@@ -2269,12 +2269,13 @@ namespace EasyRoads3Dv3Editor
                     if (gl == 0) gl = 5;
                     scr.OQODDCQDQQ.roadWidth = gl;
                     scr.OQODDCQDQQ.subSegments = gy;
-                    scr.OQODDCQDQQ.faceDistance = gk;
+                    if (scr.selectedNewRoadType > 0) scr.OQODDCQDQQ.faceDistance = gk;
                     scr.OQODDCQDQQ.uvTiling = BGAAA;
                     scr.OQODDCQDQQ.uv4Type = ha;
                     scr.OQODDCQDQQ.detailDistance = hb;
                     scr.OQODDCQDQQ.planarUVs = CGAA0;
                     scr.OQODDCQDQQ.angleTreshold = gu;
+                    if (mats == null && scr.selectedNewRoadType > 0 && tmpRoadMat2 == scr.roadTypes[scr.selectedNewRoadType - 1].roadMaterial) mats = scr.roadTypes[scr.selectedNewRoadType - 1].roadMaterials;
                     if (mats == null)
                     {
                         mats = new Material[1];
@@ -2331,7 +2332,7 @@ namespace EasyRoads3Dv3Editor
                     if (scr.selectedNewRoadType > 0)
                     {
                         QDQDOOQQDQODD.AssignSideObjects(scr, scr.selectedNewRoadType, scr.OQODDCQDQQ);
-                        if (scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad) ODCDOQOCOO.UpdateRoadType(scr, m_selectedRoadRoadType.intValue);
+                        if (scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad) ODCDOQOCOO.UpdateRoadType(scr, scr.selectedNewRoadType);
 
                     }
                     else
