@@ -45,6 +45,11 @@ namespace Tests
             Assert.Equal(new[] { 0f, 1f }, mesh.uv.Take(2).Select(u => u.x));
             host.Step("click Flip Road Texture / UVs");
             Assert.Equal(new[] { 1f, 0f }, road.GetComponent<MeshFilter>().sharedMesh.uv.Take(2).Select(u => u.x));
+            // a road type of two materials gives both to the next road added
+            QDQDOOQQDQODD type = road.baseScript.roadTypes[0];
+            type.roadMaterials = new[] { type.roadMaterial, new Material(type.roadMaterial) };
+            host.Run(new[] { "tab 1", "set Type = Road Type 1", "click Add New Object" });
+            Assert.Equal(type.roadMaterials, road.baseScript.OQODDCQDQQ.roadMaterials);
         }
 
         // a new object with "Side Object" ticked snaps to the terrain under each point (12 m at x 0-150, 0 m at x 150-300)
@@ -57,6 +62,8 @@ namespace Tests
                 "scene shift-click 40 100", "scene shift-click 120 110", "scene shift-click 190 110", "scene shift-click 270 100" });
             Vector3[] v = Object.FindObjectOfType<ERModularRoad>().GetComponent<MeshFilter>().sharedMesh.vertices;
             Assert.All(v.Where(p => Mathf.Abs(p.x - 150f) > 3f), p => Assert.Equal(p.x < 150f ? 12f : 0f, p.y, 3));
+            // without a road type a side object keeps its own face distance of 1 m
+            Assert.Equal(1f, Object.FindObjectOfType<ERModularRoad>().faceDistance);
         }
 
         [Fact]
