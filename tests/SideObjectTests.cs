@@ -53,6 +53,10 @@ namespace Tests
             // switched off on the road: its toggle is the first control of that caption (its foldout the second)
             host.Run(new[] { "tab 0", "click Fence Posts #1" });
             Assert.Empty(Posts());
+            // a new side object is added to the road though its name sorts before "Posts"
+            host.Run(new[] { "tab 5", "set Side Object Name = Posts", "click Create New Side Object" });
+            SideObject added = Object.FindObjectOfType<ERModularBase>().sideObjects[0];
+            Assert.Contains(Object.FindObjectOfType<ERModularRoad>().soDataExt, e => e.sideObject == added);
         }
 
         [Fact]
