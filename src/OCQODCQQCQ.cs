@@ -326,6 +326,7 @@ namespace EasyRoads3Dv3Editor
 			Undo.RecordObject(road.markersExt[marker],"Split Road");
 			road.markersExt[marker].position = pos1;
 			pScript = scr.ODDQCQCQOO(prefab.gameObject,road,marker,index1);
+			if(pScript == null) return;
 			pScript.OCDCDQQCQC(pos1,pos1 + -dirV3,index1,road);
 			road.ODDQOOCQDC(false,false);
 			if(r2 != null){
@@ -1117,12 +1118,13 @@ namespace EasyRoads3Dv3Editor
 						ERTerrainHandling.GetSplatmaps(tmpTerrain , tmpFolder);
 						ERTerrainHandling.SaveSplatmapData(tmpTerrain , tmpFolder);
 					} catch {
+						Debug.LogError("EasyRoads3Dv3: the splatmap backup for terrain: " + terrain.gameObject.name + "failed!");
 					}
 					progCounter++;
 				}
-				if(doBackup) Debug.Log("Backup completed");
-				EditorUtility.ClearProgressBar();
 			}
+			if(doBackup) Debug.Log("Backup completed");
+			EditorUtility.ClearProgressBar();
 			Transform cObjs = scr.transform.Find("Connection Objects");
 			Transform rObjs = scr.transform.Find("Road Objects");
 			scr.transform.position = Vector3.zero;
@@ -1165,7 +1167,7 @@ namespace EasyRoads3Dv3Editor
 				EditorUtility.DisplayProgressBar("Updating Roads", "Road " + (progCounter+1) + " of " + roadCount , (((float)progCounter)/((float)(roadCount*1))));
 				road.markersExt.Clear();
 				int counter = 0;
-				foreach(ERMarker marker in road.markers) {
+				foreach(ERMarker marker in road.markers.ToArray()) {
 					ERMarkerExt newMarker = ERMarkerExt.CreateInstance(Vector3.zero, road, 0);
 					newMarker.activeSplineNode = marker.activeSplineNode;
 					newMarker.leftIndent = marker.leftIndent;
