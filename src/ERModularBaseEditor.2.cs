@@ -113,6 +113,7 @@ namespace EasyRoads3Dv3Editor
                         {
                             Debug.Log("so: " + roadScr.markersExt[index].soData[i]);
                         }
+                        m_serERSOMarker = null;
                         roadScr.selectedSO = 0; 
                     }
                 }
@@ -136,13 +137,13 @@ namespace EasyRoads3Dv3Editor
         /// Binds just the active flag of soData[soIndex] into a separate SerializedObject, so that
         /// flag can be edited apart from the object bound by SetSerializedSOMarker. The binding is
         /// cleared when the marker has no side objects or when its count does not exceed
-        /// roadScr.selectedSO.
+        /// soIndex.
         /// </summary>
         public void SetSerializedSOMarker2(ERModularRoad roadScr, int index, int soIndex)
         {
             if (roadScr.markersExt[index].soData.Count > 0)
             {
-                if (roadScr.markersExt[index].soData.Count > roadScr.selectedSO)
+                if (roadScr.markersExt[index].soData.Count > soIndex)
                 {
                     m_serERSOMarker2 = new SerializedObject(roadScr.markersExt[index].soData[soIndex]);
                     mkso2_active = m_serERSOMarker2.FindProperty("active");
