@@ -443,7 +443,7 @@ namespace EasyRoads3Dv3Editor
                                 if(m_serERSOMarker2.targetObject!= null )
                                     m_serERSOMarker2.ApplyModifiedProperties();
 
-                            } else if(!scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ+1].soData [scr.OQODDCQDQQ.selectedSO].active) {
+                            } else if(fr.floatValue == 0 && !scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ+1].soData [scr.OQODDCQDQQ.selectedSO].active) {
                                 SetSerializedSOMarker2(scr.OQODDCQDQQ, scr.OCQQOOQCDQ+1, scr.OQODDCQDQQ.selectedSO);
                                 m_serERSOMarker2.Update ();
                                 fz.boolValue = true;
