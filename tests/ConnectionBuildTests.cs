@@ -62,6 +62,14 @@ namespace Tests
             ERCrossingPrefabs custom = Object.FindObjectsOfType<ERCrossingPrefabs>().Single(c => c.isCustomPrefab);
             Assert.Equal(4, custom.GetComponent<MeshFilter>().sharedMesh.triangles.Length / 3);
             Assert.Equal(custom, custom.crossingElements[1].connectedRoad.startPrefabScript);
+
+            // an I connector left alone when its road is deleted: a road dragged out of it takes its road type 1 (no terrain deformation)
+            host = NetworkTests.NewHost();
+            host.Run(new[] { "terrain 200 200 0", "menu GameObject/3D Object/EasyRoads3D/New Road Network", "select Road Network", "tab 4", "click Road Types",
+                "click Road Type 1", "click Terrain Deformation", "tab 1", "set Type = Road Type 1", "click Add New Object", "scene shift-click 20 100",
+                "scene shift-click 100 100", "tab 0", "scene click 100 100", "scene click 100 100", "click Insert I Connector",
+                "scene click 20 100", "scene click 20 100", "click Delete Object", "scene drag 98 100 60 100" });
+            Assert.False(Roads().Single(r => r.startPrefabScript != null).terrainDeformation);
         }
 
         static Vector2 Heights()
