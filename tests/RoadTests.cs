@@ -85,6 +85,10 @@ namespace Tests
             host.Run(new[] { "scene click 20 20", "scene shift-click 40 40", "key shift-R" });
             Assert.Equal(new[] { 60f, 100f, 140f }, road.markersExt.Select(m => m.position.x));
             Assert.True(Vector3.Distance(new Vector3(60, 0, 50), MeshCenterAt(road, 0)) < 0.001f);
+            // a second road deleted whole with a marker of the first: the first loses that marker too
+            host.Run(new[] { "tab 1", "click Add New Object", "scene shift-click 20 150", "scene shift-click 60 150",
+                "scene click 20 150", "scene shift-click 60 150", "scene shift-click 60 50", "key shift-R" });
+            Assert.Equal(new[] { 100f, 140f }, Assert.Single(Object.FindObjectsOfType<ERModularRoad>()).markersExt.Select(m => m.position.x));
             // a road left without markers is removed
             host.Run(new[] { "scene click 60 50", "scene shift-click 100 50", "scene shift-click 140 80", "key shift-R" });
             Assert.Empty(Object.FindObjectsOfType<ERModularRoad>());
