@@ -50,6 +50,10 @@ namespace Tests
             // 5 m to the right of the first marker
             Assert.Equal(5f, Vector3.Distance(new Vector3(20, 0, 20), Posts()[0].position), 3);
             Assert.True(Posts()[0].position.x > 20f && Posts()[0].position.z < 20f);
+            // an end offset at the second-to-last marker switches the last marker's entry off, and it stays off
+            host.Run(new[] { "scene click 60 40", "scene click 60 40", "click Marker Side Object Settings", "set End Offset = 5", "gui" });
+            ERModularRoad road = Object.FindObjectOfType<ERModularRoad>();
+            Assert.False(road.markersExt[2].soData[road.selectedSO].active);
             // switched off on the road: its toggle is the first control of that caption (its foldout the second)
             host.Run(new[] { "tab 0", "click Fence Posts #1" });
             Assert.Empty(Posts());
