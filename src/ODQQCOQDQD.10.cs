@@ -292,7 +292,7 @@ namespace EasyRoads3Dv3Editor
 					
 					scr.OOCCOCQODO = null;
 					scr.OODOQODCCO =  soSectionListIndex = scr.selectedExitRoad = scr.selectedRoadSOMarker = -1;
-					scr.selectedObjects.Clear();					
+					if (i == scr.selectedObjects.Count - 1) scr.selectedObjects.Clear();					
 
 				}
 				
