@@ -375,7 +375,7 @@ namespace EasyRoads3Dv3Editor {
                     // referred to the destroyed road.
                     scr.OCCQDDCDOD = null;
                     scr.OQQCDOODQD = scr.selectedRoadSOMarker = -1;
-                    scr.selectedObjects.Clear();
+                    if (i == scr.selectedObjects.Count - 1) scr.selectedObjects.Clear();
 
                 }
 
