@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J7 Connections tab, J8 Build tab
+    // Connections tab, Build tab
     public class ConnectionBuildTests
     {
         static Host NetworkWithRoad(string terrain, params string[] markers)

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J9 General settings tab
+    // General settings tab
     public class GeneralSettingsTests
     {
         [Fact]
@@ -17,7 +17,7 @@ namespace Tests
             // the script's example/data paths resolve from the repo root
             Directory.SetCurrentDirectory(NetworkTests.Repo());
             Host host = NetworkTests.NewHost();
-            host.Run(NetworkTests.Script("j9-general-settings.txt"));
+            host.Run(NetworkTests.Script("general-settings.txt"));
 
             ERModularBase scr = Object.FindObjectOfType<ERModularBase>();
             Assert.Single(scr.localGrids);

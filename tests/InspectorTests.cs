@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J12 road / side object / prefab instance / surface inspectors, J13 connector, bend, roundabout, prefab inspectors
+    // road / side object / prefab instance / surface inspectors, connector, bend, roundabout, prefab inspectors
     public class InspectorTests
     {
         const string PostPath = "Road Network/Road Objects/road_0001/Posts/Posts";
@@ -19,7 +19,7 @@ namespace Tests
         public void RoadInspectorsKeepTheRoadAtTheOriginAndSnapInstancesToTheRoad()
         {
             Host host = NetworkTests.NewHost();
-            string[] script = NetworkTests.Script("j12-road-inspectors.txt");
+            string[] script = NetworkTests.Script("road-inspectors.txt");
             int tab3 = System.Array.IndexOf(script, "tab 3");
             host.Run(script.Take(tab3));
             GameObject road = Host.Find("road_0001");
@@ -51,7 +51,7 @@ namespace Tests
         public void UndoAndRedoCombineSwapTheSideObjectsMeshAndItsPosts()
         {
             Host host = NetworkTests.NewHost();
-            string[] script = NetworkTests.Script("j12-road-inspectors.txt");
+            string[] script = NetworkTests.Script("road-inspectors.txt");
             host.Run(script.Take(System.Array.IndexOf(script, "click Posts") + 1));
             GameObject posts = Host.Find("Posts");
             host.Run(new[] { "select Posts", "click Undo Combine" });
@@ -73,7 +73,7 @@ namespace Tests
         public void ConnectorRoundaboutBendAndPrefabInspectorsRebuildTheirObjects()
         {
             Host host = NetworkTests.NewHost();
-            string[] script = NetworkTests.Script("j13-connectors.txt");
+            string[] script = NetworkTests.Script("connectors.txt");
             int exit = System.Array.IndexOf(script, "click Exit Prefab Editor");
             // the roundabout placed from the network's connections tab has its ring mesh before its inspector opens
             int select = System.Array.IndexOf(script, "select Roundabout");

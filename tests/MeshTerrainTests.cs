@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J14 ERMeshUtility Build Prefabs, J15 ERTerrain Backup / Restore Terrain
+    // ERMeshUtility Build Prefabs, ERTerrain Backup / Restore Terrain
     public class MeshTerrainTests
     {
         static Bounds PrefabMeshBounds(string path)

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J1 New road network, J2 network inspector
+    // New road network, network inspector
     public class NetworkTests
     {
         const string Menu = "GameObject/3D Object/EasyRoads3D/New Road Network";

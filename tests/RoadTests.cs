@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J3 Add a road, J4 edit markers in the scene
+    // Add a road, edit markers in the scene
     public class RoadTests
     {
         static readonly string[] NewRoad =

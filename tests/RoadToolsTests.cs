@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J5 road settings on tab 0, J6 marker tools
+    // road settings on tab 0, marker tools
     public class RoadToolsTests
     {
         // a network with one road of four markers, selected on tab 0

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J10 Side objects tab and the side object importer, J11 road presets <-> the project log, notifications
+    // Side objects tab and the side object importer, road presets <-> the project log, notifications
     public class SideObjectTests
     {
         const string Menu = "menu GameObject/3D Object/EasyRoads3D/New Road Network";
