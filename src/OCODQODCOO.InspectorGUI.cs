@@ -2617,7 +2617,7 @@ namespace EasyRoads3Dv3Editor
             else if (m_toolbarInt.intValue == 4)
             {
 
-                ODQCDQOODO.OOQDODQQQO(scr, this);
+                ERGeneralSettingsEditor.OOQDODQQQO(scr, this);
 
             }
             else if (m_toolbarInt.intValue == 5)

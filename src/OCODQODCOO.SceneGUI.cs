@@ -27,7 +27,7 @@ namespace EasyRoads3Dv3Editor {
 			if(scr.toolbarInt == 4){
                 if (scr.sceneRoadsFoldOut)
                 {
-                    ODQCDQOODO.OnSceneGUI(scr);
+                    ERGeneralSettingsEditor.OnSceneGUI(scr);
                 }
 			}
 			

@@ -454,7 +454,7 @@ namespace EasyRoads3Dv3Editor
 					int nextMarker = 0;
 					scr.OQODDCQDQQ.splinePosV3 = cRoad.GetPosition(scr.OQODDCQDQQ.splinePos * scr.OQODDCQDQQ.totalDistance, ref nextMarker);
 					Vector3 prevV3 = cRoad.GetPosition(scr.OQODDCQDQQ.splinePos * scr.OQODDCQDQQ.totalDistance - 1, ref nextMarker);
-                    ODQCDQOODO.FlyOver(scr.OQODDCQDQQ.splinePosV3, prevV3, scr.OQODDCQDQQ.camHeight);
+                    ERGeneralSettingsEditor.FlyOver(scr.OQODDCQDQQ.splinePosV3, prevV3, scr.OQODDCQDQQ.camHeight);
 				}
 				
 				oldV = scr.OQODDCQDQQ.camHeight;
@@ -470,7 +470,7 @@ namespace EasyRoads3Dv3Editor
 					int nextMarker = 0;
                     scr.OQODDCQDQQ.splinePosV3 = cRoad.GetPosition(scr.OQODDCQDQQ.splinePos * scr.OQODDCQDQQ.totalDistance, ref nextMarker);
 					Vector3 prevV3 = cRoad.GetPosition(scr.OQODDCQDQQ.splinePos * scr.OQODDCQDQQ.totalDistance - 1, ref nextMarker);
-                    ODQCDQOODO.FlyOver(scr.OQODDCQDQQ.splinePosV3, prevV3, scr.OQODDCQDQQ.camHeight);
+                    ERGeneralSettingsEditor.FlyOver(scr.OQODDCQDQQ.splinePosV3, prevV3, scr.OQODDCQDQQ.camHeight);
 				}
 			}
 		}

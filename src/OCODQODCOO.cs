@@ -229,7 +229,7 @@ namespace EasyRoads3Dv3Editor
 
                 if (terrains.Count != 0)
                 {
-                    ODQCDQOODO.BackUpTerrains(terrains);
+                    ERGeneralSettingsEditor.BackUpTerrains(terrains);
                 }
 
                 Terrain terrain = (Terrain)Terrain.FindObjectOfType(typeof(Terrain)) as Terrain;

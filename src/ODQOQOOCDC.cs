@@ -239,7 +239,7 @@ namespace EasyRoads3Dv3Editor
 								
 								if(roadTypes[si].roadShapeData.nodes.Count < 2) iSub = 2;
 									
-								ODQCDQOODO.BuildRoadShape(roadTypes, si, iSub, true);
+								ERGeneralSettingsEditor.BuildRoadShape(roadTypes, si, iSub, true);
 								
 								roadTypes[si].roadShapeData.selectedNode = 0;
 									
@@ -257,7 +257,7 @@ namespace EasyRoads3Dv3Editor
 									
 									if(roadTypes[si].roadShapeData.nodes.Count < 2) iSub = 2;
 									
-									ODQCDQOODO.BuildRoadShape(roadTypes, si, iSub, true);
+									ERGeneralSettingsEditor.BuildRoadShape(roadTypes, si, iSub, true);
 									
 									roadTypes[si].roadShapeData.selectedNode = 0;
 									

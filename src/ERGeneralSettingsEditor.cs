@@ -21,7 +21,7 @@ namespace EasyRoads3Dv3Editor
 	/// every inspected road network object. The MonoBehaviour base is what lets the unqualified
 	/// FindObjectsOfType calls below resolve.
 	/// </summary>
-	public class ODQCDQOODO : MonoBehaviour
+	public class ERGeneralSettingsEditor : MonoBehaviour
 	{
 		/// <summary>
 		/// Name typed into the New Prefab Name field. While it is empty, the type popup and both
@@ -66,13 +66,13 @@ namespace EasyRoads3Dv3Editor
 		/// </summary>
 		public static void OOQDODQQQO (ERModularBase scr, OCODQODCOO eScr)
 		{
-			if (ODQCDQOODO.buttonStyle == null) {
+			if (ERGeneralSettingsEditor.buttonStyle == null) {
 				// The string converts implicitly to the skin's Button style. The pressed copy
 				// shows the active background in its normal state, so a button drawn with it looks
 				// held down.
-				ODQCDQOODO.buttonStyle = "Button";
-				ODQCDQOODO.pressedButtonStyle = new GUIStyle (ODQCDQOODO.buttonStyle);
-				ODQCDQOODO.pressedButtonStyle.normal.background = ODQCDQOODO.pressedButtonStyle.active.background;
+				ERGeneralSettingsEditor.buttonStyle = "Button";
+				ERGeneralSettingsEditor.pressedButtonStyle = new GUIStyle (ERGeneralSettingsEditor.buttonStyle);
+				ERGeneralSettingsEditor.pressedButtonStyle.normal.background = ERGeneralSettingsEditor.pressedButtonStyle.active.background;
 			}
 			EditorGUILayout.Space ();
 			eScr.OQCOQQCOOO (" General Settings", "http://docs.example/EasyRoads3D/v3/html/general_settings.html", scr.menuTexs [4]);
@@ -461,7 +461,7 @@ namespace EasyRoads3Dv3Editor
 					// preview and handles, and the mode is reset to Road Shape.
 					ERODOCDDQQOQEditor.OCQCOOQCQD (scr);
 					roadShapeEditActive = false;
-					ODQCDQOODO.roadShapeModeInt = 0;
+					ERGeneralSettingsEditor.roadShapeModeInt = 0;
 				}
 				EditorGUILayout.Space ();
 				if (scr.selectedRoadType == 0)
@@ -748,7 +748,7 @@ namespace EasyRoads3Dv3Editor
 				// ODCDOQOCOO.OCQOCCDOQO.
 				if (GUI.changed && scr.selectedRoadType != 0) {
 					scr.roadTypes [intRoadtype].UpdateTimestamp ();
-					if (ODQCDQOODO.autoUpdateRoadShape) {
+					if (ERGeneralSettingsEditor.autoUpdateRoadShape) {
 						ODCDOQOCOO.OCQOCCDOQO (scr.roadTypes [intRoadtype]);
 					}
 				}
@@ -772,25 +772,25 @@ namespace EasyRoads3Dv3Editor
 			if (scr.scenePrefabsFoldOut) {
 				GUILayout.Space (10.0f);
 				GUILayout.Label ("Dynamic Connection Prefabs", EditorStyles.boldLabel);
-				ODQCDQOODO.OOQODODODC = EditorGUILayout.TextField ("New Prefab Name", ODQCDQOODO.OOQODODODC);
-				if (ODQCDQOODO.OOQODODODC == "")
+				ERGeneralSettingsEditor.OOQODODODC = EditorGUILayout.TextField ("New Prefab Name", ERGeneralSettingsEditor.OOQODODODC);
+				if (ERGeneralSettingsEditor.OOQODODODC == "")
 					GUI.enabled = false;
 				GUILayout.Space (10.0f);
 				EditorGUILayout.BeginHorizontal ();
-				ODQCDQOODO.OOCDOQCQCD = EditorGUILayout.Popup ("Prefab Type", ODQCDQOODO.OOCDOQCQCD, ODQCDQOODO.OCQDOOODDC);
-				if (ODQCDQOODO.OOQODODODC == "")
+				ERGeneralSettingsEditor.OOCDOQCQCD = EditorGUILayout.Popup ("Prefab Type", ERGeneralSettingsEditor.OOCDOQCQCD, ERGeneralSettingsEditor.OCQDOOODDC);
+				if (ERGeneralSettingsEditor.OOQODODODC == "")
 					GUI.enabled = false;
 				if (GUILayout.Button ("Create")) {
 					GameObject newClone;
 					// Type 0 clones the standard X crossing template and type 1 the standard
 					// roundabout template, both under the typed name.
-					if (ODQCDQOODO.OOCDOQCQCD == 0) {
-						newClone = OCQODCQQCQ.CreatePrefab (ODQCDQOODO.OOQODODODC, "standard prefabs/X crossing", null);
+					if (ERGeneralSettingsEditor.OOCDOQCQCD == 0) {
+						newClone = OCQODCQQCQ.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "standard prefabs/X crossing", null);
 						OCODQODCOO.OQDOCODQOC = newClone;
 						OCODQODCOO.OQQODDQDOD = true;
 						OCODQODCOO.ODQCDQCOQC = true;
-					} else if (ODQCDQOODO.OOCDOQCQCD == 1) {
-						newClone = OCQODCQQCQ.CreatePrefab (ODQCDQOODO.OOQODODODC, "standard prefabs/roundabout", null);
+					} else if (ERGeneralSettingsEditor.OOCDOQCQCD == 1) {
+						newClone = OCQODCQQCQ.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "standard prefabs/roundabout", null);
 						OCODQODCOO.OQDOCODQOC = newClone;
 						OCODQODCOO.OQQODDQDOD = true;
 						OCODQODCOO.ODQCDQCOQC = true;
@@ -799,10 +799,10 @@ namespace EasyRoads3Dv3Editor
 				EditorGUILayout.EndHorizontal ();
 				GUILayout.Space (5.0f);
 				EditorGUILayout.BeginHorizontal ();
-				ODQCDQOODO.OOODDOOCOQ = EditorGUILayout.Popup ("Create Copy of", ODQCDQOODO.OOODDOOCOQ, OCODQODCOO.OCCQQQODOQ);
+				ERGeneralSettingsEditor.OOODDOOCOQ = EditorGUILayout.Popup ("Create Copy of", ERGeneralSettingsEditor.OOODDOOCOQ, OCODQODCOO.OCCQQQODOQ);
 				if (GUILayout.Button ("Create New Prefab")) {
 					// Copies the dynamic prefab chosen in the popup under the typed name.
-					GameObject newClone = OCQODCQQCQ.CreatePrefab (ODQCDQOODO.OOQODODODC, "dynamic prefabs/" + OCODQODCOO.OCCQQQODOQ [ODQCDQOODO.OOODDOOCOQ], null);
+					GameObject newClone = OCQODCQQCQ.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "dynamic prefabs/" + OCODQODCOO.OCCQQQODOQ [ERGeneralSettingsEditor.OOODDOOCOQ], null);
 					OCODQODCOO.OQDOCODQOC = newClone;
 					OCODQODCOO.OQQODDQDOD = true;
 					OCODQODCOO.ODQCDQCOQC = true;
@@ -1098,7 +1098,7 @@ namespace EasyRoads3Dv3Editor
 				ERODOCDDQQOQEditor.OCDOODDCQO (scr);
 				GUILayout.Space (10.0f);
 				if (GUILayout.Button ("Backup Terrains")) {
-					ODQCDQOODO.BackUpTerrains (null);
+					ERGeneralSettingsEditor.BackUpTerrains (null);
 				}
 				EditorGUILayout.Space ();
 				// Restore runs only after confirmation and reads each scene terrain from the
@@ -1342,7 +1342,7 @@ namespace EasyRoads3Dv3Editor
 			// ground plane the camera above the spline faces away from the prefab.
 			Vector3 dirForward = (splinePosForwardV3 - prefPosForwardV3).normalized;
 			float angleXZ = Vector3.Angle (Vector3.forward, dirForward);
-			if (ODQCDQOODO.ODOCDOODOQ (Vector3.forward, dirForward, Vector3.up) == -1)
+			if (ERGeneralSettingsEditor.ODOCDOODOQ (Vector3.forward, dirForward, Vector3.up) == -1)
 				angleXZ = 360 - angleXZ;
 			
 			splinePosForwardV3 = splinePosV3;
@@ -1470,7 +1470,7 @@ namespace EasyRoads3Dv3Editor
 		/// </summary>
 		public static void OnSceneGUI (ERModularBase scr)
 		{
-			if (ODQCDQOODO.roadShapeEditActive) {
+			if (ERGeneralSettingsEditor.roadShapeEditActive) {
 				
 				Vector3 nextVec3;
 				Vector3 vec3;
@@ -1497,7 +1497,7 @@ namespace EasyRoads3Dv3Editor
 						Handles.DrawLine (vec3, nextVec3);
 					}
 				}
-				if (ODQCDQOODO.roadShapeModeInt == 1 && scr.selectedRoadTypeSidewalk > 0) {
+				if (ERGeneralSettingsEditor.roadShapeModeInt == 1 && scr.selectedRoadTypeSidewalk > 0) {
 					Vector3 handlePoint = temp.TransformPoint (ODCDOQOCOO.vecs [0] [2]);
 					Vector3 temp3 = handlePoint;
 					// The left handle sits at point 2 of the first row, pushed sideways by the
