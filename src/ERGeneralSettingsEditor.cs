@@ -785,12 +785,12 @@ namespace EasyRoads3Dv3Editor
 					// Type 0 clones the standard X crossing template and type 1 the standard
 					// roundabout template, both under the typed name.
 					if (ERGeneralSettingsEditor.OOCDOQCQCD == 0) {
-						newClone = OCQODCQQCQ.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "standard prefabs/X crossing", null);
+						newClone = ERConnectionsEditor.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "standard prefabs/X crossing", null);
 						OCODQODCOO.OQDOCODQOC = newClone;
 						OCODQODCOO.OQQODDQDOD = true;
 						OCODQODCOO.ODQCDQCOQC = true;
 					} else if (ERGeneralSettingsEditor.OOCDOQCQCD == 1) {
-						newClone = OCQODCQQCQ.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "standard prefabs/roundabout", null);
+						newClone = ERConnectionsEditor.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "standard prefabs/roundabout", null);
 						OCODQODCOO.OQDOCODQOC = newClone;
 						OCODQODCOO.OQQODDQDOD = true;
 						OCODQODCOO.ODQCDQCOQC = true;
@@ -802,7 +802,7 @@ namespace EasyRoads3Dv3Editor
 				ERGeneralSettingsEditor.OOODDOOCOQ = EditorGUILayout.Popup ("Create Copy of", ERGeneralSettingsEditor.OOODDOOCOQ, OCODQODCOO.OCCQQQODOQ);
 				if (GUILayout.Button ("Create New Prefab")) {
 					// Copies the dynamic prefab chosen in the popup under the typed name.
-					GameObject newClone = OCQODCQQCQ.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "dynamic prefabs/" + OCODQODCOO.OCCQQQODOQ [ERGeneralSettingsEditor.OOODDOOCOQ], null);
+					GameObject newClone = ERConnectionsEditor.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "dynamic prefabs/" + OCODQODCOO.OCCQQQODOQ [ERGeneralSettingsEditor.OOODDOOCOQ], null);
 					OCODQODCOO.OQDOCODQOC = newClone;
 					OCODQODCOO.OQQODDQDOD = true;
 					OCODQODCOO.ODQCDQCOQC = true;

@@ -250,7 +250,7 @@ namespace EasyRoads3Dv3Editor{
 				prefab = prefList[1]; //second prefab
             }
             
-            OCQODCQQCQ.GetConnectionIndexes(ref index1, ref index2, prefab, otherRoad, 0);
+            ERConnectionsEditor.GetConnectionIndexes(ref index1, ref index2, prefab, otherRoad, 0);
 	               
             if(!preferredPrefabMatch || index1 == -1 || target == -1) return false;
 	                        
@@ -320,7 +320,7 @@ namespace EasyRoads3Dv3Editor{
 		
 		            ERCrossingPrefabs resultantPrefab = null;
 		
-		            OCQODCQQCQ.InsertConnection(currentRoad.baseScript, otherRoad, insertIndex, ref resultantPrefab, index1, index2, prefab, roadWidth);
+		            ERConnectionsEditor.InsertConnection(currentRoad.baseScript, otherRoad, insertIndex, ref resultantPrefab, index1, index2, prefab, roadWidth);
 		            
 		            if(resultantPrefab != null){ //resultant prefab is new attached prefab
 		                currentRoad.baseScript.ODCDOCDCCOScript = resultantPrefab;
@@ -397,7 +397,7 @@ namespace EasyRoads3Dv3Editor{
 	        foreach(ERCrossingPrefabs ecp in dynprefabs){
 	            int tempIndex1 = -1;
 	            int tempIndex2 = -1;
-				OCQODCQQCQ.GetConnectionIndexes(ref tempIndex1, ref tempIndex2, ecp, targetRoad, reqMatchCount);
+				ERConnectionsEditor.GetConnectionIndexes(ref tempIndex1, ref tempIndex2, ecp, targetRoad, reqMatchCount);
 				
 				if(tempIndex1 == -1) continue;
 				
@@ -426,7 +426,7 @@ namespace EasyRoads3Dv3Editor{
 	        foreach(ERCrossingPrefabs ecp in custprefabs){ //for each custom prefab
 	            int tempIndex1 = -1;
 	            int tempIndex2 = -1;
-				OCQODCQQCQ.GetConnectionIndexes(ref tempIndex1, ref tempIndex2, ecp, targetRoad, targetRoad.roadShapeMatchCount);
+				ERConnectionsEditor.GetConnectionIndexes(ref tempIndex1, ref tempIndex2, ecp, targetRoad, targetRoad.roadShapeMatchCount);
 				
 				if(tempIndex1 == -1) continue;
 				

@@ -579,7 +579,7 @@ public class ERRoundaboutsEditor : Editor {
         if (instantiateCrossingFlag)
         {
             Vector3 tempParentPos = scr.transform.position;
-            OCQODCQQCQ.CreatePrefab(scr.crossingName, "dynamic prefabs/" + scr.gameObject.name, scr.gameObject);
+            ERConnectionsEditor.CreatePrefab(scr.crossingName, "dynamic prefabs/" + scr.gameObject.name, scr.gameObject);
             AssetDatabase.Refresh();
             AssetDatabase.SaveAssets();
 
@@ -739,7 +739,7 @@ public class ERRoundaboutsEditor : Editor {
             AssetDatabase.SaveAssets();
 
             // instantiate gameObject to a new prefab
-            scr.prefabScript.sourcePrefab = OCQODCQQCQ.CreatePrefab(tempPrefab.name, "", tempPrefab);
+            scr.prefabScript.sourcePrefab = ERConnectionsEditor.CreatePrefab(tempPrefab.name, "", tempPrefab);
             DestroyImmediate(tempPrefab);
 
             scr.guiChanged = false;

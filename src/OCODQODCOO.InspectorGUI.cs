@@ -1814,12 +1814,12 @@ namespace EasyRoads3Dv3Editor
                     GUI.enabled = true;
                     EditorGUILayout.Space();
 
-                    OCQODCQQCQ.ODQCDCDQQC(scr);
+                    ERConnectionsEditor.ODQCDCDQQC(scr);
 
-                    if (!OCQODCQQCQ.connectionMatches) GUI.enabled = false;
+                    if (!ERConnectionsEditor.connectionMatches) GUI.enabled = false;
                     if (GUILayout.Button("Rotate Connections"))
                     {
-                        OCQODCQQCQ.OCQODODOCC(scr);
+                        ERConnectionsEditor.OCQODODOCC(scr);
                     }
 
                     GUI.enabled = true;
@@ -2373,7 +2373,7 @@ namespace EasyRoads3Dv3Editor
             {
                 EditorGUILayout.Space();
 
-                applyProperties = OCQODCQQCQ.OOQDODQQQO(scr, this);
+                applyProperties = ERConnectionsEditor.OOQDODQQQO(scr, this);
 
             }
             else if (m_toolbarInt.intValue == 3)

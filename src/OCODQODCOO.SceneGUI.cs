@@ -232,14 +232,14 @@ namespace EasyRoads3Dv3Editor {
 							Vector3 testTerrainRayHit = OCOOQDCOOD.OQCDQQOOOQ(terrainCheckHit.point, terrainCheckScript, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref checkingMarkerNode);
 						
 							bool okToViewProbe = true;
-							if(testTerrainRayHit != Vector3.zero) okToViewProbe = OCQODCQQCQ.OOODCQOOQQ(scr, dynamicPrefabs, customPrefabs, OCCQQQODOQ, OCCQOOCQOQ, terrainCheckHit.transform.GetComponent<ERModularRoad>(), testTerrainRayHit, checkingMarkerNode, true, false);
+							if(testTerrainRayHit != Vector3.zero) okToViewProbe = ERConnectionsEditor.OOODCQOOQQ(scr, dynamicPrefabs, customPrefabs, OCCQQQODOQ, OCCQOOCQOQ, terrainCheckHit.transform.GetComponent<ERModularRoad>(), testTerrainRayHit, checkingMarkerNode, true, false);
 							if(okToViewProbe){												
 								Handles.color = new Color(.35f, .5f, .9f, .35f);
 								Handles.DrawSolidDisc(testTerrainRayHit, Vector3.up, terrainCheckScript.GetRoadWidth()*0.5f);
 								
 								if(e.type == EventType.MouseUp){
 									scr.transform.position = Vector3.zero;
-									OCQODCQQCQ.OOODCQOOQQ(scr, dynamicPrefabs, customPrefabs, OCCQQQODOQ, OCCQOOCQOQ, terrainCheckHit.transform.GetComponent<ERModularRoad>(), testTerrainRayHit, checkingMarkerNode, false, true);
+									ERConnectionsEditor.OOODCQOOQQ(scr, dynamicPrefabs, customPrefabs, OCCQQQODOQ, OCCQOOCQOQ, terrainCheckHit.transform.GetComponent<ERModularRoad>(), testTerrainRayHit, checkingMarkerNode, false, true);
 								}
 							}
 						}
@@ -819,7 +819,7 @@ namespace EasyRoads3Dv3Editor {
 			}
 			
 			if(scr.ODCDOCDCCOScript != null && !scr.terrainDone){
-				OCQODCQQCQ.OnScene(scr, scr.ODCDOCDCCOScript, rayHit, e, ref lockPrefabSelection, BFAAA, OOOQOOCQCQ);
+				ERConnectionsEditor.OnScene(scr, scr.ODCDOCDCCOScript, rayHit, e, ref lockPrefabSelection, BFAAA, OOOQOOCQCQ);
 				BFAAA = false;
 			}
 			

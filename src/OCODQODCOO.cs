@@ -342,7 +342,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (sideObjectLogPrefab.GetComponent<ERSideObjectLog>().updateInt < 2)
                         {
-                            OCQODCQQCQ.SetRoadShapeMatchCount(OCCQQQODOQ, OCCQOOCQOQ);
+                            ERConnectionsEditor.SetRoadShapeMatchCount(OCCQQQODOQ, OCCQOOCQOQ);
                             scr.updateInt = 2;
                             sideObjectLogPrefab.GetComponent<ERSideObjectLog>().updateInt = 2;
                         }
@@ -350,19 +350,19 @@ namespace EasyRoads3Dv3Editor
 
                     if (scr.updateInt < 3)
                     {
-                        OCQODCQQCQ.UpdateSideObjectsID(scr);
+                        ERConnectionsEditor.UpdateSideObjectsID(scr);
                         scr.updateInt = 3;
                     }
 
                     if (scr.updateInt < 4)
                     {
-                        OCQODCQQCQ.OCOOQOCOOO();
+                        ERConnectionsEditor.OCOOQOCOOO();
                         scr.updateInt = 4;
                     }
 
                     if (scr.updateInt < 5)
                     {
-                        OCQODCQQCQ.DoTerrainBackups(scr);
+                        ERConnectionsEditor.DoTerrainBackups(scr);
                         scr.updateInt = 5;
                     }
 
@@ -370,7 +370,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (EditorUtility.DisplayDialog("Road Network Upgrade", "Upgrading the Road Network. It is recommended to backup your project first.\n\nWould you like to continue upgrading the road network?", "yes", "no"))
                         {
-                            OCQODCQQCQ.OOOCDCOOCD(scr);
+                            ERConnectionsEditor.OOOCDCOOCD(scr);
                             scr.updateInt = 7;
                             Selection.activeGameObject = null;
                             hs = true;

@@ -558,7 +558,7 @@ namespace EasyRoads3Dv3Editor
 
 							string objType = "Connection - " + roadTypes[si].roadTypeName;
 							
-							GameObject go = OCQODCQQCQ.CreatePrefab(objType, "standard prefabs/X crossing", null, roadTypes[si], false, true);
+							GameObject go = ERConnectionsEditor.CreatePrefab(objType, "standard prefabs/X crossing", null, roadTypes[si], false, true);
 
 							if(EditorUtility.DisplayDialog("New Connection Prefab", "To customize the new connection prefab in Unity 2018.2 and earlier versions, Press \"yes\" and Shift + click in the scene. Otherwise Press \"no\".\n\nFor Unity 2018.3 and newer versions the prefab can be edited in the new Prefab Editor introduced in Unity 2018.3", "yes", "no")){
 								OCODQODCOO.OQDOCODQOC = go;
@@ -847,7 +847,7 @@ namespace EasyRoads3Dv3Editor
 
 						string objType = roadTypes[si].roadTypeName;
 
-						GameObject go = OCQODCQQCQ.OCCODDQQCQ(objType, roadTypes[si]);
+						GameObject go = ERConnectionsEditor.OCCODDQQCQ(objType, roadTypes[si]);
 
 					}
 				

@@ -57,7 +57,7 @@ namespace EasyRoads3Dv3Editor
             if (GUILayout.Button("Save Custom Prefab"))
             {
                 GameObject copy = Instantiate(tempPrefab) as GameObject;
-                OCQODCQQCQ.CreatePrefab(prefabName, "", copy);
+                ERConnectionsEditor.CreatePrefab(prefabName, "", copy);
                 AssetDatabase.Refresh();
                 newConnectionFlag = 0;
             }

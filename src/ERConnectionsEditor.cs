@@ -5,7 +5,7 @@ using EasyRoads3Dv3;
 
 namespace EasyRoads3Dv3Editor
 {
-	public class OCQODCQQCQ : MonoBehaviour {
+	public class ERConnectionsEditor : MonoBehaviour {
 		public static int selectedSidewalkControlPoints = -1;
 		public static int selectedSidewalkControlElement = -1;
 		public static int selectedSidewalkControlInt = -1;
