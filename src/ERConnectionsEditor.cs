@@ -57,7 +57,7 @@ namespace EasyRoads3Dv3Editor
 			int textureCount = 0;
 			int textureRows = 0;
 			if(scr.prefabsDisplayType != 0) {
-				if(OCODQODCOO.OOQQOCDCOO == null) OCODQODCOO.OOQQOCDCOO = ODDODQQQDO.OQDQDDODDC();
+				if(OCODQODCOO.OOQQOCDCOO == null) OCODQODCOO.OOQQOCDCOO = EREditorUtility.OQDQDDODDC();
 				textureSize = scr.prefabsDisplayType + 50;
 				textureCount = Mathf.RoundToInt(Mathf.Floor((EditorGUIUtility.currentViewWidth - 55) / textureSize));
 				textureRows = Mathf.RoundToInt(Mathf.Ceil(OCODQODCOO.OCCQOOCQOQ.Length / ((float)textureCount)));
@@ -72,14 +72,14 @@ namespace EasyRoads3Dv3Editor
 						OCODQODCOO.OQDCOQCDOQ = GUILayout.SelectionGrid(OCODQODCOO.OQDCOQCDOQ, OCODQODCOO.OCCQQQODOQ, 1);
 					} else {
 
-						ODDODQQQDO.CreateDynamicMeshAssets(OCODQODCOO.OCCQQQODOQ,scr);
+						EREditorUtility.CreateDynamicMeshAssets(OCODQODCOO.OCCQQQODOQ,scr);
 						if(OCODQODCOO.OCOODDOOOQ.Length != OCODQODCOO.OCCQQQODOQ.Length) {
-							OCODQODCOO.OCOODDOOOQ = ODDODQQQDO.OCDCOOQDQD("dynamic prefabs",OCODQODCOO.OCCQQQODOQ);
+							OCODQODCOO.OCOODDOOOQ = EREditorUtility.OCDCOOQDQD("dynamic prefabs",OCODQODCOO.OCCQQQODOQ);
 						} else {
 							if(OCODQODCOO.textureCounter < 6) {
 								for(int i=0;i<OCODQODCOO.OCOODDOOOQ.Length;i++){
 									if(OCODQODCOO.OCOODDOOOQ[i] == null){
-										OCODQODCOO.OCOODDOOOQ = ODDODQQQDO.OCDCOOQDQD("dynamic prefabs",OCODQODCOO.OCCQQQODOQ);
+										OCODQODCOO.OCOODDOOOQ = EREditorUtility.OCDCOOQDQD("dynamic prefabs",OCODQODCOO.OCCQQQODOQ);
 										OCODQODCOO.textureCounter++;
 									}
 								}
@@ -135,12 +135,12 @@ namespace EasyRoads3Dv3Editor
 						OCODQODCOO.OQQCQCCDCD = GUILayout.SelectionGrid(OCODQODCOO.OQQCQCCDCD, OCODQODCOO.OCCQOOCQOQ, 1);
 					} else {
 						if(OCODQODCOO.OCODDOOQDC.Length != OCODQODCOO.OCCQOOCQOQ.Length) {
-							OCODQODCOO.OCODDOOQDC = ODDODQQQDO.OCDCOOQDQD("custom prefabs",OCODQODCOO.OCCQOOCQOQ);
+							OCODQODCOO.OCODDOOQDC = EREditorUtility.OCDCOOQDQD("custom prefabs",OCODQODCOO.OCCQOOCQOQ);
 						} else {
 							if(OCODQODCOO.textureCounter < 6) {
 								for(int i=0;i<OCODQODCOO.OCODDOOQDC.Length;i++){
 									if(OCODQODCOO.OCODDOOQDC[i] == null){
-										OCODQODCOO.OCODDOOQDC = ODDODQQQDO.OCDCOOQDQD("custom prefabs",OCODQODCOO.OCCQOOCQOQ);
+										OCODQODCOO.OCODDOOQDC = EREditorUtility.OCDCOOQDQD("custom prefabs",OCODQODCOO.OCCQOOCQOQ);
 										OCODQODCOO.textureCounter++;
 									}
 								}
@@ -223,7 +223,7 @@ namespace EasyRoads3Dv3Editor
 							scr.toolbarInt = 0;
 							OCODQODCOO.prefabScripts.Add(tempConnectionPrefab);
 							Undo.RegisterCreatedObjectUndo(tempConnectionPrefab.gameObject,"Attach Connection");
-							ODDODQQQDO.UpdateSideObjectsInScene(scr);
+							EREditorUtility.UpdateSideObjectsInScene(scr);
 							instantiateNewOnScene = false;
 						} else {
 							Debug.LogError("EasyRoads3Dv3: The selected connection prefab could not be attached");
@@ -268,7 +268,7 @@ namespace EasyRoads3Dv3Editor
 							eScr.m_toolbarInt.intValue = 0;
 							scr.toolbarInt = 0;
 							Undo.RegisterCreatedObjectUndo(tempConnectionPrefab.gameObject,"Attach Connection");
-							ODDODQQQDO.UpdateSideObjectsInScene(scr);
+							EREditorUtility.UpdateSideObjectsInScene(scr);
 							instantiateNewOnScene = false;
 						} else {
 							Debug.LogError("EasyRoads3Dv3: The selected connection prefab could not be attached");
@@ -455,7 +455,7 @@ namespace EasyRoads3Dv3Editor
 					crossingScr.OCQCQDQDDO(false,true);
 				}
 				scr.ODOQODCODD(true,null);
-				ODDODQQQDO.UpdateSideObjectsInScene(baseScript);
+				EREditorUtility.UpdateSideObjectsInScene(baseScript);
 			}
 
 			float minDist = 1000f;
@@ -892,7 +892,7 @@ namespace EasyRoads3Dv3Editor
 						OQDDDDQCCO.OCQOCCQQOO(r2,pos,prefab,index1,false,false,false);
 					}
 				}
-				ODDODQQQDO.UpdateSideObjectsInScene(scr);
+				EREditorUtility.UpdateSideObjectsInScene(scr);
 			}
 		}
 

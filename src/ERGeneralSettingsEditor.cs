@@ -118,7 +118,7 @@ namespace EasyRoads3Dv3Editor
 						}
 					}
 					if (scr.RoadObjectsSoUpdates.Count > 0) {
-						ODDODQQQDO.UpdateSideObjectsInScene (scr);
+						EREditorUtility.UpdateSideObjectsInScene (scr);
 					}
 				}
 				if (!scr.buildSOinEditMode)
@@ -188,7 +188,7 @@ namespace EasyRoads3Dv3Editor
 					// A change of the lock filter rebuilds the shared OCODQODCOO.roadScripts list
 					// from all child roads with the new hideLockedObjects value before repainting.
 					// Scene drawing that reads that list then sees the new set.
-					OCODQODCOO.roadScripts = ODDODQQQDO.GetActiveRoads (((Component)scr).gameObject.GetComponentsInChildren<ERModularRoad> (), scr.hideLockedObjects, null, false);
+					OCODQODCOO.roadScripts = EREditorUtility.GetActiveRoads (((Component)scr).gameObject.GetComponentsInChildren<ERModularRoad> (), scr.hideLockedObjects, null, false);
 					SceneView.lastActiveSceneView.Repaint ();
 				}
 				EditorGUILayout.Space ();
@@ -353,7 +353,7 @@ namespace EasyRoads3Dv3Editor
 				}
 				GUILayout.Space (30.0f);
 				if (GUILayout.Button ("Refresh Road Network")) {
-					ODDODQQQDO.ODOOCOCOCD (scr);
+					EREditorUtility.ODOOCOCOCD (scr);
 				}
 				EditorGUILayout.Space ();
 			}
@@ -483,7 +483,7 @@ namespace EasyRoads3Dv3Editor
 				// The min-max sliders work on local copies and write back only when either end
 				// moved. The ranges are -1 to 1 for bump height, 1 to 100 for bump distance, -10
 				// to 10 for tilt angle and 0 to 100 for tilt distance.
-				ODDODQQQDO.ERMinMaxSlider ("Bumpiness Y Offset", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, -1.0f, 1.0f);
+				EREditorUtility.ERMinMaxSlider ("Bumpiness Y Offset", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, -1.0f, 1.0f);
 				if (randomMinY != scr.roadTypes [intRoadtype].randomMinYPosition || scr.roadTypes [intRoadtype].randomMaxYPosition != randomMaxY) {
 					scr.roadTypes [intRoadtype].randomMinYPosition = randomMinY;
 					scr.roadTypes [intRoadtype].randomMaxYPosition = randomMaxY;
@@ -491,21 +491,21 @@ namespace EasyRoads3Dv3Editor
 				//minRandomYPositionDistance
 				randomMinY = scr.roadTypes [intRoadtype].minRandomYPositionDistance;
 				randomMaxY = scr.roadTypes [intRoadtype].maxRandomYPositionDistance;
-				ODDODQQQDO.ERMinMaxSlider ("Bumpiness Distance", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, 1.0f, 100.0f);
+				EREditorUtility.ERMinMaxSlider ("Bumpiness Distance", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, 1.0f, 100.0f);
 				if (randomMinY != scr.roadTypes [intRoadtype].minRandomYPositionDistance || scr.roadTypes [intRoadtype].maxRandomYPositionDistance != randomMaxY) {
 					scr.roadTypes [intRoadtype].minRandomYPositionDistance = randomMinY;
 					scr.roadTypes [intRoadtype].maxRandomYPositionDistance = randomMaxY;
 				}
 				randomMinY = scr.roadTypes [intRoadtype].randomMinRotation;
 				randomMaxY = scr.roadTypes [intRoadtype].randomMaxRotation;
-				ODDODQQQDO.ERMinMaxSlider ("Random Tilting Angle", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, -10.0f, 10.0f);
+				EREditorUtility.ERMinMaxSlider ("Random Tilting Angle", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, -10.0f, 10.0f);
 				if (randomMinY != scr.roadTypes [intRoadtype].randomMinRotation || scr.roadTypes [intRoadtype].randomMaxRotation != randomMaxY) {
 					scr.roadTypes [intRoadtype].randomMinRotation = randomMinY;
 					scr.roadTypes [intRoadtype].randomMaxRotation = randomMaxY;
 				}
 				randomMinY = scr.roadTypes [intRoadtype].minRandomRotationDistance;
 				randomMaxY = scr.roadTypes [intRoadtype].maxRandomRotationDistance;
-				ODDODQQQDO.ERMinMaxSlider ("Tilting Distance", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, 0.0f, 100.0f);
+				EREditorUtility.ERMinMaxSlider ("Tilting Distance", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, 0.0f, 100.0f);
 				if (randomMinY != scr.roadTypes [intRoadtype].minRandomRotationDistance || scr.roadTypes [intRoadtype].maxRandomRotationDistance != randomMaxY) {
 					scr.roadTypes [intRoadtype].minRandomRotationDistance = randomMinY;
 					scr.roadTypes [intRoadtype].maxRandomRotationDistance = randomMaxY;
@@ -730,7 +730,7 @@ namespace EasyRoads3Dv3Editor
 					}
 					
 					EditorUtility.DisplayProgressBar ("Update Scene Instances", "Updating side objects", 0.75f);
-					ODDODQQQDO.UpdateSideObjectsInScene (scr);
+					EREditorUtility.UpdateSideObjectsInScene (scr);
 					
 					EditorUtility.ClearProgressBar ();
 				}
@@ -956,7 +956,7 @@ namespace EasyRoads3Dv3Editor
 						sidLog.textureData.Add (new ERTexture (scr.selectedRoadTexture, scr.selectedRoadWidth, scr.selectedRoadLeftOffset, scr.selectedRoadRightOffset, scr.selectedRoadLeftInnerOffset, scr.selectedRoadRightInnerOffset));
 						scr.roadTextureInfoIndex = sidLog.textureData.Count - 1;
 					}
-					ODDODQQQDO.RefreshSideObjectsLog ();
+					EREditorUtility.RefreshSideObjectsLog ();
 				}
 				GUILayout.Space (5.0f);
 				// The texture utility window is reused if it is open and receives the current

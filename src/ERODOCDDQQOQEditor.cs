@@ -229,7 +229,7 @@ namespace EasyRoads3Dv3Editor{
             if(currentRoad != otherRoad){
                 bool playingFlag = false;
                 bool ridingFlag = false;
-                if(!rFlag) ODDODQQQDO.AddRoadToSelected(ref scr.selectedObjects, otherRoad, 0, ref playingFlag, ref ridingFlag);
+                if(!rFlag) EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, otherRoad, 0, ref playingFlag, ref ridingFlag);
 	            
 	            if(!(currentRoad.roadType == otherRoad.roadType)){
 	                //NOT SAME ROAD TYPE
@@ -329,7 +329,7 @@ namespace EasyRoads3Dv3Editor{
 		                OCODQODCOO.prefabScripts.Add(resultantPrefab);
 			            Undo.RegisterCreatedObjectUndo(resultantPrefab.gameObject, "Attach Connection");
 			
-						ODDODQQQDO.UpdateSideObjectsInScene(scr);   
+						EREditorUtility.UpdateSideObjectsInScene(scr);   
 		            }else{
 		                Debug.LogError("EasyRoads3Dv3: The selected connection prefab could not be attached");
 		                return false;
@@ -351,7 +351,7 @@ namespace EasyRoads3Dv3Editor{
 		           	else
 		           		OQDDDDQCCO.OCQOCCQQOO(currentRoad, newCenter, resultantPrefab, target, false, false, false);
 		           		           
-			    	ODDODQQQDO.UpdateSideObjectsInScene(scr);   
+			    	EREditorUtility.UpdateSideObjectsInScene(scr);   
 		            return true;			
 	            }
 	            

@@ -195,7 +195,7 @@ public class ERRoundaboutsEditor : Editor {
 
             if (GUILayout.Button("Update Prefab Name"))
             {
-                ODDODQQQDO.RenameNode("/Resources/dynamic prefabs/",scr.gameObject.name,scr.crossingName);
+                EREditorUtility.RenameNode("/Resources/dynamic prefabs/",scr.gameObject.name,scr.crossingName);
                 scr.gameObject.name = scr.crossingName;
                 AssetDatabase.Refresh();
                 AssetDatabase.SaveAssets();

@@ -1273,7 +1273,7 @@ namespace EasyRoads3Dv3Editor
 	    	ERMarkerExt markerExt = null,markerLConExt = null,markerL1ConExt = null,bridgeStarterL = null, bridgeEnderL = null;
 	    	int selPos = - 1;
 	    	bridgeSideObject = null;
-	    	ODDODQQQDO.OQQCCCQCQD(scr.selectedObjects,ref road,ref selectedRoad,ref markerExt,ref markerLConExt,ref markerL1ConExt,ref bridgeStarterL,ref selPos,ref bridgeSideObject);
+	    	EREditorUtility.OQQCCCQCQD(scr.selectedObjects,ref road,ref selectedRoad,ref markerExt,ref markerLConExt,ref markerL1ConExt,ref bridgeStarterL,ref selPos,ref bridgeSideObject);
 
 	    	 if(road == null || markerExt == null || bridgeSideObject == null)
 	    	 {

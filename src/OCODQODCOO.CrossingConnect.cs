@@ -365,7 +365,7 @@ namespace EasyRoads3Dv3Editor
                                 if (!ODOOQDDQQD.isSideObject)
                                     ODOOQDDQQD.terrainDeformation = true;
 
-                                ODDODQQQDO.ResetSideObjectsOnRoad(baseScript, ODOOQDDQQD);
+                                EREditorUtility.ResetSideObjectsOnRoad(baseScript, ODOOQDDQQD);
                             }
 
                             ODOOQDDQQD.ODDQOOCQDC(false, false);
@@ -374,7 +374,7 @@ namespace EasyRoads3Dv3Editor
 
                             baseScript.enableShapeNodeHandles = false;
                             baseScript.selectedObjects.Clear();
-                            ODDODQQQDO.AddRoadToSelected(ref baseScript.selectedObjects, ODOOQDDQQD, 1, ref joinRoadsFlag, ref alignMarkersFlag);
+                            EREditorUtility.AddRoadToSelected(ref baseScript.selectedObjects, ODOOQDDQQD, 1, ref joinRoadsFlag, ref alignMarkersFlag);
                         }
                     }
                 }
@@ -449,7 +449,7 @@ namespace EasyRoads3Dv3Editor
                 scr.OCQQOOQCDQ = scr.OQODDCQDQQ.markersExt.Count - 1;
 
                 scr.selectedObjects.Clear();
-                ODDODQQQDO.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
+                EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
 
                 SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
 

@@ -175,12 +175,12 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (GUILayout.Button("Align Secondary Road Height to Bridge"))
                         {
-                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 0, true, false, false);
+                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 0, true, false, false);
                         }
 
                         if (GUILayout.Button("Align Bridge height to Secondary road"))
                         {
-                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 1, true, false, false);
+                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 1, true, false, false);
                         }
                     }
 
@@ -188,7 +188,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (GUILayout.Button("Match Bridge Length"))
                         {
-                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 1, false, true, false);
+                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 1, false, true, false);
                         }
                     }
 
@@ -196,7 +196,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (GUILayout.Button("Align Secondary Road With Bridge"))
                         {
-                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 1, false, false, true);
+                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 1, false, false, true);
                         }
                     }
 
@@ -207,13 +207,13 @@ namespace EasyRoads3Dv3Editor
                         if (GUILayout.Button("Apply All (Secondary Road Height to Bridge)"))
                         {
                             // height:0, length:1, align road:0
-                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 0, true, true, true);
+                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 0, true, true, true);
                         }
 
                         if (GUILayout.Button("Apply All (Bridge height to Secondary road)"))
                         {
                             // height:1, length:1, align road:1
-                            ODDODQQQDO.SetBridgeAlignment(scr, scr.selectedObjects, 1, true, true, true);
+                            EREditorUtility.SetBridgeAlignment(scr, scr.selectedObjects, 1, true, true, true);
                         }
                     }
 
@@ -239,7 +239,7 @@ namespace EasyRoads3Dv3Editor
 
                         ODCDOQOCOO.AlignMarkers(scr.selectedObjects, 0);
                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                        EREditorUtility.UpdateSideObjectsInScene(scr);
                         scr.OQODDCQDQQ = null;
                         scr.OCQQOOQCDQ = -1;
                     }
@@ -256,7 +256,7 @@ namespace EasyRoads3Dv3Editor
 
                         ODCDOQOCOO.AlignMarkers(scr.selectedObjects, 1);
                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                        EREditorUtility.UpdateSideObjectsInScene(scr);
                         scr.OQODDCQDQQ = null;
                         scr.OCQQOOQCDQ = -1;
                     }
@@ -273,7 +273,7 @@ namespace EasyRoads3Dv3Editor
 
                         ODCDOQOCOO.AlignMarkers(scr.selectedObjects, 2);
                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                        EREditorUtility.UpdateSideObjectsInScene(scr);
                         scr.OQODDCQDQQ = null;
                         scr.OCQQOOQCDQ = -1;
                     }
@@ -299,7 +299,7 @@ namespace EasyRoads3Dv3Editor
 
                     if (scr.OQODDCQDQQ.soDataExt.Count != scr.sideObjects.Count)
                     {
-                        ODDODQQQDO.ResetSideObjectsOnRoad(scr, scr.OQODDCQDQQ);
+                        EREditorUtility.ResetSideObjectsOnRoad(scr, scr.OQODDCQDQQ);
                     }
 
                     // road object edit fields
@@ -322,7 +322,7 @@ namespace EasyRoads3Dv3Editor
                         if (GUILayout.Button(scr.lockedTexture, roadLockBtnStyle, GUILayout.Width(19), GUILayout.Height(19)))
                         {
                             r_locked.boolValue = false;
-                            roadScripts = ODDODQQQDO.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, scr.OQODDCQDQQ, false);
+                            roadScripts = EREditorUtility.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, scr.OQODDCQDQQ, false);
                         }
 
                     }
@@ -338,7 +338,7 @@ namespace EasyRoads3Dv3Editor
                                 isHiddenMessageFlag = true;
                             }
 
-                            roadScripts = ODDODQQQDO.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, scr.OQODDCQDQQ, true);
+                            roadScripts = EREditorUtility.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, scr.OQODDCQDQQ, true);
                         }
 
                     }
@@ -514,7 +514,7 @@ namespace EasyRoads3Dv3Editor
                             {
                                 float newRandomYMin = B3AAA.floatValue;
                                 float newRandomYMax = C3AA0.floatValue;
-                                ODDODQQQDO.ERMinMaxSlider("     Bumpiness Y Offset", currentViewWidth, ref newRandomYMin, ref newRandomYMax, -1f, 1f);
+                                EREditorUtility.ERMinMaxSlider("     Bumpiness Y Offset", currentViewWidth, ref newRandomYMin, ref newRandomYMax, -1f, 1f);
                                 if (newRandomYMin != B3AAA.floatValue || C3AA0.floatValue != newRandomYMax)
                                 {
                                     foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
@@ -544,7 +544,7 @@ namespace EasyRoads3Dv3Editor
 
                                 float newRandomYDistanceMin = bs.floatValue;
                                 float newRandomYDistanceMax = bt.floatValue;
-                                ODDODQQQDO.ERMinMaxSlider("     Bumpiness Distance", currentViewWidth, ref newRandomYDistanceMin, ref newRandomYDistanceMax, 1f, 100f);
+                                EREditorUtility.ERMinMaxSlider("     Bumpiness Distance", currentViewWidth, ref newRandomYDistanceMin, ref newRandomYDistanceMax, 1f, 100f);
                                 if (newRandomYDistanceMin != bs.floatValue || bt.floatValue != newRandomYDistanceMax)
                                 {
 
@@ -575,7 +575,7 @@ namespace EasyRoads3Dv3Editor
 
                                 float newRandomRotMin = bu.floatValue;
                                 float newRandomRotMax = bv.floatValue;
-                                ODDODQQQDO.ERMinMaxSlider("     Random Tilting Angle", currentViewWidth, ref newRandomRotMin, ref newRandomRotMax, -10f, 10f);
+                                EREditorUtility.ERMinMaxSlider("     Random Tilting Angle", currentViewWidth, ref newRandomRotMin, ref newRandomRotMax, -10f, 10f);
                                 if (newRandomRotMin != bu.floatValue || bv.floatValue != newRandomRotMax)
                                 {
                                     foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
@@ -605,7 +605,7 @@ namespace EasyRoads3Dv3Editor
 
                                 float newRandomRotationDistanceMin = bw.floatValue;
                                 float newRandomRotationDistanceMax = bx.floatValue;
-                                ODDODQQQDO.ERMinMaxSlider("     Tilting Distance", currentViewWidth, ref newRandomRotationDistanceMin, ref newRandomRotationDistanceMax, 0, 100f);
+                                EREditorUtility.ERMinMaxSlider("     Tilting Distance", currentViewWidth, ref newRandomRotationDistanceMin, ref newRandomRotationDistanceMax, 0, 100f);
                                 if (newRandomRotationDistanceMin != bw.floatValue || bx.floatValue != newRandomRotationDistanceMax)
                                 {
                                     foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
@@ -834,7 +834,7 @@ namespace EasyRoads3Dv3Editor
                                     }
 
                                     scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                    ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                    EREditorUtility.UpdateSideObjectsInScene(scr);
 
                                 }
 
@@ -963,7 +963,7 @@ namespace EasyRoads3Dv3Editor
                                     int from = 0; int to = scr.OQODDCQDQQ.markersExt.Count - 1;
                                     for (int m = from; m <= to; ++m)
                                     {
-                                        ODDODQQQDO.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, m, ref joinRoadsFlag, ref alignMarkersFlag);
+                                        EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, m, ref joinRoadsFlag, ref alignMarkersFlag);
                                     }
                                 }
 
@@ -972,7 +972,7 @@ namespace EasyRoads3Dv3Editor
 
                             if (GUILayout.Button("Export Object"))
                             {
-                                ODDODQQQDO.ODCCDDQOQC(scr.OQODDCQDQQ.gameObject);
+                                EREditorUtility.ODCCDDQOQC(scr.OQODDCQDQQ.gameObject);
                             }
 
 
@@ -1149,7 +1149,7 @@ namespace EasyRoads3Dv3Editor
                                     // smooth sliders
                                     float newRandomYMin = dy.floatValue;
                                     float newRandomYMax = dz.floatValue;
-                                    ODDODQQQDO.ERMinMaxSlider("     Bumpiness Y Offset", currentViewWidth, ref newRandomYMin, ref newRandomYMax, -1, 1);
+                                    EREditorUtility.ERMinMaxSlider("     Bumpiness Y Offset", currentViewWidth, ref newRandomYMin, ref newRandomYMax, -1, 1);
                                     if (newRandomYMin != dy.floatValue || dz.floatValue != newRandomYMax)
                                     {
                                         dy.floatValue = newRandomYMin;
@@ -1159,7 +1159,7 @@ namespace EasyRoads3Dv3Editor
 
                                     float newRandomYDistanceMin = ea.floatValue;
                                     float newRandomYDistanceMax = eb.floatValue;
-                                    ODDODQQQDO.ERMinMaxSlider("     Bumpiness Distance", currentViewWidth, ref newRandomYDistanceMin, ref newRandomYDistanceMax, 1, 100);
+                                    EREditorUtility.ERMinMaxSlider("     Bumpiness Distance", currentViewWidth, ref newRandomYDistanceMin, ref newRandomYDistanceMax, 1, 100);
                                     if (newRandomYDistanceMin != ea.floatValue || eb.floatValue != newRandomYDistanceMax)
                                     {
                                         ea.floatValue = newRandomYDistanceMin;
@@ -1169,7 +1169,7 @@ namespace EasyRoads3Dv3Editor
 
                                     float newRandomRotMin = ec.floatValue;
                                     float newRandomRotMax = B9AAA.floatValue;
-                                    ODDODQQQDO.ERMinMaxSlider("     Random Tilting Angle", currentViewWidth, ref newRandomRotMin, ref newRandomRotMax, -10f, 10f);
+                                    EREditorUtility.ERMinMaxSlider("     Random Tilting Angle", currentViewWidth, ref newRandomRotMin, ref newRandomRotMax, -10f, 10f);
                                     if (newRandomRotMin != ec.floatValue || B9AAA.floatValue != newRandomRotMax)
                                     {
                                         ec.floatValue = newRandomRotMin;
@@ -1179,7 +1179,7 @@ namespace EasyRoads3Dv3Editor
 
                                     float newRandomRotationDistanceMin = C9AA0.floatValue;
                                     float newRandomRotationDistanceMax = ed.floatValue;
-                                    ODDODQQQDO.ERMinMaxSlider("     Tilting Distance", currentViewWidth, ref newRandomRotationDistanceMin, ref newRandomRotationDistanceMax, 0, 100f);
+                                    EREditorUtility.ERMinMaxSlider("     Tilting Distance", currentViewWidth, ref newRandomRotationDistanceMin, ref newRandomRotationDistanceMax, 0, 100f);
                                     if (newRandomRotationDistanceMin != C9AA0.floatValue || ed.floatValue != newRandomRotationDistanceMax)
                                     {
                                         C9AA0.floatValue = newRandomRotationDistanceMin;
@@ -1336,7 +1336,7 @@ namespace EasyRoads3Dv3Editor
                                     if (tmpSlBridgeExitType != dm.intValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                        EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
                                     if (scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].exitRoadType > scr.roadTypes.Count)
@@ -1349,7 +1349,7 @@ namespace EasyRoads3Dv3Editor
                                     if (tmpSlBridgeDefaultRoadType != dn.intValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                        EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
                                     tmpSlBridgeExitType = dp.intValue;
@@ -1357,7 +1357,7 @@ namespace EasyRoads3Dv3Editor
                                     if (tmpSlBridgeExitType != dp.intValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                        EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
                                     float temp = dq.floatValue;
@@ -1366,7 +1366,7 @@ namespace EasyRoads3Dv3Editor
                                     if (temp != dq.floatValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                        EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
                                     tmpSlBridgeExitType = dr.intValue;
@@ -1374,7 +1374,7 @@ namespace EasyRoads3Dv3Editor
                                     if (tmpSlBridgeExitType != dr.intValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                        EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
                                     temp = ds.floatValue;
@@ -1382,7 +1382,7 @@ namespace EasyRoads3Dv3Editor
                                     if (temp != ds.floatValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                        EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
                                     temp = B8AAA.floatValue;
@@ -1390,7 +1390,7 @@ namespace EasyRoads3Dv3Editor
                                     if (temp != B8AAA.floatValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                        EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
                                     temp = C8AA0.floatValue;
@@ -1400,7 +1400,7 @@ namespace EasyRoads3Dv3Editor
                                         if (C8AA0.floatValue < 10f) C8AA0.floatValue = 10f;
                                         if (C8AA0.floatValue > 180f) C8AA0.floatValue = 180f;
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                        EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
                                     temp = dt.floatValue;
@@ -1408,7 +1408,7 @@ namespace EasyRoads3Dv3Editor
                                     if (temp != dt.floatValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                        EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
                                 }
@@ -1427,7 +1427,7 @@ namespace EasyRoads3Dv3Editor
                                         {
                                             Debug.Log("updated......");
                                             scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                            ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                            EREditorUtility.UpdateSideObjectsInScene(scr);
                                         }
                                     }
 
@@ -1439,7 +1439,7 @@ namespace EasyRoads3Dv3Editor
                                         if (oldOut != bm.floatValue)
                                         {
                                             scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                                            ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                            EREditorUtility.UpdateSideObjectsInScene(scr);
                                         }
 
                                     }
@@ -1539,7 +1539,7 @@ namespace EasyRoads3Dv3Editor
 
                                         float newPreviousControl0final = fm.floatValue;
                                         float newPreviousControl1final = fn.floatValue;
-                                        ODDODQQQDO.ERMinMaxSlider("Ease In", currentViewWidth, ref newPreviousControl0final, ref newPreviousControl1final, 0, 1f);
+                                        EREditorUtility.ERMinMaxSlider("Ease In", currentViewWidth, ref newPreviousControl0final, ref newPreviousControl1final, 0, 1f);
                                         if (newPreviousControl0final != fm.floatValue || fn.floatValue != newPreviousControl1final)
                                         {
                                             fm.floatValue = newPreviousControl0final;
@@ -1555,7 +1555,7 @@ namespace EasyRoads3Dv3Editor
 
                                         float newPreviousControl0final = ef.floatValue;
                                         float newPreviousControl1final = eg.floatValue;
-                                        ODDODQQQDO.ERMinMaxSlider("Ease Out", currentViewWidth, ref newPreviousControl0final, ref newPreviousControl1final, 0, 1f);
+                                        EREditorUtility.ERMinMaxSlider("Ease Out", currentViewWidth, ref newPreviousControl0final, ref newPreviousControl1final, 0, 1f);
                                         if (newPreviousControl0final != ef.floatValue || eg.floatValue != newPreviousControl1final)
                                         {
                                             ef.floatValue = newPreviousControl0final;
@@ -1632,7 +1632,7 @@ namespace EasyRoads3Dv3Editor
 
                                     Undo.RecordObject(scr.OQODDCQDQQ, " Undo Connection");
                                     OQDDDDQCCO.OCQDDCCDOQ(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ + 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
-                                    ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                    EREditorUtility.UpdateSideObjectsInScene(scr);
                                 }
 
                                 if (GUILayout.Button("Select Connected Object"))
@@ -1659,7 +1659,7 @@ namespace EasyRoads3Dv3Editor
                                 if (GUILayout.Button("Undo Connection"))
                                 {
                                     OQDDDDQCCO.OCDCODQOCC(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ - 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
-                                    ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                                    EREditorUtility.UpdateSideObjectsInScene(scr);
                                 }
 
                                 if (GUILayout.Button("Select Connected Object"))
@@ -1790,7 +1790,7 @@ namespace EasyRoads3Dv3Editor
                             ERIConnector tmpConnect = scr.ODCDOCDCCOScript.gameObject.GetComponent<ERIConnector>();
                             if (tmpConnect != null) tmpConnect.ODDQOOCQDC(null);
                         }
-                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                        EREditorUtility.UpdateSideObjectsInScene(scr);
 
                     }
 
@@ -1807,7 +1807,7 @@ namespace EasyRoads3Dv3Editor
                             scr.ODCDOCDCCOScript.transform.eulerAngles = tmpV;
                             scr.ODCDOCDCCOScript.ODOQODCODD(true, null);
 
-                            ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                            EREditorUtility.UpdateSideObjectsInScene(scr);
                         }
                     }
 
@@ -1857,7 +1857,7 @@ namespace EasyRoads3Dv3Editor
 
                             scr.ODCDOCDCCOScript.crossingsScript.OCQCQDQDDO(false, true);
 
-                            ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                            EREditorUtility.UpdateSideObjectsInScene(scr);
                         }
                     }
 
@@ -1918,7 +1918,7 @@ namespace EasyRoads3Dv3Editor
                         tmpSOScript.OCQCQDQDDO(false, true);
                         scr.ODCDOCDCCOScript.ODOQODCODD(true, null);
 
-                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                        EREditorUtility.UpdateSideObjectsInScene(scr);
                     }
 
                     GUI.enabled = true;
@@ -2339,7 +2339,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         // custom object
                         if (!scr.OQODDCQDQQ.isSideObject) scr.OQODDCQDQQ.terrainDeformation = true;
-                        ODDODQQQDO.ResetSideObjectsOnRoad(scr, scr.OQODDCQDQQ);
+                        EREditorUtility.ResetSideObjectsOnRoad(scr, scr.OQODDCQDQQ);
                     }
 
                     CFAA0 = true;
@@ -2424,7 +2424,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         EditorUtility.DisplayProgressBar("Updating Terrain & Building Final Road Network...", "Preparing mesh data...", 0);
-                        ODDODQQQDO.OODOQDQOOQ(scr, this);
+                        EREditorUtility.OODOQDQOOQ(scr, this);
                         m_terrainDone.boolValue = true;
                         EditorUtility.ClearProgressBar();
                         terrainsUpdated = true;
@@ -2470,7 +2470,7 @@ namespace EasyRoads3Dv3Editor
 
                     if (GUILayout.Button("Export Road Network Geometry"))
                     {
-                        ODDODQQQDO.OOCDODOOQQ();
+                        EREditorUtility.OOCDODOOQQ();
 
                     }
 
@@ -2480,7 +2480,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (EditorUtility.DisplayDialog("Mesh Data Storage", "This will store the road network mesh data in the Project folder. Do you want to continue?", "yes", "no"))
                         {
-                            ODDODQQQDO.StoreInAssetsFolder(scr);
+                            EREditorUtility.StoreInAssetsFolder(scr);
                         }
                     }
 
@@ -2548,7 +2548,7 @@ namespace EasyRoads3Dv3Editor
 
                     if (GUILayout.Button("Reapply Critical Road Heights"))
                     {
-                        ODDODQQQDO.OCQODDDQCD(scr);
+                        EREditorUtility.OCQODDDQCD(scr);
                         EditorUtility.ClearProgressBar();
                     }
 
@@ -2556,7 +2556,7 @@ namespace EasyRoads3Dv3Editor
                     scr.preserveTerrainFloat = EditorGUILayout.Slider("Preserve Terrain Contours", scr.preserveTerrainFloat, 0, 1);
                     if (oldYOffset != scr.preserveTerrainFloat)
                     {
-                        ODDODQQQDO.OQOCOCOCOC(scr);
+                        EREditorUtility.OQOCOCOCOC(scr);
                         EditorUtility.ClearProgressBar();
                     }
 
@@ -2775,7 +2775,7 @@ namespace EasyRoads3Dv3Editor
                     }
 
                     scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-                    ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                    EREditorUtility.UpdateSideObjectsInScene(scr);
                 }
 
                 if (showEditorObject)

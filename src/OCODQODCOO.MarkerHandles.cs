@@ -430,7 +430,7 @@ namespace EasyRoads3Dv3Editor
 									}
 									
 									scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
-									ODDODQQQDO.UpdateSideObjectsInScene(scr);
+									EREditorUtility.UpdateSideObjectsInScene(scr);
 								}
 							}
 						}

@@ -134,7 +134,7 @@ namespace EasyRoads3Dv3Editor {
 				
 				//update
 				if(scr.RoadObjectsSoUpdates.Count > 0){
-					ODDODQQQDO.UpdateSideObjectsInScene(scr);
+					EREditorUtility.UpdateSideObjectsInScene(scr);
 				}
 				
 				scalerFloatX = 1;
@@ -319,7 +319,7 @@ namespace EasyRoads3Dv3Editor {
 			//ray for other objects than the terrain
 			bool rayWasSetByKey = false;
 			if((e.keyCode == KeyCode.S && !e.control) || rayHit == Vector3.zero){
-				rayHit = ODDODQQQDO.GetPosByRay(ray, scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
+				rayHit = EREditorUtility.GetPosByRay(ray, scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
 				rayWasSetByKey = true;
 			}
 		
@@ -334,7 +334,7 @@ namespace EasyRoads3Dv3Editor {
 			if(e.keyCode == KeyCode.L && e.type == EventType.KeyUp && e.shift){
                 Undo.RecordObject(scr, "Exclude Locked Objects");
                 scr.hideLockedObjects = !scr.hideLockedObjects;
-				roadScripts = ODDODQQQDO.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, null);
+				roadScripts = EREditorUtility.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, null);
 				
 				SceneView.lastActiveSceneView.Repaint();
 			}
@@ -406,11 +406,11 @@ namespace EasyRoads3Dv3Editor {
 						scr.OQODDCQDQQ.nodeWithinRange = -1;
 						scr.OCQQOOQCDQ = scr.OQODDCQDQQ.ODCOOOQQCD(rayHit);
 						scr.selectedObjects.Clear();
-						ODDODQQQDO.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
+						EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
 						
 						B00AA = true;
 						OQDOOQCOCD.UnlockSORotation(scr.OQODDCQDQQ.soDataExt);
-						ODDODQQQDO.UpdateSideObjectsInScene(scr);
+						EREditorUtility.UpdateSideObjectsInScene(scr);
 						
 					}else if((e.shift || rayWasSetByKey) && (scr.OQODDCQDQQ.endPrefabScript == null || scr.OCQQOOQCDQ == 0) && (scr.OQODDCQDQQ.startPrefabScript == null || scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count - 1) && !scr.terrainDone && scr.selectedMarkerSONode == -1 && scr.selectedMarkerNode == -1 && scr.selectedMarkerSONodes.Count == 0){
 						enableAddMarkerShortcut = true;
@@ -487,7 +487,7 @@ namespace EasyRoads3Dv3Editor {
 
                     SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
 
-					ODDODQQQDO.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
+					EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
 					
 					if(!scr.OQODDCQDQQ.closedTrack){
 						OCCQQQODOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
@@ -590,11 +590,11 @@ namespace EasyRoads3Dv3Editor {
 				if(scr.OQODDCQDQQ != null){
 					if(scr.OCQQOOQCDQ == 0 && scr.OQODDCQDQQ.startPrefabScript != null){
 						OQDDDDQCCO.OCQDDCCDOQ(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ+1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
-						ODDODQQQDO.UpdateSideObjectsInScene(scr);
+						EREditorUtility.UpdateSideObjectsInScene(scr);
 					}
 					if(scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count-1 && scr.OQODDCQDQQ.endPrefabScript != null){
 						OQDDDDQCCO.OCDCODQOCC(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ-1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
-						ODDODQQQDO.UpdateSideObjectsInScene(scr);
+						EREditorUtility.UpdateSideObjectsInScene(scr);
 					}
 				}
 			}
@@ -1064,9 +1064,9 @@ namespace EasyRoads3Dv3Editor {
 						scr.newRoadFlag = false;
 						scr.OCQQOOQCDQ = 1;
 						scr.selectedObjects.Clear();
-						ODDODQQQDO.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
+						EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
 						SetSerializedMarker2(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
-						ODDODQQQDO.UpdateSideObjectsInScene(scr);
+						EREditorUtility.UpdateSideObjectsInScene(scr);
 					}
 				}else{
 					Undo.RecordObject(scr, "Add Marker");
@@ -1081,10 +1081,10 @@ namespace EasyRoads3Dv3Editor {
 						OCCQOOCQOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
 					}
 					scr.selectedObjects.Clear();
-					markersJoinedFlag = ODDODQQQDO.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
+					markersJoinedFlag = EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
 					SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
 					OQDOOQCOCD.UnlockSORotation(scr.OQODDCQDQQ.soDataExt);
-					ODDODQQQDO.UpdateSideObjectsInScene(scr);
+					EREditorUtility.UpdateSideObjectsInScene(scr);
 				}
 			}else if(e.type == EventType.MouseDown && (ODQQDQQDDQ != scr.OCQQOOQCDQ || OOODODOQOD != scr.OQODDCQDQQ)){
 					
@@ -1100,7 +1100,7 @@ namespace EasyRoads3Dv3Editor {
 
                     SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
 
-					markersJoinedFlag = ODDODQQQDO.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
+					markersJoinedFlag = EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
 					if(!markersJoinedFlag){
 						scr.OQODDCQDQQ = OOODODOQOD = null;
 						scr.OCQQOOQCDQ = ODQQDQQDDQ = -1;
@@ -1154,7 +1154,7 @@ namespace EasyRoads3Dv3Editor {
 							}
 							scr.selectedObjects.Clear();
 							for (int i = m1; i <= m2; i++) {
-								markersJoinedFlag = ODDODQQQDO.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, i, ref joinRoadsFlag, ref alignMarkersFlag);
+								markersJoinedFlag = EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, i, ref joinRoadsFlag, ref alignMarkersFlag);
 							}
 						}
 					}
@@ -1330,7 +1330,7 @@ namespace EasyRoads3Dv3Editor {
 							
 							
 							scr.OQODDCQDQQ.ODDQOOCQDC();
-							ODDODQQQDO.UpdateSideObjectsInScene(scr);
+							EREditorUtility.UpdateSideObjectsInScene(scr);
 							wasDraggedFlag = true;
 							markerWasClicked = true;
 						}
@@ -1479,7 +1479,7 @@ namespace EasyRoads3Dv3Editor {
 										UpdateSoShapeNodesSelectedObjects(scr, dragDistance, OQQDDCOODC);
 										
 										scr.OQODDCQDQQ.ODDQOOCQDC();
-										ODDODQQQDO.UpdateSideObjectsInScene(scr);
+										EREditorUtility.UpdateSideObjectsInScene(scr);
 										wasDraggedFlag = true;
 										soMarkerWasClicked = true;
 									}

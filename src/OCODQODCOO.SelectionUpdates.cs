@@ -92,7 +92,7 @@ namespace EasyRoads3Dv3Editor
                     m_SerMarker.ApplyModifiedProperties();
 					scr.selectedObjects[sobj].roadScr.ODOQOQODDQ(false, scr.OCQQOOQCDQ);
 					scr.selectedObjects[sobj].roadScr.ODDQOOCQDC(false, false);	
-                    ODDODQQQDO.UpdateSideObjectsInScene(scr.selectedObjects[sobj].roadScr.baseScript);
+                    EREditorUtility.UpdateSideObjectsInScene(scr.selectedObjects[sobj].roadScr.baseScript);
 				}
 			}
 		}
@@ -183,7 +183,7 @@ namespace EasyRoads3Dv3Editor
                     }
                     scr.selectedObjects[sobj].roadScr.ODOQOQODDQ(false, scr.OCQQOOQCDQ);
                     scr.selectedObjects[sobj].roadScr.ODDQOOCQDC(false, false);
-                    ODDODQQQDO.UpdateSideObjectsInScene(scr.selectedObjects[sobj].roadScr.baseScript);
+                    EREditorUtility.UpdateSideObjectsInScene(scr.selectedObjects[sobj].roadScr.baseScript);
                 }
             }
 		}
@@ -351,7 +351,7 @@ namespace EasyRoads3Dv3Editor
 					if (scr.selectedObjects[i].roadScr.markersExt[0].controlType == 3) scr.selectedObjects[i].roadScr.markersExt[0].controlType = 0;
 					if (scr.selectedObjects[i].roadScr.markersExt[scr.selectedObjects[i].roadScr.markersExt.Count - 1].controlType == 3) scr.selectedObjects[i].roadScr.markersExt[scr.selectedObjects[i].roadScr.markersExt.Count - 1].controlType = 0;
 					scr.selectedObjects[i].roadScr.ODDQOOCQDC(false, false);
-                    ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                    EREditorUtility.UpdateSideObjectsInScene(scr);
                 }
                 else
                 {
@@ -423,7 +423,7 @@ namespace EasyRoads3Dv3Editor
 
             if (scr.OQODDCQDQQ != null && scr.OCQQOOQCDQ != -1)
 			{
-                ODDODQQQDO.AddRoadToSelected (ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
+                EREditorUtility.AddRoadToSelected (ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
 			}
 		}
 

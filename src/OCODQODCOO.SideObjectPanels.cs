@@ -37,7 +37,7 @@ namespace EasyRoads3Dv3Editor
                     bool roadSODataUpdated = false;
 
                     if (scr.OQODDCQDQQ.soDataExt [i].sideObject == null) {
-                        scr.OQODDCQDQQ.soDataExt[i].sideObject = ODDODQQQDO.ODCQOOOQOD (scr.OQODDCQDQQ.soDataExt [i].id, scr.QOQDQOOQDDQOOQ);
+                        scr.OQODDCQDQQ.soDataExt[i].sideObject = EREditorUtility.ODCQOOOQOD (scr.OQODDCQDQQ.soDataExt [i].id, scr.QOQDQOOQDDQOOQ);
                         if (scr.OQODDCQDQQ.soDataExt[i].sideObject == null) {
                             Debug.Log("Missing side objects: Please report with information about the last steps taken");
                             Debug.Log("To Do: add more info in the manual, steps to take to restore missing side objects");
@@ -546,7 +546,7 @@ namespace EasyRoads3Dv3Editor
                                     }
 
                                     scr.OQODDCQDQQ.ODDQOOCQDC(false,false);
-                                    ODDODQQQDO.UpdateSideObjectsInScene (scr);
+                                    EREditorUtility.UpdateSideObjectsInScene (scr);
 
                                 }
 

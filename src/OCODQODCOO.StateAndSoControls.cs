@@ -331,7 +331,7 @@ namespace EasyRoads3Dv3Editor
 
             var min = co.floatValue;
             var max = cp.floatValue;
-            ODDODQQQDO.ERMinMaxSlider("     Random X Position", currentViewWidth,
+            EREditorUtility.ERMinMaxSlider("     Random X Position", currentViewWidth,
                 ref min, ref max, -5f, 5f);
             if (min !=
                 soData.randomMinXPosition || soData.randomMaxXPosition !=
@@ -345,7 +345,7 @@ namespace EasyRoads3Dv3Editor
 
             var min2 = this.cq.floatValue;
             var max2 = this.cs.floatValue;
-            ODDODQQQDO.ERMinMaxSlider("     Min/Max Distance", currentViewWidth, ref min2,
+            EREditorUtility.ERMinMaxSlider("     Min/Max Distance", currentViewWidth, ref min2,
                 ref max2, 0f, 50f);
             if (
                 min2 != this.cq.floatValue || this.cs.floatValue != max2)
@@ -373,7 +373,7 @@ namespace EasyRoads3Dv3Editor
             //Random
             var min3 = this.cw.floatValue;
             var max3 = this.cx.floatValue;
-            ODDODQQQDO.ERMinMaxSlider("     Random Y Position", currentViewWidth,
+            EREditorUtility.ERMinMaxSlider("     Random Y Position", currentViewWidth,
                 ref min3, ref max3, -5f, 5f);
             if (min3 !=
                 soData.randomMinYPosition || soData.randomMaxYPosition !=
@@ -388,7 +388,7 @@ namespace EasyRoads3Dv3Editor
             //Min 
             var min4 = this.B6AAA.floatValue;
             var max4 = this.C6AA0.floatValue;
-            ODDODQQQDO.ERMinMaxSlider("     Min/Max Distance", currentViewWidth, ref min4,
+            EREditorUtility.ERMinMaxSlider("     Min/Max Distance", currentViewWidth, ref min4,
                 ref max4, 0f, 50f);
             if (
                 min4 != this.B6AAA.floatValue || this.C6AA0.floatValue != max4)
@@ -402,7 +402,7 @@ namespace EasyRoads3Dv3Editor
             //Rotation
             var min5 = this.ce.floatValue;
             var max5 = this.cf.floatValue;
-            ODDODQQQDO.ERMinMaxSlider("   Random Rotation Angle", currentViewWidth,
+            EREditorUtility.ERMinMaxSlider("   Random Rotation Angle", currentViewWidth,
                 ref min5, ref max5, -90f, 90f);
             if (min5 !=
                 this.ce.floatValue || this.cf.floatValue != max5)
@@ -416,7 +416,7 @@ namespace EasyRoads3Dv3Editor
             //Min
             var min6 = this.cg.floatValue;
             var max6 = this.ch.floatValue;
-            ODDODQQQDO.ERMinMaxSlider("     Min/Max Distance", currentViewWidth, ref min6,
+            EREditorUtility.ERMinMaxSlider("     Min/Max Distance", currentViewWidth, ref min6,
                 ref max6, 0f, 150f);
             if (
                 min6 != this.cg.floatValue || this.ch.floatValue != max6)
@@ -483,7 +483,7 @@ namespace EasyRoads3Dv3Editor
 
                 if (GUILayout.Button("Export Side Object"))
                 {
-                    ODDODQQQDO.ExportSO(scr.OQODDCQDQQ, index);
+                    EREditorUtility.ExportSO(scr.OQODDCQDQQ, index);
                 }
 
                 EditorGUILayout.EndHorizontal();
@@ -551,12 +551,12 @@ namespace EasyRoads3Dv3Editor
                 SetSerializedRoad(firstJoinScr, joinedMarker);
             }
             Undo.DestroyObjectImmediate(gameObject);
-            ODDODQQQDO.UpdateSideObjectsInScene(scr);
+            EREditorUtility.UpdateSideObjectsInScene(scr);
 
             scr.selectedObjects.Clear();
             scr.OQODDCQDQQ = firstJoinScr;
             this.scr.OCQQOOQCDQ = joinedMarker;
-            ODDODQQQDO.AddRoadToSelected(ref scr.selectedObjects, firstJoinScr, joinedMarker, ref joinRoadsFlag,
+            EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, firstJoinScr, joinedMarker, ref joinRoadsFlag,
                 ref alignMarkersFlag);
             joinRoadsFlag = false;
         }
@@ -577,7 +577,7 @@ namespace EasyRoads3Dv3Editor
             Undo.RegisterCreatedObjectUndo(newRoad.gameObject, "Split Road");
 
 
-            ODDODQQQDO.UpdateSideObjectsInScene(scr);
+            EREditorUtility.UpdateSideObjectsInScene(scr);
 
             roadScripts.Add(newRoad);
 
@@ -620,7 +620,7 @@ namespace EasyRoads3Dv3Editor
             prefabScripts.Add(component);
             Undo.RegisterCreatedObjectUndo(component.gameObject, "Attach Connection");
             ERMODROAD.ODDQOOCQDC(false, false);
-            ODDODQQQDO.UpdateSideObjectsInScene(scr);
+            EREditorUtility.UpdateSideObjectsInScene(scr);
         }
 
         public void OQCOQQCOOO(string text, string url, Texture tex)

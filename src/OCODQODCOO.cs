@@ -97,7 +97,7 @@ namespace EasyRoads3Dv3Editor
             {
                 if (!EditorUtility.IsPersistent(scr.gameObject))
                 {
-                    bool a = ODDODQQQDO.ODQCDDDQQD(scr);
+                    bool a = EREditorUtility.ODQCDDDQQD(scr);
                     bool b = RoadPresetsLogUtility.UpdateRoadPresetsLog(scr);
                     if (a || b) RoadPresetsLogUtility.SaveSideObjectsLog(scr);
                 }
@@ -264,12 +264,12 @@ namespace EasyRoads3Dv3Editor
                             b = true;
                         }
                     }
-                    if (b) ODDODQQQDO.OODOQOQOCQ(scr);
+                    if (b) EREditorUtility.OODOQOQOCQ(scr);
 
                     GameObject sideObjectLogPrefab = Resources.Load("ERSideObjectsLog") as GameObject;
                     if (sideObjectLogPrefab == null)
                     {
-                        ODDODQQQDO.OCOODDDDCC();
+                        EREditorUtility.OCOODDDDCC();
                         sideObjectLogPrefab = Resources.Load("ERSideObjectsLog") as GameObject;
                     }
 
@@ -286,7 +286,7 @@ namespace EasyRoads3Dv3Editor
                                 {
                                     if (EditorUtility.DisplayDialog("Side Objects", "Currently no side objects are added. Do you want to import the side objects from the project folder?", "yes", "no"))
                                     {
-                                        ODDODQQQDO.OODOCODDCC(scr);
+                                        EREditorUtility.OODOCODDCC(scr);
                                     }
                                     else
                                     {
@@ -299,7 +299,7 @@ namespace EasyRoads3Dv3Editor
                     }else
                     {
                         scr.updateSideObjectsAlert = false;
-                        ODDODQQQDO.ODOOQQOCQO(scr, ref scr.updateSideObjectsAlert);
+                        EREditorUtility.ODOOQQOCQO(scr, ref scr.updateSideObjectsAlert);
                     }
 
                     if (!scr.importRoadPresetsAlert)
@@ -420,7 +420,7 @@ namespace EasyRoads3Dv3Editor
                 scr.selectedNewRoadType = 0;
                 BGAAA = 1f;
 
-                roadScripts = ODDODQQQDO.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, null, false);
+                roadScripts = EREditorUtility.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, null, false);
                 prefabScripts = new List<ERCrossingPrefabs>(scr.gameObject.GetComponentsInChildren<ERCrossingPrefabs>());
 
                 foreach (ERModularRoad road in roadScripts)
@@ -439,7 +439,7 @@ namespace EasyRoads3Dv3Editor
                 }
 
                 if (scr.showNotifications)
-                    ODDODQQQDO.CheckNotifications(scr);
+                    EREditorUtility.CheckNotifications(scr);
 
                 foreach (System.Reflection.Assembly a in System.AppDomain.CurrentDomain.GetAssemblies())
                 {
@@ -512,7 +512,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         selectedRoad.roadScr.ODDQOOCQDC(false, false);
-                        ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                        EREditorUtility.UpdateSideObjectsInScene(scr);
                     }
                     else
                     {
@@ -534,7 +534,7 @@ namespace EasyRoads3Dv3Editor
 
             }
 
-            roadScripts = ODDODQQQDO.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, null, false);
+            roadScripts = EREditorUtility.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, null, false);
             prefabScripts = new List<ERCrossingPrefabs>(scr.gameObject.GetComponentsInChildren<ERCrossingPrefabs>());
 
             if (scr.ODCDOCDCCOScript != null)
@@ -545,7 +545,7 @@ namespace EasyRoads3Dv3Editor
                     scr.ODCDOCDCCOScript.GetComponent<ERCrossings>().OCQCQDQDDO(false, true);
                 }
                 scr.ODCDOCDCCOScript.ODOQODCODD();
-                ODDODQQQDO.UpdateSideObjectsInScene(scr);
+                EREditorUtility.UpdateSideObjectsInScene(scr);
             }
 
             hr = true;

@@ -315,7 +315,7 @@ namespace EasyRoads3Dv3Editor
 								ERModularRoad newRoad = road as ERModularRoad;
 								newRoad.ODDQOOCQDC(false,false);
 							}
-							ODDODQQQDO.UpdateSideObjectsInScene(baseScript);
+							EREditorUtility.UpdateSideObjectsInScene(baseScript);
 						}
 			
 						baseScript.OQODDCQDQQ = null;

@@ -61,7 +61,7 @@ namespace EasyRoads3Dv3Editor
 			GameObject logPrefab = Resources.Load("ERSideObjectsLog") as GameObject;
 			
 			if(logPrefab == null){
-				ODDODQQQDO.OCOODDDDCC();
+				EREditorUtility.OCOODDDDCC();
 				logPrefab = Resources.Load("ERSideObjectsLog") as GameObject;
 				
 				if(logPrefab == null){
@@ -420,7 +420,7 @@ namespace EasyRoads3Dv3Editor
 				float minHeightOffs = roadTypes[si].randomMinYPosition;
 				float maxHeightOffs = roadTypes[si].randomMaxYPosition;
 				
-				ODDODQQQDO.ERMinMaxSlider(new GUIContent("     Bumpiness Y Offset", "The Min Max height offsets for random bumps"), OCODQODCOO.currentViewWidth, ref minHeightOffs, ref maxHeightOffs, -1, 1);
+				EREditorUtility.ERMinMaxSlider(new GUIContent("     Bumpiness Y Offset", "The Min Max height offsets for random bumps"), OCODQODCOO.currentViewWidth, ref minHeightOffs, ref maxHeightOffs, -1, 1);
 				
 				if(minHeightOffs != roadTypes[si].randomMinYPosition || maxHeightOffs != roadTypes[si].randomMaxYPosition){
 					roadTypes[si].randomMinYPosition = minHeightOffs;
@@ -430,7 +430,7 @@ namespace EasyRoads3Dv3Editor
 				float minDist = roadTypes[si].minRandomYPositionDistance;
 				float maxDist = roadTypes[si].maxRandomYPositionDistance;
 				
-				ODDODQQQDO.ERMinMaxSlider(new GUIContent("     Bumpiness Distance", "The Min Max distance over which each bump will take place"), OCODQODCOO.currentViewWidth, ref minDist, ref maxDist, 1, 100);
+				EREditorUtility.ERMinMaxSlider(new GUIContent("     Bumpiness Distance", "The Min Max distance over which each bump will take place"), OCODQODCOO.currentViewWidth, ref minDist, ref maxDist, 1, 100);
 
 				if(minDist != roadTypes[si].minRandomYPositionDistance || maxDist != roadTypes[si].maxRandomYPositionDistance){
 					roadTypes[si].minRandomYPositionDistance = minDist;
@@ -440,7 +440,7 @@ namespace EasyRoads3Dv3Editor
 				minHeightOffs = roadTypes[si].randomMinRotation;
 				maxHeightOffs = roadTypes[si].randomMaxRotation;
 				
-				ODDODQQQDO.ERMinMaxSlider(new GUIContent("     Random Tilting Angle", "The Min Max random road tilting angles"), OCODQODCOO.currentViewWidth, ref minHeightOffs, ref maxHeightOffs, -10, 10);
+				EREditorUtility.ERMinMaxSlider(new GUIContent("     Random Tilting Angle", "The Min Max random road tilting angles"), OCODQODCOO.currentViewWidth, ref minHeightOffs, ref maxHeightOffs, -10, 10);
 				
 				if(minHeightOffs != roadTypes[si].randomMinRotation || maxHeightOffs != roadTypes[si].randomMaxRotation){
 					roadTypes[si].randomMinRotation = minHeightOffs;
@@ -450,7 +450,7 @@ namespace EasyRoads3Dv3Editor
 				minDist = roadTypes[si].minRandomRotationDistance;
 				maxDist = roadTypes[si].maxRandomRotationDistance;
 
-				ODDODQQQDO.ERMinMaxSlider(new GUIContent("     Tilting Distance", "The Min Max distance over which each tilting change will take place"), OCODQODCOO.currentViewWidth, ref minDist, ref maxDist, 0, 100);
+				EREditorUtility.ERMinMaxSlider(new GUIContent("     Tilting Distance", "The Min Max distance over which each tilting change will take place"), OCODQODCOO.currentViewWidth, ref minDist, ref maxDist, 0, 100);
 				
 				if(minDist != roadTypes[si].minRandomRotationDistance || maxDist != roadTypes[si].maxRandomRotationDistance){
 					roadTypes[si].minRandomRotationDistance = minDist;
@@ -771,7 +771,7 @@ namespace EasyRoads3Dv3Editor
 												}
 
 												if(bRebuild){
-													ODDODQQQDO.UpdateSideObjectsInScene(scr);
+													EREditorUtility.UpdateSideObjectsInScene(scr);
 												}
 											}
 											
@@ -947,7 +947,7 @@ namespace EasyRoads3Dv3Editor
 					
 					EditorUtility.DisplayProgressBar("Update Scene Instances", "Updating side objects", 0.75F);
 
-					if(sceneBase != null) ODDODQQQDO.UpdateSideObjectsInScene(sceneBase);
+					if(sceneBase != null) EREditorUtility.UpdateSideObjectsInScene(sceneBase);
 					
 					EditorUtility.ClearProgressBar();
 					

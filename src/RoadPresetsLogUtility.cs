@@ -202,7 +202,7 @@ namespace EasyRoads3Dv3Editor
         public static void SaveSideObjectsLog(ERModularBase scr)
         {
             EditorUtility.SetDirty(scr);
-            ODDODQQQDO.RefreshSideObjectsLog();
+            EREditorUtility.RefreshSideObjectsLog();
         }
     }
 }

@@ -9,7 +9,7 @@ using EasyRoads3Dv3;
 
 namespace EasyRoads3Dv3Editor
 {
-    public class ODDODQQQDO : MonoBehaviour
+    public class EREditorUtility : MonoBehaviour
     {
 
         #region meshAssets
