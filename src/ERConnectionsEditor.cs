@@ -1153,7 +1153,7 @@ namespace EasyRoads3Dv3Editor
 						return true;
 					}
 				} else {
-					return ERODOCDDQQOQEditor.ODODOQOOQD(scr,dynPrefabs, custPrefabs, dynPrefabStrings, custPrefabStrings, otherRoad, pos, el, rFlag);
+					return ERSceneViewTools.ODODOQOOQD(scr,dynPrefabs, custPrefabs, dynPrefabStrings, custPrefabStrings, otherRoad, pos, el, rFlag);
 				}
 			}
             return false;

@@ -89,7 +89,7 @@ namespace EasyRoads3Dv3Editor
 				scr.importRoadDataFoldOut = false;
 				scr.lodGroupsFoldOut = false;
 				scr.defaultMaterialsFoldOut = false;
-				ERODOCDDQQOQEditor.OCDOODDCQO (scr);
+				ERSceneViewTools.OCDOODDCQO (scr);
 				GUILayout.Space (10.0f);
 				scr.minIndent = EditorGUILayout.FloatField ("Min Indent: ", scr.minIndent);
 				// Min Indent never ends below the terrain minimum. With terrainMinIndent at 1.5
@@ -357,7 +357,7 @@ namespace EasyRoads3Dv3Editor
 				}
 				EditorGUILayout.Space ();
 			}
-			// This section calls ERODOCDDQQOQEditor.OCDQODCCDD, whereas every other section calls
+			// This section calls ERSceneViewTools.OCDQODCCDD, whereas every other section calls
 			// OCDOODDCQO.
 			scr.sceneRoadsFoldOut = eScr.ODOQOQODOO (scr.sceneRoadsFoldOut, " Road Types", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#roadtypes");
 			if (scr.sceneRoadsFoldOut) {
@@ -368,7 +368,7 @@ namespace EasyRoads3Dv3Editor
 				scr.terrainManagementFoldOut = false;
 				scr.importRoadDataFoldOut = false;
 				scr.lodGroupsFoldOut = false;
-				ERODOCDDQQOQEditor.OCDQODCCDD (scr);
+				ERSceneViewTools.OCDQODCCDD (scr);
 			}
 			// Road types are addressed through selectedRoadType, which is 1-based with 0 meaning
 			// none. The list entry is therefore always at selectedRoadType - 1.
@@ -459,7 +459,7 @@ namespace EasyRoads3Dv3Editor
 				} else if (roadTypeSelected != scr.selectedRoadType) {
 					// Switching to no selection leaves shape editing. OnSceneGUI stops drawing the
 					// preview and handles, and the mode is reset to Road Shape.
-					ERODOCDDQQOQEditor.OCQCOOQCQD (scr);
+					ERSceneViewTools.OCQCOOQCQD (scr);
 					roadShapeEditActive = false;
 					ERGeneralSettingsEditor.roadShapeModeInt = 0;
 				}
@@ -764,7 +764,7 @@ namespace EasyRoads3Dv3Editor
 				scr.terrainManagementFoldOut = false;
 				scr.importRoadDataFoldOut = false;
 				scr.lodGroupsFoldOut = false;
-				ERODOCDDQQOQEditor.OCDOODDCQO (scr);
+				ERSceneViewTools.OCDOODDCQO (scr);
 			}
 			// Every create path stores the new clone in OCODQODCOO.OQDOCODQOC and sets OQQODDQDOD
 			// and ODQCDQCOQC. The custom prefab button below clears all three again. GUI.enabled
@@ -842,7 +842,7 @@ namespace EasyRoads3Dv3Editor
 				scr.importRoadDataFoldOut = false;
 				scr.terrainManagementFoldOut = false;
 				scr.lodGroupsFoldOut = false;
-				ERODOCDDQQOQEditor.OCDOODDCQO (scr);
+				ERSceneViewTools.OCDOODDCQO (scr);
 				
 				GUILayout.Space (10.0f);
 				scr.roadMaterial = (Material)EditorGUILayout.ObjectField ("Road", scr.roadMaterial, typeof(Material), true);
@@ -1020,7 +1020,7 @@ namespace EasyRoads3Dv3Editor
 				scr.importRoadDataFoldOut = false;
 				scr.terrainManagementFoldOut = false;
 				scr.importRoadDataFoldOut = false;
-				ERODOCDDQQOQEditor.OCDOODDCQO (scr);
+				ERSceneViewTools.OCDOODDCQO (scr);
 				GUILayout.Space (10.0f);
 				GUILayout.Space (10.0f);
 				scr.lodGroups = EditorGUILayout.Toggle ("Active", scr.lodGroups);
@@ -1095,7 +1095,7 @@ namespace EasyRoads3Dv3Editor
 				scr.defaultMaterialsFoldOut = false;
 				scr.importRoadDataFoldOut = false;
 				scr.lodGroupsFoldOut = false;
-				ERODOCDDQQOQEditor.OCDOODDCQO (scr);
+				ERSceneViewTools.OCDOODDCQO (scr);
 				GUILayout.Space (10.0f);
 				if (GUILayout.Button ("Backup Terrains")) {
 					ERGeneralSettingsEditor.BackUpTerrains (null);
@@ -1176,7 +1176,7 @@ namespace EasyRoads3Dv3Editor
 				scr.defaultMaterialsFoldOut = false;
 				scr.terrainManagementFoldOut = false;
 				scr.lodGroupsFoldOut = false;
-				ERODOCDDQQOQEditor.OCDOODDCQO (scr);
+				ERSceneViewTools.OCDOODDCQO (scr);
 				GUILayout.Space (10.0f);
 				GUILayout.Label ("Global Terrain Coordinates (optional)", EditorStyles.boldLabel);
 				EditorGUILayout.Space ();

@@ -140,7 +140,7 @@ namespace EasyRoads3Dv3Editor
 
                     if (tempToolInt == 4)
                     {
-                        ERODOCDDQQOQEditor.OCDOODDCQO(scr);
+                        ERSceneViewTools.OCDOODDCQO(scr);
                     }
 
                     if (m_toolbarInt.intValue == 5)

@@ -676,14 +676,14 @@ namespace EasyRoads3Dv3Editor {
 			
 			//Zooming
 			if(scr.zoomStartTime != 0){
-				ERODOCDDQQOQEditor.DoZoom(scr);
+				ERSceneViewTools.DoZoom(scr);
 			}else if(e.keyCode == KeyCode.F && e.type == EventType.KeyUp && rayHit != Vector3.zero && !e.control){
                 
                 if(scr.OQODDCQDQQ != null && scr.OCQQOOQCDQ >= 0){
-					ERODOCDDQQOQEditor.StartOQQQDCDDOD(scr, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position);
+					ERSceneViewTools.StartOQQQDCDDOD(scr, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position);
 				}else if(rayHit != Vector3.zero){
 					if(!hr){
-						ERODOCDDQQOQEditor.StartOQQQDCDDOD(scr, rayHit);
+						ERSceneViewTools.StartOQQQDCDDOD(scr, rayHit);
 					}else{
 						hr = false;
 					}
@@ -1223,7 +1223,7 @@ namespace EasyRoads3Dv3Editor {
 						Handles.color = new Color(0.65f,.65f,.65f,.9f);
 						
 						float rad = 0.25f;
-						if(scr.selectedMarkerNode == i || ERODOCDDQQOQEditor.IsNodeSelected(i, scr.selectedMarkerNodes)){
+						if(scr.selectedMarkerNode == i || ERSceneViewTools.IsNodeSelected(i, scr.selectedMarkerNodes)){
 							Handles.color = new Color(.55f,.7f,.95f,.9f);
 							rad = 0.5f;
 						}else if(dist < cc){
@@ -1246,7 +1246,7 @@ namespace EasyRoads3Dv3Editor {
 						if(e.type == EventType.MouseDown){
 							scr.selectedMarkerNode = nodeSelected;
 							if(!e.shift) scr.selectedMarkerNodes.Clear();
-                            if (!ERODOCDDQQOQEditor.IsNodeSelected(nodeSelected, scr.selectedMarkerNodes))
+                            if (!ERSceneViewTools.IsNodeSelected(nodeSelected, scr.selectedMarkerNodes))
                             {
                                 scr.selectedMarkerNodes.Add(nodeSelected);
                             }
@@ -1311,7 +1311,7 @@ namespace EasyRoads3Dv3Editor {
 							if(shiftKey || scr.selectedMarkerNodes.Count > 1){
 		                        for (int i = 0; i < scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].roadShape.Count; i++){
 									if(scr.selectedMarkerNode != i){
-		                                if (ERODOCDDQQOQEditor.IsNodeSelected(i, scr.selectedMarkerNodes))
+		                                if (ERSceneViewTools.IsNodeSelected(i, scr.selectedMarkerNodes))
 		                                {
 		                                    scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].roadShape[i] += dragDistance;
 		                                }
@@ -1378,7 +1378,7 @@ namespace EasyRoads3Dv3Editor {
 									Handles.color = new Color(0.65f,.65f,.65f,.9f);
 									
 									float rad = 0.25f;
-									if(scr.selectedMarkerSONode == i || ERODOCDDQQOQEditor.IsNodeSelected(i, scr.selectedMarkerSONodes)){
+									if(scr.selectedMarkerSONode == i || ERSceneViewTools.IsNodeSelected(i, scr.selectedMarkerSONodes)){
 										Handles.color = new Color(.55f,.7f,.95f,.9f);
 										rad = 0.5f;
 									}else if(dist < cc){
@@ -1401,7 +1401,7 @@ namespace EasyRoads3Dv3Editor {
 									if(e.type == EventType.MouseDown){
 										scr.selectedMarkerSONode = nodeSelected;
 										if(!e.shift) scr.selectedMarkerSONodes.Clear();
-                                        if (!ERODOCDDQQOQEditor.IsNodeSelected(nodeSelected, scr.selectedMarkerSONodes))
+                                        if (!ERSceneViewTools.IsNodeSelected(nodeSelected, scr.selectedMarkerSONodes))
                                         {
                                             scr.selectedMarkerSONodes.Add(nodeSelected);
                                         }
@@ -1460,7 +1460,7 @@ namespace EasyRoads3Dv3Editor {
 										if(shiftKey || scr.selectedMarkerSONodes.Count > 1){
 					                        for (int i = 0; i < m.nodeList.Count; i++){
 												if(scr.selectedMarkerSONode != i){
-					                                if (ERODOCDDQQOQEditor.IsNodeSelected(i, scr.selectedMarkerSONodes))
+					                                if (ERSceneViewTools.IsNodeSelected(i, scr.selectedMarkerSONodes))
 					                                {
 					                                    m.nodeList[i] += dragDistance;
 					                                }

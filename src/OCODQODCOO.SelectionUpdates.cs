@@ -214,7 +214,7 @@ namespace EasyRoads3Dv3Editor
 							{
 								for (int i = 0; i < m.roadShape.Count; i++)
 								{
-									if (ERODOCDDQQOQEditor.IsNodeSelected(i, scr.selectedMarkerNodes))
+									if (ERSceneViewTools.IsNodeSelected(i, scr.selectedMarkerNodes))
 									{
 										m.roadShape[i] = m.roadShape[i] + shape;
 									}
@@ -262,7 +262,7 @@ namespace EasyRoads3Dv3Editor
                             ERSOMarkerExt soM = scr.selectedObjects[sObj].roadScr.markersExt[scr.selectedObjects[sObj].markers[sMark]].soData[scr.OQODDCQDQQ.selectedSO];
                             for (int i = 0; i < soM.nodeList.Count; i++)
                             {
-                                if (ERODOCDDQQOQEditor.IsNodeSelected(i, scr.selectedMarkerSONodes))
+                                if (ERSceneViewTools.IsNodeSelected(i, scr.selectedMarkerSONodes))
                                 {
                                     soM.nodeList[i] = soM.nodeList[i] + shape;
                                 }

@@ -214,7 +214,7 @@ namespace EasyRoads3Dv3Editor
 						{
 							
 							if(scr != null){
-								ERODOCDDQQOQEditor.OCQCOOQCQD(scr);
+								ERSceneViewTools.OCQCOOQCQD(scr);
 								roadShapeVisualFlag = false;
 							}
 							
@@ -306,7 +306,7 @@ namespace EasyRoads3Dv3Editor
 
 				
 				if(scr != null){
-					ERODOCDDQQOQEditor.OCQCOOQCQD(scr);
+					ERSceneViewTools.OCQCOOQCQD(scr);
 				}
 				
 				else {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System;
 
 namespace EasyRoads3Dv3Editor{
-	public class ERODOCDDQQOQEditor : MonoBehaviour {	
+	public class ERSceneViewTools : MonoBehaviour {	
 	    public static void StartOQQQDCDDOD(ERModularBase scr, Vector3 targetPos){
 	    	SceneView win = SceneView.lastActiveSceneView;
 			Camera sceneViewCam = win.camera;
