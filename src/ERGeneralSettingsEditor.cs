@@ -219,10 +219,10 @@ namespace EasyRoads3Dv3Editor
 					scr.globalGridSize = EditorGUILayout.FloatField ("    Grid Cell Size: ", scr.globalGridSize);
 					gridRot = scr.globalGridRotation;
 					scr.globalGridRotation = EditorGUILayout.FloatField ("    Grid Rotation: ", scr.globalGridRotation);
-					// Only a new global rotation makes OCOOQDCOOD.OCOQQDQQOQ recompute from scr.
+					// Only a new global rotation makes ERGridUtility.OCOQQDQQOQ recompute from scr.
 					// Size and colour edits trigger nothing beyond a repaint for colour.
 					if (gridRot != scr.globalGridRotation) {
-						OCOOQDCOOD.OCOQQDQQOQ (scr);
+						ERGridUtility.OCOQQDQQOQ (scr);
 					}
 					Color gridColor = scr.globalGridColor;
 					scr.globalGridColor = EditorGUILayout.ColorField ("    Grid Color: ", scr.globalGridColor);
@@ -267,8 +267,8 @@ namespace EasyRoads3Dv3Editor
 						if (gridSize != localGrid.gridSize) {
 							localGrid.xOffset = 0;
 							localGrid.yOffset = 0;
-							OCOOQDCOOD.SetLocalGridCoords (scr);
-							Vector3 snapPos = OCOOQDCOOD.SnapToLocalGrid (scr, localGrid.OCCDCOODQD);
+							ERGridUtility.SetLocalGridCoords (scr);
+							Vector3 snapPos = ERGridUtility.SnapToLocalGrid (scr, localGrid.OCCDCOODQD);
 							localGrid.SetOffsets (scr, localGrid.OCCDCOODQD, snapPos);
 						}
 						gridRot = localGrid.gridRotation;
@@ -276,8 +276,8 @@ namespace EasyRoads3Dv3Editor
 						if (gridRot != localGrid.gridRotation) {
 							localGrid.xOffset = 0;
 							localGrid.yOffset = 0;
-							OCOOQDCOOD.SetLocalGridCoords (scr);
-							Vector3 snapPos = OCOOQDCOOD.SnapToLocalGrid (scr, localGrid.OCCDCOODQD);
+							ERGridUtility.SetLocalGridCoords (scr);
+							Vector3 snapPos = ERGridUtility.SnapToLocalGrid (scr, localGrid.OCCDCOODQD);
 							localGrid.SetOffsets (scr, localGrid.OCCDCOODQD, snapPos);
 						}
 						gridColor = localGrid.gridColor;
@@ -303,7 +303,7 @@ namespace EasyRoads3Dv3Editor
 							// The origin is snapped to the local grid after the offsets are
 							// cleared, and SetOffsets receives both the raw position and the
 							// snapped one.
-							Vector3 snapPos = OCOOQDCOOD.SnapToLocalGrid (scr, gridOriginPos);
+							Vector3 snapPos = ERGridUtility.SnapToLocalGrid (scr, gridOriginPos);
 							localGrid.SetOffsets (scr, gridOriginPos, snapPos);
 						}
 						if (GUILayout.Button ("Set Local Grid Rotation")) {
@@ -330,8 +330,8 @@ namespace EasyRoads3Dv3Editor
 							localGrid.gridRotation = markerRot;
 							localGrid.xOffset = 0;
 							localGrid.yOffset = 0;
-							OCOOQDCOOD.SetLocalGridCoords (scr);
-							Vector3 snapPos = OCOOQDCOOD.SnapToLocalGrid (scr, localGrid.OCCDCOODQD);
+							ERGridUtility.SetLocalGridCoords (scr);
+							Vector3 snapPos = ERGridUtility.SnapToLocalGrid (scr, localGrid.OCCDCOODQD);
 							localGrid.SetOffsets (scr, localGrid.OCCDCOODQD, snapPos);
 						}
 						GUI.enabled = true;

@@ -435,7 +435,7 @@ namespace EasyRoads3Dv3Editor
                 else if (scr.globalGridActive)
                 {
                     Vector3 tmpP = ODOOQDDQQD.markersExt[1].position;
-                    ODOOQDDQQD.markersExt[1].position = OCOOQDCOOD.OCDCQCDCOO(scr, ODOOQDDQQD.markersExt[1].position, gridKPress);
+                    ODOOQDDQQD.markersExt[1].position = ERGridUtility.OCDCQCDCOO(scr, ODOOQDDQQD.markersExt[1].position, gridKPress);
                 }
 
                 OQDODCQDOOElement = -1;

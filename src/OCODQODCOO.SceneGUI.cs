@@ -123,11 +123,11 @@ namespace EasyRoads3Dv3Editor {
 					
 					if(scr.OQODDCQDQQ != null && scr.OCQQOOQCDQ >= 0){
 						Vector3 tmpPos = scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position;
-						scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position = OCOOQDCOOD.OCDCQCDCOO(scr, tmpPos, gridKPress);
+						scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position = ERGridUtility.OCDCQCDCOO(scr, tmpPos, gridKPress);
 						scr.OQODDCQDQQ.ODDQOOCQDC();
 					}else if(scr.ODCDOCDCCOScript != null){
 						Vector3 tmpPos = scr.ODCDOCDCCOScript.transform.position;
-						scr.ODCDOCDCCOScript.transform.position = OCOOQDCOOD.OQDDDOOCDQ(scr, tmpPos, scr.ODCDOCDCCOScript.transform, e);
+						scr.ODCDOCDCCOScript.transform.position = ERGridUtility.OQDDDOOCDQ(scr, tmpPos, scr.ODCDOCDCCOScript.transform, e);
 						scr.ODCDOCDCCOScript.ODOQODCODD(true);
 					}
 				}
@@ -229,7 +229,7 @@ namespace EasyRoads3Dv3Editor {
 							ERModularRoad terrainCheckScript = terrainCheckHit.transform.GetComponent<ERModularRoad>();
 							
 							int checkingMarkerNode = 0;
-							Vector3 testTerrainRayHit = OCOOQDCOOD.OQCDQQOOOQ(terrainCheckHit.point, terrainCheckScript, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref checkingMarkerNode);
+							Vector3 testTerrainRayHit = ERGridUtility.OQCDQQOOOQ(terrainCheckHit.point, terrainCheckScript, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref checkingMarkerNode);
 						
 							bool okToViewProbe = true;
 							if(testTerrainRayHit != Vector3.zero) okToViewProbe = ERConnectionsEditor.OOODCQOOQQ(scr, dynamicPrefabs, customPrefabs, OCCQQQODOQ, OCCQOOCQOQ, terrainCheckHit.transform.GetComponent<ERModularRoad>(), testTerrainRayHit, checkingMarkerNode, true, false);
@@ -298,7 +298,7 @@ namespace EasyRoads3Dv3Editor {
 				Ray testRay = HandleUtility.GUIPointToWorldRay(new Vector2(0.5f * Screen.width, 0.5f* Screen.height));
 				RaycastHit testHit;
 				if(Physics.Raycast(testRay, out testHit, 3000)){
-					OCOOQDCOOD.OOCCDDDQQC(scr, testHit.point);
+					ERGridUtility.OOCCDDDQQC(scr, testHit.point);
 				}
 			}
 			
@@ -310,7 +310,7 @@ namespace EasyRoads3Dv3Editor {
 						Ray testRay = HandleUtility.GUIPointToWorldRay(new Vector2(0.5f * Screen.width, 0.5f* Screen.height));
 						RaycastHit testHit;
 						if(Physics.Raycast(testRay, out testHit, 3000)){
-							OCOOQDCOOD.DrawLocalGrid(scr, testHit.point);
+							ERGridUtility.DrawLocalGrid(scr, testHit.point);
 						}
 					}
 				}
@@ -400,7 +400,7 @@ namespace EasyRoads3Dv3Editor {
                         Undo.RegisterCompleteObjectUndo(scr.OQODDCQDQQ, "Insert Marker");
 						
 						if(scr.globalGridActive){
-							rayHit = OCOOQDCOOD.OCDCQCDCOO(scr, rayHit, gridKPress);
+							rayHit = ERGridUtility.OCDCQCDCOO(scr, rayHit, gridKPress);
 						}
 						
 						scr.OQODDCQDQQ.nodeWithinRange = -1;
@@ -1052,7 +1052,7 @@ namespace EasyRoads3Dv3Editor {
 			if(((ODQQDQQDDQ == scr.OCQQOOQCDQ && OOODODOQOD == scr.OQODDCQDQQ) || scr.newRoadFlag) && enableAddMarkerShortcut && scr.selectedMarkerNode == -1){
 				
 				if(scr.globalGridActive){
-					rayHit = OCOOQDCOOD.OCDCQCDCOO(scr, rayHit, gridKPress);
+					rayHit = ERGridUtility.OCDCQCDCOO(scr, rayHit, gridKPress);
 				}
 				
 				if(scr.newRoadFlag){

@@ -7,7 +7,7 @@ using EasyRoads3Dv3;
 
 namespace EasyRoads3Dv3Editor
 {
-	public class OCOOQDCOOD : MonoBehaviour
+	public class ERGridUtility : MonoBehaviour
 	{
 
 		static List<Vector3[]> OQQDQOQCQD_Lines = new List<Vector3[]> ();
@@ -86,9 +86,9 @@ namespace EasyRoads3Dv3Editor
 
 			Handles.color = scr.globalGridColor;
 			
-			for (int i = 0; i < OCOOQDCOOD.OQQDQOQCQD_Lines.Count; i++) {
+			for (int i = 0; i < ERGridUtility.OQQDQOQCQD_Lines.Count; i++) {
 			
-				Handles.DrawPolyLine (OCOOQDCOOD.OQQDQOQCQD_Lines [i]);
+				Handles.DrawPolyLine (ERGridUtility.OQQDQOQCQD_Lines [i]);
 	
 			}
 		}
@@ -110,7 +110,7 @@ namespace EasyRoads3Dv3Editor
 		
 		public static void OQQDQOQCQD (ERModularBase scr, Vector3 pos)
 		{
-			OCOOQDCOOD.OQQDQOQCQD_Lines.Clear ();
+			ERGridUtility.OQQDQOQCQD_Lines.Clear ();
 			
 			List<Vector3> vLines = new List<Vector3> ();
 			
@@ -174,8 +174,8 @@ namespace EasyRoads3Dv3Editor
 					
 				}
 				
-				OCOOQDCOOD.OQQDQOQCQD_Lines.Add (vLines.ToArray ());
-				OCOOQDCOOD.OQQDQOQCQD_Lines.Add (hLines.ToArray ());
+				ERGridUtility.OQQDQOQCQD_Lines.Add (vLines.ToArray ());
+				ERGridUtility.OQQDQOQCQD_Lines.Add (hLines.ToArray ());
 				
 				vLines.Clear ();
 				hLines.Clear ();
