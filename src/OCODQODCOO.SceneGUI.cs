@@ -1529,7 +1529,7 @@ namespace EasyRoads3Dv3Editor {
 						
 			if(scr.OQODDCQDQQ != null){
 				if(debugHandles){
-					OQCDOQCCCD.DrawHandles(scr.OQODDCQDQQ, scr);
+					ERRoadDebugHandles.DrawHandles(scr.OQODDCQDQQ, scr);
 				}
 			}
 

@@ -4,7 +4,7 @@ using UnityEditor;
 
 namespace EasyRoads3Dv3Editor
 {
-   public class OQCDOQCCCD : MonoBehaviour
+   public class ERRoadDebugHandles : MonoBehaviour
    {
 		public static void DrawHandles(ERModularRoad scr, ERModularBase baseScript)
 		{
