@@ -23,7 +23,7 @@ namespace Tests
             int tab3 = System.Array.IndexOf(script, "tab 3");
             host.Run(script.Take(tab3));
             GameObject road = Host.Find("road_0001");
-            Assert.IsType<OODQOQOOCQ>(host.Inspector);
+            Assert.IsType<ERModularRoadEditor>(host.Inspector);
             Assert.Equal(Vector3.zero, road.transform.position);
             // the road's toolbar opens the network's tab
             host.Step("tab 3");

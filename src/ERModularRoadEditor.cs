@@ -5,7 +5,7 @@ using EasyRoads3Dv3;
 namespace EasyRoads3Dv3Editor
 {
     [CustomEditor(typeof(ERModularRoad))]
-    public class OODQOQOOCQ : Editor
+    public class ERModularRoadEditor : Editor
     {
         public ERModularRoad scr;
         public ERModularBase baseScript = null;
