@@ -1053,16 +1053,16 @@ namespace EasyRoads3Dv3Editor
 	#region SceneGUI
 	
 		/// <summary>
-		/// Draws the cross-section handles of ODQOQOOCDC in the scene view, but only while that
+		/// Draws the cross-section handles of ERPrefabEditor in the scene view, but only while that
 		/// class's roadShapeVisualFlag is set.
 		/// </summary>
 		public static void OnSceneGUI (ERModularBase scr)
 		{
 			// road shape handles
 			//--------------------------------------------------------------------------
-			if (ODQOQOOCDC.roadShapeVisualFlag) 
+			if (ERPrefabEditor.roadShapeVisualFlag) 
 			{
-				ODQOQOOCDC.OnSceneGUI (scr.roadTypes, scr.sidewalks);
+				ERPrefabEditor.OnSceneGUI (scr.roadTypes, scr.sidewalks);
 			}
 		}
 		

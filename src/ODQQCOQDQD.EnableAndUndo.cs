@@ -22,10 +22,10 @@ namespace EasyRoads3Dv3Editor
 
             AssetPreview.SetPreviewTextureCacheSize(400);
 
-            ODQOQOOCDC.selectedRoadType = 0;
-            ODQOQOOCDC.selectedRoadTypeSidewalk = 0;
-            ODQOQOOCDC.selectedMaterial = 0;
-            ODQOQOOCDC.selectedConnectionMaterial = 0;
+            ERPrefabEditor.selectedRoadType = 0;
+            ERPrefabEditor.selectedRoadTypeSidewalk = 0;
+            ERPrefabEditor.selectedMaterial = 0;
+            ERPrefabEditor.selectedConnectionMaterial = 0;
 
             ERModularBase[] roadNetworks = (ERModularBase[])FindObjectsOfType(typeof(ERModularBase));
             if (roadNetworks.Length > 1)
@@ -453,7 +453,7 @@ namespace EasyRoads3Dv3Editor
             ERSideWalk.RefreshSidewalks(scr.sidewalks);
             ERSideWalk.RefreshSidewalks(scr.sidewalks);
 
-            ODQOQOOCDC.SetTags();
+            ERPrefabEditor.SetTags();
         }
 
         public void ERUndoRedoCallback()

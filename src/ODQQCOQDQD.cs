@@ -601,7 +601,7 @@ namespace EasyRoads3Dv3Editor
 				bool firstResult = OQDDDQQCCO.OCCCDCCOOC(this.scr);
 				bool secondResult = OQCOQQQODD.OOCQDOQDQC(this.scr);
 			}
-			ODQOQOOCDC.roadMaterials = null;
+			ERPrefabEditor.roadMaterials = null;
 			Tools.hidden = false;
 		}
 

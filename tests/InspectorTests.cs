@@ -83,7 +83,7 @@ namespace Tests
             // the roundabout prefab edited in the scene: sidewalk strips at curb height along its corners
             Assert.Equal(0.15f, Host.Find("Small Roundabout").GetComponent<MeshFilter>().sharedMesh.bounds.max.y, 3);
             host.Run(script.Skip(exit));
-            Assert.IsType<ODQOQOOCDC>(host.Inspector);
+            Assert.IsType<ERPrefabEditor>(host.Inspector);
             // the I Connector between the split road's halves, 6 m long on road 1's side
             ERIConnector connector = Host.Find("I Connector").GetComponent<ERIConnector>();
             Assert.Equal((6f, 4f), (connector.connectorLength1, connector.connectorLength2));

@@ -9,7 +9,7 @@ using EasyRoads3Dv3;
 namespace EasyRoads3Dv3Editor
 {
 	[CustomEditor(typeof(ERPrefab))] 
-	public class ODQOQOOCDC : Editor {
+	public class ERPrefabEditor : Editor {
 		public static string[] roadMaterials;
 		public static string[] connectionMaterials;
 		public static ERModularBase baseScript;
