@@ -2865,20 +2865,20 @@ namespace EasyRoads3Dv3Editor
             if (str == "") return;
             string[] parse = str.Split('|');
             if (parse.Length < 5) return;
-            if (OOQDOCDDQO.instance == null)
+            if (ERNotificationsWindow.instance == null)
             {
-                OOQDOCDDQO.instance = (OOQDOCDDQO)ScriptableObject.CreateInstance(typeof(OOQDOCDDQO));
+                ERNotificationsWindow.instance = (ERNotificationsWindow)ScriptableObject.CreateInstance(typeof(ERNotificationsWindow));
             }
             else
             {
-                OOQDOCDDQO.instance = (OOQDOCDDQO)OOQDOCDDQO.instance;
+                ERNotificationsWindow.instance = (ERNotificationsWindow)ERNotificationsWindow.instance;
             }
 
 
-            OOQDOCDDQO.instance.position = new Rect(150, 150, 800, 500);
-            OOQDOCDDQO.instance.titleContent = new GUIContent("Info");
-            OOQDOCDDQO.instance.SetContents(scr, str);
-            OOQDOCDDQO.instance.Show();
+            ERNotificationsWindow.instance.position = new Rect(150, 150, 800, 500);
+            ERNotificationsWindow.instance.titleContent = new GUIContent("Info");
+            ERNotificationsWindow.instance.SetContents(scr, str);
+            ERNotificationsWindow.instance.Show();
         }
 
         // Renames the prefab asset oldName in the given folder of the tool's asset folder.

@@ -138,14 +138,14 @@ namespace Tests
         {
             Host host = NetworkTests.NewHost();
             host.Run(new[] { "terrain 200 200 0", Menu });
-            EasyRoads3Dv3Editor.OOQDOCDDQO window = Assert.IsType<EasyRoads3Dv3Editor.OOQDOCDDQO>(Assert.Single(EditorWindow.OpenWindows));
+            EasyRoads3Dv3Editor.ERNotificationsWindow window = Assert.IsType<EasyRoads3Dv3Editor.ERNotificationsWindow>(Assert.Single(EditorWindow.OpenWindows));
             Assert.Equal("Welcome to EasyRoads3Dv3 v3", window.headerString);
             host.Run(new[] { "click Download Now", "click Close" });
             Assert.Contains("URL: http://u3d.as/10K7", ScriptedInput.Log);
             Assert.Empty(EditorWindow.OpenWindows);
             // the follow-up shows on the next visit; "Remind Me Later" brings it back on the one after
             host.Run(new[] { "select none", "select Road Network" });
-            Assert.Equal("Free Additional Assets Package", EasyRoads3Dv3Editor.OOQDOCDDQO.instance.headerString);
+            Assert.Equal("Free Additional Assets Package", EasyRoads3Dv3Editor.ERNotificationsWindow.instance.headerString);
             host.Run(new[] { "click Remind Me Later", "select none", "select Road Network" });
             Assert.Single(EditorWindow.OpenWindows);
             host.Run(new[] { "click Close", "select none", "select Road Network" });

@@ -8,9 +8,9 @@ using EasyRoads3Dv3;
 namespace EasyRoads3Dv3Editor
 {
     [Serializable]
-    public class OOQDOCDDQO : EditorWindow
+    public class ERNotificationsWindow : EditorWindow
     {
-        public static OOQDOCDDQO instance;
+        public static ERNotificationsWindow instance;
 
 
         Texture2D loadedTexture = null;
@@ -36,7 +36,7 @@ namespace EasyRoads3Dv3Editor
 
 
 
-        public OOQDOCDDQO()
+        public ERNotificationsWindow()
         {
             instance = this;
 
@@ -64,14 +64,14 @@ namespace EasyRoads3Dv3Editor
         }
 
 
-        public static OOQDOCDDQO Instance
+        public static ERNotificationsWindow Instance
         {
             get
             {
 
                 if (instance == null)
 
-                    instance = ScriptableObject.CreateInstance<OOQDOCDDQO>();
+                    instance = ScriptableObject.CreateInstance<ERNotificationsWindow>();
 
                 return instance;
             }
