@@ -921,15 +921,15 @@ namespace EasyRoads3Dv3Editor
 					}
 					if (infoList [3] >= infoList [2])
 						infoList [3] = infoList [2] - 0.05f;
-					OOCQDCQCOO texConfigWindow = null;
+					SidewalkUVEditor texConfigWindow = null;
 					// The texture editor window is reused if it is open and is resized to 500 by
 					// 400 either way. It then receives the log index, the offset list and the
 					// material's main texture, after which textureInfoFlag and baseScript are set
 					// on its OQCQQCODOD.
-					if (OOCQDCQCOO.instance == null) {
-						texConfigWindow = (OOCQDCQCOO)ScriptableObject.CreateInstance (typeof(OOCQDCQCOO));
+					if (SidewalkUVEditor.instance == null) {
+						texConfigWindow = (SidewalkUVEditor)ScriptableObject.CreateInstance (typeof(SidewalkUVEditor));
 					} else {
-						texConfigWindow = OOCQDCQCOO.instance;
+						texConfigWindow = SidewalkUVEditor.instance;
 					}
 					texConfigWindow.position = new Rect (texConfigWindow.position.x, texConfigWindow.position.y, 500, 400);
 					texConfigWindow.titleContent = new GUIContent ("Texture Editor");

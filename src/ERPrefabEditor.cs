@@ -1631,12 +1631,12 @@ namespace EasyRoads3Dv3Editor
 		
 		public static void OQQODOQODC(ERModularBase scr, QDQDOOQQDQODD roadType, ERDecal decal, int uvIndex, OQQOQOCDOC exitRoad){
 			
-			OOCQDCQCOO oqdWindow = null;
+			SidewalkUVEditor oqdWindow = null;
 			
-			if(OOCQDCQCOO.instance == null){
-				oqdWindow = (OOCQDCQCOO)ScriptableObject.CreateInstance(typeof(OOCQDCQCOO));
+			if(SidewalkUVEditor.instance == null){
+				oqdWindow = (SidewalkUVEditor)ScriptableObject.CreateInstance(typeof(SidewalkUVEditor));
 			} else {
-				oqdWindow = OOCQDCQCOO.instance;
+				oqdWindow = SidewalkUVEditor.instance;
 			}
 			
 			oqdWindow.position = new Rect(oqdWindow.position.x, oqdWindow.position.y, 500, 400);

@@ -419,14 +419,14 @@ public class ERRoundaboutsEditor : Editor {
 
         if (GUILayout.Button("Sidewalk UV Editor") && scr.prefabScript.sidewalkControlElements.Count > 0 && scr.connections.Count > 0)
         {
-            OOCQDCQCOO window = null;
-            if (OOCQDCQCOO.instance == null)
+            SidewalkUVEditor window = null;
+            if (SidewalkUVEditor.instance == null)
             {
-                window = (OOCQDCQCOO)ScriptableObject.CreateInstance(typeof(OOCQDCQCOO));
+                window = (SidewalkUVEditor)ScriptableObject.CreateInstance(typeof(SidewalkUVEditor));
             }
             else
             {
-                window = OOCQDCQCOO.instance;
+                window = SidewalkUVEditor.instance;
             }
             window.position = new Rect(window.position.x, window.position.y, 500, 400);
             window.titleContent = new GUIContent("UV Editor");

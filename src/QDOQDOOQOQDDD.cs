@@ -10,7 +10,7 @@ namespace EasyRoads3Dv3Editor
     [System.Serializable]
     public class QDOQDOOQOQDDD
     {
-        public OOCQDCQCOO guiEditor;
+        public SidewalkUVEditor guiEditor;
         public ERCrossingPrefabs prefabsScript;
         public QDQDOOQQDQODD roadType;
         public List<QDOODOQQDQODD> crossingElements = new List<QDOODOQQDQODD>();

@@ -6,9 +6,9 @@ using System.Collections.Generic;
 namespace EasyRoads3Dv3Editor {
 
 	[System.Serializable()]
-	public class OOCQDCQCOO : EditorWindow {
+	public class SidewalkUVEditor : EditorWindow {
 
-		public static OOCQDCQCOO instance;
+		public static SidewalkUVEditor instance;
 		public OQDQCCCCDQ OQCQQCODOD;
 		public int sideObject;
 		public GameObject so_go;
@@ -225,7 +225,7 @@ namespace EasyRoads3Dv3Editor {
 		}
 
 		public static int OQCDQOQQDD=0;
-		public OOCQDCQCOO() {
+		public SidewalkUVEditor() {
 			instance = this;
 		}
 		public bool OOOCDODQOC = false;
