@@ -9,7 +9,7 @@ namespace EasyRoads3Dv3Editor {
 	public class SidewalkUVEditor : EditorWindow {
 
 		public static SidewalkUVEditor instance;
-		public OQDQCCCCDQ OQCQQCODOD;
+		public ERViewPane OQCQQCODOD;
 		public int sideObject;
 		public GameObject so_go;
 		public GameObject OCODQQQQOQ;
@@ -58,7 +58,7 @@ namespace EasyRoads3Dv3Editor {
 			bool sideRoad = false;
 
 
-			if(OQCQQCODOD == null) OQCQQCODOD = new OQDQCCCCDQ(position,prefabs,materials,trafficObjects,prefabTypes,sideRoad,crossingscr,corner,roundaboutscr,crossingElement,sideWalk,roadType);
+			if(OQCQQCODOD == null) OQCQQCODOD = new ERViewPane(position,prefabs,materials,trafficObjects,prefabTypes,sideRoad,crossingscr,corner,roundaboutscr,crossingElement,sideWalk,roadType);
 			OQCQQCODOD.points.Clear();
 			for(int i = 0; i < uvMain.Count; i++) {
 				OQCQQCODOD.points.Add(new Vector2(uvMain[i],0));

@@ -10,7 +10,7 @@ namespace EasyRoads3Dv3Editor{
 	/// Viewpane.
 	/// </summary>
 	[System.Serializable]
-	public partial class OQDQCCCCDQ
+	public partial class ERViewPane
 	{
 		
 		// Attributes
@@ -215,7 +215,7 @@ namespace EasyRoads3Dv3Editor{
 		private Vector3[] 				m_Selection;
 		
 		/// <summary>
-		/// Initializes a new instance of the <see cref="OQDQCCCCDQ"/> class.
+		/// Initializes a new instance of the <see cref="ERViewPane"/> class.
 		/// </summary>
 		/// <param name="rect">Rect.</param>
 		/// <param name="nodesArr">Nodes arr.</param>
@@ -229,7 +229,7 @@ namespace EasyRoads3Dv3Editor{
 		/// <param name="scrossingElement">Scrossing element.</param>
 		/// <param name="sideWalk">Side walk.</param>
 		/// <param name="roadType">Road type.</param>
-		public OQDQCCCCDQ(Rect rect,ArrayList nodesArr,ArrayList edgeArr,ArrayList uvArr,ArrayList smoothArr,bool clamped,ERCrossings cscr,QDOQDSQOOQDDD m_corner,ERRoundabouts rscr, QDOODOQQDQODD scrossingElement,ERSideWalk sideWalk,QDQDOOQQDQODD roadType) 
+		public ERViewPane(Rect rect,ArrayList nodesArr,ArrayList edgeArr,ArrayList uvArr,ArrayList smoothArr,bool clamped,ERCrossings cscr,QDOQDSQOOQDDD m_corner,ERRoundabouts rscr, QDOODOQQDQODD scrossingElement,ERSideWalk sideWalk,QDQDOOQQDQODD roadType) 
 		{
 			// When both crossing and roundabout scripts are passed, prefabsScript ends up as the
 			// roundabout's, because that one is assigned second.
