@@ -1311,7 +1311,7 @@ namespace EasyRoads3Dv3Editor
 				if (GUILayout.Button ("Open KML File")) {
 					string kmlFile = EditorUtility.OpenFilePanel ("Road Data  Importer", "Select the KML file", "kml");
 					if (kmlFile.Length != 0) {
-						ODDQODQOQQ.Extract (kmlFile);
+						ERKMLReader.Extract (kmlFile);
 					}
 				}
 			}

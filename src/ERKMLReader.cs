@@ -7,7 +7,7 @@ using EasyRoads3Dv3;
 
 namespace EasyRoads3Dv3Editor
 {
-    public class ODDQODQOQQ : ScriptableObject
+    public class ERKMLReader : ScriptableObject
     {
         /// <summary>
         /// Static Declarations
