@@ -11,7 +11,7 @@ namespace EasyRoads3Dv3Editor
     public class CrossingPrefabsUtility : MonoBehaviour
     {
 
-        public static void UpdateIndentAndSurfaceVectors(QDOQDOOQOQDDD editorScr)
+        public static void UpdateIndentAndSurfaceVectors(CustomCrossingsEditor editorScr)
         {
             editorScr.indentVecs.Clear();
             for (var i = 0; i < editorScr.crossingElements.Count; i++)

@@ -44,7 +44,7 @@ namespace EasyRoads3Dv3Editor{
 		public QDOODOQQDQODD					crossingElement;				//Direct reference to the current crossing element being edited
 		public ERSideWalk				sideWalk;						//Direct reference to the current sidewalk selected
 		public QDQDOOQQDQODD					roadType;						//Direct reference to the current roadtype
-		public QDOQDOOQOQDDD			customCrossingsEditor;			//Direct reference to the CustomCrossingsEditor
+		public CustomCrossingsEditor			customCrossingsEditor;			//Direct reference to the CustomCrossingsEditor
 		public ERModularBase			baseScript;						//Direct reference to the ERModularBase script
 		public ObjectEditor1			objectEditor1;					//Direct reference to ObjectEditor1
 		public Texture2D				lockedTexture;					//Decal UV editing: locked texture, decal, its uv break points, uv set and exit road

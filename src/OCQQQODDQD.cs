@@ -134,7 +134,7 @@ namespace EasyRoads3Dv3Editor
 		public EasyRoads3Dv3.QDOODOQQDQODD crossingElement;
 		public EasyRoads3Dv3.ERSideWalk sideWalk;
 		public EasyRoads3Dv3.QDQDOOQQDQODD roadType;
-		public QDOQDOOQOQDDD customCrossingsEditor;
+		public CustomCrossingsEditor customCrossingsEditor;
 		public EasyRoads3Dv3.ERModularBase baseScript;
 		public ObjectEditor1 objectEditor1;
 

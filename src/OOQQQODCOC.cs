@@ -60,7 +60,7 @@ namespace EasyRoads3Dv3Editor{
 		public QDQDOOQQDQODD roadType;
 		public ERDecal decal;
 		public Texture lockedTexture;
-		public QDOQDOOQOQDDD customCrossingsEditor;
+		public CustomCrossingsEditor customCrossingsEditor;
 		public OQQOQOCDOC exitRoad;
 		public ERModularBase baseScript;
 		public ObjectEditor1 objectEditor1;

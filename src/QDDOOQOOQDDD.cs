@@ -14,7 +14,7 @@ namespace EasyRoads3Dv3Editor
         public int newConnectionFlag;
         public int index;
         public string prefabName = "";
-        public QDOQDOOQOQDDD customCrossingsEditor = new QDOQDOOQOQDDD();
+        public CustomCrossingsEditor customCrossingsEditor = new CustomCrossingsEditor();
 
         public void OODODODDCQ(int _index, GameObject go, ERModularBase baseScript)
         {

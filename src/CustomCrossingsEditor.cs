@@ -8,7 +8,7 @@ namespace EasyRoads3Dv3Editor
     // Custom crossings editor: the connection prefab being edited, its crossing elements and mesh data,
     // shared by the custom prefab window and its UV editor.
     [System.Serializable]
-    public class QDOQDOOQOQDDD
+    public class CustomCrossingsEditor
     {
         public SidewalkUVEditor guiEditor;
         public ERCrossingPrefabs prefabsScript;
