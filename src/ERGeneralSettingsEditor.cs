@@ -816,16 +816,16 @@ namespace EasyRoads3Dv3Editor
 					OCODQODCOO.OQDOCODQOC = null;
 					OCODQODCOO.OQQODDQDOD = false;
 					OCODQODCOO.ODQCDQCOQC = false;
-					QDDOOQOOQDDD myWindow = null;
+					ERCustomPrefabWindow myWindow = null;
 					// The editor window is reused if one exists. A new window gets a 500 by 400
 					// size and a title, while an existing one keeps its position and size. It is
 					// shown before OODODODDCQ(0, null, scr) is called on it.
-					if (QDDOOQOOQDDD.instance == null) {
-						myWindow = (QDDOOQOOQDDD)ScriptableObject.CreateInstance (typeof(QDDOOQOOQDDD));
+					if (ERCustomPrefabWindow.instance == null) {
+						myWindow = (ERCustomPrefabWindow)ScriptableObject.CreateInstance (typeof(ERCustomPrefabWindow));
 						myWindow.position = new Rect (myWindow.position.x, myWindow.position.y, 500, 400);
 						myWindow.titleContent = new GUIContent ("EasyRoads3D");
 					} else {
-						myWindow = QDDOOQOOQDDD.instance;
+						myWindow = ERCustomPrefabWindow.instance;
 					}
 					myWindow.Show ();
 					myWindow.OODODODDCQ (0, null, scr);

@@ -1988,13 +1988,13 @@ namespace EasyRoads3Dv3Editor
                             if (tmpPrefab != null)
                             {
 
-                                QDDOOQOOQDDD cpWindow = null;
+                                ERCustomPrefabWindow cpWindow = null;
 
-                                if (QDDOOQOOQDDD.instance == null)
+                                if (ERCustomPrefabWindow.instance == null)
                                 {
 
                                     // not opened yet - create instance
-                                    cpWindow = (QDDOOQOOQDDD)ScriptableObject.CreateInstance(typeof(QDDOOQOOQDDD));
+                                    cpWindow = (ERCustomPrefabWindow)ScriptableObject.CreateInstance(typeof(ERCustomPrefabWindow));
 
                                     cpWindow.position = new Rect(cpWindow.position.x, cpWindow.position.y, 500, 400);
                                     cpWindow.titleContent = new GUIContent("EasyRoads3D");
@@ -2003,7 +2003,7 @@ namespace EasyRoads3Dv3Editor
                                 {
 
                                     // already opened - update actual window
-                                    cpWindow = QDDOOQOOQDDD.instance;
+                                    cpWindow = ERCustomPrefabWindow.instance;
                                 }
 
                                 if (cpWindow.tempPrefab == null)

@@ -693,16 +693,16 @@ namespace EasyRoads3Dv3Editor
 					OQQODDDOOD.OCQQDQOOOQ = null;
 					OQQODDDOOD.OCQDDCCDCQ = false;
 					OQQODDDOOD.OCQQCQDOCO = false;
-					QDDOOQOOQDDD cWindow2 = null;
-					if( QDDOOQOOQDDD.instance == null )
+					ERCustomPrefabWindow cWindow2 = null;
+					if( ERCustomPrefabWindow.instance == null )
 					{
-						cWindow2 = ( QDDOOQOOQDDD ) ScriptableObject.CreateInstance( typeof( QDDOOQOOQDDD ) );
+						cWindow2 = ( ERCustomPrefabWindow ) ScriptableObject.CreateInstance( typeof( ERCustomPrefabWindow ) );
 						cWindow2.position = new Rect( cWindow2.position.x, cWindow2.position.y, 500, 400 );
 						cWindow2.titleContent = new GUIContent( "EasyRoads3D" );
 					}
 					else
 					{
-						cWindow2 = QDDOOQOOQDDD.instance;
+						cWindow2 = ERCustomPrefabWindow.instance;
 					}
 					cWindow2.Show();
 					cWindow2.OCCCCDQQCC( 0, null, scr );

@@ -795,13 +795,13 @@ sourcePrefab = null;
 }else{Debug.Log("EasyRoads3Dv3 Warning: The source prefab "+sourceObject.name+" does not have a crossings script attached");}
 }}
 if(sourcePrefab!=null){
-QDDOOQOOQDDD MyWindow= null;
-if(QDDOOQOOQDDD.instance==null){
-MyWindow = (QDDOOQOOQDDD)ScriptableObject.CreateInstance(typeof(QDDOOQOOQDDD));
+ERCustomPrefabWindow MyWindow= null;
+if(ERCustomPrefabWindow.instance==null){
+MyWindow = (ERCustomPrefabWindow)ScriptableObject.CreateInstance(typeof(ERCustomPrefabWindow));
 MyWindow.position = new Rect(MyWindow.position.x,MyWindow.position.y,500f,400f);
 MyWindow.titleContent = new GUIContent("EasyRoads3D");
 }else{
-MyWindow = QDDOOQOOQDDD.instance;
+MyWindow = ERCustomPrefabWindow.instance;
 }
 if(MyWindow.ODQCCDDOCC==null){
 MyWindow.OQOOCOOQCQ=2;

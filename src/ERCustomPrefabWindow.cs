@@ -5,9 +5,9 @@ using EasyRoads3Dv3;
 namespace EasyRoads3Dv3Editor
 {
     // Custom connection prefab window: edits a copy of a connection prefab and saves it as a new dynamic prefab.
-    public class QDDOOQOOQDDD : EditorWindow
+    public class ERCustomPrefabWindow : EditorWindow
     {
-        public static QDDOOQOOQDDD instance;
+        public static ERCustomPrefabWindow instance;
         public ERModularBase scr;
         public GameObject tempPrefab;
         public GameObject newConnectionPrefab;
