@@ -91,7 +91,7 @@ namespace EasyRoads3Dv3
             {
                 road.FindBase();
                 // the road's first marker: the road stores its default cross-section, as a width change does
-                if (road.markersExt.Count == 0 && (road.roadShape == null || road.roadShape.Count < 2)) ODCDOQOCOO.GetRoadShape(road.roadWidth, road.subSegments, ref road.roadShape, ref road.roadShapeUVs, ref road.roadShapeUVs2, -1);
+                if (road.markersExt.Count == 0 && (road.roadShape == null || road.roadShape.Count < 2)) ERRoadTools.GetRoadShape(road.roadWidth, road.subSegments, ref road.roadShape, ref road.roadShapeUVs, ref road.roadShapeUVs2, -1);
                 m.leftIndent = m.rightIndent = m.prevLeftIndent = m.prevRightIndent = road.indent;
                 m.leftSurrounding = m.rightSurrounding = m.prevLeftSurrounding = m.prevRightSurrounding = road.surrounding;
                 m.followTerrainContours = road.followTerrainContours;

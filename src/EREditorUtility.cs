@@ -337,7 +337,7 @@ namespace EasyRoads3Dv3Editor
                                                         if (scr_so.so != null)
                                                         {
                                                             if (scr_so.so.objectType >= 1)
-                                                                ODCDOQOCOO.OQQQODDQQD(mesh);
+                                                                ERRoadTools.OQQQODDQQD(mesh);
                                                         }
                                                     }
                                                 }
@@ -378,7 +378,7 @@ namespace EasyRoads3Dv3Editor
                                                                     if (scr_so.so != null)
                                                                     {
                                                                         if (scr_so.so.objectType == 1)
-                                                                            ODCDOQOCOO.OQQQODDQQD(mesh);
+                                                                            ERRoadTools.OQQQODDQQD(mesh);
                                                                     }
                                                                 }
                                                             }

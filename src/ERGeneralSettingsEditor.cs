@@ -522,12 +522,12 @@ namespace EasyRoads3Dv3Editor
 				float float_temp = scr.roadTypes [intRoadtype].roadWidth;
 				scr.roadTypes [intRoadtype].roadWidth = EditorGUILayout.FloatField ("Road Width", scr.roadTypes [intRoadtype].roadWidth);
 				// A width of zero or less becomes 6. Any width change regenerates the cross
-				// section through ODCDOQOCOO.GetRoadShape with the current sub segment count,
+				// section through ERRoadTools.GetRoadShape with the current sub segment count,
 				// which replaces roadShape and both UV lists.
 				if (scr.roadTypes [intRoadtype].roadWidth <= 0)
 					scr.roadTypes [intRoadtype].roadWidth = 6.0f;
 				if (float_temp != scr.roadTypes [intRoadtype].roadWidth) {
-					ODCDOQOCOO.GetRoadShape (scr.roadTypes [intRoadtype].roadWidth, scr.roadTypes [intRoadtype].subSegments, ref scr.roadTypes [intRoadtype].roadShape, ref scr.roadTypes [intRoadtype].roadShapeUVs, ref scr.roadTypes [intRoadtype].roadShapeUVs2, 1.0f);
+					ERRoadTools.GetRoadShape (scr.roadTypes [intRoadtype].roadWidth, scr.roadTypes [intRoadtype].subSegments, ref scr.roadTypes [intRoadtype].roadShape, ref scr.roadTypes [intRoadtype].roadShapeUVs, ref scr.roadTypes [intRoadtype].roadShapeUVs2, 1.0f);
 				}
 				if (scr.roadTypes [intRoadtype].isCustomRoad)
 					GUI.enabled = false;
@@ -540,7 +540,7 @@ namespace EasyRoads3Dv3Editor
 					if (scr.roadTypes [intRoadtype].subSegments < 1) {
 						scr.roadTypes [intRoadtype].subSegments = int_temp;
 					} else {
-						ODCDOQOCOO.GetRoadShape (scr.roadTypes [intRoadtype].roadWidth, scr.roadTypes [intRoadtype].subSegments, ref scr.roadTypes [intRoadtype].roadShape, ref scr.roadTypes [intRoadtype].roadShapeUVs, ref scr.roadTypes [intRoadtype].roadShapeUVs2, 1.0f);
+						ERRoadTools.GetRoadShape (scr.roadTypes [intRoadtype].roadWidth, scr.roadTypes [intRoadtype].subSegments, ref scr.roadTypes [intRoadtype].roadShape, ref scr.roadTypes [intRoadtype].roadShapeUVs, ref scr.roadTypes [intRoadtype].roadShapeUVs2, 1.0f);
 					}
 				}
 				if (scr.selectedRoadType != 0)
@@ -745,11 +745,11 @@ namespace EasyRoads3Dv3Editor
 				GUI.enabled = true;
 				// Any edit in this section updates the road type's timestamp. When
 				// autoUpdateRoadShape is set, the shape is also rebuilt through
-				// ODCDOQOCOO.OCQOCCDOQO.
+				// ERRoadTools.OCQOCCDOQO.
 				if (GUI.changed && scr.selectedRoadType != 0) {
 					scr.roadTypes [intRoadtype].UpdateTimestamp ();
 					if (ERGeneralSettingsEditor.autoUpdateRoadShape) {
-						ODCDOQOCOO.OCQOCCDOQO (scr.roadTypes [intRoadtype]);
+						ERRoadTools.OCQOCCDOQO (scr.roadTypes [intRoadtype]);
 					}
 				}
 				GUI.changed = GUIBool;
@@ -1459,12 +1459,12 @@ namespace EasyRoads3Dv3Editor
 			// the final shape from both.
 			roadTypes [selType].roadShapeExt2 = new List<Vector2> (roadTypes [selType].roadShapeData.nodes);
 			roadTypes [selType].roadShapeExtUVs2 = OOOCQCQDDO.OCOCCQOCCQ (roadTypes [selType].roadShapeData.nodes);
-			ODCDOQOCOO.RebuildMainRoadShape (roadTypes [selType]);
+			ERRoadTools.RebuildMainRoadShape (roadTypes [selType]);
 		}
 
 		/// <summary>
-		/// While shape editing is active, draws the road shape preview. ODCDOQOCOO.vecs holds rows
-		/// of points in the local space of ODCDOQOCOO.rtg, and each point is moved to world space
+		/// While shape editing is active, draws the road shape preview. ERRoadTools.vecs holds rows
+		/// of points in the local space of ERRoadTools.rtg, and each point is moved to world space
 		/// through rtg's transform. In Sidewalks mode with a sidewalk chosen, it also adds drag
 		/// handles for the left and right sidewalk offsets of the selected road type.
 		/// </summary>
@@ -1474,7 +1474,7 @@ namespace EasyRoads3Dv3Editor
 				
 				Vector3 nextVec3;
 				Vector3 vec3;
-				GameObject go = ODCDOQOCOO.rtg;
+				GameObject go = ERRoadTools.rtg;
 				if (go == null)
 					return;
 				// The selection wireframe of the preview object is hidden so that only the yellow
@@ -1485,32 +1485,32 @@ namespace EasyRoads3Dv3Editor
 				// Lines join the first point of each row to the next row's first point, and
 				// consecutive points within each row. Every row is walked with the first row's
 				// point count, so all rows are expected to hold as many points.
-				for (int i = 0; i < ODCDOQOCOO.vecs.Count; i++) {
-					if (i < ODCDOQOCOO.vecs.Count - 1) {
-						vec3 = temp.TransformPoint (ODCDOQOCOO.vecs [i] [0]);
-						nextVec3 = temp.TransformPoint (ODCDOQOCOO.vecs [i + 1] [0]);
+				for (int i = 0; i < ERRoadTools.vecs.Count; i++) {
+					if (i < ERRoadTools.vecs.Count - 1) {
+						vec3 = temp.TransformPoint (ERRoadTools.vecs [i] [0]);
+						nextVec3 = temp.TransformPoint (ERRoadTools.vecs [i + 1] [0]);
 						Handles.DrawLine (vec3, nextVec3);
 					}
-					for (int c = 0; c < ODCDOQOCOO.vecs [0].Count - 1; c++) {
-						vec3 = temp.TransformPoint (ODCDOQOCOO.vecs [i] [c]);
-						nextVec3 = temp.TransformPoint (ODCDOQOCOO.vecs [i] [c + 1]);
+					for (int c = 0; c < ERRoadTools.vecs [0].Count - 1; c++) {
+						vec3 = temp.TransformPoint (ERRoadTools.vecs [i] [c]);
+						nextVec3 = temp.TransformPoint (ERRoadTools.vecs [i] [c + 1]);
 						Handles.DrawLine (vec3, nextVec3);
 					}
 				}
 				if (ERGeneralSettingsEditor.roadShapeModeInt == 1 && scr.selectedRoadTypeSidewalk > 0) {
-					Vector3 handlePoint = temp.TransformPoint (ODCDOQOCOO.vecs [0] [2]);
+					Vector3 handlePoint = temp.TransformPoint (ERRoadTools.vecs [0] [2]);
 					Vector3 temp3 = handlePoint;
 					// The left handle sits at point 2 of the first row, pushed sideways by the
 					// stored leftSidewalkOffset. Its axis is camdir turned a quarter turn in the
 					// ground plane, so camdir (0, 0, 1) gives (1, 0, 0). The right handle uses the
 					// opposite axis at the last row.
-					Vector3 handleVec = new Vector3 (ODCDOQOCOO.camdir.z, 0, -ODCDOQOCOO.camdir.x);
+					Vector3 handleVec = new Vector3 (ERRoadTools.camdir.z, 0, -ERRoadTools.camdir.x);
 					temp3 += handleVec * scr.roadTypes [scr.selectedRoadType - 1].roadShapeData.leftSidewalkOffset;
 					Vector3 oldHandle = temp3;
 					temp3 = Handles.Slider (temp3, handleVec);
 					if (temp3 != oldHandle) {
-						Vector3 p1 = temp.TransformPoint (ODCDOQOCOO.vecs [0] [3]);
-						Vector3 p2 = temp.TransformPoint (ODCDOQOCOO.vecs [0] [0]);
+						Vector3 p1 = temp.TransformPoint (ERRoadTools.vecs [0] [3]);
+						Vector3 p2 = temp.TransformPoint (ERRoadTools.vecs [0] [0]);
 						// A moved handle is accepted when OOOCQCQDDO.ODQDOOOOOO on points 3 and 0
 						// of the row returns true for the left side and false for the right side.
 						// Otherwise the offset is reset to 0.
@@ -1537,23 +1537,23 @@ namespace EasyRoads3Dv3Editor
 							// the sidewalk chosen by the 1-based selectedRoadTypeSidewalk. The
 							// offset is passed negated, with side -1 on the left and 1 on the
 							// right.
-							List<Vector3> swVecsLeft = new List<Vector3> (ODCDOQOCOO.vecs [0]);
+							List<Vector3> swVecsLeft = new List<Vector3> (ERRoadTools.vecs [0]);
 							swVecsLeft.RemoveAt (0);
 							ERSideWalk srSideWalk = scr.sidewalks [scr.selectedRoadTypeSidewalk - 1];
-							ERSideWalkVecs.OQQCOCCCOQ (scr, srSideWalk, ODCDOQOCOO.swgLeft, swVecsLeft, -1, -scr.roadTypes [scr.selectedRoadType - 1].roadShapeData.leftSidewalkOffset);
+							ERSideWalkVecs.OQQCOCCCOQ (scr, srSideWalk, ERRoadTools.swgLeft, swVecsLeft, -1, -scr.roadTypes [scr.selectedRoadType - 1].roadShapeData.leftSidewalkOffset);
 						} else {
 							scr.roadTypes [scr.selectedRoadType - 1].roadShapeData.leftSidewalkOffset = 0;
 						}
 					}
-					handlePoint = temp.TransformPoint (ODCDOQOCOO.vecs [ODCDOQOCOO.vecs.Count - 1] [2]);
+					handlePoint = temp.TransformPoint (ERRoadTools.vecs [ERRoadTools.vecs.Count - 1] [2]);
 					temp3 = handlePoint;
-					handleVec = new Vector3 (-ODCDOQOCOO.camdir.z, 0, ODCDOQOCOO.camdir.x);
+					handleVec = new Vector3 (-ERRoadTools.camdir.z, 0, ERRoadTools.camdir.x);
 					temp3 += handleVec * scr.roadTypes [scr.selectedRoadType - 1].roadShapeData.rightSidewalkOffset;
 					oldHandle = temp3;
 					temp3 = Handles.Slider (temp3, handleVec);
 					if (temp3 != oldHandle) {
-						Vector3 p1 = temp.TransformPoint (ODCDOQOCOO.vecs [ODCDOQOCOO.vecs.Count - 1] [3]);
-						Vector3 p2 = temp.TransformPoint (ODCDOQOCOO.vecs [ODCDOQOCOO.vecs.Count - 1] [0]);
+						Vector3 p1 = temp.TransformPoint (ERRoadTools.vecs [ERRoadTools.vecs.Count - 1] [3]);
+						Vector3 p2 = temp.TransformPoint (ERRoadTools.vecs [ERRoadTools.vecs.Count - 1] [0]);
 						if (!OOOCQCQDDO.ODQDOOOOOO (p1, p2, temp3)) {
 							float newPos = Vector3.Distance (handlePoint, temp3);
 							float offset = 1000.0f;
@@ -1568,10 +1568,10 @@ namespace EasyRoads3Dv3Editor
 								}
 							}
 							scr.roadTypes [scr.selectedRoadType - 1].roadShapeData.rightSidewalkOffset = newPos;
-							List<Vector3> swVecsRight = new List<Vector3> (ODCDOQOCOO.vecs [ODCDOQOCOO.vecs.Count - 1]);
+							List<Vector3> swVecsRight = new List<Vector3> (ERRoadTools.vecs [ERRoadTools.vecs.Count - 1]);
 							swVecsRight.RemoveAt (0);
 							ERSideWalk srSideWalk = scr.sidewalks [scr.selectedRoadTypeSidewalk - 1];
-							ERSideWalkVecs.OQQCOCCCOQ (scr, srSideWalk, ODCDOQOCOO.swgRight, swVecsRight, 1, -scr.roadTypes [scr.selectedRoadType - 1].roadShapeData.rightSidewalkOffset);
+							ERSideWalkVecs.OQQCOCCCOQ (scr, srSideWalk, ERRoadTools.swgRight, swVecsRight, 1, -scr.roadTypes [scr.selectedRoadType - 1].roadShapeData.rightSidewalkOffset);
 						} else {
 							scr.roadTypes [scr.selectedRoadType - 1].roadShapeData.rightSidewalkOffset = 0;
 						}

@@ -54,8 +54,8 @@ namespace EasyRoads3Dv3Editor
 			selectedMaterial = 0;
 			selectedConnectionMaterial = 0;
 
-			if (ODCDOQOCOO.rtg != null){
-				DestroyImmediate(ODCDOQOCOO.rtg);
+			if (ERRoadTools.rtg != null){
+				DestroyImmediate(ERRoadTools.rtg);
 			}
 			
 			GameObject logPrefab = Resources.Load("ERSideObjectsLog") as GameObject;
@@ -267,7 +267,7 @@ namespace EasyRoads3Dv3Editor
 								
 							}
 
-							if(ODCDOQOCOO.rtg != null) ODCDOQOCOO.OCQOCCDOQO(roadTypes[si]);
+							if(ERRoadTools.rtg != null) ERRoadTools.OCQOCCDOQO(roadTypes[si]);
 							
 							if(scr == null && !sceneFramed){
 								SceneView.lastActiveSceneView.FrameSelected();
@@ -311,10 +311,10 @@ namespace EasyRoads3Dv3Editor
 				
 				else {
 				
-					if (ODCDOQOCOO.rtg != null){
-						if (ODCDOQOCOO.rtg.GetComponent<MeshFilter>() != null) {
-							if (ODCDOQOCOO.rtg.GetComponent<MeshFilter>().sharedMesh != null) {
-								ODCDOQOCOO.rtg.GetComponent<MeshFilter>().sharedMesh.Clear();
+					if (ERRoadTools.rtg != null){
+						if (ERRoadTools.rtg.GetComponent<MeshFilter>() != null) {
+							if (ERRoadTools.rtg.GetComponent<MeshFilter>().sharedMesh != null) {
+								ERRoadTools.rtg.GetComponent<MeshFilter>().sharedMesh.Clear();
 							}
 						}
 					}
@@ -407,8 +407,8 @@ namespace EasyRoads3Dv3Editor
 				if(roadTypes[si].roadWidth <=0) roadTypes[si].roadWidth = 6;
 				
 				if(oldWidth != roadTypes[si].roadWidth) {
-					ODCDOQOCOO.GetRoadShape(oldWidth, roadTypes[si], 1);
-					if(ODCDOQOCOO.rtg != null && roadShapeVisualFlag) ODCDOQOCOO.OCQOCCDOQO(roadTypes[si]);
+					ERRoadTools.GetRoadShape(oldWidth, roadTypes[si], 1);
+					if(ERRoadTools.rtg != null && roadShapeVisualFlag) ERRoadTools.OCQOCCDOQO(roadTypes[si]);
 				}
 				
 				roadTypes[si].faceDistance = EditorGUILayout.FloatField("Resolution", roadTypes[si].faceDistance);
@@ -500,7 +500,7 @@ namespace EasyRoads3Dv3Editor
 					if(roadTypes[si].subSegments < 1){
 						roadTypes[si].subSegments = tmpInt;
 					} else{
-						ODCDOQOCOO.GetRoadShape(roadTypes[si].roadWidth, roadTypes[si].subSegments, ref roadTypes[si].roadShape, ref roadTypes[si].roadShapeUVs,ref roadTypes[si].roadShapeUVs2, 1);	
+						ERRoadTools.GetRoadShape(roadTypes[si].roadWidth, roadTypes[si].subSegments, ref roadTypes[si].roadShape, ref roadTypes[si].roadShapeUVs,ref roadTypes[si].roadShapeUVs2, 1);	
 					}
 
 
@@ -515,7 +515,7 @@ namespace EasyRoads3Dv3Editor
 				
 				roadTypes[si].uvTiling = EditorGUILayout.FloatField("UV Tiling", roadTypes[si].uvTiling);
 				
-				if(fTmp != roadTypes[si].uvTiling) if(ODCDOQOCOO.rtg != null && roadShapeVisualFlag) ODCDOQOCOO.OCQOCCDOQO(roadTypes[si]);
+				if(fTmp != roadTypes[si].uvTiling) if(ERRoadTools.rtg != null && roadShapeVisualFlag) ERRoadTools.OCQOCCDOQO(roadTypes[si]);
 
 				roadTypes[si].uv4Type = EditorGUILayout.Popup("Additional UV Data", roadTypes[si].uv4Type, uv4Strings);
 				if(roadTypes[si].uv4Type == 1){
@@ -529,7 +529,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if(intTmp != selectedMaterial){
                     roadTypes[si].roadMaterial = Resources.Load("Materials/roads/" + roadMaterials[selectedMaterial]) as Material;
-					if(ODCDOQOCOO.rtg != null && roadShapeVisualFlag) ODCDOQOCOO.rtg.GetComponent<MeshRenderer>().sharedMaterial = roadTypes[si].roadMaterial;
+					if(ERRoadTools.rtg != null && roadShapeVisualFlag) ERRoadTools.rtg.GetComponent<MeshRenderer>().sharedMaterial = roadTypes[si].roadMaterial;
 				}
 
                 roadTypes[si].roadMaterial = (Material)EditorGUILayout.ObjectField(" ", roadTypes[si].roadMaterial, typeof(Material), true);
@@ -1011,10 +1011,10 @@ namespace EasyRoads3Dv3Editor
 						scr.selectedNewRoadType = 0;
 					}
 					
-					if (ODCDOQOCOO.rtg != null){
-						if (ODCDOQOCOO.rtg.GetComponent<MeshFilter>() != null) {
-							if (ODCDOQOCOO.rtg.GetComponent<MeshFilter>().sharedMesh != null) {
-								ODCDOQOCOO.rtg.GetComponent<MeshFilter>().sharedMesh.Clear();
+					if (ERRoadTools.rtg != null){
+						if (ERRoadTools.rtg.GetComponent<MeshFilter>() != null) {
+							if (ERRoadTools.rtg.GetComponent<MeshFilter>().sharedMesh != null) {
+								ERRoadTools.rtg.GetComponent<MeshFilter>().sharedMesh.Clear();
 							}
 						}
 					}
@@ -1026,7 +1026,7 @@ namespace EasyRoads3Dv3Editor
 					roadTypes[si].UpdateTimestamp();
 
 					if(sidewalkVisualFlag){
-						ODCDOQOCOO.OCQOCCDOQO(roadTypes[si]);
+						ERRoadTools.OCQOCCDOQO(roadTypes[si]);
 					}
 					
 					if(_scr == null && scr != null) scr.logChange = true;
@@ -1064,7 +1064,7 @@ namespace EasyRoads3Dv3Editor
 				
 				Vector3 v3LeftStart; Vector3 v3LeftEnd; Vector3 v3RightStart; Vector3 v3RightEnd; Vector3 v3MidStart; Vector3 v3MidEnd;
 				
-				GameObject rtg = ODCDOQOCOO.rtg;
+				GameObject rtg = ERRoadTools.rtg;
 				if(rtg == null) return;
 				
 				EditorUtility.SetSelectedWireframeHidden(rtg.GetComponent<Renderer>(), true);
@@ -1075,14 +1075,14 @@ namespace EasyRoads3Dv3Editor
 				
 				#region Visualize road data
 					
-					for(int i=0; i<ODCDOQOCOO.vecs.Count; i++){
+					for(int i=0; i<ERRoadTools.vecs.Count; i++){
 						
 						Handles.color = Color.white;
 						
-						if(i < ODCDOQOCOO.vecs.Count-1){
+						if(i < ERRoadTools.vecs.Count-1){
 							
-							v3LeftStart = goTr.TransformPoint(ODCDOQOCOO.vecs[i][0]);
-							v3LeftEnd = goTr.TransformPoint(ODCDOQOCOO.vecs[i+1][0]);
+							v3LeftStart = goTr.TransformPoint(ERRoadTools.vecs[i][0]);
+							v3LeftEnd = goTr.TransformPoint(ERRoadTools.vecs[i+1][0]);
 							
 							Handles.DrawLine(v3LeftStart, v3LeftEnd);
 							
@@ -1091,10 +1091,10 @@ namespace EasyRoads3Dv3Editor
 						if(i == ix) Handles.color = Color.yellow;
 						else Handles.color = Color.white;
 						
-						for(int j=0; j<ODCDOQOCOO.vecs[0].Count-1; j++){
+						for(int j=0; j<ERRoadTools.vecs[0].Count-1; j++){
 							
-							v3LeftStart = goTr.TransformPoint(ODCDOQOCOO.vecs[i][j]);
-							v3LeftEnd = goTr.TransformPoint(ODCDOQOCOO.vecs[i][j+1]);
+							v3LeftStart = goTr.TransformPoint(ERRoadTools.vecs[i][j]);
+							v3LeftEnd = goTr.TransformPoint(ERRoadTools.vecs[i][j+1]);
 							
 							Handles.DrawLine(v3LeftStart, v3LeftEnd);
 							
@@ -1116,7 +1116,7 @@ namespace EasyRoads3Dv3Editor
 						
 						Vector3 v3T = v3;
 						
-						Vector3 eulerAngles = OQDDDDQCCO.GetEulerAngles(ODCDOQOCOO.camdir);
+						Vector3 eulerAngles = OQDDDDQCCO.GetEulerAngles(ERRoadTools.camdir);
 						
 						Quaternion q = Quaternion.identity;
 						q.eulerAngles = eulerAngles;
@@ -1142,10 +1142,10 @@ namespace EasyRoads3Dv3Editor
 								roadTypes[selectedRoadType-1].roadShapeData.nodes[i] += new Vector2(addX, addY);
 								roadTypes[selectedRoadType-1].roadShapeData.selectedNode = i;
 
-								ODCDOQOCOO.OCCQQOOCCQ(roadTypes[selectedRoadType-1]);
+								ERRoadTools.OCCQQOOCCQ(roadTypes[selectedRoadType-1]);
 								
-								ODCDOQOCOO.OCQOCCDOQO(roadTypes[selectedRoadType-1]);
-								ODCDOQOCOO.RebuildMainRoadShape(roadTypes[selectedRoadType-1]);
+								ERRoadTools.OCQOCCDOQO(roadTypes[selectedRoadType-1]);
+								ERRoadTools.RebuildMainRoadShape(roadTypes[selectedRoadType-1]);
 
 								roadTypes[selectedRoadType-1].UpdateTimestamp();
 							}
@@ -1155,11 +1155,11 @@ namespace EasyRoads3Dv3Editor
 					
 				} else if(roadShapeModeInt == 1 && selectedRoadTypeSidewalk > 0){
 					
-					v3 = goTr.TransformPoint(ODCDOQOCOO.vecs[0][2]);
+					v3 = goTr.TransformPoint(ERRoadTools.vecs[0][2]);
 					
 					Vector3 v3T = v3;
 				
-					Vector3 offsetDir = new Vector3(ODCDOQOCOO.camdir.z, 0, -ODCDOQOCOO.camdir.x);
+					Vector3 offsetDir = new Vector3(ERRoadTools.camdir.z, 0, -ERRoadTools.camdir.x);
 					
 					v3T += offsetDir * roadTypes[selectedRoadType-1].roadShapeData.leftSidewalkOffset;
 					
@@ -1169,8 +1169,8 @@ namespace EasyRoads3Dv3Editor
 					
 					if(v3T != v3TT){
 						
-						Vector3 endVectorLeft = goTr.TransformPoint(ODCDOQOCOO.vecs[0][3]);
-						Vector3 endVectorRight = goTr.TransformPoint(ODCDOQOCOO.vecs[0][0]);
+						Vector3 endVectorLeft = goTr.TransformPoint(ERRoadTools.vecs[0][3]);
+						Vector3 endVectorRight = goTr.TransformPoint(ERRoadTools.vecs[0][0]);
 						
 						if(OOOCQCQDDO.ODQDOOOOOO(endVectorLeft, endVectorRight, v3T)){
 							
@@ -1194,12 +1194,12 @@ namespace EasyRoads3Dv3Editor
 							
 							roadTypes[selectedRoadType-1].roadShapeData.leftSidewalkOffset = dif;
 							
-							List<Vector3> sideVecsLeft = new List<Vector3>(ODCDOQOCOO.vecs[0]);
+							List<Vector3> sideVecsLeft = new List<Vector3>(ERRoadTools.vecs[0]);
 							sideVecsLeft.RemoveAt(0);
 							
 							ERSideWalk sidewalkLeft = sidewalks[selectedRoadTypeSidewalk-1];
 							
-							ERSideWalkVecs.OOQQDOOCCD(sidewalkLeft, ODCDOQOCOO.swgLeft, sideVecsLeft, -1, -roadTypes[selectedRoadType-1].roadShapeData.leftSidewalkOffset, true);
+							ERSideWalkVecs.OOQQDOOCCD(sidewalkLeft, ERRoadTools.swgLeft, sideVecsLeft, -1, -roadTypes[selectedRoadType-1].roadShapeData.leftSidewalkOffset, true);
 						
 						} else {
 							roadTypes[selectedRoadType-1].roadShapeData.leftSidewalkOffset = 0;
@@ -1208,11 +1208,11 @@ namespace EasyRoads3Dv3Editor
 						roadTypes[selectedRoadType-1].UpdateTimestamp();
 					}
 					
-					v3 = goTr.TransformPoint(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1][2]);
+					v3 = goTr.TransformPoint(ERRoadTools.vecs[ERRoadTools.vecs.Count-1][2]);
 					
 					v3T = v3;
 					
-					offsetDir = new Vector3(-ODCDOQOCOO.camdir.z, 0, ODCDOQOCOO.camdir.x);
+					offsetDir = new Vector3(-ERRoadTools.camdir.z, 0, ERRoadTools.camdir.x);
 					
 					v3T += offsetDir * roadTypes[selectedRoadType-1].roadShapeData.rightSidewalkOffset;
 					
@@ -1223,8 +1223,8 @@ namespace EasyRoads3Dv3Editor
 					if(v3T != v3TT){
 					
 
-						Vector3 endVectorLeft = goTr.TransformPoint(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1][3]);
-						Vector3 endVectorRight = goTr.TransformPoint(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1][0]);
+						Vector3 endVectorLeft = goTr.TransformPoint(ERRoadTools.vecs[ERRoadTools.vecs.Count-1][3]);
+						Vector3 endVectorRight = goTr.TransformPoint(ERRoadTools.vecs[ERRoadTools.vecs.Count-1][0]);
 						
 						if(OOOCQCQDDO.ODQDOOOOOO(endVectorLeft, endVectorRight, v3T) == false){
 							
@@ -1248,12 +1248,12 @@ namespace EasyRoads3Dv3Editor
 							
 							roadTypes[selectedRoadType-1].roadShapeData.rightSidewalkOffset = dif;
 							
-							List<Vector3> sideVecsRight = new List<Vector3>(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1]);
+							List<Vector3> sideVecsRight = new List<Vector3>(ERRoadTools.vecs[ERRoadTools.vecs.Count-1]);
 							sideVecsRight.RemoveAt(0);
 							
 							ERSideWalk sidewalkRight = sidewalks[selectedRoadTypeSidewalk-1];
 							
-							ERSideWalkVecs.OOQQDOOCCD(sidewalkRight, ODCDOQOCOO.swgRight, sideVecsRight, 1, -roadTypes[selectedRoadType-1].roadShapeData.rightSidewalkOffset, true);
+							ERSideWalkVecs.OOQQDOOCCD(sidewalkRight, ERRoadTools.swgRight, sideVecsRight, 1, -roadTypes[selectedRoadType-1].roadShapeData.rightSidewalkOffset, true);
 						
 						} else {
 							roadTypes[selectedRoadType-1].roadShapeData.rightSidewalkOffset = 0;
@@ -1264,11 +1264,11 @@ namespace EasyRoads3Dv3Editor
 					
 				} else if(roadShapeModeInt == 2){
 					
-					v3LeftStart = goTr.TransformPoint(ODCDOQOCOO.vecs[0][0]);
-					v3LeftEnd = goTr.TransformPoint(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1][0]);
+					v3LeftStart = goTr.TransformPoint(ERRoadTools.vecs[0][0]);
+					v3LeftEnd = goTr.TransformPoint(ERRoadTools.vecs[ERRoadTools.vecs.Count-1][0]);
 					
-					v3RightStart = goTr.TransformPoint(ODCDOQOCOO.vecs[0][ODCDOQOCOO.vecs[0].Count-1]);
-					v3RightEnd = goTr.TransformPoint(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1][ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1].Count-1]);
+					v3RightStart = goTr.TransformPoint(ERRoadTools.vecs[0][ERRoadTools.vecs[0].Count-1]);
+					v3RightEnd = goTr.TransformPoint(ERRoadTools.vecs[ERRoadTools.vecs.Count-1][ERRoadTools.vecs[ERRoadTools.vecs.Count-1].Count-1]);
 					
 					v3MidStart = Vector3.Lerp(v3LeftStart, v3LeftEnd, 0.5F);
 					v3MidEnd = Vector3.Lerp(v3RightStart, v3RightEnd, 0.5F);
@@ -1317,7 +1317,7 @@ namespace EasyRoads3Dv3Editor
 						
 						Vector3 v3T = v3;
 						
-						Vector3 eulerAngles = OQDDDDQCCO.GetEulerAngles(ODCDOQOCOO.camdir);
+						Vector3 eulerAngles = OQDDDDQCCO.GetEulerAngles(ERRoadTools.camdir);
 						
 						Quaternion q = Quaternion.identity;
 						q.eulerAngles = eulerAngles;

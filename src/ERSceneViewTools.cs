@@ -95,10 +95,10 @@ namespace EasyRoads3Dv3Editor{
 	    	    
 		public static void OQODCCQQDC(ERModularBase scr, int roadShapeModeInt, QDQDOOQQDQODD rt){
 			if(roadShapeModeInt == 0 || scr.selectedRoadTypeSidewalk == 0){
-				if (ODCDOQOCOO.swgLeft != null)
-					DestroyImmediate(ODCDOQOCOO.swgLeft);
-				if (ODCDOQOCOO.swgRight != null)
-					DestroyImmediate(ODCDOQOCOO.swgRight);
+				if (ERRoadTools.swgLeft != null)
+					DestroyImmediate(ERRoadTools.swgLeft);
+				if (ERRoadTools.swgRight != null)
+					DestroyImmediate(ERRoadTools.swgRight);
 				
 				return; //just destroy and return
 			}
@@ -114,57 +114,57 @@ namespace EasyRoads3Dv3Editor{
 			if(scr.sidewalks.Count > 0 && scr.selectedRoadTypeSidewalk > 0){
 				swSettings = scr.sidewalks[scr.selectedRoadTypeSidewalk-1];
 			}else{
-				if(ODCDOQOCOO.swgLeft != null) DestroyImmediate(ODCDOQOCOO.swgLeft);
-				if(ODCDOQOCOO.swgRight != null) DestroyImmediate(ODCDOQOCOO.swgRight);
+				if(ERRoadTools.swgLeft != null) DestroyImmediate(ERRoadTools.swgLeft);
+				if(ERRoadTools.swgRight != null) DestroyImmediate(ERRoadTools.swgRight);
 				
 				return;			
 			}
 			
-			if(ODCDOQOCOO.rtg != null && ODCDOQOCOO.swgLeft == null){
-				ODCDOQOCOO.swgLeft = new GameObject(swSettings.name);
-			}else if(ODCDOQOCOO.rtg != null && ODCDOQOCOO.swgLeft != null){
-				DestroyImmediate(ODCDOQOCOO.swgLeft);
-				ODCDOQOCOO.swgLeft = new GameObject(swSettings.name);
+			if(ERRoadTools.rtg != null && ERRoadTools.swgLeft == null){
+				ERRoadTools.swgLeft = new GameObject(swSettings.name);
+			}else if(ERRoadTools.rtg != null && ERRoadTools.swgLeft != null){
+				DestroyImmediate(ERRoadTools.swgLeft);
+				ERRoadTools.swgLeft = new GameObject(swSettings.name);
 			}
-			ODCDOQOCOO.swgLeft.transform.position = ODCDOQOCOO.rtg.transform.position;
-			ODCDOQOCOO.swgLeft.transform.parent = ODCDOQOCOO.rtg.transform;
+			ERRoadTools.swgLeft.transform.position = ERRoadTools.rtg.transform.position;
+			ERRoadTools.swgLeft.transform.parent = ERRoadTools.rtg.transform;
 			
-			if(ODCDOQOCOO.swgLeft.GetComponent<MeshRenderer>() == null){
-				ODCDOQOCOO.swgLeft.AddComponent<MeshRenderer>();
+			if(ERRoadTools.swgLeft.GetComponent<MeshRenderer>() == null){
+				ERRoadTools.swgLeft.AddComponent<MeshRenderer>();
 				if(swSettings.material != null)
-					ODCDOQOCOO.swgLeft.GetComponent<MeshRenderer>().sharedMaterial = swSettings.material;
+					ERRoadTools.swgLeft.GetComponent<MeshRenderer>().sharedMaterial = swSettings.material;
 			}
-			if(ODCDOQOCOO.swgLeft.GetComponent<MeshFilter>() == null){
-				ODCDOQOCOO.swgLeft.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+			if(ERRoadTools.swgLeft.GetComponent<MeshFilter>() == null){
+				ERRoadTools.swgLeft.AddComponent<MeshFilter>().sharedMesh = new Mesh();
 			}
 			
 			//repeat for right side.
 			
-			if(ODCDOQOCOO.rtg != null && ODCDOQOCOO.swgRight == null){
-				ODCDOQOCOO.swgRight = new GameObject(swSettings.name);
-			}else if(ODCDOQOCOO.rtg != null && ODCDOQOCOO.swgRight != null){
-				DestroyImmediate(ODCDOQOCOO.swgRight);
-				ODCDOQOCOO.swgRight = new GameObject(swSettings.name);
+			if(ERRoadTools.rtg != null && ERRoadTools.swgRight == null){
+				ERRoadTools.swgRight = new GameObject(swSettings.name);
+			}else if(ERRoadTools.rtg != null && ERRoadTools.swgRight != null){
+				DestroyImmediate(ERRoadTools.swgRight);
+				ERRoadTools.swgRight = new GameObject(swSettings.name);
 			}
-			ODCDOQOCOO.swgRight.transform.position = ODCDOQOCOO.rtg.transform.position;
-			ODCDOQOCOO.swgRight.transform.parent = ODCDOQOCOO.rtg.transform;
+			ERRoadTools.swgRight.transform.position = ERRoadTools.rtg.transform.position;
+			ERRoadTools.swgRight.transform.parent = ERRoadTools.rtg.transform;
 			
-			if(ODCDOQOCOO.swgRight.GetComponent<MeshRenderer>() == null){
-				ODCDOQOCOO.swgRight.AddComponent<MeshRenderer>();
+			if(ERRoadTools.swgRight.GetComponent<MeshRenderer>() == null){
+				ERRoadTools.swgRight.AddComponent<MeshRenderer>();
 				if(swSettings.material != null)
-					ODCDOQOCOO.swgRight.GetComponent<MeshRenderer>().sharedMaterial = swSettings.material;
+					ERRoadTools.swgRight.GetComponent<MeshRenderer>().sharedMaterial = swSettings.material;
 			}
-			if(ODCDOQOCOO.swgRight.GetComponent<MeshFilter>() == null){
-				ODCDOQOCOO.swgRight.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+			if(ERRoadTools.swgRight.GetComponent<MeshFilter>() == null){
+				ERRoadTools.swgRight.AddComponent<MeshFilter>().sharedMesh = new Mesh();
 			}
 			
-			List<Vector3> vecList = new List<Vector3>(ODCDOQOCOO.vecs[0]);
+			List<Vector3> vecList = new List<Vector3>(ERRoadTools.vecs[0]);
 			vecList.RemoveAt(0);
-			ERSideWalkVecs.OQQCOCCCOQ(scr, swSettings, ODCDOQOCOO.swgLeft, vecList,  -1, -scr.roadTypes[scr.selectedRoadType-1].roadShapeData.leftSidewalkOffset);
+			ERSideWalkVecs.OQQCOCCCOQ(scr, swSettings, ERRoadTools.swgLeft, vecList,  -1, -scr.roadTypes[scr.selectedRoadType-1].roadShapeData.leftSidewalkOffset);
 			
-			vecList = new List<Vector3>(ODCDOQOCOO.vecs[ODCDOQOCOO.vecs.Count-1]);
+			vecList = new List<Vector3>(ERRoadTools.vecs[ERRoadTools.vecs.Count-1]);
 			vecList.RemoveAt(0);
-			ERSideWalkVecs.OQQCOCCCOQ(scr, swSettings, ODCDOQOCOO.swgRight, vecList, 1, -scr.roadTypes[scr.selectedRoadType-1].roadShapeData.rightSidewalkOffset);
+			ERSideWalkVecs.OQQCOCCCOQ(scr, swSettings, ERRoadTools.swgRight, vecList, 1, -scr.roadTypes[scr.selectedRoadType-1].roadShapeData.rightSidewalkOffset);
 		}
 		
 		

@@ -763,10 +763,10 @@ namespace EasyRoads3Dv3Editor{
 						}
 						//Update Roadtype UV
 						if(roadType != null){
-							// roadType's UV list is written directly, then ODCDOQOCOO.OCQOCCDOQO
-							// is called with it whenever ODCDOQOCOO.rtg is set.
+							// roadType's UV list is written directly, then ERRoadTools.OCQOCCDOQO
+							// is called with it whenever ERRoadTools.rtg is set.
 							roadType.roadShapeUVs[selectedNode] = xVal;
-							if(EasyRoads3Dv3.ODCDOQOCOO.rtg != null)EasyRoads3Dv3.ODCDOQOCOO.OCQOCCDOQO(roadType); // <-- update the mesh
+							if(EasyRoads3Dv3.ERRoadTools.rtg != null)EasyRoads3Dv3.ERRoadTools.OCQOCCDOQO(roadType); // <-- update the mesh
 						}
 						
 						//Update SideWalk UV

@@ -351,7 +351,7 @@ namespace EasyRoads3Dv3Editor
                                 if (tmpRoadType != 0)
                                 {
                                     ODOOQDDQQD.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, tmpRoadType, ref roadTypeID);
-                                    ODCDOQOCOO.UpdateRoadTypeByRoad(baseScript, ODOOQDDQQD, roadTypeID + 1, null);
+                                    ERRoadTools.UpdateRoadTypeByRoad(baseScript, ODOOQDDQQD, roadTypeID + 1, null);
                                 }
                             }
 

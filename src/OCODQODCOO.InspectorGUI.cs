@@ -237,7 +237,7 @@ namespace EasyRoads3Dv3Editor
                             }
                         }
 
-                        ODCDOQOCOO.AlignMarkers(scr.selectedObjects, 0);
+                        ERRoadTools.AlignMarkers(scr.selectedObjects, 0);
                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                         EREditorUtility.UpdateSideObjectsInScene(scr);
                         scr.OQODDCQDQQ = null;
@@ -254,7 +254,7 @@ namespace EasyRoads3Dv3Editor
                             }
                         }
 
-                        ODCDOQOCOO.AlignMarkers(scr.selectedObjects, 1);
+                        ERRoadTools.AlignMarkers(scr.selectedObjects, 1);
                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                         EREditorUtility.UpdateSideObjectsInScene(scr);
                         scr.OQODDCQDQQ = null;
@@ -271,7 +271,7 @@ namespace EasyRoads3Dv3Editor
                             }
                         }
 
-                        ODCDOQOCOO.AlignMarkers(scr.selectedObjects, 2);
+                        ERRoadTools.AlignMarkers(scr.selectedObjects, 2);
                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                         EREditorUtility.UpdateSideObjectsInScene(scr);
                         scr.OQODDCQDQQ = null;
@@ -423,7 +423,7 @@ namespace EasyRoads3Dv3Editor
 
                                 scr.selectedMarkerSONode = scr.selectedMarkerNode = -1;
                                 roadTypeChanged = true;
-                                ODCDOQOCOO.UpdateRoadType(scr, m_selectedRoadRoadType.intValue);
+                                ERRoadTools.UpdateRoadType(scr, m_selectedRoadRoadType.intValue);
                                 m_roadUpdated.boolValue = true;
 
                             }
@@ -2332,7 +2332,7 @@ namespace EasyRoads3Dv3Editor
                     if (scr.selectedNewRoadType > 0)
                     {
                         QDQDOOQQDQODD.AssignSideObjects(scr, scr.selectedNewRoadType, scr.OQODDCQDQQ);
-                        if (scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad) ODCDOQOCOO.UpdateRoadType(scr, scr.selectedNewRoadType);
+                        if (scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad) ERRoadTools.UpdateRoadType(scr, scr.selectedNewRoadType);
 
                     }
                     else
@@ -2765,7 +2765,7 @@ namespace EasyRoads3Dv3Editor
                         }
                         Undo.RecordObjects(undoObjects.ToArray(), "Road Width Change");
 
-                        ODCDOQOCOO.GetRoadShape(scr.OQODDCQDQQ.roadWidth, scr.OQODDCQDQQ.subSegments, ref scr.OQODDCQDQQ.roadShape, ref scr.OQODDCQDQQ.roadShapeUVs, ref scr.OQODDCQDQQ.roadShapeUVs2, -1);
+                        ERRoadTools.GetRoadShape(scr.OQODDCQDQQ.roadWidth, scr.OQODDCQDQQ.subSegments, ref scr.OQODDCQDQQ.roadShape, ref scr.OQODDCQDQQ.roadShapeUVs, ref scr.OQODDCQDQQ.roadShapeUVs2, -1);
                         scr.OQODDCQDQQ.roadShapeMatchCount = scr.OQODDCQDQQ.subSegments + 1;
                         for (int i = 0; i < scr.OQODDCQDQQ.markersExt.Count; i++)
                         {

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace EasyRoads3Dv3
 {
     // Road shape helpers: the cross-section of a road type and its preview object.
-    public static class ODCDOQOCOO
+    public static class ERRoadTools
     {
         // Preview of the road type being edited: rows of cross-section points (local to rtg).
         public static List<List<Vector3>> vecs = new List<List<Vector3>>();
