@@ -653,7 +653,7 @@ namespace EasyRoads3Dv3
 
         public float ODOCDOODOQ(Vector3 fwd, Vector3 targetDir, Vector3 up)
         {
-            return OOOCQCQDDO.ODOCDOODOQ(fwd, targetDir, up);
+            return ERNetworkTools.ODOCDOODOQ(fwd, targetDir, up);
         }
 
         // ---- LOD ----

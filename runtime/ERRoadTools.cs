@@ -45,7 +45,7 @@ namespace EasyRoads3Dv3
                 List<Vector2> nodes = roadType.roadShapeData.nodes;
                 for (int i = 0; i < nodes.Count; i++) nodes[i] = new Vector2(nodes[i].x * f, nodes[i].y);
             }
-            roadType.roadShapeUVs = OOOCQCQDDO.OCOCCQOCCQ(roadType.roadShape).ConvertAll(u => u * uvScale);
+            roadType.roadShapeUVs = ERNetworkTools.OCOCCQOCCQ(roadType.roadShape).ConvertAll(u => u * uvScale);
             roadType.roadShapeUVs2 = new List<float>(roadType.roadShapeUVs);
         }
 
@@ -166,13 +166,13 @@ namespace EasyRoads3Dv3
                 Vector3 p = ms[i].position;
                 if (mode == 0)
                 {
-                    ms[i].position = OOOCQCQDDO.ODOOQOQOQQ(a, b, p);
+                    ms[i].position = ERNetworkTools.ODOOQOQOQQ(a, b, p);
                 }
                 else if (mode == 1)
                 {
-                    Vector3 q = OOOCQCQDDO.ODOOQOQOQQ(new Vector3(a.x, 0f, a.z), new Vector3(b.x, 0f, b.z), new Vector3(p.x, 0f, p.z));
+                    Vector3 q = ERNetworkTools.ODOOQOQOQQ(new Vector3(a.x, 0f, a.z), new Vector3(b.x, 0f, b.z), new Vector3(p.x, 0f, p.z));
                     // snapped to the terrain surface below the aligned position
-                    float y = OOOCQCQDDO.ODOODDDDQD(new Vector3(q.x, p.y, q.z), null);
+                    float y = ERNetworkTools.ODOODDDDQD(new Vector3(q.x, p.y, q.z), null);
                     ms[i].position = new Vector3(q.x, y, q.z);
                 }
                 else

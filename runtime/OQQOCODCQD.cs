@@ -182,7 +182,7 @@ namespace EasyRoads3Dv3
                     {
                         Vector3 p = OOCDOQQQCO(pts, s, out Vector3 dir);
                         Vector3 pos = p + OCODCDQQOO(dir) * side + Vector3.up * up;
-                        if (so.snapToTerrain) pos.y = OOOCQCQDDO.ODOODDDDQD(pos, scr) + up;
+                        if (so.snapToTerrain) pos.y = ERNetworkTools.ODOODDDDQD(pos, scr) + up;
                         GameObject go = so.sourceObject != null ? (GameObject)Object.Instantiate(so.sourceObject) : new GameObject(so.name);
                         go.name = so.name;
                         go.transform.SetParent(holder.transform, true);
@@ -212,7 +212,7 @@ namespace EasyRoads3Dv3
                         for (int n = 0; n < nodes.Count; n++)
                         {
                             Vector3 v = p + right * (side + nodes[n].x) + Vector3.up * (up + nodes[n].y);
-                            if (so.snapToTerrain) v.y = OOOCQCQDDO.ODOODDDDQD(v, scr) + up + nodes[n].y;
+                            if (so.snapToTerrain) v.y = ERNetworkTools.ODOODDDDQD(v, scr) + up + nodes[n].y;
                             verts.Add(holder.transform.InverseTransformPoint(v));
                             uvs.Add(new Vector2((float)n / (nodes.Count - 1), s * so.uvy));
                         }

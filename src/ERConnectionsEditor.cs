@@ -365,7 +365,7 @@ namespace EasyRoads3Dv3Editor
 							sphereWidth = 0.5f;
 						}
 						pos = scr.transform.TransformPoint(scr.crossingElements[i].alignmentHandleVec);
-						Vector3 posOnPlane = OOOCQCQDDO.ODOOQOQOQQ(OCODQODCOO.rayStart, OCODQODCOO.rayEnd,pos);
+						Vector3 posOnPlane = ERNetworkTools.ODOOQOQOQQ(OCODQODCOO.rayStart, OCODQODCOO.rayEnd,pos);
 						float dist = Vector3.Distance(pos,posOnPlane);
 						if(dist < 0.5){
 							if(cEvent.type == EventType.mouseDown){
@@ -503,7 +503,7 @@ namespace EasyRoads3Dv3Editor
 			Handles.SphereCap(0, pos, scr.transform.rotation, 0.8f);
 			if(Handles.color == Color.red)  pos = new Vector3(100000000,0,0);
 			float dist = Vector3.Distance(hitPos,pos);
-			Vector3 posOnPlane = OOOCQCQDDO.ODOOQOQOQQ(OCODQODCOO.rayStart, OCODQODCOO.rayEnd,pos);
+			Vector3 posOnPlane = ERNetworkTools.ODOOQOQOQQ(OCODQODCOO.rayStart, OCODQODCOO.rayEnd,pos);
 			dist = Vector3.Distance(posOnPlane,pos);
 			if(dist < minDist){
 				minDist = dist;

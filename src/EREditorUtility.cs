@@ -1756,7 +1756,7 @@ namespace EasyRoads3Dv3Editor
                 {
                     if (scr.OQODDCQDQQ.markersExt.Count > 1)
                     {
-                        EasyRoads3Dv3.OOOCQCQDDO.CheckGetSoMarkerPositionVecs(scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref OCODQODCOO.soMarkerVecs, ref OCODQODCOO.soMarkerDir, ref OCODQODCOO.soMarkerInt);
+                        EasyRoads3Dv3.ERNetworkTools.CheckGetSoMarkerPositionVecs(scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref OCODQODCOO.soMarkerVecs, ref OCODQODCOO.soMarkerDir, ref OCODQODCOO.soMarkerInt);
                     }
                 }
 
@@ -2681,9 +2681,9 @@ namespace EasyRoads3Dv3Editor
             Vector3 mp = Vector3.Lerp(m1_1.position, m1_2.position, 0.5f);
 
             float val = m2_1.position.y;
-            Vector3 pc = EasyRoads3Dv3.OOOCQCQDDO.ODOOQOQOQQ(m1_2.position, m1_1.position, m2_1.position);
+            Vector3 pc = EasyRoads3Dv3.ERNetworkTools.ODOOQOQOQQ(m1_2.position, m1_1.position, m2_1.position);
             float dist = Vector3.Distance(pc, m2_1.position);
-            if (EasyRoads3Dv3.OOOCQCQDDO.ODQDOOOOOO(m1_2.position, m1_1.position, m2_1.position))
+            if (EasyRoads3Dv3.ERNetworkTools.ODQDOOOOOO(m1_2.position, m1_1.position, m2_1.position))
             {
                 m2_1.position = mp + v1 * dist;
             }
@@ -2694,9 +2694,9 @@ namespace EasyRoads3Dv3Editor
             m2_1.position.y = val;
 
             val = m2_2.position.y;
-            pc = EasyRoads3Dv3.OOOCQCQDDO.ODOOQOQOQQ(m1_2.position, m1_1.position, m2_2.position);
+            pc = EasyRoads3Dv3.ERNetworkTools.ODOOQOQOQQ(m1_2.position, m1_1.position, m2_2.position);
             dist = Vector3.Distance(pc, m2_2.position);
-            if (EasyRoads3Dv3.OOOCQCQDDO.ODQDOOOOOO(m1_2.position, m1_1.position, m2_2.position))
+            if (EasyRoads3Dv3.ERNetworkTools.ODQDOOOOOO(m1_2.position, m1_1.position, m2_2.position))
             {
                 m2_2.position = mp + v1 * dist;
             }

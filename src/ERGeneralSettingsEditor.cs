@@ -316,10 +316,10 @@ namespace EasyRoads3Dv3Editor
 							markerVec3.y = 0;
 							// The rotation is the yaw between the flattened vector and world
 							// forward. Vector3.Angle gives only 0 to 180, so when
-							// OOOCQCQDDO.ODOCDOODOQ returns -1 the angle is mirrored to 360 minus
+							// ERNetworkTools.ODOCDOODOQ returns -1 the angle is mirrored to 360 minus
 							// itself.
 							float markerRot = Vector3.Angle (markerVec3.normalized, Vector3.forward);
-							if (OOOCQCQDDO.ODOCDOODOQ (Vector3.forward, markerVec3.normalized, Vector3.up) == -1)
+							if (ERNetworkTools.ODOCDOODOQ (Vector3.forward, markerVec3.normalized, Vector3.up) == -1)
 								markerRot = 360 - markerRot;
 							
 							// Angles strictly between 90 and 270 are turned by 180, so a direction
@@ -1458,7 +1458,7 @@ namespace EasyRoads3Dv3Editor
 			// change the other. UVs are then made from the nodes, and RebuildMainRoadShape derives
 			// the final shape from both.
 			roadTypes [selType].roadShapeExt2 = new List<Vector2> (roadTypes [selType].roadShapeData.nodes);
-			roadTypes [selType].roadShapeExtUVs2 = OOOCQCQDDO.OCOCCQOCCQ (roadTypes [selType].roadShapeData.nodes);
+			roadTypes [selType].roadShapeExtUVs2 = ERNetworkTools.OCOCCQOCCQ (roadTypes [selType].roadShapeData.nodes);
 			ERRoadTools.RebuildMainRoadShape (roadTypes [selType]);
 		}
 
@@ -1511,10 +1511,10 @@ namespace EasyRoads3Dv3Editor
 					if (temp3 != oldHandle) {
 						Vector3 p1 = temp.TransformPoint (ERRoadTools.vecs [0] [3]);
 						Vector3 p2 = temp.TransformPoint (ERRoadTools.vecs [0] [0]);
-						// A moved handle is accepted when OOOCQCQDDO.ODQDOOOOOO on points 3 and 0
+						// A moved handle is accepted when ERNetworkTools.ODQDOOOOOO on points 3 and 0
 						// of the row returns true for the left side and false for the right side.
 						// Otherwise the offset is reset to 0.
-						if (OOOCQCQDDO.ODQDOOOOOO (p1, p2, temp3)) {
+						if (ERNetworkTools.ODQDOOOOOO (p1, p2, temp3)) {
 							// The drag distance snaps to a shape point when it is within 0.025 of
 							// that point's x distance from the first shape point, and the nearest
 							// such point wins. With shape x values -3, -2, 2 and 3, the candidates
@@ -1554,7 +1554,7 @@ namespace EasyRoads3Dv3Editor
 					if (temp3 != oldHandle) {
 						Vector3 p1 = temp.TransformPoint (ERRoadTools.vecs [ERRoadTools.vecs.Count - 1] [3]);
 						Vector3 p2 = temp.TransformPoint (ERRoadTools.vecs [ERRoadTools.vecs.Count - 1] [0]);
-						if (!OOOCQCQDDO.ODQDOOOOOO (p1, p2, temp3)) {
+						if (!ERNetworkTools.ODQDOOOOOO (p1, p2, temp3)) {
 							float newPos = Vector3.Distance (handlePoint, temp3);
 							float offset = 1000.0f;
 							float distDelta = newPos;

@@ -41,7 +41,7 @@ namespace EasyRoads3Dv3Editor
 			
 			Vector3 lPos, rPos;
 			
-			Vector3 vIntercept1 = OOOCQCQDDO.ODOOQOQOQQ (scr.ggTL, scr.ggBL, pos);
+			Vector3 vIntercept1 = ERNetworkTools.ODOOQOQOQQ (scr.ggTL, scr.ggBL, pos);
 			
 			Vector3 dir1 = (pos - vIntercept1).normalized;
 			
@@ -49,7 +49,7 @@ namespace EasyRoads3Dv3Editor
 			
 			w = vIntercept1 + dir1 * mag1;
 			
-			Vector3 vIntercept2 = OOOCQCQDDO.ODOOQOQOQQ (scr.ggBL, scr.ggBR, w);
+			Vector3 vIntercept2 = ERNetworkTools.ODOOQOQOQQ (scr.ggBL, scr.ggBR, w);
 			
 			Vector3 dir2 = (w - vIntercept2).normalized;
 			
@@ -132,7 +132,7 @@ namespace EasyRoads3Dv3Editor
 			
 			int lineNumber = 50;
 			
-			Vector3 vIntercept1 = OOOCQCQDDO.ODOOQOQOQQ (scr.ggTL, scr.ggBL, pos);
+			Vector3 vIntercept1 = ERNetworkTools.ODOOQOQOQQ (scr.ggTL, scr.ggBL, pos);
 			
 			Vector3 dir1 = (pos - vIntercept1).normalized;
 			
@@ -140,7 +140,7 @@ namespace EasyRoads3Dv3Editor
 			
 			w = vIntercept1 + dir1 * mag1;
 			
-			Vector3 vIntercept2 = OOOCQCQDDO.ODOOQOQOQQ (scr.ggBL, scr.ggBR, w);
+			Vector3 vIntercept2 = ERNetworkTools.ODOOQOQOQQ (scr.ggBL, scr.ggBR, w);
 			
 			Vector3 dir2 = (w - vIntercept2).normalized;
 			
@@ -213,7 +213,7 @@ namespace EasyRoads3Dv3Editor
 			
 			int lineNumber = 50;
 			
-			Vector3 vIntercept1 = OOOCQCQDDO.ODOOQOQOQQ (grid.tl, grid.bl, pos);
+			Vector3 vIntercept1 = ERNetworkTools.ODOOQOQOQQ (grid.tl, grid.bl, pos);
 			
 			Vector3 dir1 = (pos - vIntercept1).normalized;
 			
@@ -221,7 +221,7 @@ namespace EasyRoads3Dv3Editor
 			
 			w = vIntercept1 + dir1 * mag1;
 			
-			Vector3 vIntercept2 = OOOCQCQDDO.ODOOQOQOQQ (grid.bl, grid.br, w);
+			Vector3 vIntercept2 = ERNetworkTools.ODOOQOQOQQ (grid.bl, grid.br, w);
 			
 			Vector3 dir2 = (w - vIntercept2).normalized;
 			
@@ -278,15 +278,15 @@ namespace EasyRoads3Dv3Editor
 			
 			scr.ggTL = new Vector3 (-mapSize * scr.globalGridSize, 0f, mapSize * scr.globalGridSize);
 			
-			scr.ggTL = OOOCQCQDDO.OQDOCOCCCQ (scr.ggTL, Vector3.zero, Quaternion.Euler (0f, scr.globalGridRotation, 0f));
+			scr.ggTL = ERNetworkTools.OQDOCOCCCQ (scr.ggTL, Vector3.zero, Quaternion.Euler (0f, scr.globalGridRotation, 0f));
 			
 			scr.ggBL = new Vector3 (-mapSize * scr.globalGridSize, 0f, -mapSize * scr.globalGridSize);
 			
-			scr.ggBL = OOOCQCQDDO.OQDOCOCCCQ (scr.ggBL, Vector3.zero, Quaternion.Euler (0f, scr.globalGridRotation, 0f));
+			scr.ggBL = ERNetworkTools.OQDOCOCCCQ (scr.ggBL, Vector3.zero, Quaternion.Euler (0f, scr.globalGridRotation, 0f));
 			
 			scr.ggBR = new Vector3 (mapSize * scr.globalGridSize, 0f, -mapSize * scr.globalGridSize);
 			
-			scr.ggBR = OOOCQCQDDO.OQDOCOCCCQ (scr.ggBR, Vector3.zero, Quaternion.Euler (0f, scr.globalGridRotation, 0f));
+			scr.ggBR = ERNetworkTools.OQDOCOCCCQ (scr.ggBR, Vector3.zero, Quaternion.Euler (0f, scr.globalGridRotation, 0f));
 		}
 		
 		
@@ -303,7 +303,7 @@ namespace EasyRoads3Dv3Editor
 			
 			pos.y = 0;
 					
-			Vector3 vIntercept1 = OOOCQCQDDO.ODOOQOQOQQ (scr.ggTL, scr.ggBL, pos);
+			Vector3 vIntercept1 = ERNetworkTools.ODOOQOQOQQ (scr.ggTL, scr.ggBL, pos);
 					
 			Vector3 dir1 = (pos - vIntercept1).normalized;
 			
@@ -311,7 +311,7 @@ namespace EasyRoads3Dv3Editor
 			
 			Vector3 output = vIntercept1 + dir1 * mag1;
 			
-			Vector3 vIntercept2 = OOOCQCQDDO.ODOOQOQOQQ (scr.ggBL, scr.ggBR, output);
+			Vector3 vIntercept2 = ERNetworkTools.ODOOQOQOQQ (scr.ggBL, scr.ggBR, output);
 			
 			Vector3 dir2 = (output - vIntercept2).normalized;
 			
@@ -340,7 +340,7 @@ namespace EasyRoads3Dv3Editor
 			
 			pos.y = 0;
 			
-			Vector3 vIntercept1 = OOOCQCQDDO.ODOOQOQOQQ (scr.ggTL, scr.ggBL, pos);
+			Vector3 vIntercept1 = ERNetworkTools.ODOOQOQOQQ (scr.ggTL, scr.ggBL, pos);
 			
 			Vector3 dir1 = (pos - vIntercept1).normalized;
 			
@@ -348,7 +348,7 @@ namespace EasyRoads3Dv3Editor
 			
 			Vector3 output = vIntercept1 + dir1 * mag1;
 			
-			Vector3 vIntercept2 = OOOCQCQDDO.ODOOQOQOQQ (scr.ggBL, scr.ggBR, output);
+			Vector3 vIntercept2 = ERNetworkTools.ODOOQOQOQQ (scr.ggBL, scr.ggBR, output);
 			
 			Vector3 dir2 = (output - vIntercept2).normalized;
 			
@@ -426,7 +426,7 @@ namespace EasyRoads3Dv3Editor
 		
 		pos.y = 0;
 
-		Vector3 vIntercept1 = OOOCQCQDDO.ODOOQOQOQQ(grid.tl, grid.bl, pos);
+		Vector3 vIntercept1 = ERNetworkTools.ODOOQOQOQQ(grid.tl, grid.bl, pos);
 		
 		Vector3 dir1 = (pos - vIntercept1).normalized;
 		
@@ -434,7 +434,7 @@ namespace EasyRoads3Dv3Editor
 		
 		Vector3 output = vIntercept1 + dir1*mag1;
 		
-		Vector3 vIntercept2 = OOOCQCQDDO.ODOOQOQOQQ(grid.bl, grid.br, output);
+		Vector3 vIntercept2 = ERNetworkTools.ODOOQOQOQQ(grid.bl, grid.br, output);
 		
 		Vector3 dir2 = (output - vIntercept2).normalized;
 		
@@ -460,7 +460,7 @@ namespace EasyRoads3Dv3Editor
 			
 			pos.y = 0;
 			
-			Vector3 vIntercept1 = OOOCQCQDDO.ODOOQOQOQQ (grid.tl, grid.bl, pos);
+			Vector3 vIntercept1 = ERNetworkTools.ODOOQOQOQQ (grid.tl, grid.bl, pos);
 			
 			Vector3 dir1 = (pos - vIntercept1).normalized;
 			
@@ -468,7 +468,7 @@ namespace EasyRoads3Dv3Editor
 			
 			Vector3 output = vIntercept1 + dir1 * mag1;
 			
-			Vector3 vIntercept2 = OOOCQCQDDO.ODOOQOQOQQ (grid.bl, grid.br, output);
+			Vector3 vIntercept2 = ERNetworkTools.ODOOQOQOQQ (grid.bl, grid.br, output);
 			
 			Vector3 dir2 = (output - vIntercept2).normalized;
 			
@@ -541,21 +541,21 @@ namespace EasyRoads3Dv3Editor
 			
 			grid.tl = new Vector3 (-mapSize*scr.globalGridSize, 0f, mapSize*grid.gridSize);
 			
-			grid.tl = OOOCQCQDDO.OQDOCOCCCQ (grid.tl, Vector3.zero, Quaternion.Euler (0f, grid.gridRotation, 0f));
+			grid.tl = ERNetworkTools.OQDOCOCCCQ (grid.tl, Vector3.zero, Quaternion.Euler (0f, grid.gridRotation, 0f));
 			
 			grid.tl.x += grid.xOffset;
 			grid.tl.z += grid.yOffset;
 			
 			grid.bl = new Vector3 (-mapSize*scr.globalGridSize, 0f, -mapSize*grid.gridSize);
 			
-			grid.bl = OOOCQCQDDO.OQDOCOCCCQ (grid.bl, Vector3.zero, Quaternion.Euler (0f, grid.gridRotation, 0f));
+			grid.bl = ERNetworkTools.OQDOCOCCCQ (grid.bl, Vector3.zero, Quaternion.Euler (0f, grid.gridRotation, 0f));
 			
 			grid.bl.x += grid.xOffset;
 			grid.bl.z += grid.yOffset;
 			
 			grid.br = new Vector3 (mapSize*scr.globalGridSize, 0f, -mapSize*grid.gridSize);
 			
-			grid.br = OOOCQCQDDO.OQDOCOCCCQ (grid.br, Vector3.zero, Quaternion.Euler (0f, grid.gridRotation, 0f));
+			grid.br = ERNetworkTools.OQDOCOCCCQ (grid.br, Vector3.zero, Quaternion.Euler (0f, grid.gridRotation, 0f));
 			
 			grid.br.x += grid.xOffset;
 			grid.br.z += grid.yOffset;
@@ -625,7 +625,7 @@ namespace EasyRoads3Dv3Editor
 			if (rNum == m_Points.Count - 1) 
 				rNum = m_Points.Count - 2;
 						
-			Vector3 pOut = OOOCQCQDDO.ODDQOOOOQD (m_Points [rNum - 1], m_Points [rNum + 1], jpPos, po);
+			Vector3 pOut = ERNetworkTools.ODDQOOOOQD (m_Points [rNum - 1], m_Points [rNum + 1], jpPos, po);
 						
 		el = rNum;
 						

@@ -872,7 +872,7 @@ namespace EasyRoads3Dv3Editor
 								if(road.roadWidth != roadTypes[si].roadWidth && roadTypes[si].isCustomRoad == false && road.roadShape.Count == roadTypes[si].roadShape.Count){
 									
 									for(int i=0; i<road.markersExt.Count; i++){
-										if(!OOOCQCQDDO.Vector2ListComparer(road.roadShape, road.markersExt[i].roadShape)){
+										if(!ERNetworkTools.Vector2ListComparer(road.roadShape, road.markersExt[i].roadShape)){
 											curAns = EditorUtility.DisplayDialogComplex(road.name, "The road includes shape changes on one or more markers.\n\nIgnore the road width change for these markers, use the new road width or apply the new road width proportionally to the customized width?", "Ignore", "Use new width", "Apply proportionally");
 											break;
 										}
@@ -1172,7 +1172,7 @@ namespace EasyRoads3Dv3Editor
 						Vector3 endVectorLeft = goTr.TransformPoint(ERRoadTools.vecs[0][3]);
 						Vector3 endVectorRight = goTr.TransformPoint(ERRoadTools.vecs[0][0]);
 						
-						if(OOOCQCQDDO.ODQDOOOOOO(endVectorLeft, endVectorRight, v3T)){
+						if(ERNetworkTools.ODQDOOOOOO(endVectorLeft, endVectorRight, v3T)){
 							
 							float dif = Vector3.Distance(v3, v3T);
 							
@@ -1226,7 +1226,7 @@ namespace EasyRoads3Dv3Editor
 						Vector3 endVectorLeft = goTr.TransformPoint(ERRoadTools.vecs[ERRoadTools.vecs.Count-1][3]);
 						Vector3 endVectorRight = goTr.TransformPoint(ERRoadTools.vecs[ERRoadTools.vecs.Count-1][0]);
 						
-						if(OOOCQCQDDO.ODQDOOOOOO(endVectorLeft, endVectorRight, v3T) == false){
+						if(ERNetworkTools.ODQDOOOOOO(endVectorLeft, endVectorRight, v3T) == false){
 							
 							float dif = Vector3.Distance(v3, v3T);
 							

@@ -114,7 +114,7 @@ public class ERPrefabInstanceEditor : Editor
 			currentPos += new Vector3(v.z, 0 , -v.x) * scr.soData.xPosition;
 			
 			if (scr.so.snapToTerrain)
-				currentPos.y = OOOCQCQDDO.ODOODDDDQD(currentPos, scr.roadScript.baseScript) + scr.soData.yPosition;
+				currentPos.y = ERNetworkTools.ODOODDDDQD(currentPos, scr.roadScript.baseScript) + scr.soData.yPosition;
 			scr.transform.position = currentPos;
 		}
 

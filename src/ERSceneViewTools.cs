@@ -83,7 +83,7 @@ namespace EasyRoads3Dv3Editor{
 		public static bool CamODQDOOOOOO(ERModularRoad road, int marker, Vector3 cam){
 			Vector3 v1 = road.soSplinePoints[road.markersExt[marker].startSplinePoint];
 			Vector3 v2 = road.soSplinePoints[road.markersExt[marker].startSplinePoint + 1];
-			return OOOCQCQDDO.ODQDOOOOOO(v2, v1, cam);
+			return ERNetworkTools.ODQDOOOOOO(v2, v1, cam);
 		}
 
 	    public static bool IsNodeSelected(int index, List<int> nodes){
@@ -219,7 +219,7 @@ namespace EasyRoads3Dv3Editor{
             if(el == otherRoad.soSplinePoints.Count -1) el = otherRoad.soSplinePoints.Count - 2;
 
 	        int leftright = 0;
-            if(OOOCQCQDDO.ODQDOOOOOO(otherRoad.soSplinePoints[el+1], otherRoad.soSplinePoints[el], leftTest))
+            if(ERNetworkTools.ODQDOOOOOO(otherRoad.soSplinePoints[el+1], otherRoad.soSplinePoints[el], leftTest))
                 leftright = 1; //right
                 
                                                  
@@ -469,7 +469,7 @@ namespace EasyRoads3Dv3Editor{
 		
 		public static void OQOQQCOCOO(ERCrossingPrefabs prefab, ref int index1, ref int index2, int target, int leftright){
 		    int temp;
-		    if(OOOCQCQDDO.ODQDOOOOOO(prefab.crossingElements[index2].centerPoint, prefab.crossingElements[index1].centerPoint, prefab.crossingElements[target].centerPoint)){
+		    if(ERNetworkTools.ODQDOOOOOO(prefab.crossingElements[index2].centerPoint, prefab.crossingElements[index1].centerPoint, prefab.crossingElements[target].centerPoint)){
 				//index1 should be right
 				if(leftright == 0){
 				    //left

@@ -46,7 +46,7 @@ namespace EasyRoads3Dv3Editor
                 if (prefabScripts[i] != null)
                 {
                     insertHandleCreated = false;
-                    rayPos = OOOCQCQDDO.ODOOQOQOQQ(tmpRayStart, tmpRayEnd, prefabScripts[i].transform.position);
+                    rayPos = ERNetworkTools.ODOOQOQOQQ(tmpRayStart, tmpRayEnd, prefabScripts[i].transform.position);
                     dist = Vector3.Distance(rayPos, prefabScripts[i].transform.position);
                     if (dist > 200f)
                         draw = false;
@@ -131,7 +131,7 @@ namespace EasyRoads3Dv3Editor
                             {
                                 dist = Vector3.Distance(tmpMarkerPos, tmpPos);
 
-                                rayPos = OOOCQCQDDO.ODOOQOQOQQ(tmpRayStart, tmpRayEnd, tmpMarkerPos);
+                                rayPos = ERNetworkTools.ODOOQOQOQQ(tmpRayStart, tmpRayEnd, tmpMarkerPos);
                                 dist = Vector3.Distance(rayPos, tmpMarkerPos);
 
                                 if (dist < distance)
@@ -175,7 +175,7 @@ namespace EasyRoads3Dv3Editor
                     Vector3 newLeftIndent = tmpScript.transform.TransformPoint(tmpScript.crossingElements[tmpElementFound].leftIndentV3);
                     Vector3 newRightIndent = tmpScript.transform.TransformPoint(tmpScript.crossingElements[tmpElementFound].rightIndentV3);
 
-                    if (OOOCQCQDDO.ODQDOOOOOO(newRightIndent, newLeftIndent, road))
+                    if (ERNetworkTools.ODQDOOOOOO(newRightIndent, newLeftIndent, road))
                     {
                         Handles.color = new Color(0.35f, 0.5f, 0.9f, 0.35f);
                         Handles.DrawSolidDisc(markerPosition, Vector3.up, 2.5f);

@@ -2513,7 +2513,7 @@ namespace EasyRoads3Dv3Editor
                                 {
                                     if (road.terrainDeformation && !road.isSideObject)
                                     {
-                                        OOOCQCQDDO.TerrainSmooth(terrain, road, scr.terrainSmoothIndentDistance, 0, ref scr.indentSmoothStep);
+                                        ERNetworkTools.TerrainSmooth(terrain, road, scr.terrainSmoothIndentDistance, 0, ref scr.indentSmoothStep);
                                     }
                                 }
                             }
@@ -2537,7 +2537,7 @@ namespace EasyRoads3Dv3Editor
                                 {
                                     if (road.terrainDeformation && !road.isSideObject)
                                     {
-                                        OOOCQCQDDO.TerrainSmooth(terrain, road, scr.terrainSmoothSurroundingDistance, 1, ref scr.surroundingSmoothStep);
+                                        ERNetworkTools.TerrainSmooth(terrain, road, scr.terrainSmoothSurroundingDistance, 1, ref scr.surroundingSmoothStep);
                                     }
                                 }
                             }
@@ -2579,7 +2579,7 @@ namespace EasyRoads3Dv3Editor
 
                     {
 
-                        OOOCQCQDDO.RemoveExtraComponents(scr);
+                        ERNetworkTools.RemoveExtraComponents(scr);
 
                         if (m_SerObj.targetObject != null) m_SerObj.ApplyModifiedProperties();
 

@@ -119,7 +119,7 @@ namespace EasyRoads3Dv3Editor
 						markerScale = 100000f;
 						if(roadScripts[roadID].markersExt[i]!=null)
 						{
-							closestPolyLinePosition = OOOCQCQDDO.ODOOQOQOQQ(rayStart, rayEnd, roadScripts[roadID].markersExt[i].position);
+							closestPolyLinePosition = ERNetworkTools.ODOOQOQOQQ(rayStart, rayEnd, roadScripts[roadID].markersExt[i].position);
 							markerScale = Vector3.Distance(closestPolyLinePosition, roadScripts[roadID].markersExt[i].position);    
 						}
 						else
@@ -151,7 +151,7 @@ namespace EasyRoads3Dv3Editor
 							
 							if(closestDistance > markerScale && !OCDDQOQOCO)
 							{
-								closestPolyLinePosition = OOOCQCQDDO.ODOOQOQOQQ(rayStart, rayEnd, roadScripts[roadID].markersExt[i].position);
+								closestPolyLinePosition = ERNetworkTools.ODOOQOQOQQ(rayStart, rayEnd, roadScripts[roadID].markersExt[i].position);
 								markerScale = Vector3.Distance(closestPolyLinePosition, roadScripts[roadID].markersExt[i].position);
 								closestDistance = markerScale;
 								if(distToCam > scr.markerDistance) handleScale = 5;

@@ -498,7 +498,7 @@ namespace EasyRoads3Dv3Editor {
 					}
 					
 					if(scr.OQODDCQDQQ != null && scr.OCQQOOQCDQ >= 0){
-						OOOCQCQDDO.CheckGetSoMarkerPositionVecs(scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref soMarkerVecs, ref soMarkerDir, ref soMarkerInt);
+						ERNetworkTools.CheckGetSoMarkerPositionVecs(scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref soMarkerVecs, ref soMarkerDir, ref soMarkerInt);
 					}
 					
 					markerChange = true;
@@ -917,7 +917,7 @@ namespace EasyRoads3Dv3Editor {
 						
 						if(dist < scr.markerDistance){
 							Handles.color = new Color(0.55f,.7f,.85f,.9f);
-							Vector3 closestPoint = OOOCQCQDDO.ODOOQOQOQQ(rayStart, rayEnd, soMarkerVecs[n]);
+							Vector3 closestPoint = ERNetworkTools.ODOOQOQOQQ(rayStart, rayEnd, soMarkerVecs[n]);
 							dist = Vector3.Distance(closestPoint, soMarkerVecs[n]);
 							if(dist < ms){
 								switchSelectedSO = true;
@@ -953,18 +953,18 @@ namespace EasyRoads3Dv3Editor {
 									//fill distance with new value
 									dist = Vector3.Distance(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position, markerPos);
 									if(scr.OCQQOOQCDQ < scr.OQODDCQDQQ.markersExt.Count-1){
-										if(!OOOCQCQDDO.ODQDOOOOOO(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ+1].position, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position, markerPos)){
+										if(!ERNetworkTools.ODQDOOOOOO(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ+1].position, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position, markerPos)){
 											dist *= -1;
 										}
 									}else{
-										if(!OOOCQCQDDO.ODQDOOOOOO(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ-1].position, markerPos)){
+										if(!ERNetworkTools.ODQDOOOOOO(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ-1].position, markerPos)){
 											dist *= -1;
 										}
 									}
 									
                                     Undo.RecordObject(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO], "Sideways Distance Change");
                                     scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sidewaysDistance = dist;
-									if(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject.snapToTerrain) markerPos.y = OOOCQCQDDO.ODOODDDDQD(markerPos, scr);
+									if(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject.snapToTerrain) markerPos.y = ERNetworkTools.ODOODDDDQD(markerPos, scr);
 									
 									soMarkerVecs[n] = markerPos;
 									
@@ -1215,7 +1215,7 @@ namespace EasyRoads3Dv3Editor {
 							size = 1.0f + 1.1f * (size / scr.markerDistance);
 						else
 							size = 0.3f + 0.865f * (size / 30f);
-						Vector3 closestPoint = OOOCQCQDDO.ODOOQOQOQQ(rayStart, rayEnd, globalPos);
+						Vector3 closestPoint = ERNetworkTools.ODOOQOQOQQ(rayStart, rayEnd, globalPos);
 						dist = Vector3.Distance(closestPoint, globalPos);
 						float cc = 1;
 						if(o < 30) cc = (1f/(30-o)) * 2 * 1.5f;
@@ -1369,7 +1369,7 @@ namespace EasyRoads3Dv3Editor {
 									else
 										size = 0.3f + 0.865f * (size / 30f);
 	
-									Vector3 closestPoint = OOOCQCQDDO.ODOOQOQOQQ(rayStart, rayEnd, globalPos);
+									Vector3 closestPoint = ERNetworkTools.ODOOQOQOQQ(rayStart, rayEnd, globalPos);
 									dist = Vector3.Distance(closestPoint, globalPos);
 	
 									float cc = 1;

@@ -205,7 +205,7 @@ namespace EasyRoads3Dv3Editor
                         if(prevCb != bn.intValue) {
                             SetSerializedSOMarker(scr.OQODDCQDQQ, scr.OCQQOOQCDQ, bn.intValue);
                             scr.selectedRoadSOMarker = -1;
-                            OOOCQCQDDO.CheckGetSoMarkerPositionVecs(scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref soMarkerVecs, ref soMarkerDir, ref soMarkerInt);
+                            ERNetworkTools.CheckGetSoMarkerPositionVecs(scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref soMarkerVecs, ref soMarkerDir, ref soMarkerInt);
                             ((EditorWindow)SceneView.lastActiveSceneView).Repaint ();
                         }
 
@@ -552,7 +552,7 @@ namespace EasyRoads3Dv3Editor
 
                                 if (prevIncludeSpline != CEAA0.boolValue) {
                                     scr.selectedRoadSOMarker = -1;
-                                    OOOCQCQDDO.CheckGetSoMarkerPositionVecs(scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref soMarkerVecs, ref soMarkerDir, ref soMarkerInt);
+                                    ERNetworkTools.CheckGetSoMarkerPositionVecs(scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref soMarkerVecs, ref soMarkerDir, ref soMarkerInt);
                                 }
 
                             }
