@@ -34,7 +34,7 @@ namespace EasyRoads3Dv3
                 road.endPrefabScript = prefab;
                 road.endConnectionSegment = element;
             }
-            OOOCQCQDDOExt.OCOQQDQCCO(prefab, road, marker, element);
+            ERNetworkToolsExt.OCOQQDQCCO(prefab, road, marker, element);
             road.nodeWithinRange = -1;
             road.ODDQOOCQDC(false, false);
         }
@@ -81,7 +81,7 @@ namespace EasyRoads3Dv3
             // the far end of the second road keeps its connection
             r1.endPrefabScript = r2.endPrefabScript;
             r1.endConnectionSegment = r2.endConnectionSegment;
-            if (r1.endPrefabScript != null) OOOCQCQDDOExt.OCOQQDQCCO(r1.endPrefabScript, r1, r1.markersExt.Count - 1, r1.endConnectionSegment);
+            if (r1.endPrefabScript != null) ERNetworkToolsExt.OCOQQDQCCO(r1.endPrefabScript, r1, r1.markersExt.Count - 1, r1.endConnectionSegment);
             r2.endPrefabScript = null;
             r2.startPrefabScript = null;
             r1.ODDQOOCQDC(false, false);
@@ -123,7 +123,7 @@ namespace EasyRoads3Dv3
             newRoad.startConnectionSegment = -1;
             newRoad.endPrefabScript = road.endPrefabScript;
             newRoad.endConnectionSegment = road.endConnectionSegment;
-            if (newRoad.endPrefabScript != null) OOOCQCQDDOExt.OCOQQDQCCO(newRoad.endPrefabScript, newRoad, newRoad.markersExt.Count - 1, newRoad.endConnectionSegment);
+            if (newRoad.endPrefabScript != null) ERNetworkToolsExt.OCOQQDQCCO(newRoad.endPrefabScript, newRoad, newRoad.markersExt.Count - 1, newRoad.endConnectionSegment);
             road.endPrefabScript = null;
             road.endConnectionSegment = -1;
 

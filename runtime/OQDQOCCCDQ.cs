@@ -27,7 +27,7 @@ namespace EasyRoads3Dv3
                 if (road == null) continue;
                 if (el.roadType != road.roadType || (road.roadShapeMatchCount != 0 && el.roadShapeMatchCount != road.roadShapeMatchCount))
                 {
-                    OOOCQCQDDOExt.OCOQQDQCCO(prefab, road, el.connectedMarker, i);
+                    ERNetworkToolsExt.OCOQQDQCCO(prefab, road, el.connectedMarker, i);
                     changed = true;
                 }
             }

@@ -875,7 +875,7 @@ namespace EasyRoads3Dv3Editor
 					dir = pos + tmpDir;
 				}
 				prefab.OCDCDQQCQC(pos,dir,swapIndex,r1);
-				OOOCQCQDDOExt.OCOQQDQCCO(prefab,r1,r1.nodeWithinRange,swapIndex);
+				ERNetworkToolsExt.OCOQQDQCCO(prefab,r1,r1.nodeWithinRange,swapIndex);
 				if(startOrEnd == 0){
 					OQDDDDQCCO.OCQOCCQQOO(r1,pos,prefab,swapIndex,true,false,false);
 				} else {
@@ -883,7 +883,7 @@ namespace EasyRoads3Dv3Editor
 				}
 				if(r2 != null){
 					pos = prefab.transform.TransformPoint(prefab.crossingElements[index1].tmpCenterPoint);
-					OOOCQCQDDOExt.OCOQQDQCCO(prefab,r2,r2.nodeWithinRange,index1);
+					ERNetworkToolsExt.OCOQQDQCCO(prefab,r2,r2.nodeWithinRange,index1);
 					if(r2Index == 0) {
 						r2.nodeWithinRange = 0;
 						OQDDDDQCCO.OCQOCCQQOO(r2,pos,prefab,index1,true,false,false);

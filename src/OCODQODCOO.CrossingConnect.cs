@@ -473,8 +473,8 @@ namespace EasyRoads3Dv3Editor
 
                 if (scr.OQODDCQDQQ.endPrefabScript == null)
                 {
-                    OCCQQQODOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
-                    OCCQOOCQOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
+                    OCCQQQODOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
+                    OCCQOOCQOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
                 }
 
                 ODOOQDDQQD = null;

@@ -2353,8 +2353,8 @@ namespace EasyRoads3Dv3Editor
 
                     // update the Custom Prefab Window - check for matching source prefabs
 
-                    OCCQQQODOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
-                    OCCQOOCQOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
+                    OCCQQQODOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
+                    OCCQOOCQOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
 
                     // inform the other sections that a new road has been added
 

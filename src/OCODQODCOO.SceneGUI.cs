@@ -490,11 +490,11 @@ namespace EasyRoads3Dv3Editor {
 					EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
 					
 					if(!scr.OQODDCQDQQ.closedTrack){
-						OCCQQQODOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
-						OCCQOOCQOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
+						OCCQQQODOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
+						OCCQOOCQOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
 					}else if(scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count - 1 && scr.OQODDCQDQQ.endPrefabScript == null){
-						OCCQQQODOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
-						OCCQOOCQOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
+						OCCQQQODOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
+						OCCQOOCQOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
 					}
 					
 					if(scr.OQODDCQDQQ != null && scr.OCQQOOQCDQ >= 0){
@@ -1077,8 +1077,8 @@ namespace EasyRoads3Dv3Editor {
 						scr.OCQQOOQCDQ = scr.OQODDCQDQQ.HandleAddMarkerAtStart(rayHit, scr.OCQQOOQCDQ);
 					}
 					if(scr.OQODDCQDQQ.markersExt.Count == 2){
-						OCCQQQODOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
-						OCCQOOCQOQTmp = OOOCQCQDDOExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
+						OCCQQQODOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
+						OCCQOOCQOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
 					}
 					scr.selectedObjects.Clear();
 					markersJoinedFlag = EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);

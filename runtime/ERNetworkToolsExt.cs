@@ -4,7 +4,7 @@ using UnityEngine;
 namespace EasyRoads3Dv3
 {
     // Connection prefab helpers.
-    public static class OOOCQCQDDOExt
+    public static class ERNetworkToolsExt
     {
         // Of the named prefabs (type 0: "dynamic prefabs", 1: "custom prefabs") those with a connection whose
         // road shape fits the road (same shape match count, or either is 0); returns their names.
