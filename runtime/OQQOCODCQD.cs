@@ -187,7 +187,7 @@ namespace EasyRoads3Dv3
                         go.name = so.name;
                         go.transform.SetParent(holder.transform, true);
                         go.transform.position = pos;
-                        go.transform.rotation = Quaternion.Euler(OQDDDDQCCO.GetEulerAngles(new Vector3(dir.x, 0f, dir.z))) * Quaternion.Euler(0f, so.yRotation, 0f);
+                        go.transform.rotation = Quaternion.Euler(ERRoadUtility.GetEulerAngles(new Vector3(dir.x, 0f, dir.z))) * Quaternion.Euler(0f, so.yRotation, 0f);
                         if (so.scale != 1f) go.transform.localScale = go.transform.localScale * so.scale;
                         ERPrefabInstance pi = go.AddComponent<ERPrefabInstance>();
                         pi.roadScript = road;

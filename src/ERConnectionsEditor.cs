@@ -314,7 +314,7 @@ namespace EasyRoads3Dv3Editor
 			float relCenterOffset = Vector3.Distance(Vector3.zero,prefab.crossingElements[index1].tmpCenterPoint);
 			Vector3 pos1 = road.markersExt[marker].position + -dirV3*relCenterOffset;
 			ERModularRoad r2 = null;
-			if(createEnd) r2 = OQDDDDQCCO.ODDQQDOCDC(road,marker);
+			if(createEnd) r2 = ERRoadUtility.ODDQQDOCDC(road,marker);
 			if(r2 != null) scr.RoadObjectsSoUpdates.Add(r2);
 			if(r2 != null) Undo.RegisterCreatedObjectUndo(r2.gameObject,"Split Road");
 			ODQCQQCDOC(road,ref marker,pos1);
@@ -334,7 +334,7 @@ namespace EasyRoads3Dv3Editor
 				endPos2 = pScript.transform.TransformPoint(endPos2);
 				
 				r2.nodeWithinRange = 0;
-				OQDDDDQCCO.OCQOCCQQOO(r2,endPos2,pScript,index2,true,true,false);
+				ERRoadUtility.OCQOCCQQOO(r2,endPos2,pScript,index2,true,true,false);
 				OCODQODCOO.roadScripts.Add(r2);
 			}
 		}
@@ -877,19 +877,19 @@ namespace EasyRoads3Dv3Editor
 				prefab.OCDCDQQCQC(pos,dir,swapIndex,r1);
 				ERNetworkToolsExt.OCOQQDQCCO(prefab,r1,r1.nodeWithinRange,swapIndex);
 				if(startOrEnd == 0){
-					OQDDDDQCCO.OCQOCCQQOO(r1,pos,prefab,swapIndex,true,false,false);
+					ERRoadUtility.OCQOCCQQOO(r1,pos,prefab,swapIndex,true,false,false);
 				} else {
-					OQDDDDQCCO.OCQOCCQQOO(r1,pos,prefab,swapIndex,false,false,false);
+					ERRoadUtility.OCQOCCQQOO(r1,pos,prefab,swapIndex,false,false,false);
 				}
 				if(r2 != null){
 					pos = prefab.transform.TransformPoint(prefab.crossingElements[index1].tmpCenterPoint);
 					ERNetworkToolsExt.OCOQQDQCCO(prefab,r2,r2.nodeWithinRange,index1);
 					if(r2Index == 0) {
 						r2.nodeWithinRange = 0;
-						OQDDDDQCCO.OCQOCCQQOO(r2,pos,prefab,index1,true,false,false);
+						ERRoadUtility.OCQOCCQQOO(r2,pos,prefab,index1,true,false,false);
 					} else {
 						r2.nodeWithinRange = r2Index;
-						OQDDDDQCCO.OCQOCCQQOO(r2,pos,prefab,index1,false,false,false);
+						ERRoadUtility.OCQOCCQQOO(r2,pos,prefab,index1,false,false,false);
 					}
 				}
 				EREditorUtility.UpdateSideObjectsInScene(scr);

@@ -1116,7 +1116,7 @@ namespace EasyRoads3Dv3Editor
 						
 						Vector3 v3T = v3;
 						
-						Vector3 eulerAngles = OQDDDDQCCO.GetEulerAngles(ERRoadTools.camdir);
+						Vector3 eulerAngles = ERRoadUtility.GetEulerAngles(ERRoadTools.camdir);
 						
 						Quaternion q = Quaternion.identity;
 						q.eulerAngles = eulerAngles;
@@ -1317,7 +1317,7 @@ namespace EasyRoads3Dv3Editor
 						
 						Vector3 v3T = v3;
 						
-						Vector3 eulerAngles = OQDDDDQCCO.GetEulerAngles(ERRoadTools.camdir);
+						Vector3 eulerAngles = ERRoadUtility.GetEulerAngles(ERRoadTools.camdir);
 						
 						Quaternion q = Quaternion.identity;
 						q.eulerAngles = eulerAngles;

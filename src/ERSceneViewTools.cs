@@ -347,9 +347,9 @@ namespace EasyRoads3Dv3Editor{
 		            currentRoad.nodeWithinRange = myNode; //which node of the base road is connected to the attachement
 		            
 		            if(myNode == 0)
-		            	OQDDDDQCCO.OCQOCCQQOO(currentRoad, newCenter, resultantPrefab, target, true, true, false);
+		            	ERRoadUtility.OCQOCCQQOO(currentRoad, newCenter, resultantPrefab, target, true, true, false);
 		           	else
-		           		OQDDDDQCCO.OCQOCCQQOO(currentRoad, newCenter, resultantPrefab, target, false, false, false);
+		           		ERRoadUtility.OCQOCCQQOO(currentRoad, newCenter, resultantPrefab, target, false, false, false);
 		           		           
 			    	EREditorUtility.UpdateSideObjectsInScene(scr);   
 		            return true;			

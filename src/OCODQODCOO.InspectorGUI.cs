@@ -830,7 +830,7 @@ namespace EasyRoads3Dv3Editor
                                     }
                                     else
                                     {
-                                        OQDDDDQCCO.ReverseUVs(ref scr.OQODDCQDQQ.roadShapeUVs, ref scr.OQODDCQDQQ.roadShapeUVs2);
+                                        ERRoadUtility.ReverseUVs(ref scr.OQODDCQDQQ.roadShapeUVs, ref scr.OQODDCQDQQ.roadShapeUVs2);
                                     }
 
                                     scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
@@ -1631,7 +1631,7 @@ namespace EasyRoads3Dv3Editor
                                 {
 
                                     Undo.RecordObject(scr.OQODDCQDQQ, " Undo Connection");
-                                    OQDDDDQCCO.OCQDDCCDOQ(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ + 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
+                                    ERRoadUtility.OCQDDCCDOQ(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ + 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
                                     EREditorUtility.UpdateSideObjectsInScene(scr);
                                 }
 
@@ -1658,7 +1658,7 @@ namespace EasyRoads3Dv3Editor
                                 EditorGUILayout.Space();
                                 if (GUILayout.Button("Undo Connection"))
                                 {
-                                    OQDDDDQCCO.OCDCODQOCC(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ - 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
+                                    ERRoadUtility.OCDCODQOCC(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ - 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
                                     EREditorUtility.UpdateSideObjectsInScene(scr);
                                 }
 

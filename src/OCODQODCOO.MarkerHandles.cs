@@ -39,7 +39,7 @@ namespace EasyRoads3Dv3Editor
 						Undo.RegisterCompleteObjectUndo(scr.OQODDCQDQQ, "Split Road");
 						Undo.RegisterCompleteObjectUndo(OCQOOOCDDQ, "Split Road");
 						scr.OQODDCQDQQ.nodeWithinRange = scr.OCQQOOQCDQ;
-						OQDDDDQCCO.OCQOCCQQOO(scr.OQODDCQDQQ, OCCDCOODQD, OCQOOOCDDQ, OCQOOOCDDQElement, true, true, false);
+						ERRoadUtility.OCQOCCQQOO(scr.OQODDCQDQQ, OCCDCOODQD, OCQOOOCDDQ, OCQOOOCDDQElement, true, true, false);
 						
 						ODDOCQOCQD = OCCDCOODQD;
 						
@@ -57,7 +57,7 @@ namespace EasyRoads3Dv3Editor
 						Undo.RegisterCompleteObjectUndo(OCQOOOCDDQ, "Split Road");
 						scr.OQODDCQDQQ.nodeWithinRange = scr.OCQQOOQCDQ;
 						bool newRoad = false; 
-						OQDDDDQCCO.OCQOCCQQOO(scr.OQODDCQDQQ, OCCDCOODQD, OCQOOOCDDQ, OCQOOOCDDQElement, newRoad, false, false);
+						ERRoadUtility.OCQOCCQQOO(scr.OQODDCQDQQ, OCCDCOODQD, OCQOOOCDDQ, OCQOOOCDDQElement, newRoad, false, false);
 						
 						ODDOCQOCQD = OCCDCOODQD;
 						
@@ -285,7 +285,7 @@ namespace EasyRoads3Dv3Editor
 							{
 								eulers *= -1;
 							}
-							Vector3 nEuler = OQDDDDQCCO.GetEulerAngles(eulers); 
+							Vector3 nEuler = ERRoadUtility.GetEulerAngles(eulers); 
 						        positionHandleQuat = Quaternion.identity;
 						        positionHandleQuat.eulerAngles = nEuler;
 						        quat = positionHandleQuat; 
@@ -313,7 +313,7 @@ namespace EasyRoads3Dv3Editor
 					}
 					else if(scr.handleSelection == 2)
 					{
-						Vector3 euler = OQDDDDQCCO.GetEulerAngles(OOODODOQOD.markersExt[ODQQDQQDDQ].direction);
+						Vector3 euler = ERRoadUtility.GetEulerAngles(OOODODOQOD.markersExt[ODQQDQQDDQ].direction);
 						euler.z = -OOODODOQOD.markersExt[ODQQDQQDDQ].rotation;
 						
 						Quaternion nQuat = Quaternion.identity;
@@ -365,7 +365,7 @@ namespace EasyRoads3Dv3Editor
 							{
 								Vector3 eulers = scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].direction;
 							        eulers = new Vector3(eulers.z, 0, -eulers.x);
-								Vector3 nEuler = OQDDDDQCCO.GetEulerAngles(eulers); 
+								Vector3 nEuler = ERRoadUtility.GetEulerAngles(eulers); 
 							    	
 							        positionHandleQuat = Quaternion.identity;
 							        positionHandleQuat.eulerAngles = nEuler;

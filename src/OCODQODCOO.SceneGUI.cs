@@ -450,7 +450,7 @@ namespace EasyRoads3Dv3Editor {
                             }
                             
                         }else if(scr.handleSelection == 2){
-							Vector3 eulerDir = OQDDDDQCCO.GetEulerAngles(OOODODOQOD.markersExt[ODQQDQQDDQ].direction);
+							Vector3 eulerDir = ERRoadUtility.GetEulerAngles(OOODODOQOD.markersExt[ODQQDQQDDQ].direction);
 							eulerDir.z = -OOODODOQOD.markersExt[ODQQDQQDDQ].rotation;
 							Quaternion handleQuat = Quaternion.identity;
 							handleQuat.eulerAngles = eulerDir;
@@ -458,7 +458,7 @@ namespace EasyRoads3Dv3Editor {
 						}else if(scr.handleSelection == 3){
 							Vector3 pt = scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].direction;
 							pt = new Vector3(pt.z, 0, -pt.x);
-							Vector3 eulerDir = OQDDDDQCCO.GetEulerAngles(pt);
+							Vector3 eulerDir = ERRoadUtility.GetEulerAngles(pt);
 							Quaternion handleQuat = Quaternion.identity;
 							handleQuat.eulerAngles = eulerDir;
 							float handleSize = HandleUtility.GetHandleSize(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position) * 1.0f;
@@ -589,11 +589,11 @@ namespace EasyRoads3Dv3Editor {
 			if(e.keyCode == KeyCode.U && e.shift && e.type != EventType.MouseDown){
 				if(scr.OQODDCQDQQ != null){
 					if(scr.OCQQOOQCDQ == 0 && scr.OQODDCQDQQ.startPrefabScript != null){
-						OQDDDDQCCO.OCQDDCCDOQ(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ+1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
+						ERRoadUtility.OCQDDCCDOQ(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ+1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
 						EREditorUtility.UpdateSideObjectsInScene(scr);
 					}
 					if(scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count-1 && scr.OQODDCQDQQ.endPrefabScript != null){
-						OQDDDDQCCO.OCDCODQOCC(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ-1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
+						ERRoadUtility.OCDCODQOCC(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ-1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
 						EREditorUtility.UpdateSideObjectsInScene(scr);
 					}
 				}
@@ -1257,7 +1257,7 @@ namespace EasyRoads3Dv3Editor {
 						if (scr.selectedMarkerNode >= scr.OQODDCQDQQ.roadShape.Count)
 							return;
 						pp = scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].direction;
-						Vector3 eulerDir = OQDDDDQCCO.GetEulerAngles(pp);
+						Vector3 eulerDir = ERRoadUtility.GetEulerAngles(pp);
 						positionHandleQuat = Quaternion.identity;
 					
 						positionHandleQuat.eulerAngles = eulerDir;
@@ -1411,7 +1411,7 @@ namespace EasyRoads3Dv3Editor {
 								}
 								if (scr.selectedMarkerSONode != -1) {
 									pp = scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].direction;
-									Vector3 eulerDir = OQDDDDQCCO.GetEulerAngles(pp);
+									Vector3 eulerDir = ERRoadUtility.GetEulerAngles(pp);
 									positionHandleQuat = Quaternion.identity;
 								
 									positionHandleQuat.eulerAngles = eulerDir;

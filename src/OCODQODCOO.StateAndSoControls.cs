@@ -541,7 +541,7 @@ namespace EasyRoads3Dv3Editor
             ERModularRoad firstJoinScr = null;
             var joinedMarker = 0;
             var gameObject =
-                OQDDDDQCCO.JoinRoads(ref scr.selectedObjects, ref firstJoinScr, ref joinedMarker);
+                ERRoadUtility.JoinRoads(ref scr.selectedObjects, ref firstJoinScr, ref joinedMarker);
             if (firstJoinScr != this.scr.OQODDCQDQQ)
             {
                 if (m_SerRoad.targetObject != null)
@@ -573,7 +573,7 @@ namespace EasyRoads3Dv3Editor
             if (scr.OQODDCQDQQ.closedTrack)
                 Debug.LogWarning(
                     "EasyRoads3Dv3: This road was closed. This has been undo because the road is spliy. You may want to join the two new road segments");
-            var newRoad = OQDDDDQCCO.ODDQQDOCDC(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
+            var newRoad = ERRoadUtility.ODDQQDOCDC(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
             Undo.RegisterCreatedObjectUndo(newRoad.gameObject, "Split Road");
 
 
@@ -613,7 +613,7 @@ namespace EasyRoads3Dv3Editor
             if (newMod != null)
             {
                 newMod.nodeWithinRange = 0;
-                OQDDDDQCCO.OCQOCCQQOO(newMod, component.transform.position, component, 1, true,
+                ERRoadUtility.OCQOCCQQOO(newMod, component.transform.position, component, 1, true,
                     true, false);
             }
 

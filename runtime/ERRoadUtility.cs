@@ -4,7 +4,7 @@ using UnityEngine;
 namespace EasyRoads3Dv3
 {
     // Road operations: rotations, connecting road ends to connection prefabs, join and split.
-    public static class OQDDDDQCCO
+    public static class ERRoadUtility
     {
         // Euler angles (degrees, 0..360) of a rotation that looks along dir with no roll.
         public static Vector3 GetEulerAngles(Vector3 dir)
