@@ -302,7 +302,7 @@ namespace EasyRoads3Dv3Editor
 
                                         if (scr_so.so.indentController)
                                         {
-                                            OQDOOQCOCD.OQOQCODOOC(scr, scr_so.so, ((Component)scr_so).gameObject);
+                                            ERSideObjectUtility.OQOQCODOOC(scr, scr_so.so, ((Component)scr_so).gameObject);
                                         }
                                     }
                                 }

@@ -624,7 +624,7 @@ namespace EasyRoads3Dv3Editor
 				// Lists each side object slot of the road type with an active toggle. Inactive
 				// entries show a plain label, and active ones show a foldout. Opening the foldout,
 				// a change from false to true, first synchronises the entry through
-				// OQDOOQCOCD.SynchSoData. An open, active entry is edited through eScr's
+				// ERSideObjectUtility.SynchSoData. An open, active entry is edited through eScr's
 				// serialized wrapper: it is bound, updated, drawn, and then applied only if it
 				// still has a target. A null slot logs a message naming the road type instead of
 				// drawing.
@@ -645,7 +645,7 @@ namespace EasyRoads3Dv3Editor
 								switchFold = scr.roadTypes [intRoadtype].soDataExt [i].toggleActive;
 								scr.roadTypes [intRoadtype].soDataExt [i].toggleActive = EditorGUILayout.Foldout (scr.roadTypes [intRoadtype].soDataExt [i].toggleActive, scr.roadTypes [intRoadtype].soDataExt [i].sideObject.name);
 								if (switchFold != scr.roadTypes [intRoadtype].soDataExt [i].toggleActive && scr.roadTypes [intRoadtype].soDataExt [i].toggleActive) {
-									OQDOOQCOCD.SynchSoData (scr.roadTypes [intRoadtype].soDataExt [i], false);
+									ERSideObjectUtility.SynchSoData (scr.roadTypes [intRoadtype].soDataExt [i], false);
 								}
 							} else {
 								scr.roadTypes [intRoadtype].soDataExt [i].active = EditorGUILayout.Toggle (scr.roadTypes [intRoadtype].soDataExt [i].active, GUILayout.Width (15.0f));

@@ -729,7 +729,7 @@ namespace EasyRoads3Dv3Editor
 									roadTypes[si].soDataExt[i].toggleActive = EditorGUILayout.Foldout(roadTypes[si].soDataExt[i].toggleActive, roadTypes[si].soDataExt[i].sideObject.name, true);
 									
 									if(b != roadTypes[si].soDataExt[i].toggleActive && roadTypes[si].soDataExt[i].toggleActive){
-										OQDOOQCOCD.SynchSoData(roadTypes[si].soDataExt[i], false);
+										ERSideObjectUtility.SynchSoData(roadTypes[si].soDataExt[i], false);
 									}
 									
 								} else {

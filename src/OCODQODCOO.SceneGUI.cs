@@ -409,7 +409,7 @@ namespace EasyRoads3Dv3Editor {
 						EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
 						
 						B00AA = true;
-						OQDOOQCOCD.UnlockSORotation(scr.OQODDCQDQQ.soDataExt);
+						ERSideObjectUtility.UnlockSORotation(scr.OQODDCQDQQ.soDataExt);
 						EREditorUtility.UpdateSideObjectsInScene(scr);
 						
 					}else if((e.shift || rayWasSetByKey) && (scr.OQODDCQDQQ.endPrefabScript == null || scr.OCQQOOQCDQ == 0) && (scr.OQODDCQDQQ.startPrefabScript == null || scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count - 1) && !scr.terrainDone && scr.selectedMarkerSONode == -1 && scr.selectedMarkerNode == -1 && scr.selectedMarkerSONodes.Count == 0){
@@ -1007,7 +1007,7 @@ namespace EasyRoads3Dv3Editor {
                                 
                                 Undo.RecordObject(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO], "Start Offset Change");
                                 scr.OQODDCQDQQ.startOffsetActiveMarker = scr.OCQQOOQCDQ;
-								OQDOOQCOCD.OCCQCOOODC(scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO], offsetPos, Vector3.zero);
+								ERSideObjectUtility.OCCQCOOODC(scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO], offsetPos, Vector3.zero);
 								
 								OQQOCODCQD.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);			
 								OQQOCODCQD.OCCDOQCQDO(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);
@@ -1035,7 +1035,7 @@ namespace EasyRoads3Dv3Editor {
 							if(offsetPos != scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].endOffsetV3){
                                 Undo.RecordObject(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO], "End Offset Change");
 
-                                OQDOOQCOCD.OQQQQQDCQQ(scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO], offsetPos);
+                                ERSideObjectUtility.OQQQQQDCQQ(scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO], offsetPos);
 								OQQOCODCQD.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);			
 								OQQOCODCQD.OCCDOQCQDO(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);
 							}
@@ -1083,7 +1083,7 @@ namespace EasyRoads3Dv3Editor {
 					scr.selectedObjects.Clear();
 					markersJoinedFlag = EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
 					SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
-					OQDOOQCOCD.UnlockSORotation(scr.OQODDCQDQQ.soDataExt);
+					ERSideObjectUtility.UnlockSORotation(scr.OQODDCQDQQ.soDataExt);
 					EREditorUtility.UpdateSideObjectsInScene(scr);
 				}
 			}else if(e.type == EventType.MouseDown && (ODQQDQQDDQ != scr.OCQQOOQCDQ || OOODODOQOD != scr.OQODDCQDQQ)){

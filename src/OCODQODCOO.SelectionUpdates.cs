@@ -296,7 +296,7 @@ namespace EasyRoads3Dv3Editor
 
 			for (int i = 0; i < scr.selectedObjects.Count; i++)
 			{
-				OQDOOQCOCD.UnlockSORotation(scr.selectedObjects[i].roadScr.soDataExt);
+				ERSideObjectUtility.UnlockSORotation(scr.selectedObjects[i].roadScr.soDataExt);
 				bool remove = true;
 				int high = 0;
 				int sel = 0;

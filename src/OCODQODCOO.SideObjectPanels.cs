@@ -61,7 +61,7 @@ namespace EasyRoads3Dv3Editor
                                     bool prev_exp = cc.boolValue;
                                     cc.boolValue = EditorGUILayout.Foldout(cc.boolValue, scr.OQODDCQDQQ.soDataExt[i].sideObject.name);
                                     if (prev_exp != cc.boolValue && cc.boolValue == true) {
-                                        OQDOOQCOCD.SynchSoData(scr.OQODDCQDQQ.soDataExt[i],false);
+                                        ERSideObjectUtility.SynchSoData(scr.OQODDCQDQQ.soDataExt[i],false);
                                     }
                                 }
                             } else {

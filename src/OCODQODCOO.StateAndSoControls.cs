@@ -450,7 +450,7 @@ namespace EasyRoads3Dv3Editor
 
             if (GUILayout.Button("Reset"))
             {
-                OQDOOQCOCD.SynchSoData(soData, true);
+                ERSideObjectUtility.SynchSoData(soData, true);
 
                 hasChanged = true;
             }

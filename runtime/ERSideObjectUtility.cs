@@ -4,7 +4,7 @@ using UnityEngine;
 namespace EasyRoads3Dv3
 {
     // Side object instance helpers.
-    public static class OQDOOQCOCD
+    public static class ERSideObjectUtility
     {
         // Clears the rotation lock of every side object entry.
         public static void UnlockSORotation(List<ERSORoadExt> soDataExt)
