@@ -1140,16 +1140,16 @@ namespace EasyRoads3Dv3Editor
 			} else {
 				if(pos == Vector3.zero){
 					if(dynPrefabs.Length > 1){
-						OQDQOCCCDQ.OODDDCCDQQ(scr,dynPrefabs[0],el,otherRoad,0);
+						ERConnectionUtility.OODDDCCDQQ(scr,dynPrefabs[0],el,otherRoad,0);
 						return true;
 					}
 				
 				} else if(!scr.OOCOQOCQDC){
 					if(dynPrefabs.Length > 1){
-						OQDQOCCCDQ.ODCCQOQQCD(scr,dynPrefabs[0],el,otherRoad,dynPrefabs[1],0);
+						ERConnectionUtility.ODCCQOQQCD(scr,dynPrefabs[0],el,otherRoad,dynPrefabs[1],0);
 						return true;
 					} else if(custPrefabs.Length > 1){
-						OQDQOCCCDQ.ODCCQOQQCD(scr,custPrefabs[0],el,otherRoad,custPrefabs[1],0);
+						ERConnectionUtility.ODCCQOQQCD(scr,custPrefabs[0],el,otherRoad,custPrefabs[1],0);
 						return true;
 					}
 				} else {

@@ -1946,7 +1946,7 @@ namespace EasyRoads3Dv3Editor
                                              (counter * 1.0f) / ((erScrsCrossing.Length) * 1.0f));
                 try
                 {
-                    if (!OQDQOCCCDQ.CheckRoadTypeChanges(scr, scr1.prefabScript, true, false)) scr1.OCQCQDQDDO(false, true);
+                    if (!ERConnectionUtility.CheckRoadTypeChanges(scr, scr1.prefabScript, true, false)) scr1.OCQCQDQDDO(false, true);
                 }
                 catch
                 {
@@ -1964,7 +1964,7 @@ namespace EasyRoads3Dv3Editor
                                             (counter * 1.0f) / ((erScrsRoundabout.Length) * 1.0f));
                 try
                 {
-                    if (!OQDQOCCCDQ.CheckRoadTypeChanges(scr, scr1.prefabScript, false, true))
+                    if (!ERConnectionUtility.CheckRoadTypeChanges(scr, scr1.prefabScript, false, true))
                     {
                         scr1.ODQQDDOQDD();
                         scr1.OCOQQCDODQ();

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace EasyRoads3Dv3
 {
     // Connection prefab road type checks.
-    public static class OQDQOCCCDQ
+    public static class ERConnectionUtility
     {
         // Connects element el of the prefab to the other road at marker.
         public static void OODDDCCDQQ(ERModularBase scr, ERCrossingPrefabs prefab, int el, ERModularRoad otherRoad, int marker)
