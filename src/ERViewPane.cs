@@ -2902,7 +2902,7 @@ namespace EasyRoads3Dv3Editor{
 			//Take last node as first node
 			cornerArr.Add(cornerArr[0]);
 			// Repeating the first corner closes the outline, giving the five points passed to
-			// OQOCDOODOQ.OOCCOQQQOD.
+			// ERPolygonUtility.OOCCOQQQOD.
 			cornerArrV3.Add(cornerArrV3[0]);
 
 			// Indices and weights are rebuilt together and stay the same length, one weight per
@@ -2913,12 +2913,12 @@ namespace EasyRoads3Dv3Editor{
 			
 			Vector3 up = new Vector3(-normal.x,0,-normal.y);
 			
-			// Each stage vertex for which OQOCDOODOQ.OOCCOQQQOD returns true is added with a
+			// Each stage vertex for which ERPolygonUtility.OOCCOQQQOD returns true is added with a
 			// weight from OQDDCQDCOQ; up is −normal in XZ form, the direction that rays are cast
 			// in.
 			for(int i = 0; i < stageVecs.Length; i++)
 			{
-				if(OQOCDOODOQ.OOCCOQQQOD(5,cornerArr,stageVecs[i].x,stageVecs[i].y))
+				if(ERPolygonUtility.OOCCOQQQOD(5,cornerArr,stageVecs[i].x,stageVecs[i].y))
 				{
 					cScript.blendCornerPointInts.Add(i);
 					cScript.blendCornerPointWeights.Add(OQDDCQDCOQ(cScript,i,new Vector3(iStart.x,0,iStart.y),new Vector3(iEnd.x,0,iEnd.y),up));

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace EasyRoads3Dv3
 {
     // Polygon helpers.
-    public static class OQOCDOODOQ
+    public static class ERPolygonUtility
     {
         // True when (x, y) lies inside the polygon formed by the first count points (even-odd rule).
         public static bool OOCCOQQQOD(int count, List<Vector2> poly, float x, float y)
