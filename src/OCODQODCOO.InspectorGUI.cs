@@ -949,7 +949,7 @@ namespace EasyRoads3Dv3Editor
 
                             if (GUILayout.Button("Duplicate Object"))
                             {
-                                scr.OQODDCQDQQ = OQODCOQDCQ.DuplicateObject(scr.OQODDCQDQQ);
+                                scr.OQODDCQDQQ = ERRoadDuplicator.DuplicateObject(scr.OQODDCQDQQ);
 
                                 Undo.RecordObject(scr, "Duplicate Object");
 

@@ -232,7 +232,7 @@ namespace EasyRoads3Dv3Editor
 
                             if (sideObj.indentController) {
                                 if (fo.boolValue == true) {
-                                    OQODCOQDCQ.SetMarkerIndentAlignment (scr.selectedObjects[0].roadScr.markersExt [scr.selectedObjects[0].markers[0]], scr.selectedObjects[0].roadScr);
+                                    ERRoadDuplicator.SetMarkerIndentAlignment (scr.selectedObjects[0].roadScr.markersExt [scr.selectedObjects[0].markers[0]], scr.selectedObjects[0].roadScr);
                                 } else {
 
                                     scr.selectedObjects[0].roadScr.markersExt [scr.selectedObjects[0].markers[0]].leftIndentAlignment = 0;
@@ -350,7 +350,7 @@ namespace EasyRoads3Dv3Editor
 
                                         if (sideObj.indentController) {
                                             if (fo.boolValue == true) {
-                                                OQODCOQDCQ.SetMarkerIndentAlignment (scr.selectedObjects[0].roadScr.markersExt [scr.selectedObjects[0].markers[i]], scr.selectedObjects[0].roadScr);
+                                                ERRoadDuplicator.SetMarkerIndentAlignment (scr.selectedObjects[0].roadScr.markersExt [scr.selectedObjects[0].markers[i]], scr.selectedObjects[0].roadScr);
                                             } else {
 
                                                 scr.selectedObjects[0].roadScr.markersExt [scr.selectedObjects[0].markers[i]].leftIndentAlignment = 0;

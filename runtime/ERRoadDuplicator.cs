@@ -4,7 +4,7 @@ using UnityEngine;
 namespace EasyRoads3Dv3
 {
     // Road marker helpers: indent alignment and road duplication.
-    public static class OQODCOQDCQ
+    public static class ERRoadDuplicator
     {
         // An indent controller side object is active at the marker: the indent on its side (left for a negative
         // sideways distance, right otherwise) follows the side object.
