@@ -619,7 +619,7 @@ namespace EasyRoads3Dv3
         {
             for (int i = 0; i < RoadObjectsSoUpdates.Count; i++)
             {
-                if (RoadObjectsSoUpdates[i] != null) OQQOCODCQD.ODQDCQQCDD(this, RoadObjectsSoUpdates[i], false);
+                if (RoadObjectsSoUpdates[i] != null) ERSideObjectBuilder.ODQDCQQCDD(this, RoadObjectsSoUpdates[i], false);
             }
             RoadObjectsSoUpdates.Clear();
         }

@@ -52,7 +52,7 @@ namespace EasyRoads3Dv3
             r.startConnectionSegment = -1;
             r.endConnectionSegment = -1;
             r.ODDQOOCQDC(false, false);
-            if (r.baseScript != null) OQQOCODCQD.ODQDCQQCDD(r.baseScript, r, false);
+            if (r.baseScript != null) ERSideObjectBuilder.ODQDCQQCDD(r.baseScript, r, false);
             return r;
         }
     }

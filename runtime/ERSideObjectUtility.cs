@@ -38,10 +38,10 @@ namespace EasyRoads3Dv3
         {
             int marker = OQCCQDDOCC(road, soData);
             if (marker < 0) return;
-            List<Vector3> pts = OQQOCODCQD.OCDQOQDQCQ(road, marker);
+            List<Vector3> pts = ERSideObjectBuilder.OCDQOQDQCQ(road, marker);
             if (pts.Count < 2) return;
             soData.startOffset = Mathf.Max(0f, ODQODCDQOO(pts, offsetPos));
-            OQQOCODCQD.ODDDQDCQDD(road, marker);
+            ERSideObjectBuilder.ODDDQDCQDD(road, marker);
         }
 
         // The end offset handle moved: the end offset becomes the distance from the point nearest to offsetPos to
@@ -50,10 +50,10 @@ namespace EasyRoads3Dv3
         {
             int marker = OQCCQDDOCC(road, soData);
             if (marker < 0) return;
-            List<Vector3> pts = OQQOCODCQD.OCDQOQDQCQ(road, marker);
+            List<Vector3> pts = ERSideObjectBuilder.OCDQOQDQCQ(road, marker);
             if (pts.Count < 2) return;
-            soData.endOffset = Mathf.Max(0f, OQQOCODCQD.OQDDCQQCOC(pts) - ODQODCDQOO(pts, offsetPos));
-            OQQOCODCQD.ODDDQDCQDD(road, marker);
+            soData.endOffset = Mathf.Max(0f, ERSideObjectBuilder.OQDDCQQCOC(pts) - ODQODCDQOO(pts, offsetPos));
+            ERSideObjectBuilder.ODDDQDCQDD(road, marker);
         }
 
         // Indent controller side object: the markers of the road it lies on take the side object's indent and
@@ -65,7 +65,7 @@ namespace EasyRoads3Dv3
             if (road == null) return;
             foreach (ERMarkerExt m in road.markersExt)
             {
-                if (OQQOCODCQD.OQDQDCCQOQ(m, so) == null) continue;
+                if (ERSideObjectBuilder.OQDQDCCQOQ(m, so) == null) continue;
                 m.leftIndent = Mathf.Max(m.leftIndent, so.markerIndent);
                 m.rightIndent = Mathf.Max(m.rightIndent, so.markerIndent);
                 m.leftSurrounding = Mathf.Max(m.leftSurrounding, so.markerSurrounding);

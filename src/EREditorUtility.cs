@@ -204,7 +204,7 @@ namespace EasyRoads3Dv3Editor
 
                                 if (foundIt)
                                 {
-                                    OQQOCODCQD.OCCDOQCQDO(scr, road, scr_so.so);
+                                    ERSideObjectBuilder.OCCDOQCQDO(scr, road, scr_so.so);
                                 }
                                 else Debug.LogWarning("EasyRoads3Dv3 warning: the side object " + scr_so.so.name + " (game object ) exists while this side object is currently not active for this road: road name: " + road.gameObject.name);
                             }
@@ -309,9 +309,9 @@ namespace EasyRoads3Dv3Editor
 
                                 if (foundIt && !dont)
                                 {
-                                    OQQOCODCQD.ODCCQDQODD(scr, road, scr_so.so);
+                                    ERSideObjectBuilder.ODCCQDQODD(scr, road, scr_so.so);
 
-                                    OQQOCODCQD.OCCDOQCQDO(scr, road, scr_so.so);
+                                    ERSideObjectBuilder.OCCDOQCQDO(scr, road, scr_so.so);
 
 
                                     if (scr_so != null)
@@ -1735,13 +1735,13 @@ namespace EasyRoads3Dv3Editor
 
             foreach (EasyRoads3Dv3.ERModularRoad road in ERModularRoads)
             {
-                OQQOCODCQD.OQCOQCCCCQ(scr.QOQDQOOQDDQOOQ, ref road.soDataExt);
+                ERSideObjectBuilder.OQCOQCCCCQ(scr.QOQDQOOQDDQOOQ, ref road.soDataExt);
             }
 
             foreach (QDQDOOQQDQODD roadType in scr.roadTypes)
             {
 
-                OQQOCODCQD.OQCOQCCCCQ(scr.QOQDQOOQDDQOOQ, ref roadType.soDataExt);
+                ERSideObjectBuilder.OQCOQCCCCQ(scr.QOQDQOOQDDQOOQ, ref roadType.soDataExt);
             }
         }
 
@@ -1764,7 +1764,7 @@ namespace EasyRoads3Dv3Editor
                 {
                     if (scr.RoadObjectsSoUpdates[i] != null)
                     {
-                        OQQOCODCQD.ODQDCQQCDD(scr, scr.RoadObjectsSoUpdates[i], false);
+                        ERSideObjectBuilder.ODQDCQQCDD(scr, scr.RoadObjectsSoUpdates[i], false);
                     }
                 }
                 scr.RoadObjectsSoUpdates.Clear();
@@ -2062,7 +2062,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         if (foundIt)
-                            OQQOCODCQD.OCCDOQCQDO(scr, road, scr1.so);
+                            ERSideObjectBuilder.OCCDOQCQDO(scr, road, scr1.so);
                         else
                         {
                             Debug.LogWarning("EasyRoads3Dv3 warning: the side object " + scr1.so.name + " (game object ) exists while this side object is currently not active for this road: road name: " + road.gameObject.name);
@@ -2377,7 +2377,7 @@ namespace EasyRoads3Dv3Editor
                 }
                 if (!foundMatch) OQODDCQDQQ.soDataExt.Add(EasyRoads3Dv3.ERSORoadExt.CreateInstance(scr.QOQDQOOQDDQOOQ[i]));
             }
-            OQODDCQDQQ.sideObjectNames = EasyRoads3Dv3.OQQOCODCQD.OOCOQCDODQ(OQODDCQDQQ);
+            OQODDCQDQQ.sideObjectNames = EasyRoads3Dv3.ERSideObjectBuilder.OOCOQCDODQ(OQODDCQDQQ);
         }
         #endregion
 

@@ -99,7 +99,7 @@ namespace EasyRoads3Dv3Editor
 				scr.minSurrounding = EditorGUILayout.FloatField ("Min Surrounding: ", scr.minSurrounding);
 				EditorGUILayout.Space ();
 				// Flipping this toggle rebuilds the side objects of every child road that is not
-				// itself a side object. Switching off calls OQQOCODCQD.ODQCQODOOQ on each road at
+				// itself a side object. Switching off calls ERSideObjectBuilder.ODQCQODOOQ on each road at
 				// once. Switching on only queues the roads in RoadObjectsSoUpdates, which is
 				// cleared first so no earlier entries are handled, and then runs
 				// UpdateSideObjectsInScene if anything was queued.
@@ -111,7 +111,7 @@ namespace EasyRoads3Dv3Editor
 					foreach (ERModularRoad modularroad in roadscripts) {
 						if (!modularroad.isSideObject) {
 							if (!scr.buildSOinEditMode) {
-								OQQOCODCQD.ODQCQODOOQ (scr, modularroad);
+								ERSideObjectBuilder.ODQCQODOOQ (scr, modularroad);
 							} else {
 								scr.RoadObjectsSoUpdates.Add (modularroad);
 							}
@@ -398,7 +398,7 @@ namespace EasyRoads3Dv3Editor
 					scr.roadTypes [scr.selectedRoadType - 1].vegetationStudioTreePerimeter = scr.vegetationStudioTreePerimeter;
 					scr.roadTypes [scr.selectedRoadType - 1].vegetationStudioObjectPerimeter = scr.vegetationStudioObjectPerimeter;
 					scr.roadTypes [scr.selectedRoadType - 1].vegetationStudioLargeObjectPerimeter = scr.vegetationStudioLargeObjectPerimeter;
-					OQQOCODCQD.OQCOQCCCCQ (scr.QOQDQOOQDDQOOQ, ref scr.roadTypes [scr.roadTypes.Count - 1].soDataExt);
+					ERSideObjectBuilder.OQCOQCCCCQ (scr.QOQDQOOQDDQOOQ, ref scr.roadTypes [scr.roadTypes.Count - 1].soDataExt);
 				}
 				// Add Project Road Types is clickable only when updateRoadPresetsAlert is set. Add
 				// and Manage always open a fresh importer window, while Import and Export reuse
@@ -454,7 +454,7 @@ namespace EasyRoads3Dv3Editor
 							scr.roadTypes [intRoadtype].subSegments = scr.roadTypes [intRoadtype].roadShape.Count - 1;
 						if (scr.roadTypes [intRoadtype].subSegments == 0)
 							scr.roadTypes [intRoadtype].subSegments = 1;
-						OQQOCODCQD.OQCOQCCCCQ (scr.QOQDQOOQDDQOOQ, ref scr.roadTypes [intRoadtype].soDataExt);
+						ERSideObjectBuilder.OQCOQCCCCQ (scr.QOQDQOOQDDQOOQ, ref scr.roadTypes [intRoadtype].soDataExt);
 					}
 				} else if (roadTypeSelected != scr.selectedRoadType) {
 					// Switching to no selection leaves shape editing. OnSceneGUI stops drawing the

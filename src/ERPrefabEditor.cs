@@ -191,7 +191,7 @@ namespace EasyRoads3Dv3Editor
 					
 					roadTypes[selectedRoadType-1].roadShapeData = new ERRoadShape(roadTypes[selectedRoadType-1].roadWidth);
 					
-					OQQOCODCQD.OQCOQCCCCQ(QOQDQOOQDDQOOQ, ref roadTypes[roadTypes.Count-1].soDataExt);
+					ERSideObjectBuilder.OQCOQCCCCQ(QOQDQOOQDDQOOQ, ref roadTypes[roadTypes.Count-1].soDataExt);
 					
 					connectionPrefabCreated = false;
 					selectedTagIndex = 0;
@@ -274,7 +274,7 @@ namespace EasyRoads3Dv3Editor
 								sceneFramed = true;
 							}
 
-							OQQOCODCQD.OQCOQCCCCQ(QOQDQOOQDDQOOQ, ref roadTypes[si].soDataExt);
+							ERSideObjectBuilder.OQCOQCCCCQ(QOQDQOOQDDQOOQ, ref roadTypes[si].soDataExt);
 
 							if(scr == null){
 								
@@ -754,7 +754,7 @@ namespace EasyRoads3Dv3Editor
 															
 															so.active = false;
 															
-															ERSOMarkerExt[] marks = OQQOCODCQD.ODCDOODDQC(r, roadTypes[si].soDataExt[i].sideObject, ref bRebuild);
+															ERSOMarkerExt[] marks = ERSideObjectBuilder.ODCDOODDQC(r, roadTypes[si].soDataExt[i].sideObject, ref bRebuild);
 															
 															if(bRebuild){
 

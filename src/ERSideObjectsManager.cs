@@ -295,7 +295,7 @@ namespace EasyRoads3Dv3Editor
 			
 		  	   eScr.m_SerSOObj = null;
 		   	   SetProperties(scr,eScr);
-		   	   EasyRoads3Dv3.OQQOCODCQD.OOQDQQDCDO(scr,scr.sideObjects[scr.selSideObject]);
+		   	   EasyRoads3Dv3.ERSideObjectBuilder.OOQDQQDCDO(scr,scr.sideObjects[scr.selSideObject]);
 		   	}
 		   	
             GUI.enabled = false;
@@ -409,7 +409,7 @@ namespace EasyRoads3Dv3Editor
 		    	
 		    	if(!alertMessage){
 		    	eScr.m_SerSOObj = null;
-		    	EasyRoads3Dv3.OQQOCODCQD.ODCOODDQDQ(scr,scr.sideObjects[scr.selSideObject]);
+		    	EasyRoads3Dv3.ERSideObjectBuilder.ODCOODDQDQ(scr,scr.sideObjects[scr.selSideObject]);
 		    	scr.sideObjects.RemoveAt(scr.selSideObject);
 		        scr.selSubSideObject = 0;
 		        scr.selSideObject = 0;
@@ -450,7 +450,7 @@ namespace EasyRoads3Dv3Editor
 		   			}
 		   		}
 		   		UpdateSelectedSO(scr,eScr);
-		        EasyRoads3Dv3.OQQOCODCQD.OOQDQQDCDO(scr,so);
+		        EasyRoads3Dv3.ERSideObjectBuilder.OOQDQQDCDO(scr,so);
 		    }
 		    if(eScr.m_SerSOObj != null)eScr.m_SerSOObj.Update();
 		    GUILayout.Space(20);
@@ -1157,7 +1157,7 @@ namespace EasyRoads3Dv3Editor
 					
 					if(endPointRoad != null)
 					{
-						EasyRoads3Dv3.OQQOCODCQD.ODCCQDQODD(scr,endPointRoad,si.so);
+						EasyRoads3Dv3.ERSideObjectBuilder.ODCCQDQODD(scr,endPointRoad,si.so);
 					
 						if(nodelistChange)
 						{
@@ -1180,11 +1180,11 @@ namespace EasyRoads3Dv3Editor
 				    	//Side Object rebuild
 				    	if(si.so.splinePosition != si.so.oldSidwaysDistance && so.sidewaysDistanceUpdate != 0)
 						{
-							EasyRoads3Dv3.OQQOCODCQD.OCOCCDQQCC(endPointRoad,so);
+							EasyRoads3Dv3.ERSideObjectBuilder.OCOCCDQQCC(endPointRoad,so);
 							si.so.oldSidwaysDistance = si.so.splinePosition;
 						}
 
-				    	EasyRoads3Dv3.OQQOCODCQD.OCCDOQCQDO(scr,endPointRoad,si.so);
+				    	EasyRoads3Dv3.ERSideObjectBuilder.OCCDOQCQDO(scr,endPointRoad,si.so);
 					}
 				}
 			}
@@ -1197,7 +1197,7 @@ namespace EasyRoads3Dv3Editor
 	   	   	{
 	   	   	   scr.sideObjectNames[cnt] = scr.sideObjects[cnt].name;
 	   	   	}
-	   	   	EasyRoads3Dv3.OQQOCODCQD.OOQDQQDCDO(scr,scr.sideObjects[scr.sideObjects.Count-1]);
+	   	   	EasyRoads3Dv3.ERSideObjectBuilder.OOQDQQDCDO(scr,scr.sideObjects[scr.sideObjects.Count-1]);
 		}
 		
 		public static string[] SideObjectNames(ERModularBase scr,string[] sideObjectNames,int cat)

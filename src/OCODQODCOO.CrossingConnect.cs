@@ -460,14 +460,14 @@ namespace EasyRoads3Dv3Editor
                 }
                 else
                 {
-                    OQQOCODCQD.OQCOQCCCCQ(scr.QOQDQOOQDDQOOQ, ref scr.OQODDCQDQQ.soDataExt);
+                    ERSideObjectBuilder.OQCOQCCCCQ(scr.QOQDQOOQDDQOOQ, ref scr.OQODDCQDQQ.soDataExt);
                 }
 
                 for (int i = 0; i < scr.OQODDCQDQQ.soDataExt.Count; i++)
                 {
                     if (scr.OQODDCQDQQ.soDataExt[i].active)
                     {
-                        OQQOCODCQD.OQDQQQQCCC(scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt[i].sideObject);
+                        ERSideObjectBuilder.OQDQQQQCCC(scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt[i].sideObject);
                     }
                 }
 

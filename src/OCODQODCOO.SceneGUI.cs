@@ -968,8 +968,8 @@ namespace EasyRoads3Dv3Editor {
 									
 									soMarkerVecs[n] = markerPos;
 									
-									OQQOCODCQD.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);			
-									OQQOCODCQD.OCCDOQCQDO(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);
+									ERSideObjectBuilder.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);			
+									ERSideObjectBuilder.OCCDOQCQDO(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);
 								}
 							}
 
@@ -1009,8 +1009,8 @@ namespace EasyRoads3Dv3Editor {
                                 scr.OQODDCQDQQ.startOffsetActiveMarker = scr.OCQQOOQCDQ;
 								ERSideObjectUtility.OCCQCOOODC(scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO], offsetPos, Vector3.zero);
 								
-								OQQOCODCQD.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);			
-								OQQOCODCQD.OCCDOQCQDO(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);
+								ERSideObjectBuilder.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);			
+								ERSideObjectBuilder.OCCDOQCQDO(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);
 							}
 						}
 						
@@ -1036,8 +1036,8 @@ namespace EasyRoads3Dv3Editor {
                                 Undo.RecordObject(scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO], "End Offset Change");
 
                                 ERSideObjectUtility.OQQQQQDCQQ(scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO], offsetPos);
-								OQQOCODCQD.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);			
-								OQQOCODCQD.OCCDOQCQDO(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);
+								ERSideObjectBuilder.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);			
+								ERSideObjectBuilder.OCCDOQCQDO(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].soData[scr.OQODDCQDQQ.selectedSO].sideObject);
 							}
 							
 						}

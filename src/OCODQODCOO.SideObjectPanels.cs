@@ -89,8 +89,8 @@ namespace EasyRoads3Dv3Editor
                                     m_serSORoad.ApplyModifiedProperties();
 
                             if (updateDistance) {
-                                OQQOCODCQD.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt [i].sideObject);
-                                OQQOCODCQD.OCCDOQCQDO (scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt [i].sideObject);
+                                ERSideObjectBuilder.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt [i].sideObject);
+                                ERSideObjectBuilder.OCCDOQCQDO (scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt [i].sideObject);
                                 ((EditorWindow)SceneView.lastActiveSceneView).Repaint ();
                             }
 
@@ -114,7 +114,7 @@ namespace EasyRoads3Dv3Editor
 
                                     Undo.RecordObject (scr, "Activate Side Object");
                                     Undo.RegisterCompleteObjectUndo (scr.OQODDCQDQQ, "Activate Side Object");
-                                    m_roadUpdated.boolValue = OQQOCODCQD.OQDQQQQCCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt [i].sideObject);
+                                    m_roadUpdated.boolValue = ERSideObjectBuilder.OQDQQQQCCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt [i].sideObject);
 
                                     SetSerializedSOMarker(scr.OQODDCQDQQ, scr.OCQQOOQCDQ, bn.intValue);
 
@@ -122,7 +122,7 @@ namespace EasyRoads3Dv3Editor
                                     Undo.RecordObjects (arrayObjects.ToArray (), "Deactivate Side Object");
 
                                     bool parRelocated = false;
-                                    ERSOMarkerExt[] tempSOData = OQQOCODCQD.ODCDOODDQC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt [i].sideObject, ref parRelocated);
+                                    ERSOMarkerExt[] tempSOData = ERSideObjectBuilder.ODCDOODDQC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.soDataExt [i].sideObject, ref parRelocated);
                                     if (parRelocated)
                                         m_roadUpdated.boolValue = true;
 
@@ -159,7 +159,7 @@ namespace EasyRoads3Dv3Editor
             } else if (scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData == null) {
                 return roadUpdate;
             } else {
-                scr.OQODDCQDQQ.sideObjectNames = OQQOCODCQD.OOCOQCDODQ (scr.OQODDCQDQQ);
+                scr.OQODDCQDQQ.sideObjectNames = ERSideObjectBuilder.OOCOQCDODQ (scr.OQODDCQDQQ);
                 if (scr.OQODDCQDQQ.sideObjectNames.Length > scr.OQODDCQDQQ.selectedSO ) {
                     //do nothing, it's fine
                 } else {
@@ -369,7 +369,7 @@ namespace EasyRoads3Dv3Editor
                         if (scr.OCQQOOQCDQ != 0 || scr.OQODDCQDQQ.closedTrack == true) {
                            
                             if (scr.OCQQOOQCDQ == 0 && scr.OQODDCQDQQ.closedTrack == true) {
-                                if (OQQOCODCQD.OQDQCDOQCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject, scr.OQODDCQDQQ.markersExt.Count - 1)) {
+                                if (ERSideObjectBuilder.OQDQCDOQCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject, scr.OQODDCQDQQ.markersExt.Count - 1)) {
                                     GUI.enabled = false;
                                     fp.floatValue = 0f;
                                     fq.boolValue = false;
@@ -379,7 +379,7 @@ namespace EasyRoads3Dv3Editor
 
                             } else {
 
-                                if (OQQOCODCQD.OQDQCDOQCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject, scr.OCQQOOQCDQ - 1)) {
+                                if (ERSideObjectBuilder.OQDQCDOQCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject, scr.OCQQOOQCDQ - 1)) {
                                     GUI.enabled = false;
                                     fp.floatValue = 0f;
                                     fq.boolValue = false;
@@ -405,7 +405,7 @@ namespace EasyRoads3Dv3Editor
                         if (scr.OCQQOOQCDQ != scr.OQODDCQDQQ.markersExt.Count - 1 || scr.OQODDCQDQQ.closedTrack == true) {
                            
                             if (scr.OQODDCQDQQ.markersExt.Count - 1 == scr.OCQQOOQCDQ && scr.OQODDCQDQQ.closedTrack == true) {
-                                if (OQQOCODCQD.OQDQCDOQCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject, 0)) {
+                                if (ERSideObjectBuilder.OQDQCDOQCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject, 0)) {
                                     GUI.enabled = false;
                                     fr.floatValue = 0f;
                                     BEAAA.boolValue = false;
@@ -414,7 +414,7 @@ namespace EasyRoads3Dv3Editor
                                 }
                             } else {
 
-                                if (OQQOCODCQD.OQDQCDOQCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject, scr.OCQQOOQCDQ + 1)) {
+                                if (ERSideObjectBuilder.OQDQCDOQCC (scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject, scr.OCQQOOQCDQ + 1)) {
                                     GUI.enabled = false;
                                     if (scr.OQODDCQDQQ.closedTrack == false && scr.OQODDCQDQQ.markersExt.Count-2 == scr.OCQQOOQCDQ) {
                                         // ok for the last
@@ -560,9 +560,9 @@ namespace EasyRoads3Dv3Editor
                             if(m_serERSOMarker!=null)
                                 m_serERSOMarker.ApplyModifiedProperties();
 
-                            OQQOCODCQD.ODDDQDCQDD (scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
-                            OQQOCODCQD.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject);
-                            OQQOCODCQD.OCCDOQCQDO (scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject);
+                            ERSideObjectBuilder.ODDDQDCQDD (scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
+                            ERSideObjectBuilder.ODCCQDQODD(scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject);
+                            ERSideObjectBuilder.OCCDOQCQDO (scr, scr.OQODDCQDQQ, scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject);
                             ((EditorWindow)SceneView.lastActiveSceneView).Repaint ();
                             roadUpdate = true;
                         }

@@ -437,8 +437,8 @@ namespace EasyRoads3Dv3Editor
 
                 if (GUILayout.Button("Refresh Side Object"))
                 {
-                    OQQOCODCQD.ODCCQDQODD(scr, roadScr, soData.sideObject);
-                    OQQOCODCQD.OCCDOQCQDO(scr, roadScr, soData.sideObject);
+                    ERSideObjectBuilder.ODCCQDQODD(scr, roadScr, soData.sideObject);
+                    ERSideObjectBuilder.OCCDOQCQDO(scr, roadScr, soData.sideObject);
                 }
 
                 EditorGUILayout.EndHorizontal();

@@ -5,7 +5,7 @@ namespace EasyRoads3Dv3
 {
     // Side object data of roads: which side objects a road carries, their per-marker settings and the
     // objects built along the road's spline points.
-    public static class OQQOCODCQD
+    public static class ERSideObjectBuilder
     {
         // Brings a road's (or road type's) side object list in line with the network's side objects:
         // entries are relinked by id and every side object gets an (inactive) entry.
