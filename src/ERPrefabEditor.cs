@@ -1451,7 +1451,7 @@ namespace EasyRoads3Dv3Editor
 			ODCQCODDDC(scr, roadType, decal, null);
 		}
 		
-		public static void ODCQCODDDC(ERModularBase scr, QDQDOOQQDQODD roadType, ERDecal decal, OQQOQOCDOC exitRoad){
+		public static void ODCQCODDDC(ERModularBase scr, QDQDOOQQDQODD roadType, ERDecal decal, ERExitRoad exitRoad){
 			
 			string[] strings = new string[]{"High", "Medium", "Low"};
 			
@@ -1629,7 +1629,7 @@ namespace EasyRoads3Dv3Editor
 			}
 		}
 		
-		public static void OQQODOQODC(ERModularBase scr, QDQDOOQQDQODD roadType, ERDecal decal, int uvIndex, OQQOQOCDOC exitRoad){
+		public static void OQQODOQODC(ERModularBase scr, QDQDOOQQDQODD roadType, ERDecal decal, int uvIndex, ERExitRoad exitRoad){
 			
 			SidewalkUVEditor oqdWindow = null;
 			

@@ -51,7 +51,7 @@ namespace EasyRoads3Dv3Editor{
 		public ERDecal					decal;
 		public List<Vector2>			points2 = new List<Vector2>();
 		public int						uvIndex;
-		public OQQOQOCDOC				exitRoad;
+		public ERExitRoad				exitRoad;
 		private Vector2					dragOffset;						//Offset added to the mouse position while dragging
 		public Color 					m_CurveColor = new Color(0.0f, 0.0f, 0.0f, 1.0f);		//Stores the curve line color
 		public List<Vector2>			points = new List<Vector2>();							//Stores the nodes defining the outline shape

@@ -61,7 +61,7 @@ namespace EasyRoads3Dv3Editor{
 		public ERDecal decal;
 		public Texture lockedTexture;
 		public CustomCrossingsEditor customCrossingsEditor;
-		public OQQOQOCDOC exitRoad;
+		public ERExitRoad exitRoad;
 		public ERModularBase baseScript;
 		public ObjectEditor1 objectEditor1;
 		private Vector2 savedPos;

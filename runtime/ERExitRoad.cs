@@ -5,7 +5,7 @@ namespace EasyRoads3Dv3
 {
     // an exit road (ramp) section: its mesh data and the object that shows it
     [Serializable]
-    public class OQQOQOCDOC
+    public class ERExitRoad
     {
         public QDQDOOQQDQODD roadType;
         public GameObject road;
@@ -15,7 +15,7 @@ namespace EasyRoads3Dv3
         public List<int> tris = new List<int>();
 
         // stores the mesh data and puts it on the road object's mesh
-        public void BuildMeshInit(OQQOQOCDOC exitRoad, List<Vector3> vecs, List<Vector2> uvs, List<int> tris, List<Color> colors, Material material, GameObject roadObject)
+        public void BuildMeshInit(ERExitRoad exitRoad, List<Vector3> vecs, List<Vector2> uvs, List<int> tris, List<Color> colors, Material material, GameObject roadObject)
         {
             if (exitRoad == null) exitRoad = this;
             exitRoad.vecs = new List<Vector3>(vecs);
