@@ -1298,7 +1298,7 @@ namespace EasyRoads3Dv3Editor
 					// a chosen file.
 					string osmFile = EditorUtility.OpenFilePanel ("Road Data Importer", "Select the OSM file", "osm, xml");
 					if (osmFile.Length != 0) {
-						OQQQQCDOQC.Extract (osmFile);
+						EROSMReader.Extract (osmFile);
 					}
 				}
 				GUI.enabled = false;

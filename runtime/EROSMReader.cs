@@ -7,7 +7,7 @@ using UnityEngine;
 namespace EasyRoads3Dv3
 {
     // OSM import.
-    public static class OQQQQCDOQC
+    public static class EROSMReader
     {
         // Reads the OSM file's ways whose highway class is switched on in the network's OSM settings and adds a road
         // of the class's road type for each: latitude / longitude (the Global Terrain Coordinates if set, else the
