@@ -22,7 +22,7 @@ namespace EasyRoads3Dv3
             bool changed = false;
             for (int i = 0; i < prefab.crossingElements.Count; i++)
             {
-                QDOODOQQDQODD el = prefab.crossingElements[i];
+                ERCrossingElement el = prefab.crossingElements[i];
                 ERModularRoad road = el.connectedRoad;
                 if (road == null) continue;
                 if (el.roadType != road.roadType || (road.roadShapeMatchCount != 0 && el.roadShapeMatchCount != road.roadShapeMatchCount))

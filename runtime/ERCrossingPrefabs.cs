@@ -15,7 +15,7 @@ namespace EasyRoads3Dv3
     // crossingElements are its connections, sidewalkControlElements the sidewalk corners between them
     public class ERCrossingPrefabs : MonoBehaviour
     {
-        public List<QDOODOQQDQODD> crossingElements = new List<QDOODOQQDQODD>();
+        public List<ERCrossingElement> crossingElements = new List<ERCrossingElement>();
         public List<QDOQDSQOOQDDD> sidewalkControlElements = new List<QDOQDSQOOQDDD>();
         public ERCrossings crossingsScript;
         public ERRoundabouts roundaboutScript;
@@ -51,7 +51,7 @@ namespace EasyRoads3Dv3
         public void OCDCDQQCQC(Vector3 pos, Vector3 dirPos, int index, ERModularRoad road)
         {
             if (index < 0 || index >= crossingElements.Count) return;
-            QDOODOQQDQODD el = crossingElements[index];
+            ERCrossingElement el = crossingElements[index];
             Vector3 local = el.tmpCenterPoint != Vector3.zero ? el.tmpCenterPoint : el.centerPoint;
             Vector3 l = new Vector3(local.x, 0, local.z);
             Vector3 w = new Vector3(dirPos.x - pos.x, 0, dirPos.z - pos.z);
@@ -68,7 +68,7 @@ namespace EasyRoads3Dv3
 
         public bool HasConnections()
         {
-            foreach (QDOODOQQDQODD el in crossingElements) if (el.connectedRoad != null) return true;
+            foreach (ERCrossingElement el in crossingElements) if (el.connectedRoad != null) return true;
             return false;
         }
 
@@ -76,7 +76,7 @@ namespace EasyRoads3Dv3
         public void OQCODCOOCO(int index, float distance)
         {
             if (index < 0 || index >= crossingElements.Count) return;
-            QDOODOQQDQODD el = crossingElements[index];
+            ERCrossingElement el = crossingElements[index];
             Vector3 dir = new Vector3(el.centerPoint.x, 0, el.centerPoint.z).normalized;
             el.tmpCenterPoint = el.centerPoint + dir * distance;
         }
@@ -98,7 +98,7 @@ namespace EasyRoads3Dv3
         // world position of a connection
         public Vector3 GetConnectionPosition(int index)
         {
-            QDOODOQQDQODD el = crossingElements[index];
+            ERCrossingElement el = crossingElements[index];
             return transform.TransformPoint(el.tmpCenterPoint != Vector3.zero ? el.tmpCenterPoint : el.centerPoint);
         }
 
@@ -125,7 +125,7 @@ namespace EasyRoads3Dv3
             }
             for (int i = 0; i < crossingElements.Count; i++)
             {
-                QDOODOQQDQODD el = crossingElements[i];
+                ERCrossingElement el = crossingElements[i];
                 if (el.connectedRoad == null || el.connectedRoad == skipRoad) continue;
                 ERModularRoad road = el.connectedRoad;
                 el.connectedRoadGO = road.gameObject;
@@ -145,7 +145,7 @@ namespace EasyRoads3Dv3
         // refresh of a custom prefab: clean up connections whose road is gone
         public void OODDQDODQQ(bool refresh)
         {
-            foreach (QDOODOQQDQODD el in crossingElements)
+            foreach (ERCrossingElement el in crossingElements)
             {
                 if (el.connectedRoad == null)
                 {

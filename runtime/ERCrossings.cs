@@ -47,7 +47,7 @@ namespace EasyRoads3Dv3
         }
 
         // half width of a connection from its road shape
-        public static float HalfWidth(QDOODOQQDQODD el)
+        public static float HalfWidth(ERCrossingElement el)
         {
             if (el.roadShapeVecs == null || el.roadShapeVecs.Count < 2) return defaultHalfWidth;
             float min = float.MaxValue, max = float.MinValue;
@@ -55,7 +55,7 @@ namespace EasyRoads3Dv3
             return Mathf.Max(0.1f, (max - min) * 0.5f);
         }
 
-        static Vector3 Center(QDOODOQQDQODD el)
+        static Vector3 Center(ERCrossingElement el)
         {
             return el.tmpCenterPoint != Vector3.zero ? el.tmpCenterPoint : el.centerPoint;
         }
@@ -78,7 +78,7 @@ namespace EasyRoads3Dv3
             List<Vector3> outline = new List<Vector3>();
             foreach (int i in order)
             {
-                QDOODOQQDQODD el = pr.crossingElements[i];
+                ERCrossingElement el = pr.crossingElements[i];
                 Vector3 c = Center(el);
                 Vector3 dir = new Vector3(c.x, 0, c.z).normalized;
                 Vector3 perp = new Vector3(dir.z, 0, -dir.x);
@@ -134,7 +134,7 @@ namespace EasyRoads3Dv3
             GameObject go = Array.TrueForAll(ids, id => id == 0) ? null : Resources.Load("ERSideObjectsLog") as GameObject;
             ERSideObjectLog log = go != null ? go.GetComponent<ERSideObjectLog>() : null;
             if (log == null) return;
-            foreach (QDOODOQQDQODD el in pr.crossingElements)
+            foreach (ERCrossingElement el in pr.crossingElements)
             {
                 int i = Array.IndexOf(ids, el.roadType) < 0 ? 0 : QDQDOOQQDQODD.GetRoadTypeByID(log.roadPresets, el.roadType);
                 if (i == 0) continue;
@@ -143,7 +143,7 @@ namespace EasyRoads3Dv3
         }
 
         // a connection takes the shape and material of its road type
-        static void TakeRoadType(QDOODOQQDQODD el, QDQDOOQQDQODD roadType)
+        static void TakeRoadType(ERCrossingElement el, QDQDOOQQDQODD roadType)
         {
             if (roadType.roadShape.Count >= 2)
             {
@@ -218,7 +218,7 @@ namespace EasyRoads3Dv3
             ERCrossingPrefabs pr = Prefab();
             if (pr == null || roadType == null) return;
             bool changed = false;
-            foreach (QDOODOQQDQODD el in pr.crossingElements)
+            foreach (ERCrossingElement el in pr.crossingElements)
             {
                 if (el.roadType != roadType.id) continue;
                 changed = true;

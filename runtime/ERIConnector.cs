@@ -143,7 +143,7 @@ namespace EasyRoads3Dv3
             if (pr != null)
             {
                 pr.isIConnector = true;
-                while (pr.crossingElements.Count < 2) pr.crossingElements.Add(new QDOODOQQDQODD());
+                while (pr.crossingElements.Count < 2) pr.crossingElements.Add(new ERCrossingElement());
                 SetElement(pr.crossingElements[0], new Vector3(0, 0, -Mathf.Max(l1, 0.01f)), roadWidth1, roadType1ID, road1Material);
                 SetElement(pr.crossingElements[1], new Vector3(0, 0, Mathf.Max(l2, 0.01f)), roadWidth2, roadType2ID, road2Material);
                 // a road with a preset at its connection takes it; the road ends follow the connection points
@@ -153,7 +153,7 @@ namespace EasyRoads3Dv3
             }
         }
 
-        static void SetElement(QDOODOQQDQODD el, Vector3 p, float width, double id, Material mat)
+        static void SetElement(ERCrossingElement el, Vector3 p, float width, double id, Material mat)
         {
             el.centerPoint = p;
             el.tmpCenterPoint = p;

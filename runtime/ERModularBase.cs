@@ -568,11 +568,11 @@ namespace EasyRoads3Dv3
             ERCrossingPrefabs script = go.AddComponent<ERCrossingPrefabs>();
             script.isIConnector = true;
             script.isSceneObject = true;
-            QDOODOQQDQODD back = new QDOODOQQDQODD();
+            ERCrossingElement back = new ERCrossingElement();
             back.roadType = road.roadType;
             back.centerPoint = new Vector3(0f, 0f, -0.01f);
             back.connectionAngle = 180f;
-            QDOODOQQDQODD front = new QDOODOQQDQODD();
+            ERCrossingElement front = new ERCrossingElement();
             front.roadType = road.roadType;
             front.centerPoint = new Vector3(0f, 0f, 0.01f);
             script.crossingElements.Add(back);
@@ -587,7 +587,7 @@ namespace EasyRoads3Dv3
 
         void ConnectRoadEnd(ERModularRoad road, bool atStart, ERCrossingPrefabs prefab, int index)
         {
-            QDOODOQQDQODD el = prefab.crossingElements[index];
+            ERCrossingElement el = prefab.crossingElements[index];
             el.connectedRoad = road;
             el.connectedRoadGO = road.gameObject;
             el.connectedMarker = atStart ? 0 : road.markersExt.Count - 1;

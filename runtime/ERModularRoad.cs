@@ -529,7 +529,7 @@ namespace EasyRoads3Dv3
             foreach (int s in segs)
             {
                 if (s < 0 || s >= prefab.crossingElements.Count) continue;
-                QDOODOQQDQODD el = prefab.crossingElements[s];
+                ERCrossingElement el = prefab.crossingElements[s];
                 if (el.includeLeftSidewalk || el.includeRightSidewalk) return true;
             }
             return false;
@@ -539,7 +539,7 @@ namespace EasyRoads3Dv3
         public void ODODODCDDQ(ERCrossingPrefabs prefab, int element, bool shape, bool materials)
         {
             if (prefab == null || prefab.crossingElements == null || element < 0 || element >= prefab.crossingElements.Count) return;
-            QDOODOQQDQODD el = prefab.crossingElements[element];
+            ERCrossingElement el = prefab.crossingElements[element];
             roadShapeMatchCount = el.roadShapeMatchCount;
             if (shape && el.roadShapeVecs != null && el.roadShapeVecs.Count >= 2)
             {

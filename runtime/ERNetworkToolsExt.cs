@@ -22,7 +22,7 @@ namespace EasyRoads3Dv3
                     ERCrossingPrefabs p = go.GetComponent<ERCrossingPrefabs>();
                     if (p == null) continue;
                     bool match = road == null || p.crossingElements.Count == 0;
-                    foreach (QDOODOQQDQODD el in p.crossingElements)
+                    foreach (ERCrossingElement el in p.crossingElements)
                     {
                         if (road == null || el.roadShapeMatchCount == 0 || road.roadShapeMatchCount == 0 || el.roadShapeMatchCount == road.roadShapeMatchCount)
                         {
@@ -44,7 +44,7 @@ namespace EasyRoads3Dv3
         public static void OCOQQDQCCO(ERCrossingPrefabs prefab, ERModularRoad road, int marker, int element)
         {
             if (prefab == null || road == null || element < 0 || element >= prefab.crossingElements.Count) return;
-            QDOODOQQDQODD el = prefab.crossingElements[element];
+            ERCrossingElement el = prefab.crossingElements[element];
             el.connectedRoad = road;
             el.connectedRoadGO = road.gameObject;
             el.connectedMarker = marker;

@@ -142,7 +142,7 @@ namespace EasyRoads3Dv3
         // clears the prefab element that holds the road
         static void OQCQDOCOQO(ERCrossingPrefabs prefab, ERModularRoad road, int element)
         {
-            foreach (QDOODOQQDQODD el in prefab.crossingElements)
+            foreach (ERCrossingElement el in prefab.crossingElements)
             {
                 if (el.connectedRoad == road)
                 {

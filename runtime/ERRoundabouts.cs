@@ -179,12 +179,12 @@ namespace EasyRoads3Dv3
             ERCrossingPrefabs pr = Prefab();
             if (pr != null)
             {
-                while (pr.crossingElements.Count < connections.Count) pr.crossingElements.Add(new QDOODOQQDQODD());
+                while (pr.crossingElements.Count < connections.Count) pr.crossingElements.Add(new ERCrossingElement());
                 while (pr.sidewalkControlElements.Count < connections.Count) pr.sidewalkControlElements.Add(new QDOQDSQOOQDDD());
                 for (int i = 0; i < connections.Count; i++)
                 {
                     ERRoundaboutConnection c = connections[i];
-                    QDOODOQQDQODD el = pr.crossingElements[i];
+                    ERCrossingElement el = pr.crossingElements[i];
                     Vector3 d = Dir(c.angle);
                     Vector3 end = d * (OuterRadius + c.connectionLength);
                     el.centerPoint = end;
@@ -427,7 +427,7 @@ namespace EasyRoads3Dv3
             ERCrossingPrefabs pr = Prefab();
             if (pr != null)
             {
-                pr.crossingElements.Add(new QDOODOQQDQODD());
+                pr.crossingElements.Add(new ERCrossingElement());
                 pr.sidewalkControlElements.Add(new QDOQDSQOOQDDD(baseScript));
             }
             roundAboutTypes = new string[connections.Count];

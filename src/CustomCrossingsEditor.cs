@@ -13,7 +13,7 @@ namespace EasyRoads3Dv3Editor
         public SidewalkUVEditor guiEditor;
         public ERCrossingPrefabs prefabsScript;
         public QDQDOOQQDQODD roadType;
-        public List<QDOODOQQDQODD> crossingElements = new List<QDOODOQQDQODD>();
+        public List<ERCrossingElement> crossingElements = new List<ERCrossingElement>();
         public List<Vector3> indentVecs = new List<Vector3>();
         public Vector3[] meshVecsV3 = new Vector3[0];
         public Vector2[] meshUVsV3 = new Vector2[0];

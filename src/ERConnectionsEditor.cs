@@ -669,7 +669,7 @@ namespace EasyRoads3Dv3Editor
 			GameObject prefab2 = new GameObject(prefabname);
 			ERCrossingPrefabs crossingPrefabs = prefab2.AddComponent<ERCrossingPrefabs>();
 			if(crossingPrefabs.prefabId == 0) crossingPrefabs.prefabId = Random.Range(0,1000000000);
-			QDOODOQQDQODD tmps = new QDOODOQQDQODD();
+			ERCrossingElement tmps = new ERCrossingElement();
 			tmps.roadType = roadType.id;
 			tmps.centerPoint = tmps.tmpCenterPoint = new Vector3(0,0.001f,0);
 			crossingPrefabs.crossingElements.Clear();
@@ -768,8 +768,8 @@ namespace EasyRoads3Dv3Editor
 			int index1 = -1;
 			int index2 = -1;
 			int curIndex = 0;
-			foreach(QDOODOQQDQODD element in prefab.crossingElements) {
-				QDOODOQQDQODD el = element;
+			foreach(ERCrossingElement element in prefab.crossingElements) {
+				ERCrossingElement el = element;
 				if(el.connectedRoad != null) {
 					if(index1 == -1) index1 = curIndex;
 					else if(index2 == -1) index2 = curIndex;
@@ -781,8 +781,8 @@ namespace EasyRoads3Dv3Editor
 			if(connCount == 1){
 				int roadShapeMatchCount = prefab.crossingElements[index1].roadShapeMatchCount;
 				connCount = 0;
-				foreach(QDOODOQQDQODD element in prefab.crossingElements) {
-					QDOODOQQDQODD el = element;
+				foreach(ERCrossingElement element in prefab.crossingElements) {
+					ERCrossingElement el = element;
 					if(el.roadShapeMatchCount == roadShapeMatchCount && (connCount != index1)){
 						connectionCounter++;
 					}
@@ -809,7 +809,7 @@ namespace EasyRoads3Dv3Editor
 			int index2 = -1;
 			ERModularRoad r1 = null;
 			ERModularRoad r2 = null;
-			foreach(QDOODOQQDQODD element in prefab.crossingElements) {
+			foreach(ERCrossingElement element in prefab.crossingElements) {
 				if(element.connectedRoad != null) {
 					if(index1 == -1) {
 						index1 = connectionCounter;
@@ -938,11 +938,11 @@ namespace EasyRoads3Dv3Editor
 		}
 
 		public static void GetConnectionIndexes(ref int index1, ref int index2, ERCrossingPrefabs prefab, ERModularRoad road, int shapeMatchCount){
-			List<QDOODOQQDQODD> elementsList = new List<QDOODOQQDQODD>();
+			List<ERCrossingElement> elementsList = new List<ERCrossingElement>();
 			List<int> indexList = new List<int>();
 			int count = 0;
-			foreach(QDOODOQQDQODD element in prefab.crossingElements) {
-				QDOODOQQDQODD el = element;
+			foreach(ERCrossingElement element in prefab.crossingElements) {
+				ERCrossingElement el = element;
 				if(el.roadType == road.roadType && el.centerPoint != Vector3.zero && (shapeMatchCount == 0 || shapeMatchCount == el.roadShapeMatchCount)) {
 					elementsList.Add(el);
 					indexList.Add(count);
@@ -952,8 +952,8 @@ namespace EasyRoads3Dv3Editor
 
 			if(elementsList.Count == 0){
 				count = 0;
-				foreach(QDOODOQQDQODD element in prefab.crossingElements) {
-					QDOODOQQDQODD el = element;
+				foreach(ERCrossingElement element in prefab.crossingElements) {
+					ERCrossingElement el = element;
 					if(el.roadShapeMatchCount == road.roadShapeMatchCount && el.centerPoint != Vector3.zero && (shapeMatchCount == 0 || shapeMatchCount == el.roadShapeMatchCount)) {
 						elementsList.Add(el);
 						indexList.Add(count);

@@ -404,7 +404,7 @@ namespace EasyRoads3Dv3Editor
                         }
                         scrRoad.nodeWithinRange = scrMarker;
                         prefScr.siblings.Add(ERConnectionSibling.CreateInstance(scrRoad, 0, Vector3.zero, null, prefScr.siblings));
-                        prefScr.crossingElements.Add(new QDOODOQQDQODD());
+                        prefScr.crossingElements.Add(new ERCrossingElement());
                         prefScr.crossingElements[prefScr.crossingElements.Count - 1].roadShapeMatchCount = scrRoad.roadShape.Count;
                         prefScr.crossingElements[prefScr.siblings.Count - 1].connectedRoad = scrRoad;
                         prefScr.crossingElements[prefScr.siblings.Count - 1].connectedMarker = scrMarker;
@@ -422,7 +422,7 @@ namespace EasyRoads3Dv3Editor
                         {
                             Debug.Log("Road 2 2 ##########");
                             prefScr.siblings.Add(ERConnectionSibling.CreateInstance(scrRoad2, 0, Vector3.zero, null, prefScr.siblings));
-                            prefScr.crossingElements.Add(new QDOODOQQDQODD());
+                            prefScr.crossingElements.Add(new ERCrossingElement());
                             prefScr.crossingElements[prefScr.crossingElements.Count - 1].roadShapeMatchCount = scrRoad2.roadShape.Count;
                             prefScr.crossingElements[prefScr.siblings.Count - 1].connectedRoad = scrRoad2;
                             prefScr.crossingElements[prefScr.siblings.Count - 1].connectedMarker = 0;
@@ -813,7 +813,7 @@ namespace EasyRoads3Dv3Editor
             bool force4Connections)
         {
             int target = -1;
-            List<QDOODOQQDQODD> le = new List<QDOODOQQDQODD>();
+            List<ERCrossingElement> le = new List<ERCrossingElement>();
             List<int> lei = new List<int>();
 
 

@@ -516,7 +516,7 @@ namespace EasyRoads3Dv3Editor
 		public static int OQOQCOCQQD (int index1, int index2, ERCrossingPrefabs prefab, ERModularRoad road, ref int connections, bool roadTypeMatch, ref bool selectedRoadTypeMatch, bool force4Connections)
 		{
 			int target = -1;
-			List<QDOODOQQDQODD> rtypes = new List<QDOODOQQDQODD> ();
+			List<ERCrossingElement> rtypes = new List<ERCrossingElement> ();
 			List<int> indices = new List<int> ();
 			for (int i = 0; i < prefab.crossingElements.Count; i++) {
 				if (prefab.crossingElements [i].roadType == road.roadType && prefab.crossingElements [i].centerPoint != Vector3.zero && i != index1 && i != index2) {

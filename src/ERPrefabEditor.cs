@@ -977,7 +977,7 @@ namespace EasyRoads3Dv3Editor
 					
 					foreach(ERCrossingPrefabs crossing in crossings){
 
-						foreach(QDOODOQQDQODD oObj in crossing.crossingElements){
+						foreach(ERCrossingElement oObj in crossing.crossingElements){
 							
 							if(oObj != null){
 								

@@ -41,7 +41,7 @@ namespace EasyRoads3Dv3Editor{
 		public ERCrossings				crossingscr;					//Direct reference to the ERCrossings script
 		public ERRoundabouts			roundaboutscr;					//Direct reference to the ERRoundabouts script
 		public QDOQDSQOOQDDD				cornerScr;						//Direct reference to the current corner being edited
-		public QDOODOQQDQODD					crossingElement;				//Direct reference to the current crossing element being edited
+		public ERCrossingElement					crossingElement;				//Direct reference to the current crossing element being edited
 		public ERSideWalk				sideWalk;						//Direct reference to the current sidewalk selected
 		public QDQDOOQQDQODD					roadType;						//Direct reference to the current roadtype
 		public CustomCrossingsEditor			customCrossingsEditor;			//Direct reference to the CustomCrossingsEditor
@@ -161,7 +161,7 @@ namespace EasyRoads3Dv3Editor{
 		/// built and drawn here; DrawCurve draws blend data only when this list is non-empty and
 		/// selectedConnection is not -1.
 		/// </summary>
-		public List<QDOODOQQDQODD>		crossingElements = new List<QDOODOQQDQODD>();
+		public List<ERCrossingElement>		crossingElements = new List<ERCrossingElement>();
 		
 		/// <summary>
 		/// Distance factor for OCDCDCDCCD: each blend vertex moves by this times its weight along
@@ -229,7 +229,7 @@ namespace EasyRoads3Dv3Editor{
 		/// <param name="scrossingElement">Scrossing element.</param>
 		/// <param name="sideWalk">Side walk.</param>
 		/// <param name="roadType">Road type.</param>
-		public ERViewPane(Rect rect,ArrayList nodesArr,ArrayList edgeArr,ArrayList uvArr,ArrayList smoothArr,bool clamped,ERCrossings cscr,QDOQDSQOOQDDD m_corner,ERRoundabouts rscr, QDOODOQQDQODD scrossingElement,ERSideWalk sideWalk,QDQDOOQQDQODD roadType) 
+		public ERViewPane(Rect rect,ArrayList nodesArr,ArrayList edgeArr,ArrayList uvArr,ArrayList smoothArr,bool clamped,ERCrossings cscr,QDOQDSQOOQDDD m_corner,ERRoundabouts rscr, ERCrossingElement scrossingElement,ERSideWalk sideWalk,QDQDOOQQDQODD roadType) 
 		{
 			// When both crossing and roundabout scripts are passed, prefabsScript ends up as the
 			// roundabout's, because that one is assigned second.
@@ -1930,7 +1930,7 @@ namespace EasyRoads3Dv3Editor{
 
 			// Requires customCrossingsEditor with a valid selectedConnection; everything below
 			// reads that editor's mesh arrays.
-			QDOODOQQDQODD crossingScript = customCrossingsEditor.crossingElements[customCrossingsEditor.selectedConnection];
+			ERCrossingElement crossingScript = customCrossingsEditor.crossingElements[customCrossingsEditor.selectedConnection];
 			
 			Vector2 vector;
 			//Snap front
@@ -2848,7 +2848,7 @@ namespace EasyRoads3Dv3Editor{
 			// Builds the blend area for the selected connection: a four-corner box along the
 			// connection, offset to one side, after which every stage vertex inside it gets a
 			// weight.
-			QDOODOQQDQODD cScript = crossingElements[selectedConnection];
+			ERCrossingElement cScript = crossingElements[selectedConnection];
 			//Clear points
 			cScript.blendCornerPoints.Clear();
 
@@ -2972,7 +2972,7 @@ namespace EasyRoads3Dv3Editor{
 			// no connection is selected.
 			if(crossingElements.Count > 0 && selectedConnection != -1)
 			{
-				QDOODOQQDQODD cScript = crossingElements[selectedConnection];
+				ERCrossingElement cScript = crossingElements[selectedConnection];
 				//Clear transformed vectors
 				cScript.blendCornerPointsTransformed.Clear();
 				
@@ -2989,7 +2989,7 @@ namespace EasyRoads3Dv3Editor{
 		/// <returns>The blend weight.</returns>
 		/// <param name="el">Crossing element.</param>
 		/// <param name="i">Vertex index.</param>
-		public float OQDDCQDCOQ(QDOODOQQDQODD el, int i, Vector3 leftVec ,Vector3 rightVec, Vector3 dir)
+		public float OQDDCQDCOQ(ERCrossingElement el, int i, Vector3 leftVec ,Vector3 rightVec, Vector3 dir)
 		{
 			float inf = 1;
 
@@ -3150,7 +3150,7 @@ namespace EasyRoads3Dv3Editor{
 		/// </summary>
 		public void OCDCDCDCCD()
 		{
-			QDOODOQQDQODD cScript = crossingElements[selectedConnection];
+			ERCrossingElement cScript = crossingElements[selectedConnection];
 			// dir runs from the last connection vertex to the first and is taken from the
 			// unrotated meshVecs.
 			Vector2 dir = (meshVecs[cScript.connectionVecInts[0]] - meshVecs[cScript.connectionVecInts[cScript.connectionVecInts.Count-1]]).normalized;

@@ -18,7 +18,7 @@ namespace EasyRoads3Dv3Editor
         public string[] QDOOOQOOQQQQD;
         public string[] OQCOCOCOQO;
         public float OQQDOOCCOO = 0;
-        public System.Collections.Generic.List<QDOODOQQDQODD> OCOCOCQCQD = new System.Collections.Generic.List<QDOODOQQDQODD>();
+        public System.Collections.Generic.List<ERCrossingElement> OCOCOCQCQD = new System.Collections.Generic.List<ERCrossingElement>();
         public int ODQDCCODOQ = 0;
         public Texture2D tex2d;
         public int OOOCQCOOQQ = 0;
@@ -53,7 +53,7 @@ namespace EasyRoads3Dv3Editor
             instance = null;
         }
 
-        public void ODQOODCDCD(int _index, GameObject sso_go, System.Collections.Generic.List<float> uvMain, Texture tex, ERCrossings crossingscr, QDOQDSQOOQDDD corner, System.Collections.Generic.List<System.Collections.Generic.List<Vector3>> vList, ERRoundabouts roundaboutscr, QDOODOQQDQODD crossingElement, CustomCrossingsEditor cEditor, ObjectEditor1 sEditor, ERSideWalk sideWalk, QDQDOOQQDQODD roadType)
+        public void ODQOODCDCD(int _index, GameObject sso_go, System.Collections.Generic.List<float> uvMain, Texture tex, ERCrossings crossingscr, QDOQDSQOOQDDD corner, System.Collections.Generic.List<System.Collections.Generic.List<Vector3>> vList, ERRoundabouts roundaboutscr, ERCrossingElement crossingElement, CustomCrossingsEditor cEditor, ObjectEditor1 sEditor, ERSideWalk sideWalk, QDQDOOQQDQODD roadType)
         {
             tex2d = new Texture2D(255, 98);
             Color[] _pixels = new Color[24990];
@@ -227,7 +227,7 @@ namespace EasyRoads3Dv3Editor
                 {
                     if (ODQQODDDQO.customCrossingsEditor != null)
                     {
-                        QDOODOQQDQODD _cEl = ODQQODDDQO.customCrossingsEditor.crossingElements[ODQQODDDQO.customCrossingsEditor.selectedConnection];
+                        ERCrossingElement _cEl = ODQQODDDQO.customCrossingsEditor.crossingElements[ODQQODDDQO.customCrossingsEditor.selectedConnection];
                         GUILayout.Space(5);
                         if (ODQQODDDQO.selectedNode == -1 || ODQQODDDQO.selectedNode >= _cEl.hardEdge.Count)
                         {

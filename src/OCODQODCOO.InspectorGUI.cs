@@ -1873,7 +1873,7 @@ namespace EasyRoads3Dv3Editor
 
                             if (sidewalkConnections)
                             {
-                                QDOODOQQDQODD tmpCE = scr.ODCDOCDCCOScript.crossingElements[scr.ODCDOCDCCOScript.sidewalkControlElements[i].crossingElementLeftIndex];
+                                ERCrossingElement tmpCE = scr.ODCDOCDCCOScript.crossingElements[scr.ODCDOCDCCOScript.sidewalkControlElements[i].crossingElementLeftIndex];
                                 if (tmpCE.connectedRoad != null) sidewalkConnections = tmpCE.connectedRoad.HasSidewalkConnection(scr.ODCDOCDCCOScript);
                                 else sidewalkConnections = false;
 
@@ -1893,7 +1893,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         for (int i = 0; i < scr.ODCDOCDCCOScript.sidewalkControlElements.Count; i++)
                         {
-                            QDOODOQQDQODD tmpCE = scr.ODCDOCDCCOScript.crossingElements[scr.ODCDOCDCCOScript.sidewalkControlElements[i].crossingElementLeftIndex];
+                            ERCrossingElement tmpCE = scr.ODCDOCDCCOScript.crossingElements[scr.ODCDOCDCCOScript.sidewalkControlElements[i].crossingElementLeftIndex];
                             bool leftConnection = true;
                             if (tmpCE.connectedRoad != null) leftConnection = tmpCE.connectedRoad.HasSidewalkConnection(scr.ODCDOCDCCOScript);
                             else leftConnection = false;
@@ -1930,7 +1930,7 @@ namespace EasyRoads3Dv3Editor
 
                         for (int i = 0; i < scr.ODCDOCDCCOScript.crossingElements.Count; i++)
                         {
-                            QDOODOQQDQODD tmpCE = scr.ODCDOCDCCOScript.crossingElements[i];
+                            ERCrossingElement tmpCE = scr.ODCDOCDCCOScript.crossingElements[i];
 
                             if (tmpCE.connectedRoad != null)
                             {

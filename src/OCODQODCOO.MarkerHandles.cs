@@ -472,7 +472,7 @@ namespace EasyRoads3Dv3Editor
 				{
 					if(scr.OCQQOOQCDQ==0 && scr.OQODDCQDQQ.startPrefabScript!=null && scr.OQODDCQDQQ.startConnectionSegment!=-1)
 					{
-						QDOODOQQDQODD cElements = scr.OQODDCQDQQ.startPrefabScript.crossingElements[scr.OQODDCQDQQ.startConnectionSegment];
+						ERCrossingElement cElements = scr.OQODDCQDQQ.startPrefabScript.crossingElements[scr.OQODDCQDQQ.startConnectionSegment];
 						Vector3 centerPoint = scr.OQODDCQDQQ.startPrefabScript.transform.TransformPoint(cElements.centerPoint);
 						
 						markerScale = Vector3.Distance(ODDOCQOCQD, centerPoint);
@@ -511,7 +511,7 @@ namespace EasyRoads3Dv3Editor
 					
 					if(scr.OCQQOOQCDQ==scr.OQODDCQDQQ.markersExt.Count-1 && scr.OQODDCQDQQ.endPrefabScript!=null)
 					{
-						QDOODOQQDQODD cElements = scr.OQODDCQDQQ.endPrefabScript.crossingElements[scr.OQODDCQDQQ.endConnectionSegment];
+						ERCrossingElement cElements = scr.OQODDCQDQQ.endPrefabScript.crossingElements[scr.OQODDCQDQQ.endConnectionSegment];
 						Vector3 centerPoint = scr.OQODDCQDQQ.endPrefabScript.transform.TransformPoint(cElements.centerPoint);
 						
 						markerScale = Vector3.Distance(ODDOCQOCQD, centerPoint);

@@ -122,7 +122,7 @@ namespace EasyRoads3Dv3Editor
 		public int selectedConnection = -1;
 		
 		//set up multiple actual connection objects
-		public List<EasyRoads3Dv3.QDOODOQQDQODD> crossingElements = new List<EasyRoads3Dv3.QDOODOQQDQODD>();
+		public List<EasyRoads3Dv3.ERCrossingElement> crossingElements = new List<EasyRoads3Dv3.ERCrossingElement>();
 		public float blendSlider =0;
 		public Boolean scenecam = true;
 		public Vector3 oldCamPos = Vector3.zero;
@@ -131,7 +131,7 @@ namespace EasyRoads3Dv3Editor
 		public EasyRoads3Dv3.ERCrossings crossingscr;
 		public EasyRoads3Dv3.ERRoundabouts roundaboutscr;
 		public EasyRoads3Dv3.QDOQDSQOOQDDD cornerScr;
-		public EasyRoads3Dv3.QDOODOQQDQODD crossingElement;
+		public EasyRoads3Dv3.ERCrossingElement crossingElement;
 		public EasyRoads3Dv3.ERSideWalk sideWalk;
 		public EasyRoads3Dv3.QDQDOOQQDQODD roadType;
 		public CustomCrossingsEditor customCrossingsEditor;
@@ -150,7 +150,7 @@ namespace EasyRoads3Dv3Editor
 		private Vector2 selectionEnd = Vector2.zero;
         
         
-        public OCQQQODDQD(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, EasyRoads3Dv3.ERCrossings cscr, EasyRoads3Dv3.QDOQDSQOOQDDD m_corner, EasyRoads3Dv3.ERRoundabouts rscr, EasyRoads3Dv3.QDOODOQQDQODD scrossingElement, EasyRoads3Dv3.ERSideWalk sideWalk, EasyRoads3Dv3.QDQDOOQQDQODD roadType)
+        public OCQQQODDQD(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, EasyRoads3Dv3.ERCrossings cscr, EasyRoads3Dv3.QDOQDSQOOQDDD m_corner, EasyRoads3Dv3.ERRoundabouts rscr, EasyRoads3Dv3.ERCrossingElement scrossingElement, EasyRoads3Dv3.ERSideWalk sideWalk, EasyRoads3Dv3.QDQDOOQQDQODD roadType)
         {
 			
         }
@@ -762,7 +762,7 @@ namespace EasyRoads3Dv3Editor
 
 		public void SourceUVs()
 		{
-			EasyRoads3Dv3.QDOODOQQDQODD cr = customCrossingsEditor.crossingElements[customCrossingsEditor.selectedConnection];
+			EasyRoads3Dv3.ERCrossingElement cr = customCrossingsEditor.crossingElements[customCrossingsEditor.selectedConnection];
 			
 			for (int i=0;i<cr.connectionVecInts.Count;i++)
 			{
@@ -1333,7 +1333,7 @@ namespace EasyRoads3Dv3Editor
 		
 		public void ODOCQCOODC()
 		{
-			EasyRoads3Dv3.QDOODOQQDQODD cr = crossingElements[selectedConnection];
+			EasyRoads3Dv3.ERCrossingElement cr = crossingElements[selectedConnection];
 			cr.blendCornerPoints.Clear();
 			
 			List<Vector2> tmpV2 = new List<Vector2>();
@@ -1410,7 +1410,7 @@ namespace EasyRoads3Dv3Editor
 		{
 			if (crossingElements.Count>0 && selectedConnection != -1)
 			{
-				EasyRoads3Dv3.QDOODOQQDQODD cr = crossingElements[selectedConnection];
+				EasyRoads3Dv3.ERCrossingElement cr = crossingElements[selectedConnection];
 				cr.blendCornerPointsTransformed.Clear();
 				for (int i=0;i<cr.blendCornerPoints.Count;i++)
 				{
@@ -1419,7 +1419,7 @@ namespace EasyRoads3Dv3Editor
 			}
 		}
 
-		public float OQCQCQDCOQ(EasyRoads3Dv3.QDOODOQQDQODD el, int i, Vector3 leftVec, Vector3 rightVec, Vector3 dir)
+		public float OQCQCQDCOQ(EasyRoads3Dv3.ERCrossingElement el, int i, Vector3 leftVec, Vector3 rightVec, Vector3 dir)
 		{
 			float temp = 1;
 			rightVec = Vector3.Lerp(rightVec,leftVec,0.05f);
@@ -1509,7 +1509,7 @@ namespace EasyRoads3Dv3Editor
 		
 		public void OCQDQOOCDC()
 		{
-			EasyRoads3Dv3.QDOODOQQDQODD cr = crossingElements[selectedConnection];
+			EasyRoads3Dv3.ERCrossingElement cr = crossingElements[selectedConnection];
 			Vector2 CompareV = (meshVecs[cr.connectionVecInts[0]]-meshVecs[cr.connectionVecInts[cr.connectionVecInts.Count-1]]).normalized;
 			for (int i=0;i<cr.blendCornerPointInts.Count;i++)
 			{

@@ -1578,7 +1578,7 @@ namespace EasyRoads3Dv3Editor {
                         for (int i = 0; i < scr.ODDCQCCQDQScript.sidewalkControlElements.Count; i++) {
                             if (scr.ODDCQCCQDQScript.sidewalkControlElements[i].renderFlag) addSidewalks = true;
                             if (tmpSidewalkFlag) {
-                                QDOODOQQDQODD cCrossEl = scr.ODDCQCCQDQScript.crossingElements[scr.ODDCQCCQDQScript.sidewalkControlElements[i].crossingElementLeftIndex];
+                                ERCrossingElement cCrossEl = scr.ODDCQCCQDQScript.crossingElements[scr.ODDCQCCQDQScript.sidewalkControlElements[i].crossingElementLeftIndex];
                                 if (cCrossEl.connectedRoad != null) tmpSidewalkFlag = cCrossEl.connectedRoad.OCCODQCOQC(scr.ODDCQCCQDQScript);
                                 else tmpSidewalkFlag = false;
 
@@ -1593,7 +1593,7 @@ namespace EasyRoads3Dv3Editor {
                     tmpSidewalk = EditorGUILayout.Toggle("Sidewalks", tmpSidewalk);
                     if (tmpSidewalk != addSidewalks) {
                         for (int i = 0; i < scr.ODDCQCCQDQScript.sidewalkControlElements.Count; i++) {
-                            QDOODOQQDQODD cCrossEl = scr.ODDCQCCQDQScript.crossingElements[scr.ODDCQCCQDQScript.sidewalkControlElements[i].crossingElementLeftIndex];
+                            ERCrossingElement cCrossEl = scr.ODDCQCCQDQScript.crossingElements[scr.ODDCQCCQDQScript.sidewalkControlElements[i].crossingElementLeftIndex];
                             bool leftFlag = true;
                             if (cCrossEl.connectedRoad != null) leftFlag = cCrossEl.connectedRoad.OCCODQCOQC(scr.ODDCQCCQDQScript);
                             else leftFlag = false;
@@ -1623,7 +1623,7 @@ namespace EasyRoads3Dv3Editor {
                     EditorGUILayout.Space();
                     if (GUILayout.Button("Delete Connection")) {
                         Undo.RecordObject(scr, "Delete Connection");
-                        foreach (QDOODOQQDQODD crossingEl in scr.ODDCQCCQDQScript.crossingElements) {
+                        foreach (ERCrossingElement crossingEl in scr.ODDCQCCQDQScript.crossingElements) {
                             if (crossingEl.connectedRoad != null) {
                                 Undo.RegisterCompleteObjectUndo(crossingEl.connectedRoad, "Delete Connection");
                             }

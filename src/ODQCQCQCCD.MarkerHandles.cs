@@ -640,7 +640,7 @@ namespace EasyRoads3Dv3Editor
                         {
                             // The prefab's crossing element centre for this segment is converted
                             // to world space to measure how far the marker was dragged.
-                            QDOODOQQDQODD endPointPosition = scr.OCCQDDCDOD.startPrefabScript.crossingElements[scr.OCCQDDCDOD.startConnectionSegment];
+                            ERCrossingElement endPointPosition = scr.OCCQDDCDOD.startPrefabScript.crossingElements[scr.OCCQDDCDOD.startConnectionSegment];
                             endPoint = scr.OCCQDDCDOD.startPrefabScript.transform.TransformPoint(endPointPosition.centerPoint);
                             distance = Vector3.Distance(OODDCDCQQO, endPoint);
 
@@ -698,7 +698,7 @@ namespace EasyRoads3Dv3Editor
                     // here.
                     if (scr.OQQCDOODQD == scr.OCCQDDCDOD.markersExt.Count - 1 && scr.OCCQDDCDOD.endPrefabScript != null)
                     {
-                        QDOODOQQDQODD endPointPosition = scr.OCCQDDCDOD.endPrefabScript.crossingElements[scr.OCCQDDCDOD.endConnectionSegment];
+                        ERCrossingElement endPointPosition = scr.OCCQDDCDOD.endPrefabScript.crossingElements[scr.OCCQDDCDOD.endConnectionSegment];
                         endPoint = scr.OCCQDDCDOD.endPrefabScript.transform.TransformPoint(endPointPosition.centerPoint);
                         distance = Vector3.Distance(OODDCDCQQO, endPoint);
                         if (distance > 5)

@@ -926,7 +926,7 @@ namespace EasyRoads3Dv3Editor
 								prefabScripts.Add(flexConnector);
 								for (int j = 0; j < 3; j++)
 								{
-									QDOODOQQDQODD element = new QDOODOQQDQODD();
+									ERCrossingElement element = new ERCrossingElement();
 									element.roadType = jh.roadType;
 									flexConnector.crossingElements.Add(element);
 									if (j == 0)

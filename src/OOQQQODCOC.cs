@@ -55,7 +55,7 @@ namespace EasyRoads3Dv3Editor{
 		public ERCrossings crossingscr;
 		public ERRoundabouts roundaboutscr;
 		public QDOQDSQOOQDDD cornerScr;
-		public QDOODOQQDQODD crossingElement;
+		public ERCrossingElement crossingElement;
 		public ERSideWalk sideWalk;
 		public QDQDOOQQDQODD roadType;
 		public ERDecal decal;
@@ -236,7 +236,7 @@ namespace EasyRoads3Dv3Editor{
 		/// </summary>
 		public float OCDQCCODCD = 0;
 		public int selectedConnection = -1;
-		public List<QDOODOQQDQODD> crossingElements = new List<QDOODOQQDQODD>();
+		public List<ERCrossingElement> crossingElements = new List<ERCrossingElement>();
 		/// <summary>
 		/// Scales how far ODQQCCCCDO pushes blend vertices; multiplied by each vertex's weight.
 		/// </summary>
@@ -275,7 +275,7 @@ namespace EasyRoads3Dv3Editor{
 		/// </summary>
 		private Vector2 selectionStart = Vector2.zero;
 		private Vector2 selectionEnd = Vector2.zero;
-		public OOQQQODCOC(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, ERCrossings cscr, QDOQDSQOOQDDD m_corner, ERRoundabouts rscr, QDOODOQQDQODD scrossingElement, ERSideWalk sideWalk, QDQDOOQQDQODD roadType){
+		public OOQQQODCOC(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, ERCrossings cscr, QDOQDSQOOQDDD m_corner, ERRoundabouts rscr, ERCrossingElement scrossingElement, ERSideWalk sideWalk, QDQDOOQQDQODD roadType){
 			
 		}
 		
@@ -994,7 +994,7 @@ namespace EasyRoads3Dv3Editor{
 		/// mesh that share a triangle, and their mesh UVs are read.
 		/// </summary>
 		public void SourceUVs(){
-			QDOODOQQDQODD crel = customCrossingsEditor.crossingElements[customCrossingsEditor.selectedConnection];
+			ERCrossingElement crel = customCrossingsEditor.crossingElements[customCrossingsEditor.selectedConnection];
 			Vector2 el;
 			Mesh thisMesh;
 			List<float> xLengths;
@@ -1687,7 +1687,7 @@ namespace EasyRoads3Dv3Editor{
 		/// corners (-1,0), (-1,2), (5,2), (5,0); the Insert at 2 keeps them in ring order.
 		/// </summary>
 		public void OOQOOQQCDO(){
-			QDOODOQQDQODD crel = crossingElements[selectedConnection];
+			ERCrossingElement crel = crossingElements[selectedConnection];
 			crel.blendCornerPoints.Clear();
 			
 			List<Vector2> v2s = new List<Vector2>();
@@ -1776,7 +1776,7 @@ namespace EasyRoads3Dv3Editor{
 		/// </summary>
 		public void ODODDCOCQO(){
 			if(crossingElements.Count>0 && selectedConnection != -1){
-			QDOODOQQDQODD el = (QDOODOQQDQODD)crossingElements[selectedConnection];
+			ERCrossingElement el = (ERCrossingElement)crossingElements[selectedConnection];
 			el.blendCornerPointsTransformed.Clear();
 			for(int i = 0; i < el.blendCornerPoints.Count; i++){
 				el.blendCornerPointsTransformed.Add(transform.MultiplyPoint(el.blendCornerPoints[i]));
@@ -1790,7 +1790,7 @@ namespace EasyRoads3Dv3Editor{
 		/// with 1.5 left gives 0.75. Each call also moves the control point to the middle of the
 		/// far edge.
 		/// </summary>
-		public float OCCODODCOD(QDOODOQQDQODD el, int i, Vector3 leftVec, Vector3 rightVec, Vector3 dir ){
+		public float OCCODODCOD(ERCrossingElement el, int i, Vector3 leftVec, Vector3 rightVec, Vector3 dir ){
 			
 			
 			
@@ -1911,7 +1911,7 @@ namespace EasyRoads3Dv3Editor{
 		/// slider 2, weight 0.75 move a vertex by (-1.5, 0).
 		/// </summary>
 		public void ODQQCCCCDO(){
-			QDOODOQQDQODD crel = crossingElements[selectedConnection];
+			ERCrossingElement crel = crossingElements[selectedConnection];
 			
 			Vector2 directionVector = (meshVecs[crel.connectionVecInts[0]]-meshVecs[crel.connectionVecInts[crel.connectionVecInts.Count-1]]).normalized;
 				

@@ -1235,7 +1235,7 @@ using EasyRoads3Dv3;
 			
 			if(crossingPrefabs.prefabId == 0) crossingPrefabs.prefabId = UnityEngine.Random.Range(0,1000000000);
 			
-			QDOODOQQDQODD tmps = new QDOODOQQDQODD();
+			ERCrossingElement tmps = new ERCrossingElement();
 			tmps.roadType = roadType.id;
 			tmps.centerPoint = tmps.tmpCenterPoint = new Vector3(0,0.001f,0);
 			crossingPrefabs.crossingElements.Clear();
@@ -1363,7 +1363,7 @@ using EasyRoads3Dv3;
             int index1 = -1;
             int index2 = -1;
             int tmpInt = 0;
-            foreach (QDOODOQQDQODD crossingElement in prefab.crossingElements)
+            foreach (ERCrossingElement crossingElement in prefab.crossingElements)
             {
                 if (crossingElement.connectedRoad != null)
                 {
@@ -1375,9 +1375,9 @@ using EasyRoads3Dv3;
             }
             if (roadCounter2 == 1)
             {
-                int index = (prefab.crossingElements[index1] as QDOODOQQDQODD).roadShapeMatchCount;
+                int index = (prefab.crossingElements[index1] as ERCrossingElement).roadShapeMatchCount;
                 roadCounter2 = 0;
-                foreach (QDOODOQQDQODD crossingElement in prefab.crossingElements)
+                foreach (ERCrossingElement crossingElement in prefab.crossingElements)
                 {
                     if (crossingElement.roadShapeMatchCount == index && roadCounter2 != index1)
                     {
@@ -1410,7 +1410,7 @@ using EasyRoads3Dv3;
             int index2 = -1;
             ERModularRoad road1 = null;
             ERModularRoad road2 = null;
-            foreach (QDOODOQQDQODD crossingElement in prefab.crossingElements)
+            foreach (ERCrossingElement crossingElement in prefab.crossingElements)
             {
                 if (crossingElement.connectedRoad != null)
                 {
@@ -1606,10 +1606,10 @@ using EasyRoads3Dv3;
 				}
 		    }
 
-			List<QDOODOQQDQODD> tmpElements = new List<QDOODOQQDQODD>();
+			List<ERCrossingElement> tmpElements = new List<ERCrossingElement>();
 			List<int> tmpIndex = new List<int>();
 			int tmpInt = 0;
-			foreach(QDOODOQQDQODD element in prefab.crossingElements)
+			foreach(ERCrossingElement element in prefab.crossingElements)
 			{
 		        if (element.roadType == road.roadType && element.centerPoint != Vector3.zero && (shapeMatchCount == 0 || shapeMatchCount == element.roadShapeMatchCount || mergeFlag))
 		        {
@@ -1622,7 +1622,7 @@ using EasyRoads3Dv3;
 			if(tmpElements.Count == 0)
 			{
 				tmpInt = 0;
-				foreach(QDOODOQQDQODD element in prefab.crossingElements)
+				foreach(ERCrossingElement element in prefab.crossingElements)
 				{
 			        if (element.roadShapeMatchCount == road.roadShapeMatchCount && element.centerPoint != Vector3.zero && (shapeMatchCount == 0 || shapeMatchCount == element.roadShapeMatchCount ))
 			        {

@@ -19,7 +19,7 @@ namespace EasyRoads3Dv3Editor {
 		public Texture2D tex2d; 
 
 		public float ODDDCCOCQC = 0.0f;
-		public List<EasyRoads3Dv3.QDOODOQQDQODD> OQCOCQOOOD = new List<EasyRoads3Dv3.QDOODOQQDQODD>();
+		public List<EasyRoads3Dv3.ERCrossingElement> OQCOCQOOOD = new List<EasyRoads3Dv3.ERCrossingElement>();
 		public int ODQOCOOODQ = 0;
 		public int OQDDCCCDQO = 0;
 
@@ -39,7 +39,7 @@ namespace EasyRoads3Dv3Editor {
 		}
 
 		public void OODODODDCQ(int _index, GameObject sso_go, List<float> uvMain, Texture tex, EasyRoads3Dv3.ERCrossings crossingscr, EasyRoads3Dv3.QDOQDSQOOQDDD corner, List<List<Vector3>> vList,
-		                                 EasyRoads3Dv3.ERRoundabouts roundaboutscr, EasyRoads3Dv3.QDOODOQQDQODD crossingElement, CustomCrossingsEditor cEditor, ObjectEditor1 sEditor, 
+		                                 EasyRoads3Dv3.ERRoundabouts roundaboutscr, EasyRoads3Dv3.ERCrossingElement crossingElement, CustomCrossingsEditor cEditor, ObjectEditor1 sEditor, 
 		                                 EasyRoads3Dv3.ERSideWalk sideWalk, EasyRoads3Dv3.QDQDOOQQDQODD roadType) 
 		{
 			tex2d = new Texture2D(255,98);
@@ -180,7 +180,7 @@ namespace EasyRoads3Dv3Editor {
 
 				try{
 					if(OQCQQCODOD.customCrossingsEditor!=null) {
-						EasyRoads3Dv3.QDOODOQQDQODD crossingElement = OQCQQCODOD.customCrossingsEditor.crossingElements[OQCQQCODOD.customCrossingsEditor.selectedConnection];
+						EasyRoads3Dv3.ERCrossingElement crossingElement = OQCQQCODOD.customCrossingsEditor.crossingElements[OQCQQCODOD.customCrossingsEditor.selectedConnection];
 						GUILayout.Space(5);
 
 						if(OQCQQCODOD.selectedNode==-1 || OQCQQCODOD.selectedNode>=crossingElement.hardEdge.Count){

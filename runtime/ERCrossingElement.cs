@@ -5,7 +5,7 @@ namespace EasyRoads3Dv3
 {
     // one connection of a crossing prefab: where a road end attaches and the shape it expects
     [Serializable]
-    public class QDOODOQQDQODD
+    public class ERCrossingElement
     {
         public ERModularRoad connectedRoad;
         public GameObject connectedRoadGO;
@@ -49,6 +49,6 @@ namespace EasyRoads3Dv3
         public Vector2 controlPoint;
         public Vector3 controlPointV3;
 
-        public QDOODOQQDQODD() { }
+        public ERCrossingElement() { }
     }
 }
