@@ -16,7 +16,7 @@ namespace EasyRoads3Dv3
     public class ERCrossingPrefabs : MonoBehaviour
     {
         public List<ERCrossingElement> crossingElements = new List<ERCrossingElement>();
-        public List<QDOQDSQOOQDDD> sidewalkControlElements = new List<QDOQDSQOOQDDD>();
+        public List<ERSidewalkCorner> sidewalkControlElements = new List<ERSidewalkCorner>();
         public ERCrossings crossingsScript;
         public ERRoundabouts roundaboutScript;
         public GameObject sourcePrefab;

@@ -112,7 +112,7 @@ namespace EasyRoads3Dv3
             }
 
             // handles of the sidewalk corners: between the connections they join
-            foreach (QDOQDSQOOQDDD corner in pr.sidewalkControlElements)
+            foreach (ERSidewalkCorner corner in pr.sidewalkControlElements)
             {
                 if (corner.crossingElementLeftIndex < 0 || corner.crossingElementLeftIndex >= pr.crossingElements.Count) continue;
                 if (corner.crossingElementRightIndex < 0 || corner.crossingElementRightIndex >= pr.crossingElements.Count) continue;
@@ -204,7 +204,7 @@ namespace EasyRoads3Dv3
             if (pr == null || sidewalkControlStatus == null || index < 0 || index >= sidewalkControlStatus.Length) return;
             if (index < pr.sidewalkControlElements.Count)
             {
-                QDOQDSQOOQDDD corner = pr.sidewalkControlElements[index];
+                ERSidewalkCorner corner = pr.sidewalkControlElements[index];
                 corner.renderFlag = sidewalkControlStatus[index];
                 corner.leftConnectionHandle = corner.rightConnectionHandle = corner.renderFlag;
                 if (corner.crossingElementLeftIndex < pr.crossingElements.Count) pr.crossingElements[corner.crossingElementLeftIndex].includeLeftSidewalk = corner.renderFlag;

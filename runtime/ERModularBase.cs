@@ -691,9 +691,9 @@ namespace EasyRoads3Dv3
     public class SidewalkPresetClass
     {
         public string presetName = "";
-        public QDOQDSQOOQDDD sidewalk;
+        public ERSidewalkCorner sidewalk;
 
-        public SidewalkPresetClass(QDOQDSQOOQDDD source, string name)
+        public SidewalkPresetClass(ERSidewalkCorner source, string name)
         {
             presetName = name;
             sidewalk = source;

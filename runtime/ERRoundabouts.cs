@@ -60,7 +60,7 @@ namespace EasyRoads3Dv3
         public int innerRoundaboutPreset;
         public bool activeSidewalks;
         // the sidewalk around the inner island
-        public QDOQDSQOOQDDD innerSidewalk = new QDOQDSQOOQDDD();
+        public ERSidewalkCorner innerSidewalk = new ERSidewalkCorner();
 
         public ERCrossingPrefabs prefabScript;
         public ERModularBase baseScript;
@@ -180,7 +180,7 @@ namespace EasyRoads3Dv3
             if (pr != null)
             {
                 while (pr.crossingElements.Count < connections.Count) pr.crossingElements.Add(new ERCrossingElement());
-                while (pr.sidewalkControlElements.Count < connections.Count) pr.sidewalkControlElements.Add(new QDOQDSQOOQDDD());
+                while (pr.sidewalkControlElements.Count < connections.Count) pr.sidewalkControlElements.Add(new ERSidewalkCorner());
                 for (int i = 0; i < connections.Count; i++)
                 {
                     ERRoundaboutConnection c = connections[i];
@@ -199,7 +199,7 @@ namespace EasyRoads3Dv3
                     // left / right as seen from a road coming in to the connection
                     el.leftIndentV3 = end + perp * c.roadWidth * 0.5f;
                     el.rightIndentV3 = end - perp * c.roadWidth * 0.5f;
-                    QDOQDSQOOQDDD corner = pr.sidewalkControlElements[i];
+                    ERSidewalkCorner corner = pr.sidewalkControlElements[i];
                     corner.crossingElementLeftIndex = i;
                     corner.crossingElementRightIndex = (i + 1) % connections.Count;
                     corner.centerHandleV3 = Dir(c.angle + 180f / Mathf.Max(1, connections.Count)) * (OuterRadius + 1f);
@@ -289,7 +289,7 @@ namespace EasyRoads3Dv3
                 line.AddRange(arcB);
                 float eb = OuterRadius + cb.connectionLength - Vector3.Dot(line[line.Count - 1], Dir(cb.angle));
                 if (eb > 0.01f) line.Add(line[line.Count - 1] + Dir(cb.angle) * eb);
-                QDOQDSQOOQDDD walk = pr.sidewalkControlElements[i];
+                ERSidewalkCorner walk = pr.sidewalkControlElements[i];
                 float w = Mathf.Max(0.01f, walk.sidewalkWidth1), dist = 0f;
                 for (int k = 0; k < line.Count; k++)
                 {
@@ -428,7 +428,7 @@ namespace EasyRoads3Dv3
             if (pr != null)
             {
                 pr.crossingElements.Add(new ERCrossingElement());
-                pr.sidewalkControlElements.Add(new QDOQDSQOOQDDD(baseScript));
+                pr.sidewalkControlElements.Add(new ERSidewalkCorner(baseScript));
             }
             roundAboutTypes = new string[connections.Count];
             for (int i = 0; i < connections.Count; i++) roundAboutTypes[i] = "Connection " + (i + 1);
@@ -446,13 +446,13 @@ namespace EasyRoads3Dv3
             ERCrossingPrefabs pr = Prefab();
             if (scr == null || pr == null || preset <= 0 || preset > scr.sidewalkPresets.Count) return;
             if (selectedCorner < 0 || selectedCorner >= pr.sidewalkControlElements.Count) return;
-            QDOQDSQOOQDDD corner = pr.sidewalkControlElements[selectedCorner];
+            ERSidewalkCorner corner = pr.sidewalkControlElements[selectedCorner];
             CopySidewalk(scr.sidewalkPresets[preset - 1].sidewalk, corner);
             corner.renderFlag = true;
         }
 
         // the sidewalk settings of a corner (not its place in the prefab)
-        public static void CopySidewalk(QDOQDSQOOQDDD src, QDOQDSQOOQDDD dst)
+        public static void CopySidewalk(ERSidewalkCorner src, ERSidewalkCorner dst)
         {
             if (src == null || dst == null) return;
             dst.sidewalkWidth1 = src.sidewalkWidth1;
@@ -496,7 +496,7 @@ namespace EasyRoads3Dv3
         public static void SetInnerSidewalkVars(ERRoundabouts scr, int preset)
         {
             if (scr == null || scr.baseScript == null || preset <= 0 || preset > scr.baseScript.sidewalkPresets.Count) return;
-            if (scr.innerSidewalk == null) scr.innerSidewalk = new QDOQDSQOOQDDD();
+            if (scr.innerSidewalk == null) scr.innerSidewalk = new ERSidewalkCorner();
             ERRoundabouts.CopySidewalk(scr.baseScript.sidewalkPresets[preset - 1].sidewalk, scr.innerSidewalk);
             scr.innerSidewalk.renderFlag = true;
         }

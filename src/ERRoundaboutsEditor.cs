@@ -82,7 +82,7 @@ public class ERRoundaboutsEditor : Editor {
             scr.prefabScript.sidewalkControlElements.Clear();
             for (int i = 0; i < scr.prefabScript.crossingElements.Count; i++)
             {
-                scr.prefabScript.sidewalkControlElements.Add(new QDOQDSQOOQDDD(baseScript));
+                scr.prefabScript.sidewalkControlElements.Add(new ERSidewalkCorner(baseScript));
             }
         }
 

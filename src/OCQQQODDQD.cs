@@ -130,7 +130,7 @@ namespace EasyRoads3Dv3Editor
 		public EasyRoads3Dv3.ERCrossingPrefabs prefabsScript;
 		public EasyRoads3Dv3.ERCrossings crossingscr;
 		public EasyRoads3Dv3.ERRoundabouts roundaboutscr;
-		public EasyRoads3Dv3.QDOQDSQOOQDDD cornerScr;
+		public EasyRoads3Dv3.ERSidewalkCorner cornerScr;
 		public EasyRoads3Dv3.ERCrossingElement crossingElement;
 		public EasyRoads3Dv3.ERSideWalk sideWalk;
 		public EasyRoads3Dv3.QDQDOOQQDQODD roadType;
@@ -150,7 +150,7 @@ namespace EasyRoads3Dv3Editor
 		private Vector2 selectionEnd = Vector2.zero;
         
         
-        public OCQQQODDQD(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, EasyRoads3Dv3.ERCrossings cscr, EasyRoads3Dv3.QDOQDSQOOQDDD m_corner, EasyRoads3Dv3.ERRoundabouts rscr, EasyRoads3Dv3.ERCrossingElement scrossingElement, EasyRoads3Dv3.ERSideWalk sideWalk, EasyRoads3Dv3.QDQDOOQQDQODD roadType)
+        public OCQQQODDQD(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, EasyRoads3Dv3.ERCrossings cscr, EasyRoads3Dv3.ERSidewalkCorner m_corner, EasyRoads3Dv3.ERRoundabouts rscr, EasyRoads3Dv3.ERCrossingElement scrossingElement, EasyRoads3Dv3.ERSideWalk sideWalk, EasyRoads3Dv3.QDQDOOQQDQODD roadType)
         {
 			
         }

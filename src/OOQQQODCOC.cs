@@ -54,7 +54,7 @@ namespace EasyRoads3Dv3Editor{
 		public ERCrossingPrefabs prefabsScript;
 		public ERCrossings crossingscr;
 		public ERRoundabouts roundaboutscr;
-		public QDOQDSQOOQDDD cornerScr;
+		public ERSidewalkCorner cornerScr;
 		public ERCrossingElement crossingElement;
 		public ERSideWalk sideWalk;
 		public QDQDOOQQDQODD roadType;
@@ -275,7 +275,7 @@ namespace EasyRoads3Dv3Editor{
 		/// </summary>
 		private Vector2 selectionStart = Vector2.zero;
 		private Vector2 selectionEnd = Vector2.zero;
-		public OOQQQODCOC(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, ERCrossings cscr, QDOQDSQOOQDDD m_corner, ERRoundabouts rscr, ERCrossingElement scrossingElement, ERSideWalk sideWalk, QDQDOOQQDQODD roadType){
+		public OOQQQODCOC(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, ERCrossings cscr, ERSidewalkCorner m_corner, ERRoundabouts rscr, ERCrossingElement scrossingElement, ERSideWalk sideWalk, QDQDOOQQDQODD roadType){
 			
 		}
 		

@@ -38,7 +38,7 @@ namespace EasyRoads3Dv3Editor {
 			instance = null;
 		}
 
-		public void OODODODDCQ(int _index, GameObject sso_go, List<float> uvMain, Texture tex, EasyRoads3Dv3.ERCrossings crossingscr, EasyRoads3Dv3.QDOQDSQOOQDDD corner, List<List<Vector3>> vList,
+		public void OODODODDCQ(int _index, GameObject sso_go, List<float> uvMain, Texture tex, EasyRoads3Dv3.ERCrossings crossingscr, EasyRoads3Dv3.ERSidewalkCorner corner, List<List<Vector3>> vList,
 		                                 EasyRoads3Dv3.ERRoundabouts roundaboutscr, EasyRoads3Dv3.ERCrossingElement crossingElement, CustomCrossingsEditor cEditor, ObjectEditor1 sEditor, 
 		                                 EasyRoads3Dv3.ERSideWalk sideWalk, EasyRoads3Dv3.QDQDOOQQDQODD roadType) 
 		{

@@ -5,7 +5,7 @@ namespace EasyRoads3Dv3
 {
     // one sidewalk corner of a crossing prefab, between two neighbouring connections
     [Serializable]
-    public class QDOQDSQOOQDDD
+    public class ERSidewalkCorner
     {
         public int crossingElementLeftIndex;
         public int crossingElementRightIndex;
@@ -28,8 +28,8 @@ namespace EasyRoads3Dv3
         public Material sidewalkMaterial;
         public List<float> sidewalkUVs = new List<float>();
 
-        public QDOQDSQOOQDDD() { }
-        public QDOQDSQOOQDDD(ERModularBase baseScript)
+        public ERSidewalkCorner() { }
+        public ERSidewalkCorner(ERModularBase baseScript)
         {
             renderFlag = false;
         }
