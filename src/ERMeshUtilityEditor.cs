@@ -262,7 +262,7 @@ namespace EasyRoads3Dv3Editor
 				if (meshes[i].colors.Length > 0) c =  true;
 				if (meshes[i].colors32.Length > 0) c32 = true;
 				
-				QDOQSQDOOQDDD.OOCODOCQCO(rends[i], meshes[i], ref vertices, ref colors, ref colors32, ref normals, ref tangents, ref uv1, ref uv2, ref uv3, ref uv4, ref ind, ref indices);
+				ERMeshCombiner.OOCODOCQCO(rends[i], meshes[i], ref vertices, ref colors, ref colors32, ref normals, ref tangents, ref uv1, ref uv2, ref uv3, ref uv4, ref ind, ref indices);
 			}
 			
 			if (!c) colors.Clear();

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace EasyRoads3Dv3
 {
     // Mesh combining.
-    public static class QDOQSQDOOQDDD
+    public static class ERMeshCombiner
     {
         // Appends the mesh of go (vertices moved to world space by go's transform) to the combined lists; each of
         // its sub meshes adds one triangle list to indices (ind is the last one).
