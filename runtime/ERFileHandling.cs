@@ -7,7 +7,7 @@ namespace EasyRoads3Dv3
     public static class ERFileHandling
     {
         // Backup folder, relative to the current directory (starts with "/").
-        public static string backupFolder { get { return "/" + QDOSQDQQOQDDD.OOCCCDDCQO + "Backup Data"; } }
+        public static string backupFolder { get { return "/" + EROperations.OOCCCDDCQO + "Backup Data"; } }
 
         // Absolute path of the backup folder (created when missing).
         public static string GetBackupFolder()

@@ -603,7 +603,7 @@ namespace EasyRoads3Dv3Editor
 			newObj.name = prefabname;
 			newObj.GetComponent<MeshFilter>().sharedMesh = null;
 			newObj.GetComponent<MeshCollider>().sharedMesh = null;
-			string fileName = QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname + ".prefab";
+			string fileName = EROperations.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname + ".prefab";
 			PrefabUtility.CreatePrefab(fileName,newObj);
 			DestroyImmediate(newObj);
 			AssetDatabase.SaveAssets();
@@ -640,16 +640,16 @@ namespace EasyRoads3Dv3Editor
 			prefab2.name = prefabname;
 			prefab2.GetComponent<MeshFilter>().sharedMesh = null;
 			prefab2.GetComponent<MeshCollider>().sharedMesh = null;
-			string name = QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname + ".prefab";
-			string path = QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname;
+			string name = EROperations.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname + ".prefab";
+			string path = EROperations.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname;
 			if(!overwrite){
 				if(System.IO.File.Exists(name)){
 					int x = 1;
-					name = QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname + " (" + x + ").prefab";
+					name = EROperations.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname + " (" + x + ").prefab";
 					path = "Resources/dynamic prefabs/" + prefabname + " (" + x + ")";
 					while(System.IO.File.Exists(name)){
 						x++;
-						name = QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname + " (" + x + ").prefab";
+						name = EROperations.OOCCCDDCQO + "Resources/dynamic prefabs/" + prefabname + " (" + x + ").prefab";
 						path = "Resources/dynamic prefabs/" + prefabname + " (" + x + ")";
 					}
 				}
@@ -677,9 +677,9 @@ namespace EasyRoads3Dv3Editor
 			prefab2.name = prefabname;
 			crossingPrefabs.isSceneObject = true;
 			crossingPrefabs.isSnapConnector = true;
-			string path = QDOSQDQQOQDDD.OOCCCDDCQO + "prefab sources/Snap Connectors/";
+			string path = EROperations.OOCCCDDCQO + "prefab sources/Snap Connectors/";
 			if(!System.IO.Directory.Exists(path)){
-				string oldPath = QDOSQDQQOQDDD.OOCCCDDCQO + "prefab sources/snap connectors/";
+				string oldPath = EROperations.OOCCCDDCQO + "prefab sources/snap connectors/";
 				if(System.IO.Directory.Exists(oldPath)){
 					System.IO.Directory.Move(oldPath,path);
 				}
@@ -693,7 +693,7 @@ namespace EasyRoads3Dv3Editor
 				}
 			}
 			path = path + prefabname + ".prefab";
-			string name = QDOSQDQQOQDDD.OOCCCDDCQO + "prefab sources\\Snap Connectors\\" + prefabname;
+			string name = EROperations.OOCCCDDCQO + "prefab sources\\Snap Connectors\\" + prefabname;
 			PrefabUtility.CreatePrefab(path, prefab2);
 			DestroyImmediate(prefab2);
 			AssetDatabase.SaveAssets();

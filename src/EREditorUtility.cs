@@ -1682,7 +1682,7 @@ namespace EasyRoads3Dv3Editor
             {
                 sideObjectsPresetLog = (GameObject)Instantiate(Resources.Load("ERSideObjectsLog"));
             }
-            string destination = QDOSQDQQOQDDD.OOCCCDDCQO + "" + "Resources/ERSideObjectsLog.prefab";
+            string destination = EROperations.OOCCCDDCQO + "" + "Resources/ERSideObjectsLog.prefab";
 
             if (sideObjectsPresetLog == null)
             {
@@ -2097,7 +2097,7 @@ namespace EasyRoads3Dv3Editor
                 string sceneName = scenePathArray[scenePathArray.Length - 1].Substring(0, scenePathArray[scenePathArray.Length - 1].Length - 6);
 
                 if (scr.assetsFolderID == "") scr.assetsFolderID = UnityEngine.Random.Range(1000000, 9999999).ToString();
-                string dirName = QDOSQDQQOQDDD.OOCCCDDCQO + "Scene Meshes/" + sceneName + "_" + ((UnityEngine.Object)((Component)scr).gameObject).name + "_" + scr.assetsFolderID;
+                string dirName = EROperations.OOCCCDDCQO + "Scene Meshes/" + sceneName + "_" + ((UnityEngine.Object)((Component)scr).gameObject).name + "_" + scr.assetsFolderID;
 
                 string dir = System.IO.Directory.GetCurrentDirectory();
                 if (!System.IO.Directory.Exists(dir + "/" + dirName))
@@ -2181,7 +2181,7 @@ namespace EasyRoads3Dv3Editor
         {
             TerrainData td = ((Component)scr).gameObject.GetComponent<Terrain>().terrainData;
             GameObject prefab = null;
-            string dirName = QDOSQDQQOQDDD.OOCCCDDCQO + "Backup Data/";
+            string dirName = EROperations.OOCCCDDCQO + "Backup Data/";
 
             string dir = System.IO.Directory.GetCurrentDirectory();
             string dir2 = dir + "/" + dirName;
@@ -2340,7 +2340,7 @@ namespace EasyRoads3Dv3Editor
                                 go.GetComponent<EasyRoads3Dv3.ERRoundabouts>().OOQCDQQCOO();
                             }
                             //create & save the new meshfilter
-                            string path = QDOSQDQQOQDDD.OOCCCDDCQO + "prefab meshes/" + ((UnityEngine.Object)newprefab).name + "_dynamic.asset";
+                            string path = EROperations.OOCCCDDCQO + "prefab meshes/" + ((UnityEngine.Object)newprefab).name + "_dynamic.asset";
                             AssetDatabase.CreateAsset(go.GetComponent<MeshFilter>().sharedMesh, path);
                             //put the mesh filter in the prefab
 
@@ -2884,7 +2884,7 @@ namespace EasyRoads3Dv3Editor
         // Renames the prefab asset oldName in the given folder of the tool's asset folder.
         public static void RenameNode(string folder, string oldName, string newName)
         {
-            string path = QDOSQDQQOQDDD.OOCCCDDCQO + folder.TrimStart('/') + oldName + ".prefab";
+            string path = EROperations.OOCCCDDCQO + folder.TrimStart('/') + oldName + ".prefab";
             AssetDatabase.RenameAsset(path, newName);
         }
     }

@@ -87,9 +87,9 @@ namespace EasyRoads3Dv3Editor
 				
 				if(_scr.isRoadType){
 
-                    QDOSQDQQOQDDD.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
-                    QDOSQDQQOQDDD.OCOQODQOCD(ref roadMaterials);
-                    QDOSQDQQOQDDD.OQDCQDQOCD(ref connectionMaterials);
+                    EROperations.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
+                    EROperations.OCOQODQOCD(ref roadMaterials);
+                    EROperations.OQDCQDQOCD(ref connectionMaterials);
 				}
 
 				roadShapeVisualFlag = true;
@@ -568,7 +568,7 @@ namespace EasyRoads3Dv3Editor
 
 							OCODQODCOO.dynamicPrefabs = new ERCrossingPrefabs[0];
 							OCODQODCOO.OCCQQQODOQ = new string[0];
-							QDOSQDQQOQDDD.OODCCDCQQQ("dynamic prefabs", ref OCODQODCOO.OCCQQQODOQ, ref OCODQODCOO.dynamicPrefabs);
+							EROperations.OODCCDCQQQ("dynamic prefabs", ref OCODQODCOO.OCCQQQODOQ, ref OCODQODCOO.dynamicPrefabs);
 													
 						}
 					

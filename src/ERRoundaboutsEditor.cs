@@ -87,7 +87,7 @@ public class ERRoundaboutsEditor : Editor {
         }
 
         scr.crossingName = scr.gameObject.name;
-        QDOSQDQQOQDDD.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
+        EROperations.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
 
         List<string> lst = new List<string>();
         for (int i = 0; baseScript != null && i < baseScript.sidewalkPresets.Count; i++)

@@ -154,7 +154,7 @@ public class OCCCOODDCO : MonoBehaviour {
 			roadPresetsLog = Instantiate(Resources.Load("ERSideObjectsLog")) as GameObject;
 		}
 		
-		string prefabString = QDOSQDQQOQDDD.OQODDCCQDD+"Resources/ERSideObjectsLog.prefab";
+		string prefabString = EROperations.OQODDCCQDD+"Resources/ERSideObjectsLog.prefab";
 		
 		if (roadPresetsLog == null) {
 

@@ -212,18 +212,18 @@ namespace EasyRoads3Dv3Editor
                 textureCounter = 0;
                 scr.ODCCOOOQOO();
 
-                QDOSQDQQOQDDD.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
+                EROperations.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
 
 
                 OCCQQQODOQ = new string[0];
                 OCCQOOCQOQ = new string[0];
-                QDOSQDQQOQDDD.OODCCDCQQQ("dynamic prefabs", ref OCCQQQODOQ, ref dynamicPrefabs);
-                QDOSQDQQOQDDD.OODCCDCQQQ("custom prefabs", ref OCCQOOCQOQ, ref customPrefabs);
+                EROperations.OODCCDCQQQ("dynamic prefabs", ref OCCQQQODOQ, ref dynamicPrefabs);
+                EROperations.OODCCDCQQQ("custom prefabs", ref OCCQOOCQOQ, ref customPrefabs);
 
                 scr.OOQCDQOODQ();
 
-                QDOSQDQQOQDDD.OCOQODQOCD(ref scr.roadMaterials);
-                QDOSQDQQOQDDD.OQDCQDQOCD(ref scr.connectionMaterials);
+                EROperations.OCOQODQOCD(ref scr.roadMaterials);
+                EROperations.OQDCQDQOCD(ref scr.connectionMaterials);
 
                 List<ERTerrain> terrains = scr.OQOOCOCCOC();
 

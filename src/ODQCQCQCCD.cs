@@ -111,15 +111,15 @@ namespace EasyRoads3Dv3Editor
 
                 scr.ODDDCOQDCO();
 
-                QDOSQDQQOQDDD.OQCQDOOQDO(MonoScript.FromScriptableObject(this));
+                EROperations.OQCQDOOQDO(MonoScript.FromScriptableObject(this));
 
                 OOOCODCQCC = new string[0];
                 OQQDOQCOCC = new string[0];
 
                 //Backup all road materials
                 scr.OCOCQQOCDQ();
-                QDOSQDQQOQDDD.OOQCQOCDOO(ref scr.roadMaterials);
-                QDOSQDQQOQDDD.OOCDCOCODC(ref scr.connectionMaterials);
+                EROperations.OOQCQOCDOO(ref scr.roadMaterials);
+                EROperations.OOCDCOCODC(ref scr.connectionMaterials);
 
                 List<EasyRoads3Dv3.ERTerrain> terrains = scr.ODODDOCQQD();
 

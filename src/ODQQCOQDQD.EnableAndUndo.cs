@@ -108,20 +108,20 @@ namespace EasyRoads3Dv3Editor
 
         	scr.OOOOCOCCQC();
 
-            QDOSQDQQOQDDD.ODQQQOCCQQ(MonoScript.FromScriptableObject(this));
+            EROperations.ODQQQOCCQQ(MonoScript.FromScriptableObject(this));
 
             #region CreateFavList
             OCDQCOQDDD = new string[0];
             OCOOCCODCD = new string[0];
-            dynamicFavIndex = QDOSQDQQOQDDD.OQDODOQOOC(scr.dynamicFavList, ref OCDQCOQDDD, ref dynamicPrefabs, true);
-            customFavIndex = QDOSQDQQOQDDD.OQDODOQOOC(scr.customFavList, ref OCOOCCODCD, ref customPrefabs, true);
+            dynamicFavIndex = EROperations.OQDODOQOOC(scr.dynamicFavList, ref OCDQCOQDDD, ref dynamicPrefabs, true);
+            customFavIndex = EROperations.OQDODOQOOC(scr.customFavList, ref OCOOCCODCD, ref customPrefabs, true);
             #endregion
 
             scr.OQODOQDQCQ();
 
             #region LoadMaterials
-            QDOSQDQQOQDDD.OCDQOCODCO(ref scr.roadMaterials);
-            QDOSQDQQOQDDD.OCCOQCODOQ(ref scr.connectionMaterials);
+            EROperations.OCDQOCODCO(ref scr.roadMaterials);
+            EROperations.OCCOQCODOQ(ref scr.connectionMaterials);
             #endregion
 
             if (scr.OOCCOCQODO != null && scr.OOCCOCQODO.markersExt.Count <= 1) DestroyImmediate(scr.OOCCOCQODO.gameObject);

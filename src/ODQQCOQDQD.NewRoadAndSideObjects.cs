@@ -104,8 +104,8 @@ namespace EasyRoads3Dv3Editor
 				// update favourite arrays
 				OCDQCOQDDDTmp = OQDCCQOOOCExt.OOCCOCODQO(scr.OOCCOCQODO, OCDQCOQDDD, ref dynamicPrefabsTmp, 0);
 				OCOOCCODCDTmp = OQDCCQOOOCExt.OOCCOCODQO(scr.OOCCOCQODO, OCOOCCODCD, ref customPrefabsTmp, 1);
-				dynamicFavIndexTmp = QDOSQDQQOQDDD.OQDODOQOOC(scr.dynamicFavList, ref OCDQCOQDDDTmp, ref dynamicPrefabsTmp, true);
-				customFavIndexTmp = QDOSQDQQOQDDD.OQDODOQOOC(scr.customFavList, ref OCOOCCODCDTmp, ref customPrefabsTmp, true);
+				dynamicFavIndexTmp = EROperations.OQDODOQOOC(scr.dynamicFavList, ref OCDQCOQDDDTmp, ref dynamicPrefabsTmp, true);
+				customFavIndexTmp = EROperations.OQDODOQOOC(scr.customFavList, ref OCOOCCODCDTmp, ref customPrefabsTmp, true);
 			}
 			
 			// Remove road script temp link

@@ -720,8 +720,8 @@ namespace EasyRoads3Dv3Editor
 							OQDDDQQCCO.AddRoadToSelected(ref scr.selectedObjects, scr.OOCCOCQODO, scr.OODOQODCCO, ref joinRoadsFlag, ref alignMarkersFlag);
 							OCDQCOQDDDTmp = OQDCCQOOOCExt.OOCCOCODQO(scr.OOCCOCQODO, OCDQCOQDDD, ref dynamicPrefabsTmp, 0);
 							OCOOCCODCDTmp = OQDCCQOOOCExt.OOCCOCODQO(scr.OOCCOCQODO, OCOOCCODCD, ref customPrefabsTmp, 1);
-							dynamicFavIndexTmp = QDOSQDQQOQDDD.OQDODOQOOC(scr.dynamicFavList, ref OCDQCOQDDDTmp, ref dynamicPrefabsTmp);
-							customFavIndexTmp = QDOSQDQQOQDDD.OQDODOQOOC(scr.customFavList, ref OCOOCCODCDTmp, ref customPrefabsTmp);
+							dynamicFavIndexTmp = EROperations.OQDODOQOOC(scr.dynamicFavList, ref OCDQCOQDDDTmp, ref dynamicPrefabsTmp);
+							customFavIndexTmp = EROperations.OQDODOQOOC(scr.customFavList, ref OCOOCCODCDTmp, ref customPrefabsTmp);
 							if (scr.OOCCOCQODO != null && scr.OODOQODCCO >= 0)
 							{
 								OQDCCQOOOC.CheckGetSoMarkerPositionVecs(scr.OOCCOCQODO, scr.OODOQODCCO, ref soMarkerVecs, ref soMarkerDir, ref soMarkerInt);
@@ -1587,8 +1587,8 @@ namespace EasyRoads3Dv3Editor
 							{
 								OCDQCOQDDDTmp = OQDCCQOOOCExt.OOCCOCODQO(scr.OOCCOCQODO, OCDQCOQDDD, ref dynamicPrefabsTmp, 0);
 								OCOOCCODCDTmp = OQDCCQOOOCExt.OOCCOCODQO(scr.OOCCOCQODO, OCOOCCODCD, ref customPrefabsTmp, 1);
-								dynamicFavIndexTmp = QDOSQDQQOQDDD.OQDODOQOOC(scr.dynamicFavList, ref OCDQCOQDDDTmp, ref dynamicPrefabsTmp);
-								customFavIndexTmp = QDOSQDQQOQDDD.OQDODOQOOC(scr.customFavList, ref OCOOCCODCDTmp, ref customPrefabsTmp);
+								dynamicFavIndexTmp = EROperations.OQDODOQOOC(scr.dynamicFavList, ref OCDQCOQDDDTmp, ref dynamicPrefabsTmp);
+								customFavIndexTmp = EROperations.OQDODOQOOC(scr.customFavList, ref OCOOCCODCDTmp, ref customPrefabsTmp);
 							}
 							scr.selectedObjects.Clear();
 							OQDDDQQCCO.AddRoadToSelected(ref scr.selectedObjects, scr.OOCCOCQODO, scr.OODOQODCCO, ref joinRoadsFlag, ref alignMarkersFlag);

@@ -158,8 +158,8 @@ using EasyRoads3Dv3;
                                         ODQQCOQDQD.OOODDOQQDC = oc;    
                                     }
                                 }
-                                if(oc <= eScr.dynamicFavIndex)  { if(GUILayout.Button(favOn,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {QDOSQDQQOQDDD.OCOCQOOCCQ(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDD,ref ODQQCOQDQD.dynamicPrefabs,false,oc);  eScr.dynamicFavIndex = QDOSQDQQOQDDD.OQDODOQOOC(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDD,ref ODQQCOQDQD.dynamicPrefabs,true);}}
-                                else                            { if(GUILayout.Button(favOff,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {QDOSQDQQOQDDD.OCOCQOOCCQ(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDD,ref ODQQCOQDQD.dynamicPrefabs,true,oc);   eScr.dynamicFavIndex = QDOSQDQQOQDDD.OQDODOQOOC(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDD,ref ODQQCOQDQD.dynamicPrefabs,true);}}
+                                if(oc <= eScr.dynamicFavIndex)  { if(GUILayout.Button(favOn,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {EROperations.OCOCQOOCCQ(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDD,ref ODQQCOQDQD.dynamicPrefabs,false,oc);  eScr.dynamicFavIndex = EROperations.OQDODOQOOC(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDD,ref ODQQCOQDQD.dynamicPrefabs,true);}}
+                                else                            { if(GUILayout.Button(favOff,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {EROperations.OCOCQOOCCQ(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDD,ref ODQQCOQDQD.dynamicPrefabs,true,oc);   eScr.dynamicFavIndex = EROperations.OQDODOQOOC(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDD,ref ODQQCOQDQD.dynamicPrefabs,true);}}
                             EditorGUILayout.EndHorizontal();
 
                             GUILayout.Space(2.0f);
@@ -290,8 +290,8 @@ using EasyRoads3Dv3;
                                         ODQQCOQDQD.OOCCODCOQD = oc; 
                                     }
                                 }
-                                if(oc <= eScr.customFavIndex) { if(GUILayout.Button(favOn,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {QDOSQDQQOQDDD.OCOCQOOCCQ(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCD,ref ODQQCOQDQD.customPrefabs,false,oc);       eScr.customFavIndex = QDOSQDQQOQDDD.OQDODOQOOC(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCD,ref ODQQCOQDQD.customPrefabs,true);}}
-                                else                            { if(GUILayout.Button(favOff,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {QDOSQDQQOQDDD.OCOCQOOCCQ(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCD,ref ODQQCOQDQD.customPrefabs,true,oc);        eScr.customFavIndex= QDOSQDQQOQDDD.OQDODOQOOC(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCD,ref ODQQCOQDQD.customPrefabs,true);}}
+                                if(oc <= eScr.customFavIndex) { if(GUILayout.Button(favOn,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {EROperations.OCOCQOOCCQ(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCD,ref ODQQCOQDQD.customPrefabs,false,oc);       eScr.customFavIndex = EROperations.OQDODOQOOC(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCD,ref ODQQCOQDQD.customPrefabs,true);}}
+                                else                            { if(GUILayout.Button(favOff,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {EROperations.OCOCQOOCCQ(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCD,ref ODQQCOQDQD.customPrefabs,true,oc);        eScr.customFavIndex= EROperations.OQDODOQOOC(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCD,ref ODQQCOQDQD.customPrefabs,true);}}
                             EditorGUILayout.EndHorizontal();                                                            
 
                             GUILayout.Space(2.0f);
@@ -425,8 +425,8 @@ using EasyRoads3Dv3;
                                         ODQQCOQDQD.OOODDOQQDC = pc;    
                                     }
                                 }
-                                if(pc <= eScr.dynamicFavIndexTmp) { if(GUILayout.Button(favOn,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {QDOSQDQQOQDDD.OCOCQOOCCQ(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDDTmp,ref ODQQCOQDQD.dynamicPrefabsTmp,false,pc);       eScr.dynamicFavIndexTmp = QDOSQDQQOQDDD.OQDODOQOOC(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDDTmp,ref ODQQCOQDQD.dynamicPrefabsTmp,false);}}
-                                else                             { if(GUILayout.Button(favOff,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {QDOSQDQQOQDDD.OCOCQOOCCQ(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDDTmp,ref ODQQCOQDQD.dynamicPrefabsTmp,true,pc);       eScr.dynamicFavIndexTmp = QDOSQDQQOQDDD.OQDODOQOOC(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDDTmp,ref ODQQCOQDQD.dynamicPrefabsTmp,false);}}                              
+                                if(pc <= eScr.dynamicFavIndexTmp) { if(GUILayout.Button(favOn,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {EROperations.OCOCQOOCCQ(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDDTmp,ref ODQQCOQDQD.dynamicPrefabsTmp,false,pc);       eScr.dynamicFavIndexTmp = EROperations.OQDODOQOOC(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDDTmp,ref ODQQCOQDQD.dynamicPrefabsTmp,false);}}
+                                else                             { if(GUILayout.Button(favOff,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {EROperations.OCOCQOOCCQ(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDDTmp,ref ODQQCOQDQD.dynamicPrefabsTmp,true,pc);       eScr.dynamicFavIndexTmp = EROperations.OQDODOQOOC(scr.dynamicFavList,ref ODQQCOQDQD.OCDQCOQDDDTmp,ref ODQQCOQDQD.dynamicPrefabsTmp,false);}}                              
                             EditorGUILayout.EndHorizontal();
 
 
@@ -517,8 +517,8 @@ using EasyRoads3Dv3;
                                     ODQQCOQDQD.OOCCODCOQD = pu;
                                 }
                             }
-                            if(pu <= eScr.customFavIndexTmp) { if(GUILayout.Button(favOn,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {QDOSQDQQOQDDD.OCOCQOOCCQ(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCDTmp,ref ODQQCOQDQD.customPrefabsTmp,false,pu);       eScr.customFavIndexTmp = QDOSQDQQOQDDD.OQDODOQOOC(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCDTmp,ref ODQQCOQDQD.customPrefabsTmp,false);}}
-                            else                             { if(GUILayout.Button(favOff,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {QDOSQDQQOQDDD.OCOCQOOCCQ(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCDTmp,ref ODQQCOQDQD.customPrefabsTmp,true,pu);       eScr.customFavIndexTmp= QDOSQDQQOQDDD.OQDODOQOOC(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCDTmp,ref ODQQCOQDQD.customPrefabsTmp,false);}}                              
+                            if(pu <= eScr.customFavIndexTmp) { if(GUILayout.Button(favOn,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {EROperations.OCOCQOOCCQ(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCDTmp,ref ODQQCOQDQD.customPrefabsTmp,false,pu);       eScr.customFavIndexTmp = EROperations.OQDODOQOOC(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCDTmp,ref ODQQCOQDQD.customPrefabsTmp,false);}}
+                            else                             { if(GUILayout.Button(favOff,eScr.lockedstyle,GUILayout.Width(17),GUILayout.Height(17))) {EROperations.OCOCQOOCCQ(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCDTmp,ref ODQQCOQDQD.customPrefabsTmp,true,pu);       eScr.customFavIndexTmp= EROperations.OQDODOQOOC(scr.customFavList,ref ODQQCOQDQD.OCOOCCODCDTmp,ref ODQQCOQDQD.customPrefabsTmp,false);}}                              
                         EditorGUILayout.EndHorizontal();
 
 
@@ -1194,8 +1194,8 @@ using EasyRoads3Dv3;
             prefab2.GetComponent<MeshFilter>().sharedMesh = null;
             prefab2.GetComponent<MeshCollider>().sharedMesh = null;
 
-            string       name             = QDOSQDQQOQDDD.OCCDQCQDDQ + "Resources/dynamic prefabs/" + prefabname + ".prefab";
-            string       path             = QDOSQDQQOQDDD.OCCDQCQDDQ + "Resources/dynamic prefabs/" + prefabname;
+            string       name             = EROperations.OCCDQCQDDQ + "Resources/dynamic prefabs/" + prefabname + ".prefab";
+            string       path             = EROperations.OCCDQCQDDQ + "Resources/dynamic prefabs/" + prefabname;
 
 			
 				if(!overwrite)
@@ -1203,13 +1203,13 @@ using EasyRoads3Dv3;
 		            if(File.Exists(name))
 		            {
 	                    int          x                = 1;
-	                    name                          = QDOSQDQQOQDDD.OCCDQCQDDQ + "Resources/dynamic prefabs/" + prefabname + " (" + x + ").prefab";
+	                    name                          = EROperations.OCCDQCQDDQ + "Resources/dynamic prefabs/" + prefabname + " (" + x + ").prefab";
 	                    path                          = "Resources/dynamic prefabs/" + prefabname + " (" + x + ")";
 
 	                    while(File.Exists(name))
 	                    {
 	                        x++;
-	                        name                      = QDOSQDQQOQDDD.OCCDQCQDDQ + "Resources/dynamic prefabs/" + prefabname + " (" + x + ").prefab";
+	                        name                      = EROperations.OCCDQCQDDQ + "Resources/dynamic prefabs/" + prefabname + " (" + x + ").prefab";
 	                        path                      = "Resources/dynamic prefabs/" + prefabname + " (" + x + ")";
 	                    } 		            
 		            }
@@ -1245,10 +1245,10 @@ using EasyRoads3Dv3;
             crossingPrefabs.isSceneObject = true;
 			crossingPrefabs.isSnapConnector = true;
 
-            string       path             = QDOSQDQQOQDDD.OCCDQCQDDQ + "prefab sources/Snap Connectors/";
+            string       path             = EROperations.OCCDQCQDDQ + "prefab sources/Snap Connectors/";
 			if(!Directory.Exists(path))
 			{    
-				string    oldPath             = QDOSQDQQOQDDD.OCCDQCQDDQ + "prefab sources/snap connectors/";
+				string    oldPath             = EROperations.OCCDQCQDDQ + "prefab sources/snap connectors/";
             	if(Directory.Exists(oldPath)) 
             	{
             		Directory.Move(oldPath,path);
@@ -1269,7 +1269,7 @@ using EasyRoads3Dv3;
 				
 			}
             path                 = path + prefabname + ".prefab";
-            string       name             = QDOSQDQQOQDDD.OCCDQCQDDQ + "prefab sources\\Snap Connectors\\" + prefabname;
+            string       name             = EROperations.OCCDQCQDDQ + "prefab sources\\Snap Connectors\\" + prefabname;
             PrefabUtility.CreatePrefab(path, prefab2);
 
             DestroyImmediate(prefab2);

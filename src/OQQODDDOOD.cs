@@ -257,18 +257,18 @@ namespace EasyRoads3Dv3Editor
 
                 scr.ODQDDDOCCC();
 
-                QDOSQDQQOQDDD.ODQDOCCDOQ(MonoScript.FromScriptableObject(this));
+                EROperations.ODQDOCCDOQ(MonoScript.FromScriptableObject(this));
 
                 // Both arrays start empty so each ref call receives a non-null array, and names
                 // left over from an earlier enable are dropped.
                 OCOCOQDQCD = new string[0];
                 OODDCQDOQO = new string[0];
-                QDOSQDQQOQDDD.OOOODQDCDD("dynamic prefabs", ref OCOCOQDQCD);
-                QDOSQDQQOQDDD.OOOODQDCDD("custom prefabs", ref OODDCQDOQO);
+                EROperations.OOOODQDCDD("dynamic prefabs", ref OCOCOQDQCD);
+                EROperations.OOOODQDCDD("custom prefabs", ref OODDCQDOQO);
 
                 scr.OCOCOCDCQQ();
-                QDOSQDQQOQDDD.OQDQCQQDOQ(ref scr.roadMaterials);
-                QDOSQDQQOQDDD.ODQODDQCCO(ref scr.connectionMaterials);
+                EROperations.OQDQCQQDOQ(ref scr.roadMaterials);
+                EROperations.ODQODDQCCO(ref scr.connectionMaterials);
 
                 // The terrain list also drives the backup below, which is skipped when the network
                 // has no terrains.

@@ -158,7 +158,7 @@ namespace EasyRoads3Dv3Editor
             {
                 sida = Instantiate(Resources.Load("ERSideObjectsLog")) as GameObject;
             }
-            var path = QDOSQDQQOQDDD.OOCCCDDCQO + "Resources/ERSideObjectsLog.prefab";
+            var path = EROperations.OOCCCDDCQO + "Resources/ERSideObjectsLog.prefab";
 
             if (sida == null)
             {

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace EasyRoads3Dv3
 {
     // Locates the tool's asset folder (the folder holding its Resources) and lists its assets.
-    public static class QDOSQDQQOQDDD
+    public static class EROperations
     {
         // Tool asset folder below the project's asset folder (the folder the editor code reads by path),
         // relative to the current directory, ending with "/".
