@@ -8,7 +8,7 @@ namespace EasyRoads3Dv3
     public class ERConnectionSibling
     {
         public string name = "";
-        public QDQDOOQQDQODD roadType;
+        public ERRoadTypes roadType;
     }
 
     // a connection prefab (crossing, roundabout, I connector or custom prefab) placed in the network;

@@ -136,14 +136,14 @@ namespace EasyRoads3Dv3
             if (log == null) return;
             foreach (ERCrossingElement el in pr.crossingElements)
             {
-                int i = Array.IndexOf(ids, el.roadType) < 0 ? 0 : QDQDOOQQDQODD.GetRoadTypeByID(log.roadPresets, el.roadType);
+                int i = Array.IndexOf(ids, el.roadType) < 0 ? 0 : ERRoadTypes.GetRoadTypeByID(log.roadPresets, el.roadType);
                 if (i == 0) continue;
                 TakeRoadType(el, log.roadPresets[i - 1]);
             }
         }
 
         // a connection takes the shape and material of its road type
-        static void TakeRoadType(ERCrossingElement el, QDQDOOQQDQODD roadType)
+        static void TakeRoadType(ERCrossingElement el, ERRoadTypes roadType)
         {
             if (roadType.roadShape.Count >= 2)
             {
@@ -213,7 +213,7 @@ namespace EasyRoads3Dv3
         }
 
         // a road type changed: connections of that type take its shape and material
-        public void UpdateToRoadType(QDQDOOQQDQODD roadType, ref List<ERModularRoad> otherRoads)
+        public void UpdateToRoadType(ERRoadTypes roadType, ref List<ERModularRoad> otherRoads)
         {
             ERCrossingPrefabs pr = Prefab();
             if (pr == null || roadType == null) return;

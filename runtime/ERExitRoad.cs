@@ -7,7 +7,7 @@ namespace EasyRoads3Dv3
     [Serializable]
     public class ERExitRoad
     {
-        public QDQDOOQQDQODD roadType;
+        public ERRoadTypes roadType;
         public GameObject road;
         public List<Vector3> vecs = new List<Vector3>();
         public List<Vector2> uvsArray = new List<Vector2>();

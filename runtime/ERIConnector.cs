@@ -13,7 +13,7 @@ namespace EasyRoads3Dv3
         public ERTexture road2ERTexture;
         public ERTexture cullERTexture;
         public bool presetSwapped;
-        public List<QDQDOOQQDQODD> roadTypesDynamic = new List<QDQDOOQQDQODD>();
+        public List<ERRoadTypes> roadTypesDynamic = new List<ERRoadTypes>();
 
         public float resolution = 1f;
         public Material cullMaterial;

@@ -101,7 +101,7 @@ namespace EasyRoads3Dv3
         public bool newSplatMapRestoreCode;
 
         // roads, types and materials
-        public List<QDQDOOQQDQODD> roadTypes = new List<QDQDOOQQDQODD>();
+        public List<ERRoadTypes> roadTypes = new List<ERRoadTypes>();
         public string[] roadMaterials = new string[0];
         public string[] connectionMaterials = new string[0];
         public int selectedMaterial;
@@ -276,7 +276,7 @@ namespace EasyRoads3Dv3
                 connections.SetParent(transform, false);
             }
             roadObjectsParent = roads;
-            if (roadTypes == null) roadTypes = new List<QDQDOOQQDQODD>();
+            if (roadTypes == null) roadTypes = new List<ERRoadTypes>();
             if (QOQDQOOQDDQOOQ == null) QOQDQOOQDDQOOQ = new List<SideObject>();
             if (selectedObjects == null) selectedObjects = new List<SelectedObject>();
             if (selectedMarkerNodes == null) selectedMarkerNodes = new List<int>();
@@ -331,7 +331,7 @@ namespace EasyRoads3Dv3
         public string GetNewRoadName(double roadTypeId)
         {
             string baseName = "Road";
-            foreach (QDQDOOQQDQODD rt in roadTypes)
+            foreach (ERRoadTypes rt in roadTypes)
             {
                 if (rt != null && rt.id == roadTypeId && !string.IsNullOrEmpty(rt.roadTypeName))
                 {

@@ -101,7 +101,7 @@ namespace EasyRoads3Dv3
                     road.markersExt.Add(m);
                 }
                 if (roadType > 0 && roadType <= scr.roadTypes.Count)
-                    QDQDOOQQDQODD.OCDQCQCQDQ(scr.roadTypes[roadType - 1], road, true, 1, false);
+                    ERRoadTypes.OCDQCQCQDQ(scr.roadTypes[roadType - 1], road, true, 1, false);
                 road.ODDQOOCQDC(false, false);
                 count++;
             }

@@ -31,7 +31,7 @@ namespace EasyRoads3Dv3
 
         // The road type's width changed from oldWidth: its own cross-section and the shape editor's nodes are scaled across
         // to the new width, the uvs spread over it (0..uvScale). A road type without a shape (or width) gets a flat one.
-        public static void GetRoadShape(float oldWidth, QDQDOOQQDQODD roadType, float uvScale)
+        public static void GetRoadShape(float oldWidth, ERRoadTypes roadType, float uvScale)
         {
             if (roadType.roadShape.Count < 2 || oldWidth <= 0f)
             {
@@ -51,7 +51,7 @@ namespace EasyRoads3Dv3
 
         // Rebuilds the preview of the road type being edited: rtg gets a short straight piece of road made from the
         // road type's shape; vecs holds one row per shape point (left to right), each row running along the piece.
-        public static void OCQOCCDOQO(QDQDOOQQDQODD roadType)
+        public static void OCQOCCDOQO(ERRoadTypes roadType)
         {
             if (roadType == null) return;
             if (rtg == null) rtg = new GameObject("Road Type Preview");
@@ -118,7 +118,7 @@ namespace EasyRoads3Dv3
         public static void UpdateRoadTypeByRoad(ERModularBase scr, ERModularRoad road, int roadTypeID, Object undoObject)
         {
             if (scr == null || road == null || roadTypeID < 1 || roadTypeID > scr.roadTypes.Count) return;
-            QDQDOOQQDQODD.OCDQCQCQDQ(scr.roadTypes[roadTypeID - 1], road, false, 1, true);
+            ERRoadTypes.OCDQCQCQDQ(scr.roadTypes[roadTypeID - 1], road, false, 1, true);
         }
 
         // Gives the selected road road type roadTypeID (1-based).
@@ -185,7 +185,7 @@ namespace EasyRoads3Dv3
 
         // The shape editor moved a node: the road type's cross-section takes the edited nodes (roadShapeData),
         // with the uvs spread by distance across the shape.
-        public static void OCCQQOOCCQ(QDQDOOQQDQODD roadType)
+        public static void OCCQQOOCCQ(ERRoadTypes roadType)
         {
             if (roadType == null || roadType.roadShapeData == null || roadType.roadShapeData.nodes.Count < 2) return;
             List<Vector2> nodes = roadType.roadShapeData.nodes;
@@ -212,14 +212,14 @@ namespace EasyRoads3Dv3
 
         // The road type's shape changed: its main shape is made from the shape editor's nodes and their uvs (roadShapeExt2,
         // roadShapeExtUVs2); every road of that type in the scene takes it and is rebuilt.
-        public static void RebuildMainRoadShape(QDQDOOQQDQODD roadType)
+        public static void RebuildMainRoadShape(ERRoadTypes roadType)
         {
             if (roadType == null) return;
             roadType.roadShape = new List<Vector2>(roadType.roadShapeExt2);
             roadType.roadShapeUVs = new List<float>(roadType.roadShapeExtUVs2);
             foreach (ERModularRoad road in Object.FindObjectsOfType<ERModularRoad>())
             {
-                if (road != null && road.roadType == roadType.id) QDQDOOQQDQODD.OCDQCQCQDQ(roadType, road, false, 1, true);
+                if (road != null && road.roadType == roadType.id) ERRoadTypes.OCDQCQCQDQ(roadType, road, false, 1, true);
             }
         }
     }

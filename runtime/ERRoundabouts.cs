@@ -69,7 +69,7 @@ namespace EasyRoads3Dv3
         public bool guiChanged;
         public string[] roundAboutTypes = new string[] { "None" };
         public int selectedConnection;
-        public List<QDQDOOQQDQODD> roadTypesDynamic = new List<QDQDOOQQDQODD>();
+        public List<ERRoadTypes> roadTypesDynamic = new List<ERRoadTypes>();
 
         // ring points: centre line, outer edge (left) and inner edge (right)
         public List<Vector3> mainCenterPoints = new List<Vector3>();
@@ -468,7 +468,7 @@ namespace EasyRoads3Dv3
         }
 
         // a road type changed: connections of that type take its width and material
-        public void UpdateToRoadType(QDQDOOQQDQODD roadType)
+        public void UpdateToRoadType(ERRoadTypes roadType)
         {
             if (roadType == null) return;
             bool changed = false;

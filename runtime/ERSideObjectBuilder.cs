@@ -280,7 +280,7 @@ namespace EasyRoads3Dv3
                 ODCDOODDQC(road, so, ref relocated);
                 road.soDataExt.RemoveAll(e => e == null || e.sideObject == so || e.id == so.id);
             }
-            foreach (QDQDOOQQDQODD rt in scr.roadTypes)
+            foreach (ERRoadTypes rt in scr.roadTypes)
             {
                 if (rt != null && rt.soDataExt != null) rt.soDataExt.RemoveAll(e => e == null || e.sideObject == so || e.id == so.id);
             }
@@ -297,7 +297,7 @@ namespace EasyRoads3Dv3
                 OQCOQCCCCQ(one, ref list);
                 road.soDataExt = list;
             }
-            foreach (QDQDOOQQDQODD rt in scr.roadTypes)
+            foreach (ERRoadTypes rt in scr.roadTypes)
             {
                 if (rt == null) continue;
                 List<ERSORoadExt> list = rt.soDataExt;

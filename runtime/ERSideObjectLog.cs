@@ -8,23 +8,23 @@ namespace EasyRoads3Dv3
         public int updateInt;
         public List<SideObjectLog> QOQDQOOQDDQOOQ = new List<SideObjectLog>();
         public List<SideObjectLog> soHolders { get { return QOQDQOOQDDQOOQ; } set { QOQDQOOQDDQOOQ = value; } }
-        public List<QDQDOOQQDQODD> roadPresets = new List<QDQDOOQQDQODD>();
+        public List<ERRoadTypes> roadPresets = new List<ERRoadTypes>();
         public List<ERTexture> textureData = new List<ERTexture>();
         public List<SidewalkPresetClass> crossingCornerPresets = new List<SidewalkPresetClass>();
         public List<SidewalkPresetClass> sidewalkPresets = new List<SidewalkPresetClass>();
 
         // overwrite log preset element with the scene preset
-        public void UpdateRoadPreset(QDQDOOQQDQODD preset, int element, List<SideObject> sceneSOs, List<SideObjectLog> logSOs)
+        public void UpdateRoadPreset(ERRoadTypes preset, int element, List<SideObject> sceneSOs, List<SideObjectLog> logSOs)
         {
             if (element < 0 || element >= roadPresets.Count) return;
-            QDQDOOQQDQODD copy = new QDQDOOQQDQODD(0);
+            ERRoadTypes copy = new ERRoadTypes(0);
             copy.OOCCODDQQO(preset, sceneSOs, logSOs, true);
             roadPresets[element] = copy;
         }
 
-        public void AddRoadPreset(List<SideObject> sceneSOs, List<SideObjectLog> logSOs, QDQDOOQQDQODD preset)
+        public void AddRoadPreset(List<SideObject> sceneSOs, List<SideObjectLog> logSOs, ERRoadTypes preset)
         {
-            QDQDOOQQDQODD copy = new QDQDOOQQDQODD(0);
+            ERRoadTypes copy = new ERRoadTypes(0);
             copy.OOCCODDQQO(preset, sceneSOs, logSOs, true);
             roadPresets.Add(copy);
         }

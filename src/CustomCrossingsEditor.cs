@@ -12,7 +12,7 @@ namespace EasyRoads3Dv3Editor
     {
         public SidewalkUVEditor guiEditor;
         public ERCrossingPrefabs prefabsScript;
-        public QDQDOOQQDQODD roadType;
+        public ERRoadTypes roadType;
         public List<ERCrossingElement> crossingElements = new List<ERCrossingElement>();
         public List<Vector3> indentVecs = new List<Vector3>();
         public Vector3[] meshVecsV3 = new Vector3[0];
@@ -22,7 +22,7 @@ namespace EasyRoads3Dv3Editor
         public int selectedUVNode = -1;
 
         // Loads the crossing elements and the mesh data of a connection prefab.
-        public void OODODODDCQ(ERCrossingPrefabs prefab, QDQDOOQQDQODD rt)
+        public void OODODODDCQ(ERCrossingPrefabs prefab, ERRoadTypes rt)
         {
             prefabsScript = prefab;
             roadType = rt;

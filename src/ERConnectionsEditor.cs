@@ -611,7 +611,7 @@ namespace EasyRoads3Dv3Editor
 			return newObj;
 		}
 
-		public static GameObject CreatePrefab(string prefabname,string source,GameObject sourceObject,QDQDOOQQDQODD roadType,bool overwrite,bool newPrefab){
+		public static GameObject CreatePrefab(string prefabname,string source,GameObject sourceObject,ERRoadTypes roadType,bool overwrite,bool newPrefab){
 			GameObject prefab2 = null;
 			if(sourceObject != null) prefab2 = sourceObject;
 			else prefab2 = Instantiate(Resources.Load(source)) as GameObject;
@@ -665,7 +665,7 @@ namespace EasyRoads3Dv3Editor
 			return prefab2;
 		}
 
-		public static GameObject OCCODDQQCQ(string prefabname,QDQDOOQQDQODD roadType){
+		public static GameObject OCCODDQQCQ(string prefabname,ERRoadTypes roadType){
 			GameObject prefab2 = new GameObject(prefabname);
 			ERCrossingPrefabs crossingPrefabs = prefab2.AddComponent<ERCrossingPrefabs>();
 			if(crossingPrefabs.prefabId == 0) crossingPrefabs.prefabId = Random.Range(0,1000000000);
@@ -1256,8 +1256,8 @@ namespace EasyRoads3Dv3Editor
 				road.soData.Clear();
 				progCounter++;
 			}
-			foreach(QDQDOOQQDQODD type in scr.roadTypes) {
-				QDQDOOQQDQODD tmpType = type;
+			foreach(ERRoadTypes type in scr.roadTypes) {
+				ERRoadTypes tmpType = type;
 				if(tmpType.soData.Count > 0){
 					tmpType.soDataExt.Clear();
 					foreach(ERSORoad el in tmpType.soData){

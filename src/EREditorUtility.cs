@@ -1738,7 +1738,7 @@ namespace EasyRoads3Dv3Editor
                 ERSideObjectBuilder.OQCOQCCCCQ(scr.QOQDQOOQDDQOOQ, ref road.soDataExt);
             }
 
-            foreach (QDQDOOQQDQODD roadType in scr.roadTypes)
+            foreach (ERRoadTypes roadType in scr.roadTypes)
             {
 
                 ERSideObjectBuilder.OQCOQCCCCQ(scr.QOQDQOOQDDQOOQ, ref roadType.soDataExt);

@@ -381,7 +381,7 @@ namespace EasyRoads3Dv3Editor
 					// and 1 in both UV sets; a width of 6 gives points (-3, 0) and (3, 0). The
 					// scene-wide perimeter values are copied in, then its side object data is
 					// built from scr.QOQDQOOQDDQOOQ.
-					scr.roadTypes.Add (new QDQDOOQQDQODD (scr.roadTypes.Count + 1));
+					scr.roadTypes.Add (new ERRoadTypes (scr.roadTypes.Count + 1));
 					scr.selectedRoadType = scr.roadTypes.Count;
 					scr.roadTypes [scr.selectedRoadType - 1].roadMaterial = Resources.Load ("Materials/roads/" + scr.roadMaterials [scr.selectedMaterial]) as Material;
 					scr.roadTypes [scr.selectedRoadType - 1].roadShape.Clear ();
@@ -441,7 +441,7 @@ namespace EasyRoads3Dv3Editor
 				int roadTypeSelected = scr.selectedRoadType;
 				// When nothing is selected, intRoadtype stays 0. The fields below then still bind
 				// to the first road type but are drawn disabled.
-				scr.selectedRoadType = EditorGUILayout.Popup ("Road Types", scr.selectedRoadType, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.selectedRoadType = EditorGUILayout.Popup ("Road Types", scr.selectedRoadType, ERRoadTypes.RoadNames (scr.roadTypes));
 				int intRoadtype = 0;
 				if (scr.selectedRoadType > 0) {
 					intRoadtype = scr.selectedRoadType - 1;
@@ -721,7 +721,7 @@ namespace EasyRoads3Dv3Editor
 							}
 							if (updateRoad) {
 								try {
-									QDQDOOQQDQODD.ODOQOQODDQ (scr.roadTypes [intRoadtype], c);
+									ERRoadTypes.ODOQOQODDQ (scr.roadTypes [intRoadtype], c);
 								} catch {
 									Debug.LogError ("EasyRoads3Dv3 ERROR: Updating road " + c.gameObject.name + " Failed");
 								}
@@ -1200,7 +1200,7 @@ namespace EasyRoads3Dv3Editor
 				scr.osmMotorwayFlag = EditorGUILayout.Toggle ("", scr.osmMotorwayFlag, GUILayout.Width (20));
 				if (!scr.osmMotorwayFlag)
 					GUI.enabled = false;
-				scr.osmMotorway = EditorGUILayout.Popup ("", scr.osmMotorway, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmMotorway = EditorGUILayout.Popup ("", scr.osmMotorway, ERRoadTypes.RoadNames (scr.roadTypes));
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 				EditorGUILayout.BeginHorizontal ();
@@ -1208,7 +1208,7 @@ namespace EasyRoads3Dv3Editor
 				scr.osmMotorwayLinkFlag = EditorGUILayout.Toggle ("", scr.osmMotorwayLinkFlag, GUILayout.Width (20));
 				if (!scr.osmMotorwayLinkFlag)
 					GUI.enabled = false;
-				scr.osmMotorwayLink = EditorGUILayout.Popup ("", scr.osmMotorwayLink, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmMotorwayLink = EditorGUILayout.Popup ("", scr.osmMotorwayLink, ERRoadTypes.RoadNames (scr.roadTypes));
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 				EditorGUILayout.BeginHorizontal ();
@@ -1216,7 +1216,7 @@ namespace EasyRoads3Dv3Editor
 				scr.osmTrunkFlag = EditorGUILayout.Toggle ("", scr.osmTrunkFlag, GUILayout.Width (20));
 				if (!scr.osmTrunkFlag)
 					GUI.enabled = false;
-				scr.osmTrunk = EditorGUILayout.Popup ("", scr.osmTrunk, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmTrunk = EditorGUILayout.Popup ("", scr.osmTrunk, ERRoadTypes.RoadNames (scr.roadTypes));
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 				EditorGUILayout.BeginHorizontal ();
@@ -1224,7 +1224,7 @@ namespace EasyRoads3Dv3Editor
 				scr.osmPrimaryFlag = EditorGUILayout.Toggle ("", scr.osmPrimaryFlag, GUILayout.Width (20));
 				if (!scr.osmPrimaryFlag)
 					GUI.enabled = false;
-				scr.osmPrimary = EditorGUILayout.Popup ("", scr.osmPrimary, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmPrimary = EditorGUILayout.Popup ("", scr.osmPrimary, ERRoadTypes.RoadNames (scr.roadTypes));
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 				EditorGUILayout.BeginHorizontal ();
@@ -1232,7 +1232,7 @@ namespace EasyRoads3Dv3Editor
 				scr.osmSecondaryFlag = EditorGUILayout.Toggle ("", scr.osmSecondaryFlag, GUILayout.Width (20));
 				if (!scr.osmSecondaryFlag)
 					GUI.enabled = false;
-				scr.osmSecondary = EditorGUILayout.Popup ("", scr.osmSecondary, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmSecondary = EditorGUILayout.Popup ("", scr.osmSecondary, ERRoadTypes.RoadNames (scr.roadTypes));
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 				EditorGUILayout.BeginHorizontal ();
@@ -1240,7 +1240,7 @@ namespace EasyRoads3Dv3Editor
 				scr.osmTertiaryFlag = EditorGUILayout.Toggle ("", scr.osmTertiaryFlag, GUILayout.Width (20));
 				if (!scr.osmTertiaryFlag)
 					GUI.enabled = false;
-				scr.osmTertiary = EditorGUILayout.Popup ("", scr.osmTertiary, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmTertiary = EditorGUILayout.Popup ("", scr.osmTertiary, ERRoadTypes.RoadNames (scr.roadTypes));
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 				EditorGUILayout.BeginHorizontal ();
@@ -1248,7 +1248,7 @@ namespace EasyRoads3Dv3Editor
 				scr.osmResidentialFlag = EditorGUILayout.Toggle ("", scr.osmResidentialFlag, GUILayout.Width (20));
 				if (!scr.osmResidentialFlag)
 					GUI.enabled = false;
-				scr.osmResidential = EditorGUILayout.Popup ("", scr.osmResidential, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmResidential = EditorGUILayout.Popup ("", scr.osmResidential, ERRoadTypes.RoadNames (scr.roadTypes));
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 				EditorGUILayout.BeginHorizontal ();
@@ -1256,7 +1256,7 @@ namespace EasyRoads3Dv3Editor
 				scr.osmServiceFlag = EditorGUILayout.Toggle ("", scr.osmServiceFlag, GUILayout.Width (20));
 				if (!scr.osmServiceFlag)
 					GUI.enabled = false;
-				scr.osmService = EditorGUILayout.Popup ("", scr.osmService, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmService = EditorGUILayout.Popup ("", scr.osmService, ERRoadTypes.RoadNames (scr.roadTypes));
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 				EditorGUILayout.BeginHorizontal ();
@@ -1264,7 +1264,7 @@ namespace EasyRoads3Dv3Editor
 				scr.osmTrackFlag = EditorGUILayout.Toggle ("", scr.osmTrackFlag, GUILayout.Width (20));
 				if (!scr.osmTrackFlag)
 					GUI.enabled = false;
-				scr.osmTrack = EditorGUILayout.Popup ("", scr.osmTrack, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmTrack = EditorGUILayout.Popup ("", scr.osmTrack, ERRoadTypes.RoadNames (scr.roadTypes));
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 				EditorGUILayout.BeginHorizontal ();
@@ -1272,7 +1272,7 @@ namespace EasyRoads3Dv3Editor
 				scr.osmPathFlag = EditorGUILayout.Toggle ("", scr.osmPathFlag, GUILayout.Width (20));
 				if (!scr.osmPathFlag)
 					GUI.enabled = false;
-				scr.osmPath = EditorGUILayout.Popup ("", scr.osmPath, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmPath = EditorGUILayout.Popup ("", scr.osmPath, ERRoadTypes.RoadNames (scr.roadTypes));
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 				EditorGUILayout.BeginHorizontal ();
@@ -1280,7 +1280,7 @@ namespace EasyRoads3Dv3Editor
 				scr.osmUnclassifiedFlag = EditorGUILayout.Toggle ("", scr.osmUnclassifiedFlag, GUILayout.Width (20));
 				if (!scr.osmUnclassifiedFlag)
 					GUI.enabled = false;
-				scr.osmUnclassified = EditorGUILayout.Popup ("", scr.osmUnclassified, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmUnclassified = EditorGUILayout.Popup ("", scr.osmUnclassified, ERRoadTypes.RoadNames (scr.roadTypes));
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal ();
 				
@@ -1423,7 +1423,7 @@ namespace EasyRoads3Dv3Editor
 		/// across its width at height 0. The node list and its three parallel lists are cleared and
 		/// refilled together, so all of them end up with nodeCount entries.
 		/// </summary>
-		public static void BuildRoadShape (List<QDQDOOQQDQODD> roadTypes, int selType, int nodeCount, bool resetVars)
+		public static void BuildRoadShape (List<ERRoadTypes> roadTypes, int selType, int nodeCount, bool resetVars)
 		{
 
 			if (resetVars) 

@@ -196,7 +196,7 @@ namespace EasyRoads3Dv3Editor
       road2ERTexture = scr.road2ERTexture;
 
       scr.roadTypesDynamic.Clear();
-      foreach (QDQDOOQQDQODD rt in baseScript.roadTypes)
+      foreach (ERRoadTypes rt in baseScript.roadTypes)
       {
         if(rt.roadShape.Count == 2) scr.roadTypesDynamic.Add(rt);
       }
@@ -273,7 +273,7 @@ namespace EasyRoads3Dv3Editor
 
       // Preset ========================
       int preset = m_roadType1.intValue;
-      m_roadType1.intValue = EditorGUILayout.Popup(" Road Type Preset", m_roadType1.intValue, QDQDOOQQDQODD.RoadNames(baseScript.roadTypes));
+      m_roadType1.intValue = EditorGUILayout.Popup(" Road Type Preset", m_roadType1.intValue, ERRoadTypes.RoadNames(baseScript.roadTypes));
       if (m_roadType1.intValue != preset && m_roadType1.intValue > 0)
       {
         m_road1Material.objectReferenceValue = m_road1MaterialActive.objectReferenceValue = baseScript.roadTypes[m_roadType1.intValue - 1].roadMaterial;
@@ -324,7 +324,7 @@ namespace EasyRoads3Dv3Editor
 
         // Preset ========================
         preset = m_roadType2.intValue;
-        m_roadType2.intValue = EditorGUILayout.Popup(" Road Type Preset", m_roadType2.intValue, QDQDOOQQDQODD.RoadNames(baseScript.roadTypes));
+        m_roadType2.intValue = EditorGUILayout.Popup(" Road Type Preset", m_roadType2.intValue, ERRoadTypes.RoadNames(baseScript.roadTypes));
         if (m_roadType2.intValue != preset && m_roadType2.intValue > 0)
         {
           m_road2Material.objectReferenceValue = m_road2MaterialActive.objectReferenceValue = baseScript.roadTypes[m_roadType2.intValue - 1].roadMaterial;

@@ -107,8 +107,8 @@ namespace EasyRoads3Dv3Editor
         public static void OODCCQDQCC(
             ERModularBase scr,
             int roadShapeModeInt,            
-            QDQDOOQQDQODD rt,
-            List<QDQDOOQQDQODD> roadTypes,
+            ERRoadTypes rt,
+            List<ERRoadTypes> roadTypes,
             int selectedRoadType,
             List<ERSideWalk> sidewalks,
             int selectedSidewalk)
@@ -129,7 +129,7 @@ namespace EasyRoads3Dv3Editor
 
         public static void OCDCOOQCQO
             (ERModularBase scr, 
-            List<QDQDOOQQDQODD> roadTypes, 
+            List<ERRoadTypes> roadTypes, 
             int selectedRoadType,
             List<ERSideWalk> sidewalks,
             int selectedRoadTypeSidewalk)
@@ -226,9 +226,9 @@ namespace EasyRoads3Dv3Editor
         public static bool ODDQCQDOCO(ERModularBase scr, ERModularRoad otherRoad, bool rFlag, Vector3 pos, ref bool noRoom)
         {
             ERModularRoad scrRoad = scr.OOCCOCQODO;
-            if (scrRoad.rt == null && scrRoad.roadType != 0) scrRoad.rt = QDQDOOQQDQODD.GetRoadTypeElByID(scr.roadTypes, scrRoad.roadType);
+            if (scrRoad.rt == null && scrRoad.roadType != 0) scrRoad.rt = ERRoadTypes.GetRoadTypeElByID(scr.roadTypes, scrRoad.roadType);
             if (scrRoad.rt != null && scrRoad.rt.isRoadShape == -1) scrRoad.rt.OOQQQDDOOQ();
-            if(otherRoad.rt == null && otherRoad.roadType != 0) otherRoad.rt = QDQDOOQQDQODD.GetRoadTypeElByID(scr.roadTypes, otherRoad.roadType);
+            if(otherRoad.rt == null && otherRoad.roadType != 0) otherRoad.rt = ERRoadTypes.GetRoadTypeElByID(scr.roadTypes, otherRoad.roadType);
             if (otherRoad.rt != null && otherRoad.rt.isRoadShape == -1) otherRoad.rt.OOQQQDDOOQ();
             if (scrRoad.rt != null && otherRoad.rt != null && scrRoad.rt.isRoadShape == 1 && otherRoad.rt.isRoadShape == 1)
             {                
@@ -387,9 +387,9 @@ namespace EasyRoads3Dv3Editor
                             prefScr.siblings[0].road = prefScr.crossingElements[0].connectedRoad;
                         }                        
                         prefScr.siblings[0].roadTypeIndex = 
-                            QDQDOOQQDQODD.GetRoadTypeByID(otherRoad.baseScript.roadTypes, prefScr.crossingElements[0].roadType);
+                            ERRoadTypes.GetRoadTypeByID(otherRoad.baseScript.roadTypes, prefScr.crossingElements[0].roadType);
                         prefScr.siblings[0].roadType =
-                            QDQDOOQQDQODD.GetRoadTypeElByID(otherRoad.baseScript.roadTypes, prefScr.crossingElements[0].roadType);
+                            ERRoadTypes.GetRoadTypeElByID(otherRoad.baseScript.roadTypes, prefScr.crossingElements[0].roadType);
                         prefScr.siblings.Add(ERConnectionSibling.CreateInstance(null, 0, prefScr.crossingElements[1].centerPoint, null , null));
                         if (prefScr.crossingElements[1].connectedRoad != null)
                         {

@@ -102,7 +102,7 @@ namespace EasyRoads3Dv3Editor
 			return false;
 		}
 		
-		public static void OQODDCQOQO (ERModularBase scr, int roadShapeModeInt, QDQDOOQQDQODD rt)
+		public static void OQODDCQOQO (ERModularBase scr, int roadShapeModeInt, ERRoadTypes rt)
 		{
 			if (roadShapeModeInt == 0 || scr.selectedRoadTypeSidewalk == 0) {
 				if (OQOQCQDOOO.swgLeft != null)

@@ -14,7 +14,7 @@ namespace EasyRoads3Dv3Editor
 		public static string[] connectionMaterials;
 		public static ERModularBase baseScript;
 		public static ERPrefab _scr;
-		private List<QDQDOOQQDQODD> roadTypeList = new List<QDQDOOQQDQODD>();
+		private List<ERRoadTypes> roadTypeList = new List<ERRoadTypes>();
 		private List<ERSideWalk> sidewalkList = new List<ERSideWalk>();
 		private List<SideObject> sideObjectList = new List<SideObject>();
 		private List<SideObjectLog> sideObjectLogList = new List<SideObjectLog>();
@@ -147,7 +147,7 @@ namespace EasyRoads3Dv3Editor
 			
 		}
 
-		public static void ODOQOOCCOQ(ERModularBase scr, OCODQODCOO eScr, List<QDQDOOQQDQODD> roadTypes, List<SideObject> QOQDQOOQDDQOOQ, List<ERSideWalk> sidewalks){
+		public static void ODOQOOCCOQ(ERModularBase scr, OCODQODCOO eScr, List<ERRoadTypes> roadTypes, List<SideObject> QOQDQOOQDDQOOQ, List<ERSideWalk> sidewalks){
 
 			EditorGUILayout.Space();
 			
@@ -166,7 +166,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (GUILayout.Button("Add New Road Type")) {
 					
-					roadTypes.Add(new QDQDOOQQDQODD(roadTypes.Count+1));
+					roadTypes.Add(new ERRoadTypes(roadTypes.Count+1));
 					selectedRoadType = roadTypes.Count;
 
 					if(selectedMaterial < roadMaterials.Length  == false){
@@ -203,7 +203,7 @@ namespace EasyRoads3Dv3Editor
 			EditorGUILayout.Space();
 			
 			int tmpRT = selectedRoadType;
-			selectedRoadType = EditorGUILayout.Popup("Road Types", selectedRoadType, QDQDOOQQDQODD.RoadNames(roadTypes));
+			selectedRoadType = EditorGUILayout.Popup("Road Types", selectedRoadType, ERRoadTypes.RoadNames(roadTypes));
 			int si = 0;
 			
 			if (selectedRoadType > 0)
@@ -342,9 +342,9 @@ namespace EasyRoads3Dv3Editor
 				
 					if (GUILayout.Button("Duplicate Road Type")) {
 						
-						QDQDOOQQDQODD duplicateRoadType = roadTypes[selectedRoadType-1];
+						ERRoadTypes duplicateRoadType = roadTypes[selectedRoadType-1];
 						
-						roadTypes.Add(new QDQDOOQQDQODD(roadTypes.Count+1));
+						roadTypes.Add(new ERRoadTypes(roadTypes.Count+1));
 						selectedRoadType = roadTypes.Count;
 					
 						si = selectedRoadType-1;
@@ -879,7 +879,7 @@ namespace EasyRoads3Dv3Editor
 									}
 								}
 									
-								QDQDOOQQDQODD.OCDQCQCQDQ(roadTypes[si], road, false, curAns, true);
+								ERRoadTypes.OCDQCQCQDQ(roadTypes[si], road, false, curAns, true);
 							
 							
 						}
@@ -932,13 +932,13 @@ namespace EasyRoads3Dv3Editor
 								
 								try{
 									curAns = 1;
-									QDQDOOQQDQODD.OCDQCQCQDQ(roadTypes[si], road, true, curAns, false);
+									ERRoadTypes.OCDQCQCQDQ(roadTypes[si], road, true, curAns, false);
 								} catch {
 									Debug.LogError("EasyRoads3Dv3 ERROR: Updating road " + road.gameObject.name + " Failed");
 								}
 								
 							} else {
-								if(sceneBase != null) QDQDOOQQDQODD.AssignSideObjects(sceneBase, si+1, road);
+								if(sceneBase != null) ERRoadTypes.AssignSideObjects(sceneBase, si+1, road);
 							}
 							
 						}
@@ -1047,7 +1047,7 @@ namespace EasyRoads3Dv3Editor
 
 		}
 
-		public static void OnSceneGUI(List<QDQDOOQQDQODD> roadTypes, List<ERSideWalk> sidewalks){
+		public static void OnSceneGUI(List<ERRoadTypes> roadTypes, List<ERSideWalk> sidewalks){
 			
 			if(selectedRoadType == 0){
 			}
@@ -1355,7 +1355,7 @@ namespace EasyRoads3Dv3Editor
 			
 		}
 		
-		public static void ODOQCCQCOQ(ERModularBase scr, QDQDOOQQDQODD roadType){
+		public static void ODOQCCQCOQ(ERModularBase scr, ERRoadTypes roadType){
 
 			GUILayout.Label("Start / End Decals", EditorStyles.boldLabel);
 			
@@ -1447,11 +1447,11 @@ namespace EasyRoads3Dv3Editor
 				
 		}
 		
-		public static void ODCQCODDDC(ERModularBase scr, QDQDOOQQDQODD roadType, ERDecal decal){
+		public static void ODCQCODDDC(ERModularBase scr, ERRoadTypes roadType, ERDecal decal){
 			ODCQCODDDC(scr, roadType, decal, null);
 		}
 		
-		public static void ODCQCODDDC(ERModularBase scr, QDQDOOQQDQODD roadType, ERDecal decal, ERExitRoad exitRoad){
+		public static void ODCQCODDDC(ERModularBase scr, ERRoadTypes roadType, ERDecal decal, ERExitRoad exitRoad){
 			
 			string[] strings = new string[]{"High", "Medium", "Low"};
 			
@@ -1629,7 +1629,7 @@ namespace EasyRoads3Dv3Editor
 			}
 		}
 		
-		public static void OQQODOQODC(ERModularBase scr, QDQDOOQQDQODD roadType, ERDecal decal, int uvIndex, ERExitRoad exitRoad){
+		public static void OQQODOQODC(ERModularBase scr, ERRoadTypes roadType, ERDecal decal, int uvIndex, ERExitRoad exitRoad){
 			
 			SidewalkUVEditor oqdWindow = null;
 			

@@ -303,7 +303,7 @@ public class ERRoundaboutsEditor : Editor {
         int roadType = roadTypeInt.intValue;
         double id = -1;
         double timestamp = 0;
-        roadTypeInt.intValue = EditorGUILayout.Popup(" Select Road Preset", roadTypeInt.intValue, QDQDOOQQDQODD.RoadNames(scr.roadTypesDynamic));
+        roadTypeInt.intValue = EditorGUILayout.Popup(" Select Road Preset", roadTypeInt.intValue, ERRoadTypes.RoadNames(scr.roadTypesDynamic));
         if (roadType != roadTypeInt.intValue && roadTypeInt.intValue != 0)
         {
             scr.connections[scr.selectedConnection].roadMaterial = scr.roadTypesDynamic[roadTypeInt.intValue-1].roadMaterial;

@@ -93,7 +93,7 @@ namespace EasyRoads3Dv3Editor{
 	    	return false;
 	    }
 	    	    
-		public static void OQODCCQQDC(ERModularBase scr, int roadShapeModeInt, QDQDOOQQDQODD rt){
+		public static void OQODCCQQDC(ERModularBase scr, int roadShapeModeInt, ERRoadTypes rt){
 			if(roadShapeModeInt == 0 || scr.selectedRoadTypeSidewalk == 0){
 				if (ERRoadTools.swgLeft != null)
 					DestroyImmediate(ERRoadTools.swgLeft);

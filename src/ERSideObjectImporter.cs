@@ -135,7 +135,7 @@ public class ERSideObjectImporter : EditorWindow {
 						}
                     } else if (targetType == 1) {
 						if (flags [cnt]) {
-							scr.roadTypes.Add (new QDQDOOQQDQODD (0));
+							scr.roadTypes.Add (new ERRoadTypes (0));
 							scr.roadTypes [scr.roadTypes.Count - 1].OQQCCQOOCC (soScript.roadPresets [cnt], scr.soHolders, soScript.soHolders);
 						} else if (activeFlags [cnt]) {
 							allOk = false;
@@ -173,7 +173,7 @@ public class ERSideObjectImporter : EditorWindow {
 						AssetDatabase.SaveAssets ();
 						AssetDatabase.Refresh ();
 					} else {
-						List<QDQDOOQQDQODD> sos = new List<QDQDOOQQDQODD> ();
+						List<ERRoadTypes> sos = new List<ERRoadTypes> ();
 						int cnt2 = 0;
 						foreach (string n in objectNames) {
 							if (!flags [cnt2]) { // if not checked, keep it, remove it if checked
@@ -181,7 +181,7 @@ public class ERSideObjectImporter : EditorWindow {
 							}
 							cnt2 ++;
 						}
-						nGo.GetComponent<ERSideObjectLog> ().roadPresets = new List<QDQDOOQQDQODD> (sos);
+						nGo.GetComponent<ERSideObjectLog> ().roadPresets = new List<ERRoadTypes> (sos);
 						
 						string pth = AssetDatabase.GetAssetPath (go);
 						DestroyImmediate (go, true);
@@ -235,7 +235,7 @@ public class ERSideObjectImporter : EditorWindow {
 							return;
 						}
 					} else {
-						List<QDQDOOQQDQODD> sos = new List<QDQDOOQQDQODD> ();
+						List<ERRoadTypes> sos = new List<ERRoadTypes> ();
 						int cnt2 = 0;
 						foreach (string n in objectNames) {
 							if (flags [cnt2]) { // keep it if checked
@@ -247,7 +247,7 @@ public class ERSideObjectImporter : EditorWindow {
 						nGo.GetComponent<ERSideObjectLog> ().crossingCornerPresets.Clear ();
 						nGo.GetComponent<ERSideObjectLog> ().sidewalkPresets.Clear ();
 						nGo.GetComponent<ERSideObjectLog> ().textureData.Clear ();
-						nGo.GetComponent<ERSideObjectLog> ().roadPresets = new List<QDQDOOQQDQODD> (sos);
+						nGo.GetComponent<ERSideObjectLog> ().roadPresets = new List<ERRoadTypes> (sos);
 						string pth = AssetDatabase.GetAssetPath (go);
 						bool found = false;
 						while (pth.Length != 0 && !found) {

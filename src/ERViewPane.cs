@@ -43,7 +43,7 @@ namespace EasyRoads3Dv3Editor{
 		public ERSidewalkCorner				cornerScr;						//Direct reference to the current corner being edited
 		public ERCrossingElement					crossingElement;				//Direct reference to the current crossing element being edited
 		public ERSideWalk				sideWalk;						//Direct reference to the current sidewalk selected
-		public QDQDOOQQDQODD					roadType;						//Direct reference to the current roadtype
+		public ERRoadTypes					roadType;						//Direct reference to the current roadtype
 		public CustomCrossingsEditor			customCrossingsEditor;			//Direct reference to the CustomCrossingsEditor
 		public ERModularBase			baseScript;						//Direct reference to the ERModularBase script
 		public ObjectEditor1			objectEditor1;					//Direct reference to ObjectEditor1
@@ -229,7 +229,7 @@ namespace EasyRoads3Dv3Editor{
 		/// <param name="scrossingElement">Scrossing element.</param>
 		/// <param name="sideWalk">Side walk.</param>
 		/// <param name="roadType">Road type.</param>
-		public ERViewPane(Rect rect,ArrayList nodesArr,ArrayList edgeArr,ArrayList uvArr,ArrayList smoothArr,bool clamped,ERCrossings cscr,ERSidewalkCorner m_corner,ERRoundabouts rscr, ERCrossingElement scrossingElement,ERSideWalk sideWalk,QDQDOOQQDQODD roadType) 
+		public ERViewPane(Rect rect,ArrayList nodesArr,ArrayList edgeArr,ArrayList uvArr,ArrayList smoothArr,bool clamped,ERCrossings cscr,ERSidewalkCorner m_corner,ERRoundabouts rscr, ERCrossingElement scrossingElement,ERSideWalk sideWalk,ERRoadTypes roadType) 
 		{
 			// When both crossing and roundabout scripts are passed, prefabsScript ends up as the
 			// roundabout's, because that one is assigned second.

@@ -59,7 +59,7 @@ public class OCCCOODDCO : MonoBehaviour {
 	}
 	
 	
-	public static bool RoadPresetExistsInLog (List<QDQDOOQQDQODD> arr, QDQDOOQQDQODD so, ref bool updated, ref int element) {
+	public static bool RoadPresetExistsInLog (List<ERRoadTypes> arr, ERRoadTypes so, ref bool updated, ref int element) {
 		
 		for (int i = 0; i < arr.Count; i++) {
 			
@@ -122,7 +122,7 @@ public class OCCCOODDCO : MonoBehaviour {
 		}
 	}
 	
-	public static bool RoadPresetExistsInScene (List<QDQDOOQQDQODD> arr, QDQDOOQQDQODD so, ref bool updated, ref int element) {
+	public static bool RoadPresetExistsInScene (List<ERRoadTypes> arr, ERRoadTypes so, ref bool updated, ref int element) {
 		
 		for (int i = 0; i < arr.Count; i++) {
 			
@@ -191,7 +191,7 @@ public class OCCCOODDCO : MonoBehaviour {
 		
 		for (int i = 0; i < log.roadPresets.Count; i++) {
 			
-			scr.roadTypes.Add(new QDQDOOQQDQODD(0));
+			scr.roadTypes.Add(new ERRoadTypes(0));
 			scr.roadTypes[scr.roadTypes.Count-1].OQOCDOOCQC (log.roadPresets[i], scr.QOQDQOOQDDQOOQ, log.QOQDQOOQDDQOOQ);
 		}
 	}

@@ -613,7 +613,7 @@ namespace EasyRoads3Dv3Editor
 					{
 						if (EditorUtility.DisplayDialog ("Vegetation Studio", "This will reset all road and road types to the current global Vegetation Studio settings. This operation is permanent. Do you want to continue", "Yes", "No")) 
 						{
-							foreach (QDQDOOQQDQODD roadType in scr.roadTypes) 
+							foreach (ERRoadTypes roadType in scr.roadTypes) 
 							{
 								roadType.vegetationStudioMaskLineActive = scr.vegetationStudioMaskLineActive;
 								roadType.vegetationStudioGrassPerimeter = scr.vegetationStudioGrassPerimeter;
@@ -695,14 +695,14 @@ namespace EasyRoads3Dv3Editor
 				//-------------------------------------------------------------------------------------  
 				EditorGUILayout.BeginHorizontal ();
 				// Each OSM row pairs an include flag with a popup. The popup stores an index into
-				// QDQDOOQQDQODD.RoadNames(scr.roadTypes), so reordering or removing road types
+				// ERRoadTypes.RoadNames(scr.roadTypes), so reordering or removing road types
 				// changes which type a stored index points to. The popup is greyed out when the
 				// row's flag is off.
 				GUILayout.Label ("Motorway", GUILayout.Width (125));
 				scr.osmMotorwayFlag = EditorGUILayout.Toggle ("", scr.osmMotorwayFlag, GUILayout.Width (20));
 				if (!scr.osmMotorwayFlag)
 					GUI.enabled = false;
-				scr.osmMotorway = EditorGUILayout.Popup ("", scr.osmMotorway, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmMotorway = EditorGUILayout.Popup ("", scr.osmMotorway, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// motorway link 
@@ -713,7 +713,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmMotorwayLinkFlag)
 					GUI.enabled = false;
-				scr.osmMotorwayLink = EditorGUILayout.Popup ("", scr.osmMotorwayLink, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmMotorwayLink = EditorGUILayout.Popup ("", scr.osmMotorwayLink, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// trunk 
@@ -724,7 +724,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmTrunkFlag)
 					GUI.enabled = false;
-				scr.osmTrunk = EditorGUILayout.Popup ("", scr.osmTrunk, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmTrunk = EditorGUILayout.Popup ("", scr.osmTrunk, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// primary road 
@@ -735,7 +735,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmPrimaryFlag)
 					GUI.enabled = false;
-				scr.osmPrimary = EditorGUILayout.Popup ("", scr.osmPrimary, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmPrimary = EditorGUILayout.Popup ("", scr.osmPrimary, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// secondary road 
@@ -746,7 +746,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmSecondaryFlag)
 					GUI.enabled = false;
-				scr.osmSecondary = EditorGUILayout.Popup ("", scr.osmSecondary, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmSecondary = EditorGUILayout.Popup ("", scr.osmSecondary, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// tertiary road 
@@ -757,7 +757,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmTertiaryFlag)
 					GUI.enabled = false;
-				scr.osmTertiary = EditorGUILayout.Popup ("", scr.osmTertiary, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmTertiary = EditorGUILayout.Popup ("", scr.osmTertiary, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// residential road 
@@ -768,7 +768,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmResidentialFlag)
 					GUI.enabled = false;
-				scr.osmResidential = EditorGUILayout.Popup ("", scr.osmResidential, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmResidential = EditorGUILayout.Popup ("", scr.osmResidential, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// service road 
@@ -779,7 +779,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmServiceFlag)
 					GUI.enabled = false;
-				scr.osmService = EditorGUILayout.Popup ("", scr.osmService, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmService = EditorGUILayout.Popup ("", scr.osmService, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// dirt road 
@@ -790,7 +790,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmTrackFlag)
 					GUI.enabled = false;
-				scr.osmTrack = EditorGUILayout.Popup ("", scr.osmTrack, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmTrack = EditorGUILayout.Popup ("", scr.osmTrack, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// path 
@@ -801,7 +801,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmPathFlag)
 					GUI.enabled = false;
-				scr.osmPath = EditorGUILayout.Popup ("", scr.osmPath, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmPath = EditorGUILayout.Popup ("", scr.osmPath, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// raceway 
@@ -812,7 +812,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmRacewayFlag)
 					GUI.enabled = false;
-				scr.osmRaceway = EditorGUILayout.Popup ("", scr.osmRaceway, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmRaceway = EditorGUILayout.Popup ("", scr.osmRaceway, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// footway 
@@ -823,7 +823,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmWalkwayFlag)
 					GUI.enabled = false;
-				scr.osmWalkway = EditorGUILayout.Popup ("", scr.osmWalkway, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmWalkway = EditorGUILayout.Popup ("", scr.osmWalkway, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 	
 				// unclassified road 
@@ -834,7 +834,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if (!scr.osmUnclassifiedFlag)
 					GUI.enabled = false;
-				scr.osmUnclassified = EditorGUILayout.Popup ("", scr.osmUnclassified, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmUnclassified = EditorGUILayout.Popup ("", scr.osmUnclassified, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 		
 				// custom string 
@@ -845,7 +845,7 @@ namespace EasyRoads3Dv3Editor
 				// The custom row has no flag. An empty text field greys out its popup instead.
 				if (scr.osmHighwayString == "")
 					GUI.enabled = false;
-				scr.osmHighwayStringInt = EditorGUILayout.Popup ("", scr.osmHighwayStringInt, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.osmHighwayStringInt = EditorGUILayout.Popup ("", scr.osmHighwayStringInt, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 				EditorGUILayout.Space ();
 				if (GUILayout.Button ("Open OSM File")) 
@@ -875,7 +875,7 @@ namespace EasyRoads3Dv3Editor
 				//------------------------------------------------------------------------------------- 		
 				EditorGUILayout.BeginHorizontal ();
 				GUILayout.Label ("Road Type", GUILayout.Width (125));
-				scr.kmlRoadType = EditorGUILayout.Popup ("", scr.kmlRoadType, QDQDOOQQDQODD.RoadNames (scr.roadTypes));
+				scr.kmlRoadType = EditorGUILayout.Popup ("", scr.kmlRoadType, ERRoadTypes.RoadNames (scr.roadTypes));
 				EditorGUILayout.EndHorizontal ();
 				// The height ratio field is greyed out unless source heights are used.
 				scr.useOSMHeights = EditorGUILayout.ToggleLeft (" Use Source Data Height Info (KML)", scr.useOSMHeights);
@@ -1073,7 +1073,7 @@ namespace EasyRoads3Dv3Editor
 		/// across its width at height 0. The node list and its three parallel lists are cleared and
 		/// refilled together, so all of them end up with nodeCount entries.
 		/// </summary>
-		public static void BuildRoadShape (List<QDQDOOQQDQODD> roadTypes, int selType, int nodeCount, bool resetVars)
+		public static void BuildRoadShape (List<ERRoadTypes> roadTypes, int selType, int nodeCount, bool resetVars)
 		{
 
 			if (resetVars) 
@@ -1116,7 +1116,7 @@ namespace EasyRoads3Dv3Editor
 		/// Inserts a node at index. Both neighbours must exist, so index must be between 1 and
 		/// nodes.Count - 2. Every parallel list gets a matching entry at the same position.
 		/// </summary>
-		public static void UpdateRoadShape (List<QDQDOOQQDQODD> roadTypes, int selType, int index)
+		public static void UpdateRoadShape (List<ERRoadTypes> roadTypes, int selType, int index)
 		{
 			// Inserting shifts node positions, so any stored lane marking and priority indices
 			// would point at the wrong nodes. They are all reset to -1 once a left marking is set.
@@ -1171,7 +1171,7 @@ namespace EasyRoads3Dv3Editor
 		/// outer lane marking indices. With both indices at -1, every entry is copied.
 		/// roadShapeExtUVs2 must be at least as long as roadShapeExt2.
 		/// </summary>
-		public static void RebuildMainRoadShape11 (List<QDQDOOQQDQODD> roadTypes, int selType)
+		public static void RebuildMainRoadShape11 (List<ERRoadTypes> roadTypes, int selType)
 		{
 			int leftIndex = roadTypes [selType].roadShapeData.outerLaneMarkingLeftIndex;
 			int rightIndex = roadTypes [selType].roadShapeData.outerLaneMarkingRightIndex;

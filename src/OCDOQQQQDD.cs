@@ -53,7 +53,7 @@ namespace EasyRoads3Dv3Editor
             instance = null;
         }
 
-        public void ODQOODCDCD(int _index, GameObject sso_go, System.Collections.Generic.List<float> uvMain, Texture tex, ERCrossings crossingscr, ERSidewalkCorner corner, System.Collections.Generic.List<System.Collections.Generic.List<Vector3>> vList, ERRoundabouts roundaboutscr, ERCrossingElement crossingElement, CustomCrossingsEditor cEditor, ObjectEditor1 sEditor, ERSideWalk sideWalk, QDQDOOQQDQODD roadType)
+        public void ODQOODCDCD(int _index, GameObject sso_go, System.Collections.Generic.List<float> uvMain, Texture tex, ERCrossings crossingscr, ERSidewalkCorner corner, System.Collections.Generic.List<System.Collections.Generic.List<Vector3>> vList, ERRoundabouts roundaboutscr, ERCrossingElement crossingElement, CustomCrossingsEditor cEditor, ObjectEditor1 sEditor, ERSideWalk sideWalk, ERRoadTypes roadType)
         {
             tex2d = new Texture2D(255, 98);
             Color[] _pixels = new Color[24990];

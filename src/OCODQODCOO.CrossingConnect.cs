@@ -314,7 +314,7 @@ namespace EasyRoads3Dv3Editor
                             int roadTypeID = 0;
                             if (ODOOQDDQQD.roadType != 0)
                             {
-                                ODOOQDDQQD.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, ODOOQDDQQD.roadType, ref roadTypeID);
+                                ODOOQDDQQD.terrainDeformation = ERRoadTypes.GetTerrainDeformationByID(baseScript.roadTypes, ODOOQDDQQD.roadType, ref roadTypeID);
                                 ODOOQDDQQD.faceDistance = baseScript.roadTypes[roadTypeID].faceDistance;
                                 ODOOQDDQQD.uvTiling = baseScript.roadTypes[roadTypeID].uvTiling;
                                 ODOOQDDQQD.uv4Type = baseScript.roadTypes[roadTypeID].uv4Type;
@@ -350,15 +350,15 @@ namespace EasyRoads3Dv3Editor
 
                                 if (tmpRoadType != 0)
                                 {
-                                    ODOOQDDQQD.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, tmpRoadType, ref roadTypeID);
+                                    ODOOQDDQQD.terrainDeformation = ERRoadTypes.GetTerrainDeformationByID(baseScript.roadTypes, tmpRoadType, ref roadTypeID);
                                     ERRoadTools.UpdateRoadTypeByRoad(baseScript, ODOOQDDQQD, roadTypeID + 1, null);
                                 }
                             }
 
                             ODOOQDDQQD.QDDDQODQQDQDQQD = true;
-                            if (QDQDOOQQDQODD.GetRoadTypeByID(baseScript.roadTypes, ODOOQDDQQD.roadType) != 0)
+                            if (ERRoadTypes.GetRoadTypeByID(baseScript.roadTypes, ODOOQDDQQD.roadType) != 0)
                             {
-                                QDQDOOQQDQODD.AssignSideObjects(baseScript, roadTypeID + 1, ODOOQDDQQD);
+                                ERRoadTypes.AssignSideObjects(baseScript, roadTypeID + 1, ODOOQDDQQD);
                             }
                             else
                             {
@@ -453,10 +453,10 @@ namespace EasyRoads3Dv3Editor
 
                 SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
 
-                int tmpRoadType = QDQDOOQQDQODD.GetRoadTypeByID(scr.OQODDCQDQQ.baseScript.roadTypes, scr.OQODDCQDQQ.roadType);
+                int tmpRoadType = ERRoadTypes.GetRoadTypeByID(scr.OQODDCQDQQ.baseScript.roadTypes, scr.OQODDCQDQQ.roadType);
                 if (tmpRoadType > 0)
                 {
-                    QDQDOOQQDQODD.AssignSideObjects(scr, tmpRoadType, scr.OQODDCQDQQ);
+                    ERRoadTypes.AssignSideObjects(scr, tmpRoadType, scr.OQODDCQDQQ);
                 }
                 else
                 {

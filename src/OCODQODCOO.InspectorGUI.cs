@@ -411,7 +411,7 @@ namespace EasyRoads3Dv3Editor
                             }
 
                             int tempInt = m_selectedRoadRoadType.intValue;
-                            m_selectedRoadRoadType.intValue = EditorGUILayout.Popup(" Road Type", m_selectedRoadRoadType.intValue, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+                            m_selectedRoadRoadType.intValue = EditorGUILayout.Popup(" Road Type", m_selectedRoadRoadType.intValue, ERRoadTypes.RoadNames(scr.roadTypes));
                             if (tempInt != m_selectedRoadRoadType.intValue)
                             {
                                 Undo.RecordObject(scr.OQODDCQDQQ, "Road Type Change");
@@ -765,7 +765,7 @@ namespace EasyRoads3Dv3Editor
                                     if (GUILayout.Button("Update Road Type"))
                                     {
 
-                                        QDQDOOQQDQODD.UpdateUVTiling(scr.roadTypes, scr.OQODDCQDQQ.roadType, ay.floatValue);
+                                        ERRoadTypes.UpdateUVTiling(scr.roadTypes, scr.OQODDCQDQQ.roadType, ay.floatValue);
                                         gm = false;
                                     }
                                 }
@@ -1345,7 +1345,7 @@ namespace EasyRoads3Dv3Editor
                                     }
 
                                     int tmpSlBridgeDefaultRoadType = dn.intValue;
-                                    dn.intValue = EditorGUILayout.Popup("   Road Type", dn.intValue, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+                                    dn.intValue = EditorGUILayout.Popup("   Road Type", dn.intValue, ERRoadTypes.RoadNames(scr.roadTypes));
                                     if (tmpSlBridgeDefaultRoadType != dn.intValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
@@ -2073,7 +2073,7 @@ namespace EasyRoads3Dv3Editor
                 }
 
                 int temp = scr.selectedNewRoadType;
-                scr.selectedNewRoadType = EditorGUILayout.Popup("Type", scr.selectedNewRoadType, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+                scr.selectedNewRoadType = EditorGUILayout.Popup("Type", scr.selectedNewRoadType, ERRoadTypes.RoadNames(scr.roadTypes));
                 if (temp != scr.selectedNewRoadType || gj == "" || editingJustFinished)
                 {
                     int nr = 1;
@@ -2331,7 +2331,7 @@ namespace EasyRoads3Dv3Editor
 
                     if (scr.selectedNewRoadType > 0)
                     {
-                        QDQDOOQQDQODD.AssignSideObjects(scr, scr.selectedNewRoadType, scr.OQODDCQDQQ);
+                        ERRoadTypes.AssignSideObjects(scr, scr.selectedNewRoadType, scr.OQODDCQDQQ);
                         if (scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad) ERRoadTools.UpdateRoadType(scr, scr.selectedNewRoadType);
 
                     }

@@ -32,7 +32,7 @@ namespace EasyRoads3Dv3Editor
                 {
                     // Get the current roads RoadType and set the corresponding selectedRoadRoadType id in the base script
                     double currentRoadType = roadScr.roadType;
-                    scr.selectedRoadRoadType = QDQDOOQQDQODD.GetRoadTypeByID(scr.roadTypes, currentRoadType);
+                    scr.selectedRoadRoadType = ERRoadTypes.GetRoadTypeByID(scr.roadTypes, currentRoadType);
 
 
 

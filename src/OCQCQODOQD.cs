@@ -376,7 +376,7 @@ namespace EasyRoads3Dv3Editor
 				
 				if( GUILayout.Button( "Add New Road Type" ) )
 				{
-					scr.roadTypes.Add( new QDQDOOQQDQODD( scr.roadTypes.Count+1 ) );
+					scr.roadTypes.Add( new ERRoadTypes( scr.roadTypes.Count+1 ) );
 					scr.selectedRoadType = scr.roadTypes.Count;
 					scr.roadTypes[ scr.selectedRoadType - 1 ].roadMaterial = Resources.Load( "Materials/roads/" + scr.roadMaterials[ scr.selectedMaterial] ) as Material;
 					
@@ -397,7 +397,7 @@ namespace EasyRoads3Dv3Editor
 				EditorGUILayout.Space();
 				
 				int tSelectedRoadType = scr.selectedRoadType;
-				scr.selectedRoadType = EditorGUILayout.Popup( "Road Types", scr.selectedRoadType, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.selectedRoadType = EditorGUILayout.Popup( "Road Types", scr.selectedRoadType, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				int rts = 0;
 				if( scr.selectedRoadType > 0 )
 				{
@@ -610,7 +610,7 @@ namespace EasyRoads3Dv3Editor
 						{
 							if( sRoad.startPrefabScript == null && sRoad.endPrefabScript == null  )
 							{
-								QDQDOOQQDQODD.OOOOQQDCOO( scr.roadTypes[rts], sRoad );
+								ERRoadTypes.OOOOQQDCOO( scr.roadTypes[rts], sRoad );
 							}
 						}
 					}
@@ -1114,7 +1114,7 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label( "Motorway", GUILayout.Width( 125 ) );
 				scr.osmMotorwayFlag = EditorGUILayout.Toggle( "", scr.osmMotorwayFlag, GUILayout.Width( 20 ) );
 				if( !scr.osmMotorwayFlag ) GUI.enabled = false;
-				scr.osmMotorway = EditorGUILayout.Popup( "", scr.osmMotorway, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.osmMotorway = EditorGUILayout.Popup( "", scr.osmMotorway, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 				
@@ -1122,7 +1122,7 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label( "Motorway Link", GUILayout.Width( 125 ) );
 				scr.osmMotorwayLinkFlag = EditorGUILayout.Toggle( "", scr.osmMotorwayLinkFlag, GUILayout.Width( 20 ) );
 				if( !scr.osmMotorwayLinkFlag ) GUI.enabled = false;
-				scr.osmMotorwayLink = EditorGUILayout.Popup( "", scr.osmMotorwayLink, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.osmMotorwayLink = EditorGUILayout.Popup( "", scr.osmMotorwayLink, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 				
@@ -1130,7 +1130,7 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label( "Trunk Road", GUILayout.Width( 125 ) );
 				scr.osmTrunkFlag = EditorGUILayout.Toggle( "", scr.osmTrunkFlag, GUILayout.Width( 20 ) );
 				if( !scr.osmTrunkFlag ) GUI.enabled = false;
-				scr.osmTrunk = EditorGUILayout.Popup( "", scr.osmTrunk, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.osmTrunk = EditorGUILayout.Popup( "", scr.osmTrunk, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 				
@@ -1138,7 +1138,7 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label( "Primary Road", GUILayout.Width( 125 ) );
 				scr.osmPrimaryFlag = EditorGUILayout.Toggle( "", scr.osmPrimaryFlag, GUILayout.Width( 20 ) );
 				if( !scr.osmPrimaryFlag ) GUI.enabled = false;
-				scr.osmPrimary = EditorGUILayout.Popup( "", scr.osmPrimary, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.osmPrimary = EditorGUILayout.Popup( "", scr.osmPrimary, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 				
@@ -1146,7 +1146,7 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label( "Secondary Road", GUILayout.Width( 125 ) );
 				scr.osmSecondaryFlag = EditorGUILayout.Toggle( "", scr.osmSecondaryFlag, GUILayout.Width( 20 ) );
 				if( !scr.osmSecondaryFlag ) GUI.enabled = false;
-				scr.osmSecondary = EditorGUILayout.Popup( "", scr.osmSecondary, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.osmSecondary = EditorGUILayout.Popup( "", scr.osmSecondary, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 				
@@ -1154,7 +1154,7 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label( "Tertiary Road", GUILayout.Width( 125 ) );
 				scr.osmTertiaryFlag = EditorGUILayout.Toggle( "", scr.osmTertiaryFlag, GUILayout.Width( 20 ) );
 				if( !scr.osmTertiaryFlag ) GUI.enabled = false;
-				scr.osmTertiary = EditorGUILayout.Popup( "", scr.osmTertiary, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.osmTertiary = EditorGUILayout.Popup( "", scr.osmTertiary, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 				
@@ -1162,7 +1162,7 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label( "Residential Road", GUILayout.Width( 125 ) );
 				scr.osmResidentialFlag = EditorGUILayout.Toggle( "", scr.osmResidentialFlag, GUILayout.Width( 20 ) );
 				if( !scr.osmResidentialFlag ) GUI.enabled = false;
-				scr.osmResidential = EditorGUILayout.Popup( "", scr.osmResidential, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.osmResidential = EditorGUILayout.Popup( "", scr.osmResidential, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 				
@@ -1170,7 +1170,7 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label( "Service Road", GUILayout.Width( 125 ) );
 				scr.osmServiceFlag = EditorGUILayout.Toggle( "", scr.osmServiceFlag, GUILayout.Width( 20 ) );
 				if( !scr.osmServiceFlag ) GUI.enabled = false;
-				scr.osmService = EditorGUILayout.Popup( "", scr.osmService, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.osmService = EditorGUILayout.Popup( "", scr.osmService, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 				
@@ -1178,7 +1178,7 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label( "Dirt Road", GUILayout.Width( 125 ) );
 				scr.osmTrackFlag = EditorGUILayout.Toggle( "", scr.osmTrackFlag, GUILayout.Width( 20 ) );
 				if( !scr.osmTrackFlag ) GUI.enabled = false;
-				scr.osmTrack = EditorGUILayout.Popup( "", scr.osmTrack, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.osmTrack = EditorGUILayout.Popup( "", scr.osmTrack, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 				
@@ -1186,7 +1186,7 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label( "Path", GUILayout.Width( 125 ) );
 				scr.osmPathFlag = EditorGUILayout.Toggle( "", scr.osmPathFlag, GUILayout.Width( 20 ) );
 				if( !scr.osmPathFlag ) GUI.enabled = false;
-				scr.osmPath = EditorGUILayout.Popup( "", scr.osmPath, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.osmPath = EditorGUILayout.Popup( "", scr.osmPath, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 				
@@ -1194,7 +1194,7 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label( "Unclassified", GUILayout.Width( 125 ) );
 				scr.osmUnclassifiedFlag = EditorGUILayout.Toggle( "", scr.osmUnclassifiedFlag, GUILayout.Width( 20 ) );
 				if( !scr.osmUnclassifiedFlag ) GUI.enabled = false;
-				scr.osmUnclassified = EditorGUILayout.Popup( "", scr.osmUnclassified, QDQDOOQQDQODD.RoadNames( scr.roadTypes ) );
+				scr.osmUnclassified = EditorGUILayout.Popup( "", scr.osmUnclassified, ERRoadTypes.RoadNames( scr.roadTypes ) );
 				GUI.enabled = true;
 				EditorGUILayout.EndHorizontal();
 				EditorGUILayout.Space();

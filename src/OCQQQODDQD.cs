@@ -133,7 +133,7 @@ namespace EasyRoads3Dv3Editor
 		public EasyRoads3Dv3.ERSidewalkCorner cornerScr;
 		public EasyRoads3Dv3.ERCrossingElement crossingElement;
 		public EasyRoads3Dv3.ERSideWalk sideWalk;
-		public EasyRoads3Dv3.QDQDOOQQDQODD roadType;
+		public EasyRoads3Dv3.ERRoadTypes roadType;
 		public CustomCrossingsEditor customCrossingsEditor;
 		public EasyRoads3Dv3.ERModularBase baseScript;
 		public ObjectEditor1 objectEditor1;
@@ -150,7 +150,7 @@ namespace EasyRoads3Dv3Editor
 		private Vector2 selectionEnd = Vector2.zero;
         
         
-        public OCQQQODDQD(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, EasyRoads3Dv3.ERCrossings cscr, EasyRoads3Dv3.ERSidewalkCorner m_corner, EasyRoads3Dv3.ERRoundabouts rscr, EasyRoads3Dv3.ERCrossingElement scrossingElement, EasyRoads3Dv3.ERSideWalk sideWalk, EasyRoads3Dv3.QDQDOOQQDQODD roadType)
+        public OCQQQODDQD(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, EasyRoads3Dv3.ERCrossings cscr, EasyRoads3Dv3.ERSidewalkCorner m_corner, EasyRoads3Dv3.ERRoundabouts rscr, EasyRoads3Dv3.ERCrossingElement scrossingElement, EasyRoads3Dv3.ERSideWalk sideWalk, EasyRoads3Dv3.ERRoadTypes roadType)
         {
 			
         }

@@ -441,7 +441,7 @@ namespace EasyRoads3Dv3Editor
 						bool roadTypeApplied = false;
 						if (ODOOOCQQCO.roadType != 0)
 						{
-							ODOOOCQQCO.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, ODOOOCQQCO.roadType, ref activeRoadTypeIndex);
+							ODOOOCQQCO.terrainDeformation = ERRoadTypes.GetTerrainDeformationByID(baseScript.roadTypes, ODOOOCQQCO.roadType, ref activeRoadTypeIndex);
 							roadTypeApplied = true;
 							ODOOOCQQCO.faceDistance = baseScript.roadTypes[activeRoadTypeIndex].faceDistance;
 							ODOOOCQQCO.uvTiling = baseScript.roadTypes[activeRoadTypeIndex].uvTiling;
@@ -491,7 +491,7 @@ namespace EasyRoads3Dv3Editor
 
 							if (roadType != 0)
 							{
-								ODOOOCQQCO.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, roadType, ref activeRoadTypeIndex);
+								ODOOOCQQCO.terrainDeformation = ERRoadTypes.GetTerrainDeformationByID(baseScript.roadTypes, roadType, ref activeRoadTypeIndex);
 								roadTypeApplied = true;
 								OQOQCQDOOO.UpdateRoadTypeByRoad(baseScript, ODOOOCQQCO, activeRoadTypeIndex + 1, null);
 							}
@@ -503,7 +503,7 @@ namespace EasyRoads3Dv3Editor
 						// and its side objects are reset.
 						if (roadTypeApplied)
 						{
-							QDQDOOQQDQODD.AssignSideObjects(baseScript, activeRoadTypeIndex + 1, ODOOOCQQCO);
+							ERRoadTypes.AssignSideObjects(baseScript, activeRoadTypeIndex + 1, ODOOOCQQCO);
 							ODOOOCQQCO.OCDCOOCQDC(baseScript.roadTypes[activeRoadTypeIndex].decalPresets);
 						}
 						else
@@ -618,11 +618,11 @@ namespace EasyRoads3Dv3Editor
 
 				// A positive road type index applies that type's side objects; otherwise side
 				// object data is cleared. Every active side object is then processed for the road.
-				int roadTypeIndex = QDQDOOQQDQODD.GetRoadTypeByID(scr.OCCQDDCDOD.baseScript.roadTypes, scr.OCCQDDCDOD.roadType);
+				int roadTypeIndex = ERRoadTypes.GetRoadTypeByID(scr.OCCQDDCDOD.baseScript.roadTypes, scr.OCCQDDCDOD.roadType);
 
 				if (roadTypeIndex > 0)
 				{
-					QDQDOOQQDQODD.AssignSideObjects(scr, roadTypeIndex, scr.OCCQDDCDOD); //this means a predefined road type was used - so the data overrides the OQQDQQOCQO calculated sides - doing this here for fresh road creation!
+					ERRoadTypes.AssignSideObjects(scr, roadTypeIndex, scr.OCCQDDCDOD); //this means a predefined road type was used - so the data overrides the OQQDQQOCQO calculated sides - doing this here for fresh road creation!
 				}
 				else
 				{

@@ -307,7 +307,7 @@ namespace EasyRoads3Dv3Editor {
                             bool guiFlag = GUI.enabled;
                             GUI.enabled = scr.roadTypeUpdateFlag;
                             int cRoadType = m_selectedRoadRoadType.intValue;
-                            m_selectedRoadRoadType.intValue = EditorGUILayout.Popup(" Road Type", m_selectedRoadRoadType.intValue, QDQDOOQQDQODD.RoadNames(scr.inspRoadTypes));
+                            m_selectedRoadRoadType.intValue = EditorGUILayout.Popup(" Road Type", m_selectedRoadRoadType.intValue, ERRoadTypes.RoadNames(scr.inspRoadTypes));
                             if (cRoadType != m_selectedRoadRoadType.intValue) {
                                 Undo.RecordObject(scr.OCCQDDCDOD, "Road Type Change");
                                 Undo.RegisterFullObjectHierarchyUndo(scr.gameObject, "Road Type Change");
@@ -319,10 +319,10 @@ namespace EasyRoads3Dv3Editor {
                                 activeChildSO = activeOtherSO = false;
 
                                 if (cRoadType > 0) {
-                                    QDQDOOQQDQODD.HasActiveSideObjects(scr.roadTypes[scr.inspRoadTypeInts[cRoadType - 1]].soDataExt, scr.OCCQDDCDOD.soDataExt, ref activeChildSO, ref activeOtherSO);
+                                    ERRoadTypes.HasActiveSideObjects(scr.roadTypes[scr.inspRoadTypeInts[cRoadType - 1]].soDataExt, scr.OCCQDDCDOD.soDataExt, ref activeChildSO, ref activeOtherSO);
                                 }
                                 else {
-                                    QDQDOOQQDQODD.HasActiveSideObjects(null, scr.OCCQDDCDOD.soDataExt, ref activeChildSO, ref activeOtherSO);
+                                    ERRoadTypes.HasActiveSideObjects(null, scr.OCCQDDCDOD.soDataExt, ref activeChildSO, ref activeOtherSO);
                                 }
 
                                 //if bothe the road type side objects and other side objects are active ask which to remove
@@ -400,10 +400,10 @@ namespace EasyRoads3Dv3Editor {
                                 //new road type activate side objects
                                 if (m_selectedRoadRoadType.intValue > 0) {
                                     activeChildSO = activeOtherSO = false;
-                                    QDQDOOQQDQODD.HasActiveSideObjects(null, scr.roadTypes[scr.inspRoadTypeInts[m_selectedRoadRoadType.intValue - 1]].soDataExt, ref activeChildSO, ref activeOtherSO);
+                                    ERRoadTypes.HasActiveSideObjects(null, scr.roadTypes[scr.inspRoadTypeInts[m_selectedRoadRoadType.intValue - 1]].soDataExt, ref activeChildSO, ref activeOtherSO);
                                     if (activeOtherSO) {
                                         if (EditorUtility.DisplayDialog("Active Side Objects", "The new road type has active side objects.\n\nAdd these side objects to the road?", "Yes", "No")) {
-                                            QDQDOOQQDQODD.AssignSideObjects(scr, scr.inspRoadTypeInts[m_selectedRoadRoadType.intValue - 1] + 1, scr.OCCQDDCDOD);
+                                            ERRoadTypes.AssignSideObjects(scr, scr.inspRoadTypeInts[m_selectedRoadRoadType.intValue - 1] + 1, scr.OCCQDDCDOD);
                                         }
                                     }
                                 }
@@ -704,7 +704,7 @@ namespace EasyRoads3Dv3Editor {
                                 if (scr.OCCQDDCDOD.roadType != 0) {
                                     if(!updateTilingFlag) GUI.enabled = false;
                                     if(GUILayout.Button("Update Road Type")) {
-                                        QDQDOOQQDQODD.UpdateUVTiling(scr.roadTypes, scr.OCCQDDCDOD.roadType, r_uvTiling.floatValue);
+                                        ERRoadTypes.UpdateUVTiling(scr.roadTypes, scr.OCCQDDCDOD.roadType, r_uvTiling.floatValue);
                                         updateTilingFlag = false;
                                     }
                                 }
@@ -773,7 +773,7 @@ namespace EasyRoads3Dv3Editor {
                                 tempStart = tempEnd = 0;
                                 List<ERDecal> actDecals = new List<ERDecal>();
 
-                                if (scr.OCCQDDCDOD.roadType != 0) actDecals = QDQDOOQQDQODD.GetRoadTypeElByID(scr.roadTypes, scr.OCCQDDCDOD.roadType).decalPresets;
+                                if (scr.OCCQDDCDOD.roadType != 0) actDecals = ERRoadTypes.GetRoadTypeElByID(scr.roadTypes, scr.OCCQDDCDOD.roadType).decalPresets;
                                 string[] decalNames = ERDecal.OQODOODDDQ(actDecals, "Select Decal", r_startDecalID.intValue, r_endDecalID.intValue, ref tempStart, ref tempEnd);
 
                                 int startDecal = tempStart;
@@ -1169,7 +1169,7 @@ namespace EasyRoads3Dv3Editor {
                                     }
 
                                     int tmpj = mk_exitRoadType.intValue;
-                                    mk_exitRoadType.intValue = EditorGUILayout.Popup("   Road Type", mk_exitRoadType.intValue, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+                                    mk_exitRoadType.intValue = EditorGUILayout.Popup("   Road Type", mk_exitRoadType.intValue, ERRoadTypes.RoadNames(scr.roadTypes));
                                     if (tmpj != mk_exitRoadType.intValue) {
                                         scr.OCCQDDCDOD.OCDQDDOCOO(false, false);
                                         ODQOOOQCDQ.UpdateSideObjectsInScene(scr);
@@ -1673,7 +1673,7 @@ namespace EasyRoads3Dv3Editor {
                     uvTiling = 1;
                 }
                 int cNewRoadType = scr.selectedNewRoadType;
-                scr.selectedNewRoadType = EditorGUILayout.Popup("Type", scr.selectedNewRoadType, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+                scr.selectedNewRoadType = EditorGUILayout.Popup("Type", scr.selectedNewRoadType, ERRoadTypes.RoadNames(scr.roadTypes));
 
                 if (cNewRoadType != scr.selectedNewRoadType || roadName == "" || createFlag) {
                     int cNum = 1;
@@ -1869,7 +1869,7 @@ namespace EasyRoads3Dv3Editor {
                     scr.OCCQDDCDOD.QDDDQODQQDQDQQD = true;
 
                     if (scr.selectedNewRoadType > 0) {
-                        QDQDOOQQDQODD.AssignSideObjects(scr, scr.selectedNewRoadType, scr.OCCQDDCDOD);
+                        ERRoadTypes.AssignSideObjects(scr, scr.selectedNewRoadType, scr.OCCQDDCDOD);
                         if (scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad) OQOQCQDOOO.UpdateRoadType(scr, scr.selectedNewRoadType);
                         else {
                             scr.OCCQDDCDOD.OCDCOOCQDC(scr.roadTypes[scr.selectedNewRoadType - 1].decalPresets);

@@ -327,7 +327,7 @@ namespace EasyRoads3Dv3Editor
 
                 if (scr.roadTypes.Count == 0)
                 {
-                    scr.roadTypes.Add(new EasyRoads3Dv3.QDQDOOQQDQODD(1));
+                    scr.roadTypes.Add(new EasyRoads3Dv3.ERRoadTypes(1));
                     scr.roadTypes[0].roadMaterial = Resources.Load("Materials/roads/road material") as Material;
                 }
                 else
@@ -545,7 +545,7 @@ namespace EasyRoads3Dv3Editor
                 if (roadScr != null)
                 {
 
-                    scr.selectedRoadRoadType = EasyRoads3Dv3.QDQDOOQQDQODD.SetRoadType(scr.roadTypes, roadScr.roadType);
+                    scr.selectedRoadRoadType = EasyRoads3Dv3.ERRoadTypes.SetRoadType(scr.roadTypes, roadScr.roadType);
                     m_SerRoad = new SerializedObject(roadScr);
                     r_name = m_SerRoad.FindProperty("roadName");
                     r_locked = m_SerRoad.FindProperty("locked");

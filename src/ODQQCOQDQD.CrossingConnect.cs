@@ -263,7 +263,7 @@ namespace EasyRoads3Dv3Editor
                         int tmp1 = 0;
                         bool sideObject = false;
                         if (baseScript.OCQDCOCDODScript.crossingElements[OCQDCOCDODElement].roadType != 0) {
-                            tmp1 = EasyRoads3Dv3.QDQDOOQQDQODD.GetRoadTypeByID(baseScript.roadTypes, baseScript.OCQDCOCDODScript.crossingElements[OCQDCOCDODElement].roadType) - 1;
+                            tmp1 = EasyRoads3Dv3.ERRoadTypes.GetRoadTypeByID(baseScript.roadTypes, baseScript.OCQDCOCDODScript.crossingElements[OCQDCOCDODElement].roadType) - 1;
                             if (tmp1 > 0) {
                                 sideObject = baseScript.roadTypes[tmp1].isSideObject;
                             }
@@ -331,7 +331,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         if (OQQCDQDDCO.roadType != 0) {
-                            OQQCDQDDCO.terrainDeformation = EasyRoads3Dv3.QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, OQQCDQDDCO.roadType, ref tmp1);
+                            OQQCDQDDCO.terrainDeformation = EasyRoads3Dv3.ERRoadTypes.GetTerrainDeformationByID(baseScript.roadTypes, OQQCDQDDCO.roadType, ref tmp1);
                             if (baseScript.terrainMinIndent <= baseScript.roadTypes[tmp1].defaultIndent) OQQCDQDDCO.indent = baseScript.roadTypes[tmp1].defaultIndent;
                             OQQCDQDDCO.surrounding = baseScript.roadTypes[tmp1].defaultSurrounding;
                             OQQCDQDDCO.isSideObject = baseScript.roadTypes[tmp1].isSideObject;
@@ -381,14 +381,14 @@ namespace EasyRoads3Dv3Editor
                                 roadType = baseScript.OCQDCOCDODScript.crossingElements[target].connectedRoad.roadType;
                             }
                             if (roadType != 0) {
-                                OQQCDQDDCO.terrainDeformation = EasyRoads3Dv3.QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, roadType, ref tmp1);
+                                OQQCDQDDCO.terrainDeformation = EasyRoads3Dv3.ERRoadTypes.GetTerrainDeformationByID(baseScript.roadTypes, roadType, ref tmp1);
                                 EasyRoads3Dv3.OOOOQCQCCC.UpdateRoadTypeByRoad(baseScript, OQQCDQDDCO, tmp1 + 1);
                             }
                         }
 
                         OQQCDQDDCO.QDDDQODQQDQDQQD = true;
                         if (tmp1 > 0) {
-                            EasyRoads3Dv3.QDQDOOQQDQODD.AssignSideObjects(baseScript, (tmp1 + 1), OQQCDQDDCO);
+                            EasyRoads3Dv3.ERRoadTypes.AssignSideObjects(baseScript, (tmp1 + 1), OQQCDQDDCO);
                             OQQCDQDDCO.OQDDODQCQQ(baseScript.roadTypes[tmp1].decalPresets);
                         }
                         else {

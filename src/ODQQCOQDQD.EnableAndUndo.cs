@@ -387,7 +387,7 @@ namespace EasyRoads3Dv3Editor
 
             if (scr.roadTypes.Count == 0)
             {
-                scr.roadTypes.Add(new QDQDOOQQDQODD(1));
+                scr.roadTypes.Add(new ERRoadTypes(1));
                 scr.roadTypes[0].roadMaterial = (Material)Resources.Load("Materials/roads/road material");
             }
             else
@@ -433,7 +433,7 @@ namespace EasyRoads3Dv3Editor
 
             foreach (ERModularRoad road in roadScripts) road.sosCleared = false;
 
-            QDQDOOQQDQODD.OOQCOOCCDQ(scr);
+            ERRoadTypes.OOQCOOCCDQ(scr);
 
             scr.debugFlag = false;
             lk = false;

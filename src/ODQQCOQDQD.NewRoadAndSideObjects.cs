@@ -74,14 +74,14 @@ namespace EasyRoads3Dv3Editor
 			// ADD ROAD SO DATA --------
 			
 			// find index and get road type by id
-			int id = QDQDOOQQDQODD.GetRoadTypeByID(scr.OOCCOCQODO.baseScript.roadTypes, scr.OOCCOCQODO.roadType);
+			int id = ERRoadTypes.GetRoadTypeByID(scr.OOCCOCQODO.baseScript.roadTypes, scr.OOCCOCQODO.roadType);
 			
 			
 			// Road has a road type
 			if(id > 0)
 			{
 				// add all road items
-				QDQDOOQQDQODD.AssignSideObjects(scr, id, scr.OOCCOCQODO);
+				ERRoadTypes.AssignSideObjects(scr, id, scr.OOCCOCQODO);
 			}
 			// Road has custom road type
 			else
@@ -152,7 +152,7 @@ namespace EasyRoads3Dv3Editor
 					if(jh != null)
 					{
 						newRoadName = baseScript.GetNewRoadName(jh.roadType);
-						roadIndex = QDQDOOQQDQODD.GetRoadTypeByID(baseScript.roadTypes, jh.roadType) - 1;
+						roadIndex = ERRoadTypes.GetRoadTypeByID(baseScript.roadTypes, jh.roadType) - 1;
 						id = jh.roadType;
 						customRoad = jh.isCustomRoad;
 						mat = jh.roadMaterials;
@@ -164,7 +164,7 @@ namespace EasyRoads3Dv3Editor
 						{
 							if(ji.siblings[i].buildPriority == 0)
 							{
-								roadIndex = QDQDOOQQDQODD.GetRoadTypeByID(baseScript.roadTypes, ji.siblings[i].roadTypeID) - 1;
+								roadIndex = ERRoadTypes.GetRoadTypeByID(baseScript.roadTypes, ji.siblings[i].roadTypeID) - 1;
 								newRoadName = baseScript.GetNewRoadName(ji.siblings[i].roadTypeID);
 								id = ji.siblings[i].roadTypeID;
 								customRoad = ji.siblings[i].roadType.isCustomRoad;
@@ -233,7 +233,7 @@ namespace EasyRoads3Dv3Editor
 					if(OQQCDQDDCO.roadType != 0)
 					{		
 						// get integer index in road types by road type id
-						OQQCDQDDCO.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, id, ref roadIndex);
+						OQQCDQDDCO.terrainDeformation = ERRoadTypes.GetTerrainDeformationByID(baseScript.roadTypes, id, ref roadIndex);
 						
 						// assign properties from this road type (if custom assigned before this)
 						if(baseScript.terrainMinIndent <= baseScript.roadTypes[roadIndex].defaultIndent) OQQCDQDDCO.indent = baseScript.roadTypes[roadIndex].defaultIndent;
@@ -282,7 +282,7 @@ namespace EasyRoads3Dv3Editor
 					if(roadIndex != 0)
 					{
 						// add side objects with default settings
-						QDQDOOQQDQODD.AssignSideObjects(baseScript, roadIndex + 1, OQQCDQDDCO);
+						ERRoadTypes.AssignSideObjects(baseScript, roadIndex + 1, OQQCDQDDCO);
 						
 						// set pre shapes after else it gets overwritten
 						OQQCDQDDCO.OQDDODQCQQ(baseScript.roadTypes[roadIndex].decalPresets);

@@ -31,7 +31,7 @@ public partial class ODQQCOQDQD : Editor
 
         if (roadScr != null)
         {
-            scr.selectedRoadRoadType = EasyRoads3Dv3.QDQDOOQQDQODD.SetRoadType(scr.roadTypes, roadScr.roadType);   
+            scr.selectedRoadRoadType = EasyRoads3Dv3.ERRoadTypes.SetRoadType(scr.roadTypes, roadScr.roadType);   
             m_SerRoad = new SerializedObject(roadScr);
 
             this.bt = m_SerRoad.FindProperty("roadName");

@@ -253,7 +253,7 @@ namespace EasyRoads3Dv3Editor
  
 		}
  
-		static public void DisplayRoadSoControls(ERModularBase scr, ODQQCOQDQD eScr, ERSORoadExt soData, ERModularRoad roadScr, int index, ref bool hasChanged, bool isScene, QDQDOOQQDQODD rt)
+		static public void DisplayRoadSoControls(ERModularBase scr, ODQQCOQDQD eScr, ERSORoadExt soData, ERModularRoad roadScr, int index, ref bool hasChanged, bool isScene, ERRoadTypes rt)
 		{
 			if (soTex == null)
 			{

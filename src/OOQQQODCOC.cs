@@ -57,7 +57,7 @@ namespace EasyRoads3Dv3Editor{
 		public ERSidewalkCorner cornerScr;
 		public ERCrossingElement crossingElement;
 		public ERSideWalk sideWalk;
-		public QDQDOOQQDQODD roadType;
+		public ERRoadTypes roadType;
 		public ERDecal decal;
 		public Texture lockedTexture;
 		public CustomCrossingsEditor customCrossingsEditor;
@@ -275,7 +275,7 @@ namespace EasyRoads3Dv3Editor{
 		/// </summary>
 		private Vector2 selectionStart = Vector2.zero;
 		private Vector2 selectionEnd = Vector2.zero;
-		public OOQQQODCOC(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, ERCrossings cscr, ERSidewalkCorner m_corner, ERRoundabouts rscr, ERCrossingElement scrossingElement, ERSideWalk sideWalk, QDQDOOQQDQODD roadType){
+		public OOQQQODCOC(Rect rect, ArrayList nodesArr, ArrayList edgeArr, ArrayList uvArr, ArrayList smoothArr, bool clamped, ERCrossings cscr, ERSidewalkCorner m_corner, ERRoundabouts rscr, ERCrossingElement scrossingElement, ERSideWalk sideWalk, ERRoadTypes roadType){
 			
 		}
 		

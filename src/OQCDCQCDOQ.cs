@@ -172,7 +172,7 @@ namespace EasyRoads3Dv3Editor
             baseScript = FindObjectOfType(typeof(ERModularBase)) as ERModularBase;
             scr.roadTypesDynamic.Clear();
 
-            foreach (QDQDOOQQDQODD r in baseScript.roadTypes)
+            foreach (ERRoadTypes r in baseScript.roadTypes)
             {
                 if (r.roadShape.Count == 2) scr.roadTypesDynamic.Add(r);
             }
@@ -263,7 +263,7 @@ namespace EasyRoads3Dv3Editor
 
 
             int tempRoadType1 = m_roadType1.intValue;
-            m_roadType1.intValue = EditorGUILayout.Popup(" Road Type Preset", m_roadType1.intValue, QDQDOOQQDQODD.RoadNames(baseScript.roadTypes));
+            m_roadType1.intValue = EditorGUILayout.Popup(" Road Type Preset", m_roadType1.intValue, ERRoadTypes.RoadNames(baseScript.roadTypes));
             if (m_roadType1.intValue != tempRoadType1 && m_roadType1.intValue > 0)
             {
                 m_road1Material.objectReferenceValue = m_road1MaterialActive.objectReferenceValue = baseScript.roadTypes[m_roadType1.intValue - 1].roadMaterial;
@@ -326,7 +326,7 @@ namespace EasyRoads3Dv3Editor
 
 
             tempRoadType1 = m_roadType2.intValue;
-            m_roadType2.intValue = EditorGUILayout.Popup(" Road Type Preset", m_roadType2.intValue, QDQDOOQQDQODD.RoadNames(baseScript.roadTypes));
+            m_roadType2.intValue = EditorGUILayout.Popup(" Road Type Preset", m_roadType2.intValue, ERRoadTypes.RoadNames(baseScript.roadTypes));
             if (m_roadType2.intValue != tempRoadType1 && m_roadType2.intValue > 0)
             {
                 m_road2Material.objectReferenceValue = m_road2MaterialActive.objectReferenceValue = baseScript.roadTypes[m_roadType2.intValue - 1].roadMaterial;

@@ -1156,7 +1156,7 @@ using EasyRoads3Dv3;
 		}
 
 
-		public static GameObject CreatePrefab(string prefabname,string source,GameObject sourceObject,QDQDOOQQDQODD roadType,bool overwrite,bool newPrefab)
+		public static GameObject CreatePrefab(string prefabname,string source,GameObject sourceObject,ERRoadTypes roadType,bool overwrite,bool newPrefab)
         {
             GameObject prefab2 = null;
             if(sourceObject != null) prefab2 = sourceObject;
@@ -1228,7 +1228,7 @@ using EasyRoads3Dv3;
             Debug.Log("EasyRoads3Dv3: new connection prefab created: " + path);
             return prefab2;
         }
-		public static GameObject OCCODDQQCQ(string prefabname,QDQDOOQQDQODD roadType)
+		public static GameObject OCCODDQQCQ(string prefabname,ERRoadTypes roadType)
         {
             GameObject prefab2 = new GameObject(prefabname);
             ERCrossingPrefabs crossingPrefabs = prefab2.AddComponent<ERCrossingPrefabs>();
@@ -1769,7 +1769,7 @@ using EasyRoads3Dv3;
 
 			for (int i = 0; i < baseScript.roadTypes.Count; i++)
 			{
-		        foreach (QDQDOOQQDQODD rt in baseScript.roadTypes)
+		        foreach (ERRoadTypes rt in baseScript.roadTypes)
 		        {
 		            foreach (ERSORoadExt so in rt.soDataExt)
 		            {
@@ -2019,7 +2019,7 @@ using EasyRoads3Dv3;
                 tCount++;
             }
             
-            foreach(QDQDOOQQDQODD rt in scr.roadTypes)
+            foreach(ERRoadTypes rt in scr.roadTypes)
             {
                 if(rt.soData.Count > 0)
         		{

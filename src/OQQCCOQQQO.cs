@@ -347,7 +347,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 			scr.osmMotorwayFlag = EditorGUILayout.Toggle("", scr.osmMotorwayFlag, GUILayout.Width(20));
 			if(!scr.osmMotorwayFlag)
 				GUI.enabled = false;
-			scr.osmMotorway = EditorGUILayout.Popup("", scr.osmMotorway, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+			scr.osmMotorway = EditorGUILayout.Popup("", scr.osmMotorway, ERRoadTypes.RoadNames(scr.roadTypes));
 			EditorGUILayout.EndHorizontal();
 			
 			EditorGUILayout.BeginHorizontal();
@@ -355,7 +355,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 			scr.osmMotorwayLinkFlag = EditorGUILayout.Toggle("", scr.osmMotorwayLinkFlag, GUILayout.Width(20));
 			if(!scr.osmMotorwayLinkFlag)
 				GUI.enabled = false;
-			scr.osmMotorwayLink = EditorGUILayout.Popup("", scr.osmMotorwayLink, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+			scr.osmMotorwayLink = EditorGUILayout.Popup("", scr.osmMotorwayLink, ERRoadTypes.RoadNames(scr.roadTypes));
 			EditorGUILayout.EndHorizontal();
 			
 			EditorGUILayout.BeginHorizontal();
@@ -363,7 +363,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 			scr.osmTrunkFlag = EditorGUILayout.Toggle("", scr.osmTrunkFlag, GUILayout.Width(20));
 			if(!scr.osmTrunkFlag)
 				GUI.enabled = false;	
-			scr.osmTrunk = EditorGUILayout.Popup("", scr.osmTrunk, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+			scr.osmTrunk = EditorGUILayout.Popup("", scr.osmTrunk, ERRoadTypes.RoadNames(scr.roadTypes));
 			EditorGUILayout.EndHorizontal();
 			
 			EditorGUILayout.BeginHorizontal();
@@ -371,7 +371,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 			scr.osmPrimaryFlag = EditorGUILayout.Toggle("", scr.osmPrimaryFlag, GUILayout.Width(20));
 			if(!scr.osmPrimaryFlag)
 				GUI.enabled = false;	
-			scr.osmPrimary = EditorGUILayout.Popup("", scr.osmPrimary, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+			scr.osmPrimary = EditorGUILayout.Popup("", scr.osmPrimary, ERRoadTypes.RoadNames(scr.roadTypes));
 			EditorGUILayout.EndHorizontal();
 			
 			EditorGUILayout.BeginHorizontal();
@@ -379,7 +379,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 			scr.osmSecondaryFlag = EditorGUILayout.Toggle("", scr.osmSecondaryFlag, GUILayout.Width(20));
 			if(!scr.osmSecondaryFlag)
 				GUI.enabled = false;	
-			scr.osmSecondary = EditorGUILayout.Popup("", scr.osmSecondary, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+			scr.osmSecondary = EditorGUILayout.Popup("", scr.osmSecondary, ERRoadTypes.RoadNames(scr.roadTypes));
 			EditorGUILayout.EndHorizontal();
 			
 			EditorGUILayout.BeginHorizontal();
@@ -387,7 +387,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 			scr.osmTertiaryFlag = EditorGUILayout.Toggle("", scr.osmTertiaryFlag, GUILayout.Width(20));
 			if(!scr.osmTertiaryFlag)
 				GUI.enabled = false;	
-			scr.osmTertiary = EditorGUILayout.Popup("", scr.osmTertiary, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+			scr.osmTertiary = EditorGUILayout.Popup("", scr.osmTertiary, ERRoadTypes.RoadNames(scr.roadTypes));
 			EditorGUILayout.EndHorizontal();
 			
 			EditorGUILayout.BeginHorizontal();
@@ -395,7 +395,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 			scr.osmResidentialFlag = EditorGUILayout.Toggle("", scr.osmResidentialFlag, GUILayout.Width(20));
 			if(!scr.osmResidentialFlag)
 				GUI.enabled = false;	
-			scr.osmResidential = EditorGUILayout.Popup("", scr.osmResidential, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+			scr.osmResidential = EditorGUILayout.Popup("", scr.osmResidential, ERRoadTypes.RoadNames(scr.roadTypes));
 			EditorGUILayout.EndHorizontal();
 			
 			EditorGUILayout.BeginHorizontal();
@@ -403,7 +403,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 			scr.osmServiceFlag = EditorGUILayout.Toggle("", scr.osmServiceFlag, GUILayout.Width(20));
 			if(!scr.osmServiceFlag)
 				GUI.enabled = false;	
-			scr.osmService = EditorGUILayout.Popup("", scr.osmService, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+			scr.osmService = EditorGUILayout.Popup("", scr.osmService, ERRoadTypes.RoadNames(scr.roadTypes));
 			EditorGUILayout.EndHorizontal();
 			
 			EditorGUILayout.BeginHorizontal();
@@ -411,7 +411,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 			scr.osmTrackFlag = EditorGUILayout.Toggle("", scr.osmTrackFlag, GUILayout.Width(20));
 			if(!scr.osmTrackFlag)
 				GUI.enabled = false;	
-			scr.osmTrack = EditorGUILayout.Popup("", scr.osmTrack, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+			scr.osmTrack = EditorGUILayout.Popup("", scr.osmTrack, ERRoadTypes.RoadNames(scr.roadTypes));
 			EditorGUILayout.EndHorizontal();
 			
 			EditorGUILayout.BeginHorizontal();
@@ -419,7 +419,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 			scr.osmPathFlag = EditorGUILayout.Toggle("", scr.osmPathFlag, GUILayout.Width(20));
 			if(!scr.osmPathFlag)
 				GUI.enabled = false;
-			scr.osmPath = EditorGUILayout.Popup("", scr.osmPath, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+			scr.osmPath = EditorGUILayout.Popup("", scr.osmPath, ERRoadTypes.RoadNames(scr.roadTypes));
 			EditorGUILayout.EndHorizontal();
 			
 			EditorGUILayout.BeginHorizontal();
@@ -427,7 +427,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 			scr.osmUnclassifiedFlag = EditorGUILayout.Toggle("", scr.osmUnclassifiedFlag, GUILayout.Width(20));
 			if(!scr.osmUnclassifiedFlag)
 				GUI.enabled = false;	
-			scr.osmUnclassified = EditorGUILayout.Popup("", scr.osmUnclassified, QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+			scr.osmUnclassified = EditorGUILayout.Popup("", scr.osmUnclassified, ERRoadTypes.RoadNames(scr.roadTypes));
 			EditorGUILayout.EndHorizontal();
 			EditorGUILayout.Space();
 			

@@ -409,7 +409,7 @@ namespace EasyRoads3Dv3Editor
 
                                 if (OOQOCCQDDQ.roadType != 0)
                                 {
-                                    OOQOCCQDDQ.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, OOQOCCQDDQ.roadType, ref roadTypesIndex);
+                                    OOQOCCQDDQ.terrainDeformation = ERRoadTypes.GetTerrainDeformationByID(baseScript.roadTypes, OOQOCCQDDQ.roadType, ref roadTypesIndex);
                                     OOQOCCQDDQ.faceDistance = baseScript.roadTypes[roadTypesIndex].faceDistance;
                                     OOQOCCQDDQ.uvTiling = baseScript.roadTypes[roadTypesIndex].uvTiling;
                                     OOQOCCQDDQ.uv4Type = baseScript.roadTypes[roadTypesIndex].uv4Type;
@@ -447,7 +447,7 @@ namespace EasyRoads3Dv3Editor
 
                                     if (thisRoadsTypeID != 0)
                                     {
-                                        OOQOCCQDDQ.terrainDeformation = QDQDOOQQDQODD.GetTerrainDeformationByID(baseScript.roadTypes, thisRoadsTypeID, ref roadTypesIndex);
+                                        OOQOCCQDDQ.terrainDeformation = ERRoadTypes.GetTerrainDeformationByID(baseScript.roadTypes, thisRoadsTypeID, ref roadTypesIndex);
                                         hasRoadType = true;
 
                                         OCCCCDCOOQ.UpdateRoadTypeByRoad(baseScript, OOQOCCQDDQ, roadTypesIndex + 1);
@@ -458,7 +458,7 @@ namespace EasyRoads3Dv3Editor
 
                                 if (hasRoadType)
                                 {
-                                    QDQDOOQQDQODD.AssignSideObjects(baseScript, roadTypesIndex + 1, OOQOCCQDDQ);
+                                    ERRoadTypes.AssignSideObjects(baseScript, roadTypesIndex + 1, OOQOCCQDDQ);
                                 }
                                 else
                                 {
@@ -571,11 +571,11 @@ namespace EasyRoads3Dv3Editor
 
                 SetSerializedRoad(scr.OCQDDODOQO, scr.OCCDCQCOQC);
 
-                int roadTypeIndex = QDQDOOQQDQODD.GetRoadTypeByID(scr.OCQDDODOQO.baseScript.roadTypes, scr.OCQDDODOQO.roadType);
+                int roadTypeIndex = ERRoadTypes.GetRoadTypeByID(scr.OCQDDODOQO.baseScript.roadTypes, scr.OCQDDODOQO.roadType);
 
                 if (roadTypeIndex > 0)
                 {
-                    QDQDOOQQDQODD.AssignSideObjects(scr, roadTypeIndex, scr.OCQDDODOQO);
+                    ERRoadTypes.AssignSideObjects(scr, roadTypeIndex, scr.OCQDDODOQO);
                 }
                 else
                 {

@@ -175,7 +175,7 @@ scr.OCQDDODOQO.gameObject.name = av.stringValue;
 if(scr.OCQDDODOQO.startPrefabScript!=null){if(!scr.OCQDDODOQO.startPrefabScript.isIConnector)GUI.enabled=false;}
 if(scr.OCQDDODOQO.endPrefabScript!=null){if(!scr.OCQDDODOQO.endPrefabScript.isIConnector)GUI.enabled=false;}
 previousIndex = at.intValue;
-at.intValue = EditorGUILayout.Popup(" Road Type",at.intValue,EasyRoads3Dv3.QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+at.intValue = EditorGUILayout.Popup(" Road Type",at.intValue,EasyRoads3Dv3.ERRoadTypes.RoadNames(scr.roadTypes));
 if(previousIndex!=at.intValue){
 Undo.RecordObject(scr.OCQDDODOQO,"Road Type Change");
 foreach(ERMarkerExt markerScr in scr.OCQDDODOQO.markersExt){
@@ -344,7 +344,7 @@ bb.floatValue = EditorGUILayout.Slider(" UV Tiling: ",bb.floatValue,.1f,10);
 if(scr.OCQDDODOQO.roadType!=0){
 if(!gq)GUI.enabled=false;
 if(GUILayout.Button("Update Road Type")){
-EasyRoads3Dv3.QDQDOOQQDQODD.UpdateUVTiling(scr.roadTypes,scr.OCQDDODOQO.roadType,bb.floatValue);
+EasyRoads3Dv3.ERRoadTypes.UpdateUVTiling(scr.roadTypes,scr.OCQDDODOQO.roadType,bb.floatValue);
 gq = false;
 }
 }
@@ -548,7 +548,7 @@ dq.intValue = EditorGUILayout.Popup("   Lane Type",dq.intValue,exitTypeStrings);
 if(previousIndex!=dq.intValue){scr.OCQDDODOQO.ODDCCOOQQD(false,false);OCQQOCDCQQ.UpdateSideObjectsInScene(scr);}
 if(scr.OCQDDODOQO.markersExt[scr.OCCDCQCOQC].exitRoadType>scr.roadTypes.Count){dr.intValue=0;}
 previousIndex = dr.intValue;
-dr.intValue = EditorGUILayout.Popup("   Road Type",dr.intValue,EasyRoads3Dv3.QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+dr.intValue = EditorGUILayout.Popup("   Road Type",dr.intValue,EasyRoads3Dv3.ERRoadTypes.RoadNames(scr.roadTypes));
 if(previousIndex!=dr.intValue){scr.OCQDDODOQO.ODDCCOOQQD(false,false);OCQQOCDCQQ.UpdateSideObjectsInScene(scr);}
 previousIndex = ds.intValue;
 ds.intValue = EditorGUILayout.Popup("   Geometry Type",ds.intValue,exitGeometryStrings);
@@ -831,7 +831,7 @@ ODQOCQQCCQ(" Add New Road / Object","http://www.roadsdocs.example/EasyRoads3D/v3
 GUILayout.Space(20);
 if(scr.selectedNewRoadType > scr.roadTypes.Count){scr.selectedNewRoadType=0;gn =1;}
 previousIndex = scr.selectedNewRoadType;
-scr.selectedNewRoadType = EditorGUILayout.Popup("Type",scr.selectedNewRoadType,EasyRoads3Dv3.QDQDOOQQDQODD.RoadNames(scr.roadTypes));
+scr.selectedNewRoadType = EditorGUILayout.Popup("Type",scr.selectedNewRoadType,EasyRoads3Dv3.ERRoadTypes.RoadNames(scr.roadTypes));
 if(previousIndex!=scr.selectedNewRoadType || gm == "" || menuChanged){
 int roadNumber = 1;
 if(scr.selectedNewRoadType>scr.roadTypes.Count)scr.selectedNewRoadType = 0;
@@ -953,7 +953,7 @@ scr.OCQDDODOQO.maxRandomRotationDistance = hn;
 scr.OCQDDODOQO.doSurroundingSurfaces = true;
 scr.OCQDDODOQO.QDDDQODQQDQDQQD = true;
 if(scr.selectedNewRoadType > 0){
-EasyRoads3Dv3.QDQDOOQQDQODD.AssignSideObjects(scr,scr.selectedNewRoadType,scr.OCQDDODOQO);
+EasyRoads3Dv3.ERRoadTypes.AssignSideObjects(scr,scr.selectedNewRoadType,scr.OCQDDODOQO);
 if(scr.roadTypes[scr.selectedNewRoadType-1].isCustomRoad){
 EasyRoads3Dv3.OCCCCDCOOQ.UpdateRoadType(scr,scr.selectedNewRoadType);}
 }else{

@@ -51,7 +51,7 @@ namespace EasyRoads3Dv3Editor
                 {
                     // The scr.selectedRoadRoadType field is refreshed from scr.roadTypes and this
                     // road's roadType before any property is bound.
-                    this.scr.selectedRoadRoadType = QDQDOOQQDQODD.SetRoadType(this.scr.roadTypes, roadScr.roadType);
+                    this.scr.selectedRoadRoadType = ERRoadTypes.SetRoadType(this.scr.roadTypes, roadScr.roadType);
                     // A fresh SerializedObject is built on every call, so every handle below is
                     // rebound to it and none from a previously selected road stays in use.
                     // FindProperty returns null for a name that matches no serialized field, so a

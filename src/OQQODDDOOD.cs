@@ -475,7 +475,7 @@ namespace EasyRoads3Dv3Editor
                 // loaded from Resources when missing.
                 if (scr.roadTypes.Count == 0)
                 {
-                    scr.roadTypes.Add(new QDQDOOQQDQODD(1));
+                    scr.roadTypes.Add(new ERRoadTypes(1));
                     scr.roadTypes[0].roadMaterial = Resources.Load("Materials/roads/road material") as Material;
                 }
                 else

@@ -40,7 +40,7 @@ namespace EasyRoads3Dv3Editor
                 QDDDQODDQDQDQDD.prefabScript = crossingPrefab.gameObject.GetComponent<ERCrossingPrefabs>();
             }
 
-            QDQDOOQQDQODD defaultRoadType = null;
+            ERRoadTypes defaultRoadType = null;
             int defaultRoadTypeIndex = 0;
 
             if (crossingPrefab.isFlexConnector) cScr.roadTypesDynamic = QDDDQODDQDQDQDD.roadTypesDynamic = QDDDQODDQDQDQDD.OQOQQCOODQ(cScr.baseScript.roadTypes, true);
@@ -144,7 +144,7 @@ namespace EasyRoads3Dv3Editor
                 GUILayout.Label("Road " + (i + 1) + " (Angle:" + Mathf.Round(crossingPrefab.siblings[i].angle) + ")", EditorStyles.boldLabel);
                 // Select road type
                 int oldTypeIndex = crossingPrefab.siblings[i].roadTypeIndex;
-                crossingPrefab.siblings[i].roadTypeIndex = EditorGUILayout.Popup(" Road Type Preset", crossingPrefab.siblings[i].roadTypeIndex, QDQDOOQQDQODD.RoadNames(crossingPrefab.crossingsScript.roadTypesDynamic));
+                crossingPrefab.siblings[i].roadTypeIndex = EditorGUILayout.Popup(" Road Type Preset", crossingPrefab.siblings[i].roadTypeIndex, ERRoadTypes.RoadNames(crossingPrefab.crossingsScript.roadTypesDynamic));
                 if (crossingPrefab.siblings[i].roadTypeIndex != oldTypeIndex && crossingPrefab.siblings[i].roadTypeIndex > 0)
                 {
                     if (crossingPrefab.siblings[i].road != null)
@@ -210,7 +210,7 @@ namespace EasyRoads3Dv3Editor
 
                         primaryFlag = false;
                         secondaryFlag = false;
-                        QDQDOOQQDQODD.HasActiveSideObjects(null, crossingPrefab.crossingElements[i].connectedRoad.soDataExt, ref primaryFlag, ref secondaryFlag);
+                        ERRoadTypes.HasActiveSideObjects(null, crossingPrefab.crossingElements[i].connectedRoad.soDataExt, ref primaryFlag, ref secondaryFlag);
                         if (primaryFlag && secondaryFlag)
                         {
                             // both current roadtype related and other side objects are active
@@ -299,7 +299,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         primaryFlag = secondaryFlag = false;
-                        QDQDOOQQDQODD.HasActiveSideObjects(null, crossingPrefab.siblings[i].roadType.soDataExt, ref primaryFlag, ref secondaryFlag);
+                        ERRoadTypes.HasActiveSideObjects(null, crossingPrefab.siblings[i].roadType.soDataExt, ref primaryFlag, ref secondaryFlag);
 
                         // find new road type index
                         int newTypeIndex = 0;
@@ -318,7 +318,7 @@ namespace EasyRoads3Dv3Editor
                             // has side objects
                             if (EditorUtility.DisplayDialog("Active Side Objects", "The new road type has active side objects.\n\nAdd these side objects to the road?", "Yes", "No"))
                             {
-                                QDQDOOQQDQODD.AssignSideObjects(crossingPrefab.baseScript, newTypeIndex + 1, crossingPrefab.crossingElements[i].connectedRoad);
+                                ERRoadTypes.AssignSideObjects(crossingPrefab.baseScript, newTypeIndex + 1, crossingPrefab.crossingElements[i].connectedRoad);
                             }
                         }
 

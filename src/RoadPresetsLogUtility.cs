@@ -67,7 +67,7 @@ namespace EasyRoads3Dv3Editor
         /// sets updated only when the log entry is strictly older than so; equal timestamps mean no
         /// update. On a miss, both ref values are left untouched.
         /// </summary>
-        public static bool RoadPresetExistsInLog(System.Collections.Generic.List<QDQDOOQQDQODD> arr, QDQDOOQQDQODD so, ref bool updated, ref int element)
+        public static bool RoadPresetExistsInLog(System.Collections.Generic.List<ERRoadTypes> arr, ERRoadTypes so, ref bool updated, ref int element)
         {
             for (var i = 0; i < arr.Count; i++)
             {
@@ -127,7 +127,7 @@ namespace EasyRoads3Dv3Editor
         /// Uses the same search as RoadPresetExistsInLog, but arr is the scene list, so updated
         /// means the scene copy is older than the log entry.
         /// </summary>
-        public static bool RoadPresetExistsInScene(System.Collections.Generic.List<QDQDOOQQDQODD> arr, QDQDOOQQDQODD so, ref bool updated, ref int element)
+        public static bool RoadPresetExistsInScene(System.Collections.Generic.List<ERRoadTypes> arr, ERRoadTypes so, ref bool updated, ref int element)
         {
             for (var i = 0; i < arr.Count; i++)
             {
@@ -183,7 +183,7 @@ namespace EasyRoads3Dv3Editor
 
         /// <summary>
         /// Expects the prefab and its component to exist. Every log preset is appended as a new
-        /// QDQDOOQQDQODD(0) and then filled, with no id check, so calling this twice duplicates
+        /// ERRoadTypes(0) and then filled, with no id check, so calling this twice duplicates
         /// every preset.
         /// </summary>
         public static void AddAllRoadPresetsFromLog(ERModularBase scr)
@@ -193,7 +193,7 @@ namespace EasyRoads3Dv3Editor
 
             for (var i = 0; i < log.roadPresets.Count; i++)
             {
-                scr.roadTypes.Add(new QDQDOOQQDQODD(0));
+                scr.roadTypes.Add(new ERRoadTypes(0));
                 scr.roadTypes[scr.roadTypes.Count - 1].OQQCCQOOCC(log.roadPresets[i], scr.QOQDQOOQDDQOOQ, log.QOQDQOOQDDQOOQ);
             }
         }

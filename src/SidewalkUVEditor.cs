@@ -40,7 +40,7 @@ namespace EasyRoads3Dv3Editor {
 
 		public void OODODODDCQ(int _index, GameObject sso_go, List<float> uvMain, Texture tex, EasyRoads3Dv3.ERCrossings crossingscr, EasyRoads3Dv3.ERSidewalkCorner corner, List<List<Vector3>> vList,
 		                                 EasyRoads3Dv3.ERRoundabouts roundaboutscr, EasyRoads3Dv3.ERCrossingElement crossingElement, CustomCrossingsEditor cEditor, ObjectEditor1 sEditor, 
-		                                 EasyRoads3Dv3.ERSideWalk sideWalk, EasyRoads3Dv3.QDQDOOQQDQODD roadType) 
+		                                 EasyRoads3Dv3.ERSideWalk sideWalk, EasyRoads3Dv3.ERRoadTypes roadType) 
 		{
 			tex2d = new Texture2D(255,98);
 			Color[] newPixels = new Color[255*98];

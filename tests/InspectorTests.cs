@@ -110,7 +110,7 @@ namespace Tests
             Assert.Equal(-3f, bend.min.x, 2);
             Assert.Equal(15f, bend.max.z, 2);
             // the road type added to the presets log outside the network, and its connection prefab
-            QDQDOOQQDQODD lane = ((GameObject)Resources.Load("ERSideObjectsLog")).GetComponent<ERSideObjectLog>().roadPresets.Last();
+            ERRoadTypes lane = ((GameObject)Resources.Load("ERSideObjectsLog")).GetComponent<ERSideObjectLog>().roadPresets.Last();
             Assert.Equal(("Lane", 6f), (lane.roadTypeName, lane.roadWidth));
             // clicks in the scene that select the roundabout or the prefab go to their inspector, not back to the network's
             Assert.DoesNotContain(ScriptedInput.Log, l => l.Contains("A source prefab is still in the scene"));

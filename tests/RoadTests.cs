@@ -46,7 +46,7 @@ namespace Tests
             host.Step("click Flip Road Texture / UVs");
             Assert.Equal(new[] { 1f, 0f }, road.GetComponent<MeshFilter>().sharedMesh.uv.Take(2).Select(u => u.x));
             // a road type of two materials gives both to the next road added
-            QDQDOOQQDQODD type = road.baseScript.roadTypes[0];
+            ERRoadTypes type = road.baseScript.roadTypes[0];
             type.roadMaterials = new[] { type.roadMaterial, new Material(type.roadMaterial) };
             host.Run(new[] { "tab 1", "set Type = Road Type 1", "click Add New Object" });
             Assert.Equal(type.roadMaterials, road.baseScript.OQODDCQDQQ.roadMaterials);

@@ -5,7 +5,7 @@ namespace EasyRoads3Dv3
 {
     // A road type (road preset): shape, materials, terrain settings and side objects for new roads.
     [Serializable]
-    public class QDQDOOQQDQODD
+    public class ERRoadTypes
     {
         public double id;
         public double timestamp;
@@ -72,12 +72,12 @@ namespace EasyRoads3Dv3
         public float vegetationStudioBiomeMaskBlendDistance;
         public float vegetationStudioBiomeMaskNoiseScale;
 
-        public QDQDOOQQDQODD()
+        public ERRoadTypes()
         {
         }
 
         // a new road type number nr with a new id and a flat shape of roadWidth
-        public QDQDOOQQDQODD(int nr)
+        public ERRoadTypes(int nr)
         {
             id = ERFieldCopy.NewID();
             roadTypeName = "Road Type " + nr;
@@ -111,19 +111,19 @@ namespace EasyRoads3Dv3
         }
 
         // popup names: index 0 is no road type, index i is roadTypes[i - 1]
-        public static string[] RoadNames(List<QDQDOOQQDQODD> roadTypes)
+        public static string[] RoadNames(List<ERRoadTypes> roadTypes)
         {
             List<string> names = new List<string>();
             names.Add("None");
             if (roadTypes != null)
             {
-                foreach (QDQDOOQQDQODD rt in roadTypes) names.Add(rt != null ? rt.roadTypeName : "");
+                foreach (ERRoadTypes rt in roadTypes) names.Add(rt != null ? rt.roadTypeName : "");
             }
             return names.ToArray();
         }
 
         // 1-based index of the road type with this id, 0 if none
-        public static int GetRoadTypeByID(List<QDQDOOQQDQODD> roadTypes, double roadTypeID)
+        public static int GetRoadTypeByID(List<ERRoadTypes> roadTypes, double roadTypeID)
         {
             if (roadTypes == null || roadTypeID == 0) return 0;
             for (int i = 0; i < roadTypes.Count; i++)
@@ -133,7 +133,7 @@ namespace EasyRoads3Dv3
             return 0;
         }
 
-        public static void UpdateUVTiling(List<QDQDOOQQDQODD> roadTypes, double roadTypeID, float uvTiling)
+        public static void UpdateUVTiling(List<ERRoadTypes> roadTypes, double roadTypeID, float uvTiling)
         {
             int i = GetRoadTypeByID(roadTypes, roadTypeID);
             if (i == 0) return;
@@ -142,7 +142,7 @@ namespace EasyRoads3Dv3
         }
 
         // terrain deformation of the road type with this id; index = its 0-based list index
-        public static bool GetTerrainDeformationByID(List<QDQDOOQQDQODD> roadTypes, double roadTypeID, ref int index)
+        public static bool GetTerrainDeformationByID(List<ERRoadTypes> roadTypes, double roadTypeID, ref int index)
         {
             int i = GetRoadTypeByID(roadTypes, roadTypeID);
             if (i == 0) return true;
@@ -151,7 +151,7 @@ namespace EasyRoads3Dv3
         }
 
         // copy all settings from src; side objects are remapped to the scene side objects by id
-        public void OOCCODDQQO(QDQDOOQQDQODD src, List<SideObject> sceneSOs, List<SideObjectLog> logSOs, bool keepID)
+        public void OOCCODDQQO(ERRoadTypes src, List<SideObject> sceneSOs, List<SideObjectLog> logSOs, bool keepID)
         {
             if (src == null) return;
             List<ERSORoadExt> srcSO = src.soDataExt;
@@ -184,7 +184,7 @@ namespace EasyRoads3Dv3
             if (!keepID) id = ERFieldCopy.NewID();
         }
 
-        public void OQQCCQOOCC(QDQDOOQQDQODD src, List<SideObject> sceneSOs, List<SideObjectLog> logSOs)
+        public void OQQCCQOOCC(ERRoadTypes src, List<SideObject> sceneSOs, List<SideObjectLog> logSOs)
         {
             OOCCODDQQO(src, sceneSOs, logSOs, true);
         }
@@ -193,7 +193,7 @@ namespace EasyRoads3Dv3
         public static void AssignSideObjects(ERModularBase baseScript, int roadTypeIndex, ERModularRoad road)
         {
             if (baseScript == null || road == null || roadTypeIndex < 1 || roadTypeIndex > baseScript.roadTypes.Count) return;
-            QDQDOOQQDQODD rt = baseScript.roadTypes[roadTypeIndex - 1];
+            ERRoadTypes rt = baseScript.roadTypes[roadTypeIndex - 1];
             road.soDataExt = new List<ERSORoadExt>();
             foreach (ERSORoadExt so in rt.soDataExt)
             {
@@ -217,7 +217,7 @@ namespace EasyRoads3Dv3
         }
 
         // apply the road type to a road; curAns for markers with their own shape: 0 ignore, 1 new width, 2 proportional
-        public static void OCDQCQCQDQ(QDQDOOQQDQODD rt, ERModularRoad road, bool sideObjects, int curAns, bool rebuild)
+        public static void OCDQCQCQDQ(ERRoadTypes rt, ERModularRoad road, bool sideObjects, int curAns, bool rebuild)
         {
             if (rt == null || road == null) return;
             float oldWidth = road.roadWidth;
@@ -274,7 +274,7 @@ namespace EasyRoads3Dv3
         }
 
         // update a road in the scene after its road type changed
-        public static void ODOQOQODDQ(QDQDOOQQDQODD rt, ERModularRoad road)
+        public static void ODOQOQODDQ(ERRoadTypes rt, ERModularRoad road)
         {
             OCDQCQCQDQ(rt, road, false, 1, true);
         }
