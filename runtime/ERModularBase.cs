@@ -441,9 +441,9 @@ namespace EasyRoads3Dv3
             {
                 Terrain terrain = erTerrain.gameObject.GetComponent<Terrain>();
                 if (terrain == null) continue;
-                QDQDOOQQOOQDD.RestoreHeights(erTerrain, terrain, restore);
+                ERTerrainBuilder.RestoreHeights(erTerrain, terrain, restore);
             }
-            QDQDOOQQOOQDD.RemoveLODs(this);
+            ERTerrainBuilder.RemoveLODs(this);
             terrainDone = false;
             isInBuildMode = false;
             baseVector = Vector3.zero;

@@ -63,15 +63,15 @@ namespace EasyRoads3Dv3Editor
             float alphaScale;
             int terrainNumber = 0;
 
-            QDQDOOQQOOQDD.minx = 100000;
-            QDQDOOQQOOQDD.minz = 100000;
-            QDQDOOQQOOQDD.maxx = -100000;
-            QDQDOOQQOOQDD.maxz = -100000;
+            ERTerrainBuilder.minx = 100000;
+            ERTerrainBuilder.minz = 100000;
+            ERTerrainBuilder.maxx = -100000;
+            ERTerrainBuilder.maxz = -100000;
 
             scr.surfaceObjects.Clear();
-            QDQDOOQQOOQDD.surfaceObjects.Clear();
-            QDQDOOQQOOQDD.treeObjects.Clear();
-            QDQDOOQQOOQDD.detailObjects.Clear();
+            ERTerrainBuilder.surfaceObjects.Clear();
+            ERTerrainBuilder.treeObjects.Clear();
+            ERTerrainBuilder.detailObjects.Clear();
             scr.soSplatmapObjects.Clear();
 
             EasyRoads3Dv3.ERTerrain[] terrains = FindObjectsOfType(typeof(EasyRoads3Dv3.ERTerrain)) as EasyRoads3Dv3.ERTerrain[];
@@ -88,7 +88,7 @@ namespace EasyRoads3Dv3Editor
                 alphaScale = terrainArray[0].terrainData.size.z / terrainArray[0].terrainData.alphamapResolution;
             }
 
-            QDQDOOQQOOQDD.OQDCDQOOCO(scr, ref QDQDOOQQOOQDD.minx, ref QDQDOOQQOOQDD.minz, ref QDQDOOQQOOQDD.maxx, ref QDQDOOQQOOQDD.maxz, alphaScale);
+            ERTerrainBuilder.OQDCDQOOCO(scr, ref ERTerrainBuilder.minx, ref ERTerrainBuilder.minz, ref ERTerrainBuilder.maxx, ref ERTerrainBuilder.maxz, alphaScale);
 
             /*pass 2, create a mesh for each terrain */
             terrainNumber = 0;
@@ -109,7 +109,7 @@ namespace EasyRoads3Dv3Editor
                         "Processing Terrain " + (terrainNumber + 1) + " of " + terrainArray.Count,
                         (terrainNumber * 1.0f) / ((terrainArray.Count) * 1.0f));
 
-                    QDQDOOQQOOQDD.OQDQOOODOO(scr, middleMan, terrain, QDQDOOQQOOQDD.minx, QDQDOOQQOOQDD.maxx, QDQDOOQQOOQDD.minz, QDQDOOQQOOQDD.maxz);
+                    ERTerrainBuilder.OQDQOOODOO(scr, middleMan, terrain, ERTerrainBuilder.minx, ERTerrainBuilder.maxx, ERTerrainBuilder.minz, ERTerrainBuilder.maxz);
                 }
                 else
                 {
@@ -123,17 +123,17 @@ namespace EasyRoads3Dv3Editor
             EditorUtility.DisplayProgressBar("Cleaning up unused objects",
                 "Processing...", 0.0f);
 
-            foreach (GameObject surface in QDQDOOQQOOQDD.surfaceObjects)
+            foreach (GameObject surface in ERTerrainBuilder.surfaceObjects)
             {
                 surface.SetActive(false);
             }
-            foreach (GameObject obj in QDQDOOQQOOQDD.treeObjects)
+            foreach (GameObject obj in ERTerrainBuilder.treeObjects)
             {
                 GameObject temp = (GameObject)obj;
                 if (temp != null)
                     DestroyImmediate(temp);
             }
-            foreach (GameObject obj in QDQDOOQQOOQDD.detailObjects)
+            foreach (GameObject obj in ERTerrainBuilder.detailObjects)
             {
                 GameObject temp = (GameObject)obj;
                 if (temp != null)
@@ -665,7 +665,7 @@ namespace EasyRoads3Dv3Editor
                     EditorUtility.DisplayProgressBar("Updating Terrain Object(s)",
                         "Processing Terrain " + i + " of " + terrainArray.Count,
                         (0) * 1.0f);
-                    QDQDOOQQOOQDD.OCQODDDQCD(middleScript, terrain);
+                    ERTerrainBuilder.OCQODDDQCD(middleScript, terrain);
                 }
                 else
                 {
@@ -712,7 +712,7 @@ namespace EasyRoads3Dv3Editor
                 {
                     terrainFloatValue = scr.preserveTerrainFloat;
                     if (terrainFloatValue == 0) terrainFloatValue = 0.001f;
-                    QDQDOOQQOOQDD.OQOCOCOCOC(middleMan, terrain, terrainFloatValue);
+                    ERTerrainBuilder.OQOCOCOCOC(middleMan, terrain, terrainFloatValue);
                 }
                 i++;
             }

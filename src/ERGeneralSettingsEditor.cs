@@ -1133,7 +1133,7 @@ namespace EasyRoads3Dv3Editor
 								Debug.LogError ("EasyRoads3Dv3: the trees Restore for terrain: " + terrainData.gameObject.name + "failed!");
 							}
 							try {
-								QDQDOOQQOOQDD.OOQDQQQQCD (terrainData, storePath);
+								ERTerrainBuilder.OOQDQQQQCD (terrainData, storePath);
 							} catch {
 								Debug.LogError ("EasyRoads3Dv3: the detail Restore for terrain: " + terrainData.gameObject.name + "failed!");
 							}

@@ -109,7 +109,7 @@ namespace EasyRoads3Dv3Editor
 						// This step is passed the ERTerrain component rather than the Terrain, and
 						// it sets no progress of its own, so the bar still shows the vegetation
 						// text while it runs.
-						QDQDOOQQOOQDD.OOQDQQQQCD (scr, folder);
+						ERTerrainBuilder.OOQDQQQQCD (scr, folder);
 					} catch {
 						Debug.LogError ("EasyRoads3Dv3: the detail Restore for terrain: " + scr.gameObject.name + "failed!");
 					}

@@ -471,7 +471,7 @@ namespace EasyRoads3Dv3Editor
 								}
 								try 
 								{
-									QDQDOOQQOOQDD.OQCDDCQOQC (erTerrain, fPath);
+									ERTerrainBuilder.OQCDDCQOQC (erTerrain, fPath);
 								} catch 
 								{
 									Debug.LogError ("EasyRoads3Dv3: the detail Restore for terrain: " + erTerrain.gameObject.name + "failed!");

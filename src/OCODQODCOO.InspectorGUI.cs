@@ -2714,7 +2714,7 @@ namespace EasyRoads3Dv3Editor
             if (terrainsUpdated)
             {
                 scr.surfaceObjects.Clear();
-                scr.surfaceObjects.AddRange(QDQDOOQQOOQDD.surfaceObjects);
+                scr.surfaceObjects.AddRange(ERTerrainBuilder.surfaceObjects);
 
                 scr.newSplatMapRestoreCode = true;
             }

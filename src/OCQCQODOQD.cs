@@ -1049,7 +1049,7 @@ namespace EasyRoads3Dv3Editor
 
 							try
 							{
-								QDQDOOQQOOQDD.OOCDQOOCDD( eTerr, backupTerrFolder );
+								ERTerrainBuilder.OOCDQOOCDD( eTerr, backupTerrFolder );
 							}
 							catch
 							{

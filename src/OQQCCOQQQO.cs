@@ -279,7 +279,7 @@ public class OQQCCOQQQO : MonoBehaviour{
 							UnityEngine.Debug.LogError("EasyRoads3Dv3: the trees Restore for terrain: " + t.gameObject.name + "failed!");
 						}
 						try{
-							QDQDOOQQOOQDD.OQCQDCODOQ(t, terrainFolder);
+							ERTerrainBuilder.OQCQDCODOQ(t, terrainFolder);
 						}catch{
 							UnityEngine.Debug.LogError("EasyRoads3Dv3: the detail Restore for terrain: " + t.gameObject.name + "failed!");
 						}

@@ -1113,7 +1113,7 @@ scr.transform.eulerAngles  = OOOOOCQCDO;
 }if(scr.transform.localScale != ODOOQQQOOD){
 scr.transform.localScale = ODOOQQQOOD;
 }if(terrainsUpdated){
-scr.surfaceObjects.Clear();scr.surfaceObjects.AddRange(EasyRoads3Dv3.QDQDOOQQOOQDD.surfaceObjects);
+scr.surfaceObjects.Clear();scr.surfaceObjects.AddRange(EasyRoads3Dv3.ERTerrainBuilder.surfaceObjects);
 scr.newSplatMapRestoreCode = true;}
 if(scr.toolbarInt!=2){scr.OQCQDCCDQC = null;}
 if(GUI.changed || scr.roadUpdated){

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace EasyRoads3Dv3
 {
     // Shapes terrains to the road network and restores them.
-    public static class QDQDOOQQOOQDD
+    public static class ERTerrainBuilder
     {
         public static float minx = 100000;
         public static float minz = 100000;
