@@ -18,12 +18,12 @@ namespace EasyRoads3Dv3Editor
 			bool instantiateNewOnScene = true;
 			
 			if(scr.OQODDCQDQQ == null || scr.OQODDCQDQQ.closedTrack || scr.OQODDCQDQQ.isSideObject) {
-				eScr.OQCOQQCOOO(" Add New Connection Prefab","http://help.example/EasyRoads3D/v3/html/toolbar.html#addCrossing",scr.menuTexs[2]);
+				eScr.TopBanner(" Add New Connection Prefab","http://help.example/EasyRoads3D/v3/html/toolbar.html#addCrossing",scr.menuTexs[2]);
 				
 			} else {
 				attachPrefab = true;
 				if(scr.OCQQOOQCDQ == 0 && scr.OQODDCQDQQ.startPrefabScript == null || scr.OCQQOOQCDQ != 0 && scr.OQODDCQDQQ.endPrefabScript == null){
-					eScr.OQCOQQCOOO(" Attach New Connection Prefab to","http://help.example/EasyRoads3D/v3/html/toolbar.html#addCrossing",scr.menuTexs[2]);
+					eScr.TopBanner(" Attach New Connection Prefab to","http://help.example/EasyRoads3D/v3/html/toolbar.html#addCrossing",scr.menuTexs[2]);
 					GUILayout.Space(15);
 					EditorGUILayout.BeginHorizontal();
 					GUILayout.Space(0);
@@ -60,48 +60,48 @@ namespace EasyRoads3Dv3Editor
 				if(OCODQODCOO.OOQQOCDCOO == null) OCODQODCOO.OOQQOCDCOO = EREditorUtility.OQDQDDODDC();
 				textureSize = scr.prefabsDisplayType + 50;
 				textureCount = Mathf.RoundToInt(Mathf.Floor((EditorGUIUtility.currentViewWidth - 55) / textureSize));
-				textureRows = Mathf.RoundToInt(Mathf.Ceil(OCODQODCOO.OCCQOOCQOQ.Length / ((float)textureCount)));
+				textureRows = Mathf.RoundToInt(Mathf.Ceil(OCODQODCOO.customPrefabNames.Length / ((float)textureCount)));
 				textureSize = (EditorGUIUtility.currentViewWidth - 55) / ((float)textureCount);
 			}
 
 			if(scr.OQODDCQDQQ == null || scr.OQODDCQDQQ.closedTrack || scr.OQODDCQDQQ.isSideObject){
-				if(OCODQODCOO.OCCQQQODOQ.Length > 0) {
+				if(OCODQODCOO.dynamicPrefabNames.Length > 0) {
 					GUILayout.Label("Dynamic Prefabs: ", EditorStyles.boldLabel);
 					int tempDynPrefabSelection = OCODQODCOO.OQDCOQCDOQ;
 					if(scr.prefabsDisplayType == 0) {
-						OCODQODCOO.OQDCOQCDOQ = GUILayout.SelectionGrid(OCODQODCOO.OQDCOQCDOQ, OCODQODCOO.OCCQQQODOQ, 1);
+						OCODQODCOO.OQDCOQCDOQ = GUILayout.SelectionGrid(OCODQODCOO.OQDCOQCDOQ, OCODQODCOO.dynamicPrefabNames, 1);
 					} else {
 
-						EREditorUtility.CreateDynamicMeshAssets(OCODQODCOO.OCCQQQODOQ,scr);
-						if(OCODQODCOO.OCOODDOOOQ.Length != OCODQODCOO.OCCQQQODOQ.Length) {
-							OCODQODCOO.OCOODDOOOQ = EREditorUtility.OCDCOOQDQD("dynamic prefabs",OCODQODCOO.OCCQQQODOQ);
+						EREditorUtility.CreateDynamicMeshAssets(OCODQODCOO.dynamicPrefabNames,scr);
+						if(OCODQODCOO.OCOODDOOOQ.Length != OCODQODCOO.dynamicPrefabNames.Length) {
+							OCODQODCOO.OCOODDOOOQ = EREditorUtility.OCDCOOQDQD("dynamic prefabs",OCODQODCOO.dynamicPrefabNames);
 						} else {
 							if(OCODQODCOO.textureCounter < 6) {
 								for(int i=0;i<OCODQODCOO.OCOODDOOOQ.Length;i++){
 									if(OCODQODCOO.OCOODDOOOQ[i] == null){
-										OCODQODCOO.OCOODDOOOQ = EREditorUtility.OCDCOOQDQD("dynamic prefabs",OCODQODCOO.OCCQQQODOQ);
+										OCODQODCOO.OCOODDOOOQ = EREditorUtility.OCDCOOQDQD("dynamic prefabs",OCODQODCOO.dynamicPrefabNames);
 										OCODQODCOO.textureCounter++;
 									}
 								}
 							}
 						}
 
-						int dynamicTextureRows = Mathf.RoundToInt(Mathf.Ceil(OCODQODCOO.OCCQQQODOQ.Length / ((float)textureCount)));
+						int dynamicTextureRows = Mathf.RoundToInt(Mathf.Ceil(OCODQODCOO.dynamicPrefabNames.Length / ((float)textureCount)));
 						for(int i=0;i<dynamicTextureRows;i++){
 							EditorGUILayout.BeginHorizontal();
 							for(int j=0;j<textureCount;j++){
-								if(i*textureCount+j<OCODQODCOO.OCCQQQODOQ.Length) {
+								if(i*textureCount+j<OCODQODCOO.dynamicPrefabNames.Length) {
 									GUIStyle s = "Button";
 									GUIStyle t = new GUIStyle(s);
 									if(OCODQODCOO.OQDCOQCDOQ == i*textureCount+j) t.normal.background = OCODQODCOO.OOQQOCDCOO;
-									if(GUILayout.Button(new GUIContent(OCODQODCOO.OCOODDOOOQ[i*textureCount+j],OCODQODCOO.OCCQQQODOQ[i*textureCount+j]),t,GUILayout.Width(textureSize),GUILayout.Height(textureSize))) {
+									if(GUILayout.Button(new GUIContent(OCODQODCOO.OCOODDOOOQ[i*textureCount+j],OCODQODCOO.dynamicPrefabNames[i*textureCount+j]),t,GUILayout.Width(textureSize),GUILayout.Height(textureSize))) {
 										if(OCODQODCOO.OQDCOQCDOQ != i*textureCount+j){
 											OCODQODCOO.OQDCOQCDOQ = i*textureCount+j;
 										} else {
 											OCODQODCOO.OQDCOQCDOQ = -1;
 											tempDynPrefabSelection = -1;
 											OCODQODCOO.OQDOCODQOC = null;
-											OCODQODCOO.OQQODDQDOD = false;
+											OCODQODCOO.showRoadSettings = false;
 										}
 										scr.OQODDCQDQQ = null;
 									}
@@ -110,8 +110,8 @@ namespace EasyRoads3Dv3Editor
 							EditorGUILayout.EndHorizontal();
 							EditorGUILayout.BeginHorizontal();
 							for(int j=0;j<textureCount;j++) {
-								if(i*textureCount+j<OCODQODCOO.OCCQQQODOQ.Length) {
-									GUILayout.Label(OCODQODCOO.OCCQQQODOQ[i*textureCount+j],GUILayout.Width(textureSize));
+								if(i*textureCount+j<OCODQODCOO.dynamicPrefabNames.Length) {
+									GUILayout.Label(OCODQODCOO.dynamicPrefabNames[i*textureCount+j],GUILayout.Width(textureSize));
 								}
 							}
 							EditorGUILayout.EndHorizontal();
@@ -119,8 +119,8 @@ namespace EasyRoads3Dv3Editor
 					}
 					if(tempDynPrefabSelection != OCODQODCOO.OQDCOQCDOQ){
 						OCODQODCOO.OQQCQCCDCD = -1;
-						OCODQODCOO.OQDOCODQOC = Resources.Load("dynamic prefabs/" + OCODQODCOO.OCCQQQODOQ[OCODQODCOO.OQDCOQCDOQ]) as GameObject;
-						OCODQODCOO.OQQODDQDOD = true;
+						OCODQODCOO.OQDOCODQOC = Resources.Load("dynamic prefabs/" + OCODQODCOO.dynamicPrefabNames[OCODQODCOO.OQDCOQCDOQ]) as GameObject;
+						OCODQODCOO.showRoadSettings = true;
 					}
 					
 				} else {
@@ -128,19 +128,19 @@ namespace EasyRoads3Dv3Editor
 				}
 
 				GUILayout.Space(10);
-				if(OCODQODCOO.OCCQOOCQOQ.Length > 0) {
+				if(OCODQODCOO.customPrefabNames.Length > 0) {
 					GUILayout.Label("Custom Prefabs: ", EditorStyles.boldLabel);
 					int tempCustPrefabSelection = OCODQODCOO.OQQCQCCDCD;
 					if(scr.prefabsDisplayType == 0){
-						OCODQODCOO.OQQCQCCDCD = GUILayout.SelectionGrid(OCODQODCOO.OQQCQCCDCD, OCODQODCOO.OCCQOOCQOQ, 1);
+						OCODQODCOO.OQQCQCCDCD = GUILayout.SelectionGrid(OCODQODCOO.OQQCQCCDCD, OCODQODCOO.customPrefabNames, 1);
 					} else {
-						if(OCODQODCOO.OCODDOOQDC.Length != OCODQODCOO.OCCQOOCQOQ.Length) {
-							OCODQODCOO.OCODDOOQDC = EREditorUtility.OCDCOOQDQD("custom prefabs",OCODQODCOO.OCCQOOCQOQ);
+						if(OCODQODCOO.OCODDOOQDC.Length != OCODQODCOO.customPrefabNames.Length) {
+							OCODQODCOO.OCODDOOQDC = EREditorUtility.OCDCOOQDQD("custom prefabs",OCODQODCOO.customPrefabNames);
 						} else {
 							if(OCODQODCOO.textureCounter < 6) {
 								for(int i=0;i<OCODQODCOO.OCODDOOQDC.Length;i++){
 									if(OCODQODCOO.OCODDOOQDC[i] == null){
-										OCODQODCOO.OCODDOOQDC = EREditorUtility.OCDCOOQDQD("custom prefabs",OCODQODCOO.OCCQOOCQOQ);
+										OCODQODCOO.OCODDOOQDC = EREditorUtility.OCDCOOQDQD("custom prefabs",OCODQODCOO.customPrefabNames);
 										OCODQODCOO.textureCounter++;
 									}
 								}
@@ -149,18 +149,18 @@ namespace EasyRoads3Dv3Editor
 						for(int i=0;i<textureRows;i++){
 							EditorGUILayout.BeginHorizontal();
 							for(int j=0;j<textureCount;j++){
-								if(i*textureCount+j<OCODQODCOO.OCCQOOCQOQ.Length) {
+								if(i*textureCount+j<OCODQODCOO.customPrefabNames.Length) {
 									GUIStyle s = "Button";
 									GUIStyle t = new GUIStyle(s);
 									if(OCODQODCOO.OQQCQCCDCD == i*textureCount+j) t.normal.background = OCODQODCOO.OOQQOCDCOO;
-									if(GUILayout.Button(new GUIContent(OCODQODCOO.OCODDOOQDC[i*textureCount+j],OCODQODCOO.OCCQOOCQOQ[i*textureCount+j]),t,GUILayout.Width(textureSize),GUILayout.Height(textureSize))) {
+									if(GUILayout.Button(new GUIContent(OCODQODCOO.OCODDOOQDC[i*textureCount+j],OCODQODCOO.customPrefabNames[i*textureCount+j]),t,GUILayout.Width(textureSize),GUILayout.Height(textureSize))) {
 										if(OCODQODCOO.OQQCQCCDCD != i*textureCount+j){
 											OCODQODCOO.OQQCQCCDCD = i*textureCount+j;
 										} else {
 											OCODQODCOO.OQQCQCCDCD = -1;
 											tempCustPrefabSelection = -1;
 											OCODQODCOO.OQDOCODQOC = null;
-											OCODQODCOO.OQQODDQDOD = false;
+											OCODQODCOO.showRoadSettings = false;
 										}
 										scr.OQODDCQDQQ = null;
 									}
@@ -169,8 +169,8 @@ namespace EasyRoads3Dv3Editor
 							EditorGUILayout.EndHorizontal();
 							EditorGUILayout.BeginHorizontal();
 							for(int j=0;j<textureCount;j++) {
-								if(i*textureCount+j<OCODQODCOO.OCCQOOCQOQ.Length) {
-									GUILayout.Label(OCODQODCOO.OCCQOOCQOQ[i*textureCount+j],GUILayout.Width(textureSize));
+								if(i*textureCount+j<OCODQODCOO.customPrefabNames.Length) {
+									GUILayout.Label(OCODQODCOO.customPrefabNames[i*textureCount+j],GUILayout.Width(textureSize));
 								}
 							}
 							EditorGUILayout.EndHorizontal();
@@ -178,8 +178,8 @@ namespace EasyRoads3Dv3Editor
 					}
 				if(tempCustPrefabSelection != OCODQODCOO.OQQCQCCDCD){
 						OCODQODCOO.OQDCOQCDOQ = -1;
-						OCODQODCOO.OQDOCODQOC = Resources.Load("custom prefabs/" + OCODQODCOO.OCCQOOCQOQ[OCODQODCOO.OQQCQCCDCD]) as GameObject;
-						OCODQODCOO.OQQODDQDOD = true;
+						OCODQODCOO.OQDOCODQOC = Resources.Load("custom prefabs/" + OCODQODCOO.customPrefabNames[OCODQODCOO.OQQCQCCDCD]) as GameObject;
+						OCODQODCOO.showRoadSettings = true;
 					}
 				} else {
 					GUILayout.Label("No custom prefabs available");
@@ -190,17 +190,17 @@ namespace EasyRoads3Dv3Editor
 
 
 			} else {
-				if(OCODQODCOO.OCCQQQODOQTmp.Length > 0) {
+				if(OCODQODCOO.dynamicPrefabNamesTmp.Length > 0) {
 					GUILayout.Label("Connect to dynamic prefab: ");
-					if(OCODQODCOO.OCCQQQODOQTmp[0] == "No matches Found") GUI.enabled = false;
+					if(OCODQODCOO.dynamicPrefabNamesTmp[0] == "No matches Found") GUI.enabled = false;
 					int tempDynPrefabSelection = OCODQODCOO.OQDCOQCDOQ;
 					if(scr.prefabsDisplayType == 0) {
-						OCODQODCOO.OQDCOQCDOQ = GUILayout.SelectionGrid(OCODQODCOO.OQDCOQCDOQ, OCODQODCOO.OCCQQQODOQTmp, 1);
+						OCODQODCOO.OQDCOQCDOQ = GUILayout.SelectionGrid(OCODQODCOO.OQDCOQCDOQ, OCODQODCOO.dynamicPrefabNamesTmp, 1);
 					}
 					if(tempDynPrefabSelection != OCODQODCOO.OQDCOQCDOQ){
 						OCODQODCOO.OQQCQCCDCD = -1;
 						Undo.RecordObject(scr.OQODDCQDQQ,"Attach Connection");
-						OCODQODCOO.OQDOCODQOC = Resources.Load("dynamic prefabs/" + OCODQODCOO.OCCQQQODOQTmp[OCODQODCOO.OQDCOQCDOQ]) as GameObject;
+						OCODQODCOO.OQDOCODQOC = Resources.Load("dynamic prefabs/" + OCODQODCOO.dynamicPrefabNamesTmp[OCODQODCOO.OQDCOQCDOQ]) as GameObject;
 						OCODQODCOO.OQDCOQCDOQ = -1;
 						ERCrossingPrefabs tempConnectionPrefab = null;
 
@@ -235,17 +235,17 @@ namespace EasyRoads3Dv3Editor
 				}
 
 				GUILayout.Space(10);
-				if(OCODQODCOO.OCCQOOCQOQTmp.Length > 0) {
+				if(OCODQODCOO.customPrefabNamesTmp.Length > 0) {
 					GUILayout.Label("Connect to custom prefab: ");
-					if(OCODQODCOO.OCCQOOCQOQTmp[0] == "No matches Found") GUI.enabled = false;
+					if(OCODQODCOO.customPrefabNamesTmp[0] == "No matches Found") GUI.enabled = false;
 					int tempCustPrefabSelection = OCODQODCOO.OQQCQCCDCD;
 					if(scr.prefabsDisplayType == 0){
-						OCODQODCOO.OQQCQCCDCD = GUILayout.SelectionGrid(OCODQODCOO.OQQCQCCDCD, OCODQODCOO.OCCQOOCQOQTmp, 1);
+						OCODQODCOO.OQQCQCCDCD = GUILayout.SelectionGrid(OCODQODCOO.OQQCQCCDCD, OCODQODCOO.customPrefabNamesTmp, 1);
 					}
 					if(tempCustPrefabSelection != OCODQODCOO.OQQCQCCDCD){
 						OCODQODCOO.OQDCOQCDOQ = -1;
 						Undo.RecordObject(scr.OQODDCQDQQ,"Attach Connection");
-						OCODQODCOO.OQDOCODQOC = Resources.Load("custom prefabs/" + OCODQODCOO.OCCQOOCQOQTmp[OCODQODCOO.OQQCQCCDCD]) as GameObject;
+						OCODQODCOO.OQDOCODQOC = Resources.Load("custom prefabs/" + OCODQODCOO.customPrefabNamesTmp[OCODQODCOO.OQQCQCCDCD]) as GameObject;
 						OCODQODCOO.OQQCQCCDCD = -1;
 						ERCrossingPrefabs tempConnectionPrefab = null;
 						if(scr.OCQQOOQCDQ != 0 && scr.OCQQOOQCDQ != (scr.OQODDCQDQQ.markersExt.Count-1)){

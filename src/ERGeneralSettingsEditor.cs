@@ -42,7 +42,7 @@ namespace EasyRoads3Dv3Editor
 		public static string[] roadTypeStrings = new string[]{ "Motorway", "Primary Road", "Secondary Road", "Tertiary Road", "Dirt Track" };
 		public static string[] roadShapeModeStrings = new string[]{ "Road Shape", "Sidewalks", "Lane Info" };
 		/// <summary>
-		/// Index into OCODQODCOO.OCCQQQODOQ for the Create Copy of popup. The chosen name is
+		/// Index into OCODQODCOO.dynamicPrefabNames for the Create Copy of popup. The chosen name is
 		/// appended to the dynamic prefabs template path.
 		/// </summary>
 		public static int OOODDOOCOQ = 0;
@@ -75,12 +75,12 @@ namespace EasyRoads3Dv3Editor
 				ERGeneralSettingsEditor.pressedButtonStyle.normal.background = ERGeneralSettingsEditor.pressedButtonStyle.active.background;
 			}
 			EditorGUILayout.Space ();
-			eScr.OQCOQQCOOO (" General Settings", "http://docs.example/EasyRoads3D/v3/html/general_settings.html", scr.menuTexs [4]);
+			eScr.TopBanner (" General Settings", "http://docs.example/EasyRoads3D/v3/html/general_settings.html", scr.menuTexs [4]);
 			GUILayout.Space (20.0f);
 			// Every section follows the same pattern. The foldout returns its new open state, and
 			// an open section forces all the others closed, so at most one section is expanded
 			// after a pass.
-			scr.sceneSettingsFoldOut = eScr.ODOQOQODOO (scr.sceneSettingsFoldOut, " Scene Settings", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#sceneSettings");
+			scr.sceneSettingsFoldOut = eScr.DrawFoldout (scr.sceneSettingsFoldOut, " Scene Settings", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#sceneSettings");
 			if (scr.sceneSettingsFoldOut) {
 				scr.sceneRoadsFoldOut = false;
 				scr.scenePrefabsFoldOut = false;
@@ -359,7 +359,7 @@ namespace EasyRoads3Dv3Editor
 			}
 			// This section calls ERSceneViewTools.OCDQODCCDD, whereas every other section calls
 			// OCDOODDCQO.
-			scr.sceneRoadsFoldOut = eScr.ODOQOQODOO (scr.sceneRoadsFoldOut, " Road Types", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#roadtypes");
+			scr.sceneRoadsFoldOut = eScr.DrawFoldout (scr.sceneRoadsFoldOut, " Road Types", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#roadtypes");
 			if (scr.sceneRoadsFoldOut) {
 				scr.sceneSettingsFoldOut = false;
 				scr.scenePrefabsFoldOut = false;
@@ -755,7 +755,7 @@ namespace EasyRoads3Dv3Editor
 				GUI.changed = GUIBool;
 				GUILayout.Space (25.0f);
 			}
-			scr.scenePrefabsFoldOut = eScr.ODOQOQODOO (scr.scenePrefabsFoldOut, " Crossing / Connection Prefabs", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#sceneprefabs");
+			scr.scenePrefabsFoldOut = eScr.DrawFoldout (scr.scenePrefabsFoldOut, " Crossing / Connection Prefabs", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#sceneprefabs");
 			if (scr.scenePrefabsFoldOut) {
 				scr.sceneSettingsFoldOut = false;
 				scr.sceneRoadsFoldOut = false;
@@ -766,8 +766,8 @@ namespace EasyRoads3Dv3Editor
 				scr.lodGroupsFoldOut = false;
 				ERSceneViewTools.OCDOODDCQO (scr);
 			}
-			// Every create path stores the new clone in OCODQODCOO.OQDOCODQOC and sets OQQODDQDOD
-			// and ODQCDQCOQC. The custom prefab button below clears all three again. GUI.enabled
+			// Every create path stores the new clone in OCODQODCOO.OQDOCODQOC and sets showRoadSettings
+			// and showMarkerSettings. The custom prefab button below clears all three again. GUI.enabled
 			// is restored before the custom part, so that part stays usable with an empty name.
 			if (scr.scenePrefabsFoldOut) {
 				GUILayout.Space (10.0f);
@@ -787,25 +787,25 @@ namespace EasyRoads3Dv3Editor
 					if (ERGeneralSettingsEditor.OOCDOQCQCD == 0) {
 						newClone = ERConnectionsEditor.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "standard prefabs/X crossing", null);
 						OCODQODCOO.OQDOCODQOC = newClone;
-						OCODQODCOO.OQQODDQDOD = true;
-						OCODQODCOO.ODQCDQCOQC = true;
+						OCODQODCOO.showRoadSettings = true;
+						OCODQODCOO.showMarkerSettings = true;
 					} else if (ERGeneralSettingsEditor.OOCDOQCQCD == 1) {
 						newClone = ERConnectionsEditor.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "standard prefabs/roundabout", null);
 						OCODQODCOO.OQDOCODQOC = newClone;
-						OCODQODCOO.OQQODDQDOD = true;
-						OCODQODCOO.ODQCDQCOQC = true;
+						OCODQODCOO.showRoadSettings = true;
+						OCODQODCOO.showMarkerSettings = true;
 					}
 				}
 				EditorGUILayout.EndHorizontal ();
 				GUILayout.Space (5.0f);
 				EditorGUILayout.BeginHorizontal ();
-				ERGeneralSettingsEditor.OOODDOOCOQ = EditorGUILayout.Popup ("Create Copy of", ERGeneralSettingsEditor.OOODDOOCOQ, OCODQODCOO.OCCQQQODOQ);
+				ERGeneralSettingsEditor.OOODDOOCOQ = EditorGUILayout.Popup ("Create Copy of", ERGeneralSettingsEditor.OOODDOOCOQ, OCODQODCOO.dynamicPrefabNames);
 				if (GUILayout.Button ("Create New Prefab")) {
 					// Copies the dynamic prefab chosen in the popup under the typed name.
-					GameObject newClone = ERConnectionsEditor.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "dynamic prefabs/" + OCODQODCOO.OCCQQQODOQ [ERGeneralSettingsEditor.OOODDOOCOQ], null);
+					GameObject newClone = ERConnectionsEditor.CreatePrefab (ERGeneralSettingsEditor.OOQODODODC, "dynamic prefabs/" + OCODQODCOO.dynamicPrefabNames [ERGeneralSettingsEditor.OOODDOOCOQ], null);
 					OCODQODCOO.OQDOCODQOC = newClone;
-					OCODQODCOO.OQQODDQDOD = true;
-					OCODQODCOO.ODQCDQCOQC = true;
+					OCODQODCOO.showRoadSettings = true;
+					OCODQODCOO.showMarkerSettings = true;
 				}
 				EditorGUILayout.EndHorizontal ();
 				
@@ -814,8 +814,8 @@ namespace EasyRoads3Dv3Editor
 				GUILayout.Label ("Custom Connection Prefabs", EditorStyles.boldLabel);
 				if (GUILayout.Button ("Custom Prefab Editor Window")) {
 					OCODQODCOO.OQDOCODQOC = null;
-					OCODQODCOO.OQQODDQDOD = false;
-					OCODQODCOO.ODQCDQCOQC = false;
+					OCODQODCOO.showRoadSettings = false;
+					OCODQODCOO.showMarkerSettings = false;
 					ERCustomPrefabWindow myWindow = null;
 					// The editor window is reused if one exists. A new window gets a 500 by 400
 					// size and a title, while an existing one keeps its position and size. It is
@@ -833,7 +833,7 @@ namespace EasyRoads3Dv3Editor
 				
 				GUILayout.Space (25.0f);
 			}
-			scr.defaultMaterialsFoldOut = eScr.ODOQOQODOO (scr.defaultMaterialsFoldOut, " Materials & Textures", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#materials");
+			scr.defaultMaterialsFoldOut = eScr.DrawFoldout (scr.defaultMaterialsFoldOut, " Materials & Textures", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#materials");
 			if (scr.defaultMaterialsFoldOut) {
 				scr.sceneSettingsFoldOut = false;
 				scr.sceneRoadsFoldOut = false;
@@ -1010,7 +1010,7 @@ namespace EasyRoads3Dv3Editor
 				}
 				GUILayout.Space (25.0f);
 			}
-			scr.lodGroupsFoldOut = eScr.ODOQOQODOO (scr.lodGroupsFoldOut, " LOD Groups", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#lodgroups");
+			scr.lodGroupsFoldOut = eScr.DrawFoldout (scr.lodGroupsFoldOut, " LOD Groups", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#lodgroups");
 			if (scr.lodGroupsFoldOut) {
 				scr.sceneSettingsFoldOut = false;
 				scr.sceneRoadsFoldOut = false;
@@ -1086,7 +1086,7 @@ namespace EasyRoads3Dv3Editor
 				GUI.enabled = true;
 				GUILayout.Space (25.0f);
 			}
-			scr.terrainManagementFoldOut = eScr.ODOQOQODOO (scr.terrainManagementFoldOut, " Terrain Management", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#terrain");
+			scr.terrainManagementFoldOut = eScr.DrawFoldout (scr.terrainManagementFoldOut, " Terrain Management", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#terrain");
 			if (scr.terrainManagementFoldOut) {
 				scr.sceneSettingsFoldOut = false;
 				scr.sceneRoadsFoldOut = false;
@@ -1167,7 +1167,7 @@ namespace EasyRoads3Dv3Editor
 					GUILayout.Space (25.0f);
 				}
 			}
-			scr.importRoadDataFoldOut = eScr.ODOQOQODOO (scr.importRoadDataFoldOut, " Import Road Data", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#importData");
+			scr.importRoadDataFoldOut = eScr.DrawFoldout (scr.importRoadDataFoldOut, " Import Road Data", "http://docs.example/EasyRoads3D/v3/html/general_settings.html#importData");
 			if (scr.importRoadDataFoldOut) {
 				scr.sceneSettingsFoldOut = false;
 				scr.sceneRoadsFoldOut = false;

@@ -562,13 +562,13 @@ namespace EasyRoads3Dv3Editor
 
 							if(EditorUtility.DisplayDialog("New Connection Prefab", "To customize the new connection prefab in Unity 2018.2 and earlier versions, Press \"yes\" and Shift + click in the scene. Otherwise Press \"no\".\n\nFor Unity 2018.3 and newer versions the prefab can be edited in the new Prefab Editor introduced in Unity 2018.3", "yes", "no")){
 								OCODQODCOO.OQDOCODQOC = go;
-								OCODQODCOO.OQQODDQDOD = true;
-								OCODQODCOO.ODQCDQCOQC = true;
+								OCODQODCOO.showRoadSettings = true;
+								OCODQODCOO.showMarkerSettings = true;
 							}
 
 							OCODQODCOO.dynamicPrefabs = new ERCrossingPrefabs[0];
-							OCODQODCOO.OCCQQQODOQ = new string[0];
-							EROperations.OODCCDCQQQ("dynamic prefabs", ref OCODQODCOO.OCCQQQODOQ, ref OCODQODCOO.dynamicPrefabs);
+							OCODQODCOO.dynamicPrefabNames = new string[0];
+							EROperations.OODCCDCQQQ("dynamic prefabs", ref OCODQODCOO.dynamicPrefabNames, ref OCODQODCOO.dynamicPrefabs);
 													
 						}
 					

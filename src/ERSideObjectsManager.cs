@@ -262,7 +262,7 @@ namespace EasyRoads3Dv3Editor
 		   	}
 		   
 			EditorGUILayout.Space();
-		   	eScr.OQCOQQCOOO(" Side Object Manager","http://www.roaddocs.example/EasyRoads3D/v3/html/side_objects.html",scr.menuTexs[5]);
+		   	eScr.TopBanner(" Side Object Manager","http://www.roaddocs.example/EasyRoads3D/v3/html/side_objects.html",scr.menuTexs[5]);
 		   	GUILayout.Space(20);
 
 		   	if(GUILayout.Button("Create New Side Object"))

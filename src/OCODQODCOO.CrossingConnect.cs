@@ -473,8 +473,8 @@ namespace EasyRoads3Dv3Editor
 
                 if (scr.OQODDCQDQQ.endPrefabScript == null)
                 {
-                    OCCQQQODOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
-                    OCCQOOCQOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
+                    dynamicPrefabNamesTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, dynamicPrefabNames, ref dynamicPrefabsTmp, 0);
+                    customPrefabNamesTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, customPrefabNames, ref customPrefabsTmp, 1);
                 }
 
                 ODOOQDDQQD = null;

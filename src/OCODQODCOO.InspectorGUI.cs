@@ -33,7 +33,7 @@ namespace EasyRoads3Dv3Editor
                 foreach (Transform child in scr.transform.Find("Temp Crossing Prefabs"))
                 {
                     Selection.activeGameObject = child.gameObject;
-                    ga = true;
+                    returnFlag = true;
                     Debug.LogError("EasyRoads3Dv3: A source prefab is still in the scene." +
                     "Please Save / Delete this prefab first before continuing work on the road network itself.");
                     GUIUtility.ExitGUI();
@@ -161,7 +161,7 @@ namespace EasyRoads3Dv3Editor
             {
 
                 EditorGUILayout.Space();
-                OQCOQQCOOO(" Scene Control", "", scr.menuTexs[0]);
+                TopBanner(" Scene Control", "", scr.menuTexs[0]);
                 GUILayout.Space(20);
 
                 if (meshBridgeFlag)
@@ -382,7 +382,7 @@ namespace EasyRoads3Dv3Editor
                         if (r_locked.boolValue) GUI.enabled = false;
 
                         bool tempFoldout = m_roadOptions.boolValue;
-                        m_roadOptions.boolValue = ODOQOQODOO(m_roadOptions.boolValue, " Road Settings", "http://www.docs-site.example/EasyRoads3D/v3/html/scene.html#roadProperties");
+                        m_roadOptions.boolValue = DrawFoldout(m_roadOptions.boolValue, " Road Settings", "http://www.docs-site.example/EasyRoads3D/v3/html/scene.html#roadProperties");
                         if (tempFoldout != m_roadOptions.boolValue && tempFoldout != false && e.shift)
                         {
                             m_showRoadSideObjects.boolValue = m_roadOptions.boolValue; m_camFlyOver.boolValue = m_roadOptions.boolValue; m_markerOptions.boolValue = m_roadOptions.boolValue; m_markerSOOptions.boolValue = m_roadOptions.boolValue; m_roadTerrainOptions.boolValue = m_roadOptions.boolValue;
@@ -393,12 +393,12 @@ namespace EasyRoads3Dv3Editor
                             GUILayout.Space(20);
 
                             string oldName = scr.OQODDCQDQQ.roadName;
-                            at.stringValue = EditorGUILayout.TextField(" Road Name: ", at.stringValue);
+                            roadName.stringValue = EditorGUILayout.TextField(" Road Name: ", roadName.stringValue);
 
                             // update the object name
-                            if (oldName != at.stringValue)
+                            if (oldName != roadName.stringValue)
                             {
-                                scr.OQODDCQDQQ.gameObject.name = at.stringValue;
+                                scr.OQODDCQDQQ.gameObject.name = roadName.stringValue;
                             }
 
                             if (scr.OQODDCQDQQ.startPrefabScript != null)
@@ -435,18 +435,18 @@ namespace EasyRoads3Dv3Editor
                             if (((scr.OQODDCQDQQ.startPrefabScript != null) && !scr.OQODDCQDQQ.startPrefabScript.isIConnector) || ((scr.OQODDCQDQQ.endPrefabScript != null) && !scr.OQODDCQDQQ.endPrefabScript.isIConnector))
                                 GUI.enabled = false;
 
-                            float tmpWidth = au.floatValue;
+                            float tmpWidth = roadWidth.floatValue;
                             if (!scr.OQODDCQDQQ.isSideObject)
                             {
                                 if (scr.OQODDCQDQQ.isCustomRoad) GUI.enabled = false;
-                                au.floatValue = EditorGUILayout.FloatField(" Road Width: ", au.floatValue);
+                                roadWidth.floatValue = EditorGUILayout.FloatField(" Road Width: ", roadWidth.floatValue);
                                 if (!r_locked.boolValue) GUI.enabled = true;
                             }
 
                             // road width
-                            if (tmpWidth != au.floatValue || au.floatValue == 0)
+                            if (tmpWidth != roadWidth.floatValue || roadWidth.floatValue == 0)
                             {
-                                if (au.floatValue <= 0) au.floatValue = 5;
+                                if (roadWidth.floatValue <= 0) roadWidth.floatValue = 5;
 
                                 // default prefab settings
 
@@ -461,7 +461,7 @@ namespace EasyRoads3Dv3Editor
                             }
 
 
-                            int tmpSubSegments = av.intValue;
+                            int tmpSubSegments = subSegments.intValue;
 
                             if (!scr.OQODDCQDQQ.isSideObject)
                             {
@@ -473,13 +473,13 @@ namespace EasyRoads3Dv3Editor
                                 ))
                                     GUI.enabled = false;
 
-                                av.intValue = EditorGUILayout.IntField(" Sub Segments: ", av.intValue);
+                                subSegments.intValue = EditorGUILayout.IntField(" Sub Segments: ", subSegments.intValue);
                                 GUI.enabled = true;
                             }
 
 
 
-                            if (tmpSubSegments != av.intValue)
+                            if (tmpSubSegments != subSegments.intValue)
                             {
                                 m_roadUpdated.boolValue = true;
                                 updateRoadWidthFlag = true;
@@ -489,37 +489,37 @@ namespace EasyRoads3Dv3Editor
                             else GUI.enabled = false;
 
 
-                            float oldYResolution = B1AAA.floatValue;
-                            B1AAA.floatValue = EditorGUILayout.FloatField(" Resolution: ", B1AAA.floatValue);
-                            if (oldYResolution != B1AAA.floatValue || B1AAA.floatValue == 0)
+                            float oldYResolution = resolution.floatValue;
+                            resolution.floatValue = EditorGUILayout.FloatField(" Resolution: ", resolution.floatValue);
+                            if (oldYResolution != resolution.floatValue || resolution.floatValue == 0)
                             {
-                                if (B1AAA.floatValue <= 0) B1AAA.floatValue = 2f;
-                                if (B1AAA.floatValue > 5 && aw.boolValue) B1AAA.floatValue = 5f;
+                                if (resolution.floatValue <= 0) resolution.floatValue = 2f;
+                                if (resolution.floatValue > 5 && followTerrainContours.boolValue) resolution.floatValue = 5f;
                                 m_roadUpdated.boolValue = true;
                             }
 
 
-                            oldYResolution = C1AA0.floatValue;
-                            C1AA0.floatValue = EditorGUILayout.FloatField(" Angle Threshold: ", C1AA0.floatValue);
-                            if (oldYResolution != C1AA0.floatValue)
+                            oldYResolution = angle.floatValue;
+                            angle.floatValue = EditorGUILayout.FloatField(" Angle Threshold: ", angle.floatValue);
+                            if (oldYResolution != angle.floatValue)
                             {
-                                if (C1AA0.floatValue < 0) C1AA0.floatValue = 5f;
-                                else if (C1AA0.floatValue < -1) C1AA0.floatValue = 1f;
+                                if (angle.floatValue < 0) angle.floatValue = 5f;
+                                else if (angle.floatValue < -1) angle.floatValue = 1f;
                                 m_roadUpdated.boolValue = true;
                             }
 
 
-                            bo.boolValue = EditorGUILayout.Foldout(bo.boolValue, " Road Smoothness");
-                            if (bo.boolValue)
+                            showBanking.boolValue = EditorGUILayout.Foldout(showBanking.boolValue, " Road Smoothness");
+                            if (showBanking.boolValue)
                             {
-                                float newRandomYMin = B3AAA.floatValue;
-                                float newRandomYMax = C3AA0.floatValue;
+                                float newRandomYMin = randomMinYPosition.floatValue;
+                                float newRandomYMax = randomMaxYPosition.floatValue;
                                 EREditorUtility.ERMinMaxSlider("     Bumpiness Y Offset", currentViewWidth, ref newRandomYMin, ref newRandomYMax, -1f, 1f);
-                                if (newRandomYMin != B3AAA.floatValue || C3AA0.floatValue != newRandomYMax)
+                                if (newRandomYMin != randomMinYPosition.floatValue || randomMaxYPosition.floatValue != newRandomYMax)
                                 {
                                     foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
                                     {
-                                        if (m.randomMinYPosition == B3AAA.floatValue && m.randomMaxYPosition == C3AA0.floatValue)
+                                        if (m.randomMinYPosition == randomMinYPosition.floatValue && m.randomMaxYPosition == randomMaxYPosition.floatValue)
                                         {
                                             Undo.RecordObject(m, "Road Smoothness");
                                             m.randomMinYPosition = newRandomYMin;
@@ -527,8 +527,8 @@ namespace EasyRoads3Dv3Editor
                                         }
                                     }
 
-                                    B3AAA.floatValue = newRandomYMin;
-                                    C3AA0.floatValue = newRandomYMax;
+                                    randomMinYPosition.floatValue = newRandomYMin;
+                                    randomMaxYPosition.floatValue = newRandomYMax;
                                     updateFlag = true;
                                     updateTime = (float)EditorApplication.timeSinceStartup;
                                 }
@@ -542,15 +542,15 @@ namespace EasyRoads3Dv3Editor
                                     }
                                 }
 
-                                float newRandomYDistanceMin = bs.floatValue;
-                                float newRandomYDistanceMax = bt.floatValue;
+                                float newRandomYDistanceMin = minRandomYPositionDistance.floatValue;
+                                float newRandomYDistanceMax = maxRandomYPositionDistance.floatValue;
                                 EREditorUtility.ERMinMaxSlider("     Bumpiness Distance", currentViewWidth, ref newRandomYDistanceMin, ref newRandomYDistanceMax, 1f, 100f);
-                                if (newRandomYDistanceMin != bs.floatValue || bt.floatValue != newRandomYDistanceMax)
+                                if (newRandomYDistanceMin != minRandomYPositionDistance.floatValue || maxRandomYPositionDistance.floatValue != newRandomYDistanceMax)
                                 {
 
                                     foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
                                     {
-                                        if (m.minRandomYPositionDistance == bs.floatValue && m.maxRandomYPositionDistance == bt.floatValue)
+                                        if (m.minRandomYPositionDistance == minRandomYPositionDistance.floatValue && m.maxRandomYPositionDistance == maxRandomYPositionDistance.floatValue)
                                         {
                                             Undo.RecordObject(m, "Road Smoothness");
                                             m.minRandomYPositionDistance = newRandomYDistanceMin;
@@ -558,8 +558,8 @@ namespace EasyRoads3Dv3Editor
                                         }
                                     }
 
-                                    bs.floatValue = newRandomYDistanceMin;
-                                    bt.floatValue = newRandomYDistanceMax;
+                                    minRandomYPositionDistance.floatValue = newRandomYDistanceMin;
+                                    maxRandomYPositionDistance.floatValue = newRandomYDistanceMax;
                                     updateFlag = true;
                                     updateTime = (float)EditorApplication.timeSinceStartup;
                                 }
@@ -573,14 +573,14 @@ namespace EasyRoads3Dv3Editor
                                     }
                                 }
 
-                                float newRandomRotMin = bu.floatValue;
-                                float newRandomRotMax = bv.floatValue;
+                                float newRandomRotMin = randomMinRotation.floatValue;
+                                float newRandomRotMax = randomMaxRotation.floatValue;
                                 EREditorUtility.ERMinMaxSlider("     Random Tilting Angle", currentViewWidth, ref newRandomRotMin, ref newRandomRotMax, -10f, 10f);
-                                if (newRandomRotMin != bu.floatValue || bv.floatValue != newRandomRotMax)
+                                if (newRandomRotMin != randomMinRotation.floatValue || randomMaxRotation.floatValue != newRandomRotMax)
                                 {
                                     foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
                                     {
-                                        if (m.randomMinRotation == bu.floatValue && m.randomMaxRotation == bv.floatValue)
+                                        if (m.randomMinRotation == randomMinRotation.floatValue && m.randomMaxRotation == randomMaxRotation.floatValue)
                                         {
                                             Undo.RecordObject(m, "Road Smoothness");
                                             m.randomMinRotation = newRandomRotMin;
@@ -588,8 +588,8 @@ namespace EasyRoads3Dv3Editor
                                         }
                                     }
 
-                                    bu.floatValue = newRandomRotMin;
-                                    bv.floatValue = newRandomRotMax;
+                                    randomMinRotation.floatValue = newRandomRotMin;
+                                    randomMaxRotation.floatValue = newRandomRotMax;
                                     updateFlag = true;
                                     updateTime = (float)EditorApplication.timeSinceStartup;
                                 }
@@ -603,14 +603,14 @@ namespace EasyRoads3Dv3Editor
                                     }
                                 }
 
-                                float newRandomRotationDistanceMin = bw.floatValue;
-                                float newRandomRotationDistanceMax = bx.floatValue;
+                                float newRandomRotationDistanceMin = minRandomRotationDistance.floatValue;
+                                float newRandomRotationDistanceMax = maxRandomRotationDistance.floatValue;
                                 EREditorUtility.ERMinMaxSlider("     Tilting Distance", currentViewWidth, ref newRandomRotationDistanceMin, ref newRandomRotationDistanceMax, 0, 100f);
-                                if (newRandomRotationDistanceMin != bw.floatValue || bx.floatValue != newRandomRotationDistanceMax)
+                                if (newRandomRotationDistanceMin != minRandomRotationDistance.floatValue || maxRandomRotationDistance.floatValue != newRandomRotationDistanceMax)
                                 {
                                     foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
                                     {
-                                        if (m.minRandomRotationDistance == bw.floatValue && m.maxRandomRotationDistance == bx.floatValue)
+                                        if (m.minRandomRotationDistance == minRandomRotationDistance.floatValue && m.maxRandomRotationDistance == maxRandomRotationDistance.floatValue)
                                         {
                                             Undo.RecordObject(m, "Road Smoothness");
                                             m.minRandomRotationDistance = newRandomRotationDistanceMin;
@@ -618,8 +618,8 @@ namespace EasyRoads3Dv3Editor
                                         }
                                     }
 
-                                    bw.floatValue = newRandomRotationDistanceMin;
-                                    bx.floatValue = newRandomRotationDistanceMax;
+                                    minRandomRotationDistance.floatValue = newRandomRotationDistanceMin;
+                                    maxRandomRotationDistance.floatValue = newRandomRotationDistanceMax;
 
                                     updateFlag = true;
                                     updateTime = (float)EditorApplication.timeSinceStartup;
@@ -642,14 +642,14 @@ namespace EasyRoads3Dv3Editor
                                     foreach (ERMarkerExt m in scr.OQODDCQDQQ.markersExt)
                                     {
                                         Undo.RecordObject(m, "Road Smoothness");
-                                        m.randomMinYPosition = B3AAA.floatValue;
-                                        m.randomMaxYPosition = C3AA0.floatValue;
-                                        m.minRandomYPositionDistance = bs.floatValue;
-                                        m.maxRandomYPositionDistance = bt.floatValue;
-                                        m.randomMinRotation = bu.floatValue;
-                                        m.randomMaxRotation = bv.floatValue;
-                                        m.minRandomRotationDistance = bw.floatValue;
-                                        m.maxRandomRotationDistance = bx.floatValue;
+                                        m.randomMinYPosition = randomMinYPosition.floatValue;
+                                        m.randomMaxYPosition = randomMaxYPosition.floatValue;
+                                        m.minRandomYPositionDistance = minRandomYPositionDistance.floatValue;
+                                        m.maxRandomYPositionDistance = maxRandomYPositionDistance.floatValue;
+                                        m.randomMinRotation = randomMinRotation.floatValue;
+                                        m.randomMaxRotation = randomMaxRotation.floatValue;
+                                        m.minRandomRotationDistance = minRandomRotationDistance.floatValue;
+                                        m.maxRandomRotationDistance = maxRandomRotationDistance.floatValue;
                                         m_roadUpdated.boolValue = true;
                                     }
                                 }
@@ -658,16 +658,16 @@ namespace EasyRoads3Dv3Editor
                             }
 
 
-                            bool tempTerrainContours = aw.boolValue;
+                            bool tempTerrainContours = followTerrainContours.boolValue;
 
                             if (!scr.OQODDCQDQQ.isSideObject)
-                                aw.boolValue = EditorGUILayout.Toggle(" Follow Terrain Contours: ", aw.boolValue);
+                                followTerrainContours.boolValue = EditorGUILayout.Toggle(" Follow Terrain Contours: ", followTerrainContours.boolValue);
 
 
-                            if (tempTerrainContours != aw.boolValue)
+                            if (tempTerrainContours != followTerrainContours.boolValue)
                             {
-                                if (B1AAA.floatValue > 5 && aw.boolValue)
-                                    B1AAA.floatValue = 5f;
+                                if (resolution.floatValue > 5 && followTerrainContours.boolValue)
+                                    resolution.floatValue = 5f;
 
                                 List<UnityEngine.Object> undoObjects = new List<UnityEngine.Object>();
                                 undoObjects.Add(scr.OQODDCQDQQ);
@@ -679,9 +679,9 @@ namespace EasyRoads3Dv3Editor
 
                                 for (int i = 0; i < scr.OQODDCQDQQ.markersExt.Count; i++)
                                 {
-                                    scr.OQODDCQDQQ.markersExt[i].followTerrainContours = aw.boolValue;
+                                    scr.OQODDCQDQQ.markersExt[i].followTerrainContours = followTerrainContours.boolValue;
 
-                                    if (aw.boolValue)
+                                    if (followTerrainContours.boolValue)
                                     {
                                         // snap road to terrain
                                         Vector3 tmpV3 = scr.OQODDCQDQQ.markersExt[i].position;
@@ -693,16 +693,16 @@ namespace EasyRoads3Dv3Editor
                                 m_roadUpdated.boolValue = true;
                             }
 
-                            if (!aw.boolValue)
+                            if (!followTerrainContours.boolValue)
                                 GUI.enabled = false;
 
 
-                            float oldContourThreshold = ax.floatValue;
+                            float oldContourThreshold = contourThreshold.floatValue;
 
                             if (!scr.OQODDCQDQQ.isSideObject)
-                                ax.floatValue = EditorGUILayout.Slider(" Contour Threshold: ", ax.floatValue, 1, 30);
+                                contourThreshold.floatValue = EditorGUILayout.Slider(" Contour Threshold: ", contourThreshold.floatValue, 1, 30);
 
-                            if (oldContourThreshold != ax.floatValue)
+                            if (oldContourThreshold != contourThreshold.floatValue)
                             {
                                 m_roadUpdated.boolValue = true;
                             }
@@ -711,7 +711,7 @@ namespace EasyRoads3Dv3Editor
 
                             int tmpSelectedMat = m_selectedMaterial.intValue;
 
-                            Material tmpRoadMat = ba.objectReferenceValue as Material;
+                            Material tmpRoadMat = roadMat.objectReferenceValue as Material;
 
                             if (!scr.OQODDCQDQQ.isSideObject)
                             {
@@ -720,12 +720,12 @@ namespace EasyRoads3Dv3Editor
 
                             if (tmpSelectedMat != m_selectedMaterial.intValue)
                             {
-                                ba.objectReferenceValue = Resources.Load("Materials/roads/" + scr.roadMaterials[m_selectedMaterial.intValue]) as Material;
+                                roadMat.objectReferenceValue = Resources.Load("Materials/roads/" + scr.roadMaterials[m_selectedMaterial.intValue]) as Material;
 
                                 mats = scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>().sharedMaterials;
                                 if (mats == null) mats = new Material[1];
 
-                                mats[0] = ba.objectReferenceValue as Material;
+                                mats[0] = roadMat.objectReferenceValue as Material;
 
                                 Undo.RecordObject(scr.OQODDCQDQQ, "Assign Road Material");
 
@@ -735,54 +735,54 @@ namespace EasyRoads3Dv3Editor
 
                             if (!scr.OQODDCQDQQ.isSideObject)
                             {
-                                ba.objectReferenceValue = EditorGUILayout.ObjectField(" ", ba.objectReferenceValue, typeof(Material), false) as Material;
+                                roadMat.objectReferenceValue = EditorGUILayout.ObjectField(" ", roadMat.objectReferenceValue, typeof(Material), false) as Material;
                             }
 
-                            if (tmpRoadMat != (ba.objectReferenceValue as Material))
+                            if (tmpRoadMat != (roadMat.objectReferenceValue as Material))
                             {
                                 mats = scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>().sharedMaterials;
                                 if (mats == null) mats = new Material[1];
 
-                                mats[0] = ba.objectReferenceValue as Material;
+                                mats[0] = roadMat.objectReferenceValue as Material;
 
                                 Undo.RecordObject(scr.OQODDCQDQQ, "Assign Road Material");
-                                scr.OQODDCQDQQ.roadMaterials[0] = ba.objectReferenceValue as Material;
+                                scr.OQODDCQDQQ.roadMaterials[0] = roadMat.objectReferenceValue as Material;
                                 scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>().sharedMaterials = mats;
                                 rebuildMaterialListFlag = true;
                             }
 
 
-                            float tmpUvTiling = ay.floatValue;
+                            float tmpUvTiling = uvTiling.floatValue;
 
                             if (!scr.OQODDCQDQQ.isSideObject)
                             {
                                 EditorGUILayout.BeginHorizontal();
-                                ay.floatValue = EditorGUILayout.Slider(" UV Tiling: ", ay.floatValue, 0.1f, 10f);
+                                uvTiling.floatValue = EditorGUILayout.Slider(" UV Tiling: ", uvTiling.floatValue, 0.1f, 10f);
                                 if (scr.OQODDCQDQQ.roadType != 0)
                                 {
-                                    if (!gm) GUI.enabled = false;
+                                    if (!showRoadTypeUVTilingButton) GUI.enabled = false;
 
                                     if (GUILayout.Button("Update Road Type"))
                                     {
 
-                                        ERRoadTypes.UpdateUVTiling(scr.roadTypes, scr.OQODDCQDQQ.roadType, ay.floatValue);
-                                        gm = false;
+                                        ERRoadTypes.UpdateUVTiling(scr.roadTypes, scr.OQODDCQDQQ.roadType, uvTiling.floatValue);
+                                        showRoadTypeUVTilingButton = false;
                                     }
                                 }
                                 EditorGUILayout.EndHorizontal();
 
                                 if (!r_locked.boolValue) GUI.enabled = true;
 
-                                int tmpUVScaleType = bz.intValue;
-                                bz.intValue = EditorGUILayout.Popup(" Additional UV Data", bz.intValue, uv4Strings);
+                                int tmpUVScaleType = selUVScaleType.intValue;
+                                selUVScaleType.intValue = EditorGUILayout.Popup(" Additional UV Data", selUVScaleType.intValue, uv4Strings);
 
-                                if (tmpUVScaleType != bz.intValue) m_roadUpdated.boolValue = true;
+                                if (tmpUVScaleType != selUVScaleType.intValue) m_roadUpdated.boolValue = true;
 
-                                if (bz.intValue == 1)
+                                if (selUVScaleType.intValue == 1)
                                 {
-                                    float temp = ca.floatValue;
-                                    ca.floatValue = EditorGUILayout.FloatField("   Tile Distance: ", ca.floatValue);
-                                    if (temp != ca.floatValue) m_roadUpdated.boolValue = true;
+                                    float temp = uv4TileDistance.floatValue;
+                                    uv4TileDistance.floatValue = EditorGUILayout.FloatField("   Tile Distance: ", uv4TileDistance.floatValue);
+                                    if (temp != uv4TileDistance.floatValue) m_roadUpdated.boolValue = true;
                                 }
 
                             }
@@ -790,10 +790,10 @@ namespace EasyRoads3Dv3Editor
 
                             if (!r_locked.boolValue) GUI.enabled = true;
 
-                            if (tmpUvTiling != ay.floatValue)
+                            if (tmpUvTiling != uvTiling.floatValue)
                             {
                                 m_roadUpdated.boolValue = true;
-                                gm = true;
+                                showRoadTypeUVTilingButton = true;
                             }
 
 
@@ -840,7 +840,7 @@ namespace EasyRoads3Dv3Editor
 
                                 if (GUILayout.Button("Flip Normals"))
                                 {
-                                    az.boolValue = !az.boolValue;
+                                    flipNormals.boolValue = !flipNormals.boolValue;
                                     m_roadUpdated.boolValue = true;
                                 }
 
@@ -867,32 +867,32 @@ namespace EasyRoads3Dv3Editor
 
 
                             tempToggle = scr.OQODDCQDQQ.closedTrack;
-                            bc.boolValue = EditorGUILayout.Toggle(" Closed Track: ", bc.boolValue);
+                            closedTrack.boolValue = EditorGUILayout.Toggle(" Closed Track: ", closedTrack.boolValue);
 
-                            if (tempToggle != bc.boolValue)
+                            if (tempToggle != closedTrack.boolValue)
                             {
                                 m_roadUpdated.boolValue = true;
                             }
 
                             if (!r_locked.boolValue) GUI.enabled = true;
 
-                            tempToggle = bd.boolValue;
-                            bd.boolValue = EditorGUILayout.Toggle(" Terrain Deformation: ", bd.boolValue);
-                            if (tempToggle != bd.boolValue)
+                            tempToggle = roadTerrainDeformation.boolValue;
+                            roadTerrainDeformation.boolValue = EditorGUILayout.Toggle(" Terrain Deformation: ", roadTerrainDeformation.boolValue);
+                            if (tempToggle != roadTerrainDeformation.boolValue)
                             {
                                 m_roadUpdated.boolValue = true;
                             }
 
-                            bool tmpCastShadows = be.boolValue;
-                            be.boolValue = EditorGUILayout.Toggle(" Cast Shadows", be.boolValue);
+                            bool tmpCastShadows = roadCastShadows.boolValue;
+                            roadCastShadows.boolValue = EditorGUILayout.Toggle(" Cast Shadows", roadCastShadows.boolValue);
 
-                            if (tmpCastShadows != be.boolValue)
+                            if (tmpCastShadows != roadCastShadows.boolValue)
                             {
 
                                 if (scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>())
                                 {
 
-                                    scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>().castShadows = be.boolValue;
+                                    scr.OQODDCQDQQ.gameObject.GetComponent<MeshRenderer>().castShadows = roadCastShadows.boolValue;
 
                                 }
 
@@ -983,7 +983,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
 
-                        ODQQDCDODO(e);
+                        RoadObjectPropertiesGUI(e);
 
                         string selMarkStr = "None: Use Shift + click to add markers";
 
@@ -1023,7 +1023,7 @@ namespace EasyRoads3Dv3Editor
                         if (scr.OQODDCQDQQ.markersExt.Count > scr.OCQQOOQCDQ && scr.OCQQOOQCDQ != -1)
                         {
 
-                            if (cy == null)
+                            if (slMarkPos == null)
                             {
                                 SetSerializedMarker(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
                                 m_SerMarker.Update();
@@ -1047,54 +1047,54 @@ namespace EasyRoads3Dv3Editor
                                 EditorGUILayout.Space();
 
                                 // slMarkPos - position
-                                Vector3 temp6 = cy.vector3Value;
-                                cy.vector3Value = EditorGUILayout.Vector3Field("Position", cy.vector3Value);
-                                if (temp6 != cy.vector3Value)
+                                Vector3 temp6 = slMarkPos.vector3Value;
+                                slMarkPos.vector3Value = EditorGUILayout.Vector3Field("Position", slMarkPos.vector3Value);
+                                if (temp6 != slMarkPos.vector3Value)
                                 {
 
-                                    if (Vector3.Distance(temp6, cy.vector3Value) > 500)
+                                    if (Vector3.Distance(temp6, slMarkPos.vector3Value) > 500)
                                     {
-                                        cy.vector3Value = temp6;
+                                        slMarkPos.vector3Value = temp6;
                                     }
                                     else
                                     {
-                                        UpdateSelectedObjects(scr, 0, (cy.vector3Value - temp6), 0, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 0, (slMarkPos.vector3Value - temp6), 0, false, 0, Color.black);
                                         m_roadUpdated.boolValue = true;
                                     }
                                 }
 
                                 // selMarkerTilt - road tilt from road direction
-                                float oldMarkerTilt = cz.floatValue;
+                                float oldMarkerTilt = slMarkTilt.floatValue;
                                 if (scr.OQODDCQDQQ.terrainDeformation)
-                                    cz.floatValue = EditorGUILayout.Slider("Tilting", cz.floatValue, -30f, 30f);
+                                    slMarkTilt.floatValue = EditorGUILayout.Slider("Tilting", slMarkTilt.floatValue, -30f, 30f);
                                 else
-                                    cz.floatValue = EditorGUILayout.Slider("Tilting", cz.floatValue, -360, 360);
+                                    slMarkTilt.floatValue = EditorGUILayout.Slider("Tilting", slMarkTilt.floatValue, -360, 360);
 
-                                if (oldMarkerTilt != cz.floatValue)
+                                if (oldMarkerTilt != slMarkTilt.floatValue)
                                 {
-                                    UpdateSelectedObjects(scr, 1, Vector3.zero, cz.floatValue, false, 0, Color.black);
+                                    UpdateSelectedObjects(scr, 1, Vector3.zero, slMarkTilt.floatValue, false, 0, Color.black);
                                     m_roadUpdated.boolValue = true;
                                 }
 
                                 // selMarkerTiltCenter - point of rotation for the road
-                                oldMarkerTilt = da.floatValue;
+                                oldMarkerTilt = slMarkTiltCenter.floatValue;
 
                                 if (!scr.OQODDCQDQQ.isSideObject)
-                                    da.floatValue = EditorGUILayout.Slider("Tilting Center", da.floatValue, 0f, 1);
+                                    slMarkTiltCenter.floatValue = EditorGUILayout.Slider("Tilting Center", slMarkTiltCenter.floatValue, 0f, 1);
 
-                                if (oldMarkerTilt != da.floatValue)
+                                if (oldMarkerTilt != slMarkTiltCenter.floatValue)
                                 {
-                                    UpdateSelectedObjects(scr, 2, Vector3.zero, da.floatValue, false, 0, Color.black);
+                                    UpdateSelectedObjects(scr, 2, Vector3.zero, slMarkTiltCenter.floatValue, false, 0, Color.black);
                                 }
 
                                 GUILayout.Space(5);
 
                                 // selMarkerControl
-                                int tmpControl = db.intValue;
-                                db.intValue = EditorGUILayout.Popup("Control Type", db.intValue, OQOQQOQDCO);
-                                if (tmpControl != db.intValue)
+                                int tmpControl = spControlType.intValue;
+                                spControlType.intValue = EditorGUILayout.Popup("Control Type", spControlType.intValue, controlTypeStrings);
+                                if (tmpControl != spControlType.intValue)
                                 {
-                                    if (db.intValue == 3)
+                                    if (spControlType.intValue == 3)
                                     {
                                         bool adjacentCircular = false;
                                         if (scr.OCQQOOQCDQ > 0)
@@ -1108,19 +1108,19 @@ namespace EasyRoads3Dv3Editor
 
                                         if (adjacentCircular)
                                         {
-                                            db.intValue = tmpControl;
+                                            spControlType.intValue = tmpControl;
                                             Debug.LogError("EasyRoads3Dv3 Alert: Adjacent markers cannot both use the Circular Control Type");
                                         }
 
                                         if (scr.OQODDCQDQQ.markersExt.Count <= 2 && scr.OCQQOOQCDQ == 0)
                                         {
-                                            db.intValue = tmpControl;
+                                            spControlType.intValue = tmpControl;
                                             Debug.LogError("EasyRoads3Dv3 Alert: The Circular Control Type cannot be used on the first marker of a two marker road");
                                         }
 
                                         if (scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count - 1)
                                         {
-                                            db.intValue = tmpControl;
+                                            spControlType.intValue = tmpControl;
                                             Debug.LogError("EasyRoads3Dv3 Alert: The Circular Control Type cannot be used on the last marker");
                                         }
                                     }
@@ -1130,60 +1130,60 @@ namespace EasyRoads3Dv3Editor
 
 
                                 // curve strength
-                                if (db.intValue == 0)
+                                if (spControlType.intValue == 0)
                                 {
                                     // curved
-                                    if (dc.floatValue == 0.0f) dc.floatValue = 0.5f;
+                                    if (spCurveStrength.floatValue == 0.0f) spCurveStrength.floatValue = 0.5f;
 
-                                    float tmpPercOfInfluence = dc.floatValue;
-                                    dc.floatValue = EditorGUILayout.Slider("Curve Strength", dc.floatValue, 0.01f, 1f);
-                                    if (tmpPercOfInfluence != dc.floatValue)
+                                    float tmpPercOfInfluence = spCurveStrength.floatValue;
+                                    spCurveStrength.floatValue = EditorGUILayout.Slider("Curve Strength", spCurveStrength.floatValue, 0.01f, 1f);
+                                    if (tmpPercOfInfluence != spCurveStrength.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 5, Vector3.zero, dc.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 5, Vector3.zero, spCurveStrength.floatValue, false, 0, Color.black);
                                     }
                                 }
 
-                                dw.boolValue = EditorGUILayout.Foldout(dw.boolValue, " Segment Smoothness");
-                                if (dw.boolValue)
+                                showMarkerSmoothness.boolValue = EditorGUILayout.Foldout(showMarkerSmoothness.boolValue, " Segment Smoothness");
+                                if (showMarkerSmoothness.boolValue)
                                 {
                                     // smooth sliders
-                                    float newRandomYMin = dy.floatValue;
-                                    float newRandomYMax = dz.floatValue;
+                                    float newRandomYMin = slRandomMinYPosition.floatValue;
+                                    float newRandomYMax = slRandomMaxYPosition.floatValue;
                                     EREditorUtility.ERMinMaxSlider("     Bumpiness Y Offset", currentViewWidth, ref newRandomYMin, ref newRandomYMax, -1, 1);
-                                    if (newRandomYMin != dy.floatValue || dz.floatValue != newRandomYMax)
+                                    if (newRandomYMin != slRandomMinYPosition.floatValue || slRandomMaxYPosition.floatValue != newRandomYMax)
                                     {
-                                        dy.floatValue = newRandomYMin;
-                                        dz.floatValue = newRandomYMax;
+                                        slRandomMinYPosition.floatValue = newRandomYMin;
+                                        slRandomMaxYPosition.floatValue = newRandomYMax;
                                         m_roadUpdated.boolValue = true;
                                     }
 
-                                    float newRandomYDistanceMin = ea.floatValue;
-                                    float newRandomYDistanceMax = eb.floatValue;
+                                    float newRandomYDistanceMin = slMinRandomYPositionDistance.floatValue;
+                                    float newRandomYDistanceMax = slMaxRandomYPositionDistance.floatValue;
                                     EREditorUtility.ERMinMaxSlider("     Bumpiness Distance", currentViewWidth, ref newRandomYDistanceMin, ref newRandomYDistanceMax, 1, 100);
-                                    if (newRandomYDistanceMin != ea.floatValue || eb.floatValue != newRandomYDistanceMax)
+                                    if (newRandomYDistanceMin != slMinRandomYPositionDistance.floatValue || slMaxRandomYPositionDistance.floatValue != newRandomYDistanceMax)
                                     {
-                                        ea.floatValue = newRandomYDistanceMin;
-                                        eb.floatValue = newRandomYDistanceMax;
+                                        slMinRandomYPositionDistance.floatValue = newRandomYDistanceMin;
+                                        slMaxRandomYPositionDistance.floatValue = newRandomYDistanceMax;
                                         m_roadUpdated.boolValue = true;
                                     }
 
-                                    float newRandomRotMin = ec.floatValue;
-                                    float newRandomRotMax = B9AAA.floatValue;
+                                    float newRandomRotMin = slRandomMinRotation.floatValue;
+                                    float newRandomRotMax = slRandomMaxRotation.floatValue;
                                     EREditorUtility.ERMinMaxSlider("     Random Tilting Angle", currentViewWidth, ref newRandomRotMin, ref newRandomRotMax, -10f, 10f);
-                                    if (newRandomRotMin != ec.floatValue || B9AAA.floatValue != newRandomRotMax)
+                                    if (newRandomRotMin != slRandomMinRotation.floatValue || slRandomMaxRotation.floatValue != newRandomRotMax)
                                     {
-                                        ec.floatValue = newRandomRotMin;
-                                        B9AAA.floatValue = newRandomRotMax;
+                                        slRandomMinRotation.floatValue = newRandomRotMin;
+                                        slRandomMaxRotation.floatValue = newRandomRotMax;
                                         m_roadUpdated.boolValue = true;
                                     }
 
-                                    float newRandomRotationDistanceMin = C9AA0.floatValue;
-                                    float newRandomRotationDistanceMax = ed.floatValue;
+                                    float newRandomRotationDistanceMin = slMinRandomRotationDistance.floatValue;
+                                    float newRandomRotationDistanceMax = slMaxRandomRotationDistance.floatValue;
                                     EREditorUtility.ERMinMaxSlider("     Tilting Distance", currentViewWidth, ref newRandomRotationDistanceMin, ref newRandomRotationDistanceMax, 0, 100f);
-                                    if (newRandomRotationDistanceMin != C9AA0.floatValue || ed.floatValue != newRandomRotationDistanceMax)
+                                    if (newRandomRotationDistanceMin != slMinRandomRotationDistance.floatValue || slMaxRandomRotationDistance.floatValue != newRandomRotationDistanceMax)
                                     {
-                                        C9AA0.floatValue = newRandomRotationDistanceMin;
-                                        ed.floatValue = newRandomRotationDistanceMax;
+                                        slMinRandomRotationDistance.floatValue = newRandomRotationDistanceMin;
+                                        slMaxRandomRotationDistance.floatValue = newRandomRotationDistanceMax;
                                         m_roadUpdated.boolValue = true;
                                     }
 
@@ -1195,14 +1195,14 @@ namespace EasyRoads3Dv3Editor
 
                                     if (GUILayout.Button(revertToDefaultStr, GUILayout.Width(200)))
                                     {
-                                        dy.floatValue = B3AAA.floatValue;
-                                        dz.floatValue = C3AA0.floatValue;
-                                        ea.floatValue = bs.floatValue;
-                                        eb.floatValue = bt.floatValue;
-                                        ec.floatValue = bu.floatValue;
-                                        B9AAA.floatValue = bv.floatValue;
-                                        C9AA0.floatValue = bw.floatValue;
-                                        ed.floatValue = bx.floatValue;
+                                        slRandomMinYPosition.floatValue = randomMinYPosition.floatValue;
+                                        slRandomMaxYPosition.floatValue = randomMaxYPosition.floatValue;
+                                        slMinRandomYPositionDistance.floatValue = minRandomYPositionDistance.floatValue;
+                                        slMaxRandomYPositionDistance.floatValue = maxRandomYPositionDistance.floatValue;
+                                        slRandomMinRotation.floatValue = randomMinRotation.floatValue;
+                                        slRandomMaxRotation.floatValue = randomMaxRotation.floatValue;
+                                        slMinRandomRotationDistance.floatValue = minRandomRotationDistance.floatValue;
+                                        slMaxRandomRotationDistance.floatValue = maxRandomRotationDistance.floatValue;
                                         m_roadUpdated.boolValue = true;
                                     }
 
@@ -1211,48 +1211,48 @@ namespace EasyRoads3Dv3Editor
 
                                 if (!scr.OQODDCQDQQ.isSideObject)
                                 {
-                                    float oldIndent = dd.floatValue;
-                                    dd.floatValue = EditorGUILayout.Slider("Left Indent", dd.floatValue, scr.minIndent, 50f);
-                                    if (oldIndent != dd.floatValue)
+                                    float oldIndent = slLeftIndent.floatValue;
+                                    slLeftIndent.floatValue = EditorGUILayout.Slider("Left Indent", slLeftIndent.floatValue, scr.minIndent, 50f);
+                                    if (oldIndent != slLeftIndent.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 6, Vector3.zero, dd.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 6, Vector3.zero, slLeftIndent.floatValue, false, 0, Color.black);
                                     }
 
-                                    int oldAlignment = de.intValue;
-                                    de.intValue = EditorGUILayout.Popup("Left Indent Alignment", de.intValue, indentOptionStrings);
-                                    if (oldAlignment != de.intValue)
+                                    int oldAlignment = slLeftIndentAlignment.intValue;
+                                    slLeftIndentAlignment.intValue = EditorGUILayout.Popup("Left Indent Alignment", slLeftIndentAlignment.intValue, indentOptionStrings);
+                                    if (oldAlignment != slLeftIndentAlignment.intValue)
                                     {
-                                        UpdateSelectedObjects(scr, 7, Vector3.zero, 0, false, de.intValue, Color.black);
+                                        UpdateSelectedObjects(scr, 7, Vector3.zero, 0, false, slLeftIndentAlignment.intValue, Color.black);
                                         m_roadUpdated.boolValue = true;
                                     }
 
-                                    oldIndent = dh.floatValue;
-                                    dh.floatValue = EditorGUILayout.Slider("Left Surrounding", dh.floatValue, scr.minSurrounding, 50f);
-                                    if (oldIndent != dh.floatValue)
+                                    oldIndent = slLeftSurrounding.floatValue;
+                                    slLeftSurrounding.floatValue = EditorGUILayout.Slider("Left Surrounding", slLeftSurrounding.floatValue, scr.minSurrounding, 50f);
+                                    if (oldIndent != slLeftSurrounding.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 10, Vector3.zero, dh.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 10, Vector3.zero, slLeftSurrounding.floatValue, false, 0, Color.black);
                                     }
 
-                                    oldIndent = df.floatValue;
-                                    df.floatValue = EditorGUILayout.Slider("Right Indent", df.floatValue, scr.minIndent, 50f);
-                                    if (oldIndent != df.floatValue)
+                                    oldIndent = slRightIndent.floatValue;
+                                    slRightIndent.floatValue = EditorGUILayout.Slider("Right Indent", slRightIndent.floatValue, scr.minIndent, 50f);
+                                    if (oldIndent != slRightIndent.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 8, Vector3.zero, df.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 8, Vector3.zero, slRightIndent.floatValue, false, 0, Color.black);
                                     }
 
-                                    oldAlignment = dg.intValue;
-                                    dg.intValue = EditorGUILayout.Popup("Right Indent Alignment", dg.intValue, indentOptionStrings);
-                                    if (oldAlignment != dg.intValue)
+                                    oldAlignment = slRightIndentAlignment.intValue;
+                                    slRightIndentAlignment.intValue = EditorGUILayout.Popup("Right Indent Alignment", slRightIndentAlignment.intValue, indentOptionStrings);
+                                    if (oldAlignment != slRightIndentAlignment.intValue)
                                     {
-                                        UpdateSelectedObjects(scr, 9, Vector3.zero, 0, false, dg.intValue, Color.black);
+                                        UpdateSelectedObjects(scr, 9, Vector3.zero, 0, false, slRightIndentAlignment.intValue, Color.black);
                                         m_roadUpdated.boolValue = true;
                                     }
 
-                                    oldIndent = B7AAA.floatValue;
-                                    B7AAA.floatValue = EditorGUILayout.Slider("Right Surrounding", B7AAA.floatValue, scr.minSurrounding, 50f);
-                                    if (oldIndent != B7AAA.floatValue)
+                                    oldIndent = slRightSurrounding.floatValue;
+                                    slRightSurrounding.floatValue = EditorGUILayout.Slider("Right Surrounding", slRightSurrounding.floatValue, scr.minSurrounding, 50f);
+                                    if (oldIndent != slRightSurrounding.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 11, Vector3.zero, B7AAA.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 11, Vector3.zero, slRightSurrounding.floatValue, false, 0, Color.black);
                                     }
                                 }
 
@@ -1261,34 +1261,34 @@ namespace EasyRoads3Dv3Editor
                                     GUI.enabled = false;
 
 
-                                bool tmpSelMarkerFollowTerrainContours = C7AA0.boolValue;
+                                bool tmpSelMarkerFollowTerrainContours = slMarkFollowTerrainContours.boolValue;
 
                                 if (!scr.OQODDCQDQQ.isSideObject)
-                                    C7AA0.boolValue = EditorGUILayout.Toggle("Follow Terrain Contours", C7AA0.boolValue);
+                                    slMarkFollowTerrainContours.boolValue = EditorGUILayout.Toggle("Follow Terrain Contours", slMarkFollowTerrainContours.boolValue);
 
 
-                                if (tmpSelMarkerFollowTerrainContours != C7AA0.boolValue)
+                                if (tmpSelMarkerFollowTerrainContours != slMarkFollowTerrainContours.boolValue)
                                 {
-                                    Vector3 tmpV3 = cy.vector3Value;
+                                    Vector3 tmpV3 = slMarkPos.vector3Value;
                                     scr.ODOOCODDCC(ref tmpV3);
-                                    cy.vector3Value = tmpV3;
-                                    UpdateSelectedObjects(scr, 12, Vector3.zero, 0, C7AA0.boolValue, 0, Color.black);
+                                    slMarkPos.vector3Value = tmpV3;
+                                    UpdateSelectedObjects(scr, 12, Vector3.zero, 0, slMarkFollowTerrainContours.boolValue, 0, Color.black);
                                 }
 
                                 if (!r_locked.boolValue) GUI.enabled = true;
 
                                 if (!scr.OQODDCQDQQ.isSideObject)
                                 {
-                                    tmpSelMarkerFollowTerrainContours = di.boolValue;
+                                    tmpSelMarkerFollowTerrainContours = slNoTerrainDeformation.boolValue;
 
-                                    di.boolValue = EditorGUILayout.Toggle("No Terrain Deformation", di.boolValue);
+                                    slNoTerrainDeformation.boolValue = EditorGUILayout.Toggle("No Terrain Deformation", slNoTerrainDeformation.boolValue);
 
-                                    if (tmpSelMarkerFollowTerrainContours != di.boolValue)
+                                    if (tmpSelMarkerFollowTerrainContours != slNoTerrainDeformation.boolValue)
                                     {
                                         m_roadUpdated.boolValue = true;
                                     }
 
-                                    if (!di.boolValue || !scr.OQODDCQDQQ.terrainDeformation || scr.OQODDCQDQQ.isSideObject)
+                                    if (!slNoTerrainDeformation.boolValue || !scr.OQODDCQDQQ.terrainDeformation || scr.OQODDCQDQQ.isSideObject)
                                     {
                                         GUI.enabled = false;
                                     }
@@ -1300,11 +1300,11 @@ namespace EasyRoads3Dv3Editor
                                         }
                                     }
 
-                                    float oldYResolution = dj.floatValue;
-                                    dj.floatValue = EditorGUILayout.Slider("  Start Level Distance", dj.floatValue, 0, 50);
-                                    if (oldYResolution != dj.floatValue)
+                                    float oldYResolution = slStartDeform.floatValue;
+                                    slStartDeform.floatValue = EditorGUILayout.Slider("  Start Level Distance", slStartDeform.floatValue, 0, 50);
+                                    if (oldYResolution != slStartDeform.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 10, Vector3.zero, dh.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 10, Vector3.zero, slLeftSurrounding.floatValue, false, 0, Color.black);
                                     }
 
                                     if (scr.OCQQOOQCDQ < scr.OQODDCQDQQ.markersExt.Count - 1)
@@ -1319,21 +1319,21 @@ namespace EasyRoads3Dv3Editor
                                         }
                                     }
 
-                                    oldYResolution = dk.floatValue;
-                                    dk.floatValue = EditorGUILayout.Slider("  End Level Distance", dk.floatValue, 0, 50);
-                                    if (oldYResolution != dk.floatValue)
+                                    oldYResolution = slEndDeform.floatValue;
+                                    slEndDeform.floatValue = EditorGUILayout.Slider("  End Level Distance", slEndDeform.floatValue, 0, 50);
+                                    if (oldYResolution != slEndDeform.floatValue)
                                     {
-                                        UpdateSelectedObjects(scr, 10, Vector3.zero, dh.floatValue, false, 0, Color.black);
+                                        UpdateSelectedObjects(scr, 10, Vector3.zero, slLeftSurrounding.floatValue, false, 0, Color.black);
                                     }
                                 }
 
                                 if (!r_locked.boolValue) GUI.enabled = true;
 
-                                if (dl.boolValue)
+                                if (slMarkBridge.boolValue)
                                 {
-                                    int tmpSlBridgeExitType = dm.intValue;
-                                    dm.intValue = EditorGUILayout.Popup("   Lane Type", dm.intValue, exitTypeStrings);
-                                    if (tmpSlBridgeExitType != dm.intValue)
+                                    int tmpSlBridgeExitType = slBridgeExitType.intValue;
+                                    slBridgeExitType.intValue = EditorGUILayout.Popup("   Lane Type", slBridgeExitType.intValue, exitTypeStrings);
+                                    if (tmpSlBridgeExitType != slBridgeExitType.intValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
@@ -1341,71 +1341,71 @@ namespace EasyRoads3Dv3Editor
 
                                     if (scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].exitRoadType > scr.roadTypes.Count)
                                     {
-                                        dn.intValue = 0;
+                                        slBridgeDefaultRoadType.intValue = 0;
                                     }
 
-                                    int tmpSlBridgeDefaultRoadType = dn.intValue;
-                                    dn.intValue = EditorGUILayout.Popup("   Road Type", dn.intValue, ERRoadTypes.RoadNames(scr.roadTypes));
-                                    if (tmpSlBridgeDefaultRoadType != dn.intValue)
+                                    int tmpSlBridgeDefaultRoadType = slBridgeDefaultRoadType.intValue;
+                                    slBridgeDefaultRoadType.intValue = EditorGUILayout.Popup("   Road Type", slBridgeDefaultRoadType.intValue, ERRoadTypes.RoadNames(scr.roadTypes));
+                                    if (tmpSlBridgeDefaultRoadType != slBridgeDefaultRoadType.intValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    tmpSlBridgeExitType = dp.intValue;
-                                    dp.intValue = EditorGUILayout.Popup("   Geometry Type", dp.intValue, exitGeometryStrings);
-                                    if (tmpSlBridgeExitType != dp.intValue)
+                                    tmpSlBridgeExitType = slBridgeGeometry.intValue;
+                                    slBridgeGeometry.intValue = EditorGUILayout.Popup("   Geometry Type", slBridgeGeometry.intValue, exitGeometryStrings);
+                                    if (tmpSlBridgeExitType != slBridgeGeometry.intValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    float temp = dq.floatValue;
+                                    float temp = slBridgeOffset.floatValue;
 
-                                    dq.floatValue = EditorGUILayout.FloatField("   Start Offset", dq.floatValue);
-                                    if (temp != dq.floatValue)
+                                    slBridgeOffset.floatValue = EditorGUILayout.FloatField("   Start Offset", slBridgeOffset.floatValue);
+                                    if (temp != slBridgeOffset.floatValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    tmpSlBridgeExitType = dr.intValue;
-                                    dr.intValue = EditorGUILayout.Popup("   Extrusion Type", dr.intValue, extrusionTypeStrings);
-                                    if (tmpSlBridgeExitType != dr.intValue)
+                                    tmpSlBridgeExitType = slBridgeExtrusionType.intValue;
+                                    slBridgeExtrusionType.intValue = EditorGUILayout.Popup("   Extrusion Type", slBridgeExtrusionType.intValue, extrusionTypeStrings);
+                                    if (tmpSlBridgeExitType != slBridgeExtrusionType.intValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    temp = ds.floatValue;
-                                    ds.floatValue = EditorGUILayout.FloatField("   Extrusion Distance", ds.floatValue);
-                                    if (temp != ds.floatValue)
+                                    temp = slBridgeExtrusionDistance.floatValue;
+                                    slBridgeExtrusionDistance.floatValue = EditorGUILayout.FloatField("   Extrusion Distance", slBridgeExtrusionDistance.floatValue);
+                                    if (temp != slBridgeExtrusionDistance.floatValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    temp = B8AAA.floatValue;
-                                    B8AAA.floatValue = EditorGUILayout.FloatField("   Fixed Distance", B8AAA.floatValue);
-                                    if (temp != B8AAA.floatValue)
+                                    temp = slFixedTurnDistance.floatValue;
+                                    slFixedTurnDistance.floatValue = EditorGUILayout.FloatField("   Fixed Distance", slFixedTurnDistance.floatValue);
+                                    if (temp != slFixedTurnDistance.floatValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    temp = C8AA0.floatValue;
-                                    C8AA0.floatValue = EditorGUILayout.FloatField("   Connection Angle", C8AA0.floatValue);
-                                    if (temp != C8AA0.floatValue)
+                                    temp = slFinalTurnAngle.floatValue;
+                                    slFinalTurnAngle.floatValue = EditorGUILayout.FloatField("   Connection Angle", slFinalTurnAngle.floatValue);
+                                    if (temp != slFinalTurnAngle.floatValue)
                                     {
-                                        if (C8AA0.floatValue < 10f) C8AA0.floatValue = 10f;
-                                        if (C8AA0.floatValue > 180f) C8AA0.floatValue = 180f;
+                                        if (slFinalTurnAngle.floatValue < 10f) slFinalTurnAngle.floatValue = 10f;
+                                        if (slFinalTurnAngle.floatValue > 180f) slFinalTurnAngle.floatValue = 180f;
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
-                                    temp = dt.floatValue;
-                                    dt.floatValue = EditorGUILayout.FloatField("   Connection Radius", dt.floatValue);
-                                    if (temp != dt.floatValue)
+                                    temp = slFinalTurnDistance.floatValue;
+                                    slFinalTurnDistance.floatValue = EditorGUILayout.FloatField("   Connection Radius", slFinalTurnDistance.floatValue);
+                                    if (temp != slFinalTurnDistance.floatValue)
                                     {
                                         scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
@@ -1421,9 +1421,9 @@ namespace EasyRoads3Dv3Editor
                                     if (scr.OCQQOOQCDQ == 0 && !scr.OQODDCQDQQ.closedTrack)
                                     {
 
-                                        float oldIn = bk.floatValue;
-                                        bk.floatValue = EditorGUILayout.Slider("Fade In Distance", bk.floatValue, 0, 30);
-                                        if (oldIn != bk.floatValue)
+                                        float oldIn = FadeIn.floatValue;
+                                        FadeIn.floatValue = EditorGUILayout.Slider("Fade In Distance", FadeIn.floatValue, 0, 30);
+                                        if (oldIn != FadeIn.floatValue)
                                         {
                                             Debug.Log("updated......");
                                             scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
@@ -1434,9 +1434,9 @@ namespace EasyRoads3Dv3Editor
                                     if (scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count - 1 && !scr.OQODDCQDQQ.closedTrack)
                                     {
 
-                                        float oldOut = bm.floatValue;
-                                        bm.floatValue = EditorGUILayout.Slider("Fade Out Distance", bm.floatValue, 0, 30);
-                                        if (oldOut != bm.floatValue)
+                                        float oldOut = FadeOut.floatValue;
+                                        FadeOut.floatValue = EditorGUILayout.Slider("Fade Out Distance", FadeOut.floatValue, 0, 30);
+                                        if (oldOut != FadeOut.floatValue)
                                         {
                                             scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
                                             EREditorUtility.UpdateSideObjectsInScene(scr);
@@ -1445,16 +1445,16 @@ namespace EasyRoads3Dv3Editor
                                     }
                                 }
 
-                                Color tmpselMarkerColor = ee.colorValue;
+                                Color tmpselMarkerColor = selMarkerColor.colorValue;
 
                                 EditorGUILayout.BeginHorizontal();
                                 GUILayout.Label("Custom Vertex Color");
-                                ee.colorValue = EditorGUILayout.ColorField(ee.colorValue, GUILayout.Width(50));
+                                selMarkerColor.colorValue = EditorGUILayout.ColorField(selMarkerColor.colorValue, GUILayout.Width(50));
                                 EditorGUILayout.EndHorizontal();
 
-                                if (tmpselMarkerColor != ee.colorValue)
+                                if (tmpselMarkerColor != selMarkerColor.colorValue)
                                 {
-                                    UpdateSelectedObjects(scr, 14, Vector3.zero, 0, C7AA0.boolValue, 0, ee.colorValue);
+                                    UpdateSelectedObjects(scr, 14, Vector3.zero, 0, slMarkFollowTerrainContours.boolValue, 0, selMarkerColor.colorValue);
                                 }
 
 
@@ -1476,7 +1476,7 @@ namespace EasyRoads3Dv3Editor
                                         {
                                             scr.selectedMarkerNode = scr.selectedMarkerNodes[i];
                                             SetSerializedMarkerShapeNode();
-                                            dv.vector2Value = scr.OQODDCQDQQ.roadShape[scr.selectedMarkerNode];
+                                            m_markerShapeNode.vector2Value = scr.OQODDCQDQQ.roadShape[scr.selectedMarkerNode];
 
                                         }
 
@@ -1489,7 +1489,7 @@ namespace EasyRoads3Dv3Editor
                                         {
                                             scr.selectedMarkerNode = i;
                                             SetSerializedMarkerShapeNode();
-                                            dv.vector2Value = scr.OQODDCQDQQ.roadShape[i];
+                                            m_markerShapeNode.vector2Value = scr.OQODDCQDQQ.roadShape[i];
                                         }
                                         m_roadUpdated.boolValue = true;
                                     }
@@ -1517,10 +1517,10 @@ namespace EasyRoads3Dv3Editor
 
                                             SetSerializedMarkerShapeNode();
 
-                                            Vector2 tmpRoadNode = dv.vector2Value;
+                                            Vector2 tmpRoadNode = m_markerShapeNode.vector2Value;
                                             if (tmpRoadShapeNode.x != tmpMarkerShapeNode.x) tmpRoadNode.x = tmpMarkerShapeNode.x;
                                             else tmpRoadNode.y = tmpMarkerShapeNode.y;
-                                            dv.vector2Value = tmpRoadNode;
+                                            m_markerShapeNode.vector2Value = tmpRoadNode;
                                         }
 
                                         m_roadUpdated.boolValue = true;
@@ -1537,13 +1537,13 @@ namespace EasyRoads3Dv3Editor
 
                                         m_SerMarker2.Update();
 
-                                        float newPreviousControl0final = fm.floatValue;
-                                        float newPreviousControl1final = fn.floatValue;
+                                        float newPreviousControl0final = slEaseOut.floatValue;
+                                        float newPreviousControl1final = sl2EaseIn.floatValue;
                                         EREditorUtility.ERMinMaxSlider("Ease In", currentViewWidth, ref newPreviousControl0final, ref newPreviousControl1final, 0, 1f);
-                                        if (newPreviousControl0final != fm.floatValue || fn.floatValue != newPreviousControl1final)
+                                        if (newPreviousControl0final != slEaseOut.floatValue || sl2EaseIn.floatValue != newPreviousControl1final)
                                         {
-                                            fm.floatValue = newPreviousControl0final;
-                                            fn.floatValue = newPreviousControl1final;
+                                            slEaseOut.floatValue = newPreviousControl0final;
+                                            sl2EaseIn.floatValue = newPreviousControl1final;
                                             m_roadUpdated.boolValue = true;
                                         }
 
@@ -1553,13 +1553,13 @@ namespace EasyRoads3Dv3Editor
                                     if (scr.OCQQOOQCDQ < scr.OQODDCQDQQ.markersExt.Count - 1 || scr.OQODDCQDQQ.closedTrack)
                                     {
 
-                                        float newPreviousControl0final = ef.floatValue;
-                                        float newPreviousControl1final = eg.floatValue;
+                                        float newPreviousControl0final = slEaseIn.floatValue;
+                                        float newPreviousControl1final = sl2EaseOut.floatValue;
                                         EREditorUtility.ERMinMaxSlider("Ease Out", currentViewWidth, ref newPreviousControl0final, ref newPreviousControl1final, 0, 1f);
-                                        if (newPreviousControl0final != ef.floatValue || eg.floatValue != newPreviousControl1final)
+                                        if (newPreviousControl0final != slEaseIn.floatValue || sl2EaseOut.floatValue != newPreviousControl1final)
                                         {
-                                            ef.floatValue = newPreviousControl0final;
-                                            eg.floatValue = newPreviousControl1final;
+                                            slEaseIn.floatValue = newPreviousControl0final;
+                                            sl2EaseOut.floatValue = newPreviousControl1final;
                                             m_roadUpdated.boolValue = true;
                                         }
                                     }
@@ -1609,7 +1609,7 @@ namespace EasyRoads3Dv3Editor
 
                             bool tmpIsUpdated = m_roadUpdated.boolValue;
 
-                            ODDQCOQDQD(ref tmpIsUpdated, e);
+                            RoadObjectDefinitionsGUI(ref tmpIsUpdated, e);
 
                             m_roadUpdated.boolValue = tmpIsUpdated;
 
@@ -1699,11 +1699,11 @@ namespace EasyRoads3Dv3Editor
                         if (!scr.OQODDCQDQQ.isSideObject || sideObjFlag)
                         {
 
-                            if (bd.boolValue == false && !sideObjFlag)
+                            if (roadTerrainDeformation.boolValue == false && !sideObjFlag)
                                 GUI.enabled = false;
 
                             tempFoldout = m_roadTerrainOptions.boolValue;
-                            m_roadTerrainOptions.boolValue = ODOQOQODOO(m_roadTerrainOptions.boolValue, " Add Shape to Terrain Splatmap", "http://www.docs-site.example/EasyRoads3D/v3/html/scene.html#terrainSplatmap");
+                            m_roadTerrainOptions.boolValue = DrawFoldout(m_roadTerrainOptions.boolValue, " Add Shape to Terrain Splatmap", "http://www.docs-site.example/EasyRoads3D/v3/html/scene.html#terrainSplatmap");
                             if (m_roadTerrainOptions.boolValue != tempFoldout && tempFoldout != false && e.shift)
                             {
                                 m_showRoadSideObjects.boolValue = m_roadOptions.boolValue; m_camFlyOver.boolValue = m_roadOptions.boolValue; m_markerOptions.boolValue = m_roadOptions.boolValue; m_markerSOOptions.boolValue = m_roadOptions.boolValue; m_roadTerrainOptions.boolValue = m_roadOptions.boolValue;
@@ -1715,16 +1715,16 @@ namespace EasyRoads3Dv3Editor
 
                                 if (scr.terrainSplatTextures.Length > 0)
                                 {
-                                    bf.boolValue = EditorGUILayout.Toggle("Activate", bf.boolValue);
-                                    if (bf.boolValue == false) GUI.enabled = false;
+                                    splatActive.boolValue = EditorGUILayout.Toggle("Activate", splatActive.boolValue);
+                                    if (splatActive.boolValue == false) GUI.enabled = false;
 
-                                    B2AAA.intValue = EditorGUILayout.Popup("Splatmap Texture", B2AAA.intValue, scr.terrainSplatTextures);
-                                    C2AA0.intValue = EditorGUILayout.IntField("Expand", C2AA0.intValue);
-                                    if (C2AA0.intValue > 3) C2AA0.intValue = 3; else if (C2AA0.intValue < 0) C2AA0.intValue = 0;
-                                    bg.intValue = EditorGUILayout.IntField("Smooth Level", bg.intValue);
-                                    if (bg.intValue > 3) bg.intValue = 3; else if (bg.intValue < 0) bg.intValue = 0;
-                                    bh.floatValue = EditorGUILayout.FloatField("Opacity", bh.floatValue);
-                                    if (bh.floatValue > 1) bh.floatValue = 1; else if (bh.floatValue < 0) bh.floatValue = 0;
+                                    splatIndex.intValue = EditorGUILayout.Popup("Splatmap Texture", splatIndex.intValue, scr.terrainSplatTextures);
+                                    expandLevel.intValue = EditorGUILayout.IntField("Expand", expandLevel.intValue);
+                                    if (expandLevel.intValue > 3) expandLevel.intValue = 3; else if (expandLevel.intValue < 0) expandLevel.intValue = 0;
+                                    smoothLevel.intValue = EditorGUILayout.IntField("Smooth Level", smoothLevel.intValue);
+                                    if (smoothLevel.intValue > 3) smoothLevel.intValue = 3; else if (smoothLevel.intValue < 0) smoothLevel.intValue = 0;
+                                    opacity.floatValue = EditorGUILayout.FloatField("Opacity", opacity.floatValue);
+                                    if (opacity.floatValue > 1) opacity.floatValue = 1; else if (opacity.floatValue < 0) opacity.floatValue = 0;
 
                                 }
                                 else
@@ -1958,9 +1958,9 @@ namespace EasyRoads3Dv3Editor
 
                             // find the matching prefab
 
-                            for (int i = 0; i < OCCQOOCQOQ.Length; i++)
+                            for (int i = 0; i < customPrefabNames.Length; i++)
                             {
-                                prefab = Resources.Load("custom prefabs/" + OCCQOOCQOQ[i]) as GameObject;
+                                prefab = Resources.Load("custom prefabs/" + customPrefabNames[i]) as GameObject;
                                 if (prefab != null)
                                 {
 
@@ -2053,7 +2053,7 @@ namespace EasyRoads3Dv3Editor
 
                         GUI.enabled = true;
 
-                        OQODODCCCC(e);
+                        MarkerPositionGUI(e);
 
                     }
 
@@ -2063,95 +2063,95 @@ namespace EasyRoads3Dv3Editor
             else if (m_toolbarInt.intValue == 1)
             {
                 EditorGUILayout.Space();
-                OQCOQQCOOO(" Add New Road / Object", "http://www.docs-site.example/EasyRoads3D/v3/html/quick_start.html#newRoad", scr.menuTexs[1]);
+                TopBanner(" Add New Road / Object", "http://www.docs-site.example/EasyRoads3D/v3/html/quick_start.html#newRoad", scr.menuTexs[1]);
                 GUILayout.Space(20);
 
                 if (scr.selectedNewRoadType > scr.roadTypes.Count)
                 {
                     scr.selectedNewRoadType = 0;
-                    BGAAA = 1f;
+                    tmpNewRoadUVTiling = 1f;
                 }
 
                 int temp = scr.selectedNewRoadType;
                 scr.selectedNewRoadType = EditorGUILayout.Popup("Type", scr.selectedNewRoadType, ERRoadTypes.RoadNames(scr.roadTypes));
-                if (temp != scr.selectedNewRoadType || gj == "" || editingJustFinished)
+                if (temp != scr.selectedNewRoadType || tmpNewRoadName == "" || editingJustFinished)
                 {
                     int nr = 1;
                     if (scr.selectedNewRoadType > scr.roadTypes.Count) scr.selectedNewRoadType = 0;
 
                     if (scr.selectedNewRoadType > 0)
                     {
-                        gj = scr.GetNewRoadName(scr.roadTypes[scr.selectedNewRoadType - 1].id);
-                        gn = scr.roadTypes[scr.selectedNewRoadType - 1].id;
-                        gk = scr.roadTypes[scr.selectedNewRoadType - 1].faceDistance;
-                        gl = scr.roadTypes[scr.selectedNewRoadType - 1].roadWidth;
-                        BGAAA = scr.roadTypes[scr.selectedNewRoadType - 1].uvTiling;
-                        CGAA0 = scr.roadTypes[scr.selectedNewRoadType - 1].planarUVs;
+                        tmpNewRoadName = scr.GetNewRoadName(scr.roadTypes[scr.selectedNewRoadType - 1].id);
+                        tmpRoadType = scr.roadTypes[scr.selectedNewRoadType - 1].id;
+                        tmpFaceCamera = scr.roadTypes[scr.selectedNewRoadType - 1].faceDistance;
+                        tmpNewRoadWidth = scr.roadTypes[scr.selectedNewRoadType - 1].roadWidth;
+                        tmpNewRoadUVTiling = scr.roadTypes[scr.selectedNewRoadType - 1].uvTiling;
+                        tmpNewPlanarUVRoad = scr.roadTypes[scr.selectedNewRoadType - 1].planarUVs;
                         tmpRoadMat2 = scr.roadTypes[scr.selectedNewRoadType - 1].roadMaterial;
                         mats = scr.roadTypes[scr.selectedNewRoadType - 1].roadMaterials;
-                        hd = scr.roadTypes[scr.selectedNewRoadType - 1].isSideObject;
-                        he = scr.roadTypes[scr.selectedNewRoadType - 1].layer;
+                        tmpRoadSO = scr.roadTypes[scr.selectedNewRoadType - 1].isSideObject;
+                        tempLayer = scr.roadTypes[scr.selectedNewRoadType - 1].layer;
                         castShadows = scr.roadTypes[scr.selectedNewRoadType - 1].castShadow;
-                        gy = scr.roadTypes[scr.selectedNewRoadType - 1].subSegments;
-                        ha = scr.roadTypes[scr.selectedNewRoadType - 1].uv4Type;
-                        hb = scr.roadTypes[scr.selectedNewRoadType - 1].detailDistance;
-                        gz = scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad;
+                        tmpTris = scr.roadTypes[scr.selectedNewRoadType - 1].subSegments;
+                        tmpNewRoadUV4Type = scr.roadTypes[scr.selectedNewRoadType - 1].uv4Type;
+                        tmpNewRoadUV4TileDistance = scr.roadTypes[scr.selectedNewRoadType - 1].detailDistance;
+                        tmpIsCustomRoad = scr.roadTypes[scr.selectedNewRoadType - 1].isCustomRoad;
 
                         // texturer
 
-                        gp = scr.roadTypes[scr.selectedNewRoadType - 1].splatMapActive;
-                        gq = scr.roadTypes[scr.selectedNewRoadType - 1].splatIndex;
-                        gr = scr.roadTypes[scr.selectedNewRoadType - 1].expandLevel;
-                        gs = scr.roadTypes[scr.selectedNewRoadType - 1].smoothLevel;
-                        gt = scr.roadTypes[scr.selectedNewRoadType - 1].splatOpacity;
+                        tmpRoadSplatMapActive = scr.roadTypes[scr.selectedNewRoadType - 1].splatMapActive;
+                        tmpSplatMapSplatIndex = scr.roadTypes[scr.selectedNewRoadType - 1].splatIndex;
+                        tmpSplatMapExpandLevel = scr.roadTypes[scr.selectedNewRoadType - 1].expandLevel;
+                        tmpSplatMapSmoothLevel = scr.roadTypes[scr.selectedNewRoadType - 1].smoothLevel;
+                        tmpSplatMapOpacity = scr.roadTypes[scr.selectedNewRoadType - 1].splatOpacity;
 
                         // resolution
 
-                        gu = scr.roadTypes[scr.selectedNewRoadType - 1].angleTreshold;
+                        tmpNewRoadResolution = scr.roadTypes[scr.selectedNewRoadType - 1].angleTreshold;
 
                         // surface metrics
-                        hf = scr.roadTypes[scr.selectedNewRoadType - 1].randomYPosition;
-                        hg = scr.roadTypes[scr.selectedNewRoadType - 1].randomMinYPosition;
+                        tmpNewRandomYPosition = scr.roadTypes[scr.selectedNewRoadType - 1].randomYPosition;
+                        tmpNewRandomMinYPosition = scr.roadTypes[scr.selectedNewRoadType - 1].randomMinYPosition;
                         BA0AA = scr.roadTypes[scr.selectedNewRoadType - 1].randomMaxYPosition;
                         CA0A0 = scr.roadTypes[scr.selectedNewRoadType - 1].minRandomYPositionDistance;
-                        hh = scr.roadTypes[scr.selectedNewRoadType - 1].maxRandomYPositionDistance;
-                        hi = scr.roadTypes[scr.selectedNewRoadType - 1].randomMinRotation;
-                        hj = scr.roadTypes[scr.selectedNewRoadType - 1].randomMaxRotation;
-                        hk = scr.roadTypes[scr.selectedNewRoadType - 1].minRandomRotationDistance;
-                        hl = scr.roadTypes[scr.selectedNewRoadType - 1].maxRandomRotationDistance;
+                        tmpNewMaxRandomYPositionDistance = scr.roadTypes[scr.selectedNewRoadType - 1].maxRandomYPositionDistance;
+                        tmpNewRandomMinRotation = scr.roadTypes[scr.selectedNewRoadType - 1].randomMinRotation;
+                        tmpNewRandomMaxRotation = scr.roadTypes[scr.selectedNewRoadType - 1].randomMaxRotation;
+                        tmpNewMinRandomRotationDistance = scr.roadTypes[scr.selectedNewRoadType - 1].minRandomRotationDistance;
+                        tmpNewMaxRandomRotationDistance = scr.roadTypes[scr.selectedNewRoadType - 1].maxRandomRotationDistance;
 
                         // vegetation studio buffers
-                        hm = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioGrassPerimeter;
-                        hn = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioPlantPerimeter;
-                        ho = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioTreePerimeter;
-                        hp = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioObjectPerimeter;
-                        hq = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioLargeObjectPerimeter;
+                        tmpVegetationStudioGrassPerimeter = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioGrassPerimeter;
+                        tmpVegetationStudioPlantPerimeter = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioPlantPerimeter;
+                        tmpVegetationStudioTreePerimeter = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioTreePerimeter;
+                        tmpVegetationStudioObjectPerimeter = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioObjectPerimeter;
+                        tmpVegetationStudioLargeObjectPerimeter = scr.roadTypes[scr.selectedNewRoadType - 1].vegetationStudioLargeObjectPerimeter;
 
                         // update shape
 
-                        gv = new List<Vector2>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShape);
-                        gw = new List<bool>(scr.roadTypes[scr.selectedNewRoadType - 1].doConnectionTri);
+                        tmpRoadShape = new List<Vector2>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShape);
+                        tmpdoConnectionTri = new List<bool>(scr.roadTypes[scr.selectedNewRoadType - 1].doConnectionTri);
 
-                        BHAAA = new List<float>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShapeUVs);
-                        CHAA0 = new List<float>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShapeUVs2);
+                        tmpRoadShapeUVs = new List<float>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShapeUVs);
+                        tmpRoadShapeUVs2 = new List<float>(scr.roadTypes[scr.selectedNewRoadType - 1].roadShapeUVs2);
 
-                        if (BHAAA.Count != 2)
+                        if (tmpRoadShapeUVs.Count != 2)
                         {
-                            BHAAA.Clear();
-                            BHAAA.Add(0f);
-                            BHAAA.Add(1f);
-                            CHAA0.Clear();
-                            CHAA0.Add(0f);
-                            CHAA0.Add(1f);
+                            tmpRoadShapeUVs.Clear();
+                            tmpRoadShapeUVs.Add(0f);
+                            tmpRoadShapeUVs.Add(1f);
+                            tmpRoadShapeUVs2.Clear();
+                            tmpRoadShapeUVs2.Add(0f);
+                            tmpRoadShapeUVs2.Add(1f);
                         }
 
-                        gx = new List<bool>(scr.roadTypes[scr.selectedNewRoadType - 1].hardEdge);
+                        tmpHardEdge = new List<bool>(scr.roadTypes[scr.selectedNewRoadType - 1].hardEdge);
 
                         terrainDeformation = scr.roadTypes[scr.selectedNewRoadType - 1].terrainDeformation;
 
-                        if (gv.Count > 0)
+                        if (tmpRoadShape.Count > 0)
                         {
-                            if (gv[0].x <= gv[gv.Count - 1].x) gv.Reverse();
+                            if (tmpRoadShape[0].x <= tmpRoadShape[tmpRoadShape.Count - 1].x) tmpRoadShape.Reverse();
                         }
 
 
@@ -2159,19 +2159,19 @@ namespace EasyRoads3Dv3Editor
                     else
                     {
 
-                        gn = 0;
-                        gl = 5;
-                        gy = 1;
+                        tmpRoadType = 0;
+                        tmpNewRoadWidth = 5;
+                        tmpTris = 1;
                         tmpRoadMat2 = Resources.Load("Materials/roads/road material") as Material;
-                        hd = false;
+                        tmpRoadSO = false;
 
-                        if (nr < 10) gj = ("road_000" + nr);
-                        else if (nr < 100) gj = ("road_00" + nr);
-                        else if (nr < 1000) gj = ("road_0" + nr);
-                        else gj = ("road_" + nr);
+                        if (nr < 10) tmpNewRoadName = ("road_000" + nr);
+                        else if (nr < 100) tmpNewRoadName = ("road_00" + nr);
+                        else if (nr < 1000) tmpNewRoadName = ("road_0" + nr);
+                        else tmpNewRoadName = ("road_" + nr);
                     }
 
-                    if (gy == 0) gy = 1;
+                    if (tmpTris == 0) tmpTris = 1;
 
                 }
 
@@ -2179,11 +2179,11 @@ namespace EasyRoads3Dv3Editor
 
 
 
-                gj = EditorGUILayout.TextField("Name", gj);
+                tmpNewRoadName = EditorGUILayout.TextField("Name", tmpNewRoadName);
 
-                if (hd) GUI.enabled = false;
-                he = EditorGUILayout.IntField("Layer", he);
-                gl = EditorGUILayout.FloatField("Width", gl);
+                if (tmpRoadSO) GUI.enabled = false;
+                tempLayer = EditorGUILayout.IntField("Layer", tempLayer);
+                tmpNewRoadWidth = EditorGUILayout.FloatField("Width", tmpNewRoadWidth);
 
                 Material tmpRoadMatNew = tmpRoadMat2;
                 tmpRoadMat2 = (Material)EditorGUILayout.ObjectField("Material", tmpRoadMat2, typeof(Material), true);
@@ -2196,7 +2196,7 @@ namespace EasyRoads3Dv3Editor
                 GUI.enabled = true;
 
 
-                hd = EditorGUILayout.Toggle("Side Object", hd);
+                tmpRoadSO = EditorGUILayout.Toggle("Side Object", tmpRoadSO);
 
 
                 GUILayout.Space(10);
@@ -2214,8 +2214,8 @@ namespace EasyRoads3Dv3Editor
                     scr.selectedObjects.Clear();
                     scr.enableShapeNodeHandles = false;
                     // show tools
-                    OQQODDQDOD = false;
-                    ODQCDQCOQC = false;
+                    showRoadSettings = false;
+                    showMarkerSettings = false;
 
                     scr.ODCDOCDCCOScript = null;
 
@@ -2224,9 +2224,9 @@ namespace EasyRoads3Dv3Editor
 
                     Undo.RegisterCreatedObjectUndo(myRoad, "Create New Road Object");
 
-                    if (gj == "") gj = "road";
+                    if (tmpNewRoadName == "") tmpNewRoadName = "road";
 
-                    myRoad.name = gj;
+                    myRoad.name = tmpNewRoadName;
                     myRoad.AddComponent<MeshFilter>();
                     myRoad.GetComponent<MeshFilter>().sharedMesh = new Mesh();
 
@@ -2247,14 +2247,14 @@ namespace EasyRoads3Dv3Editor
                     myRoad.transform.parent = scr.roadObjectsParent;
 
                     scr.OQODDCQDQQ = newRoadScript = myRoad.GetComponent<ERModularRoad>();
-                    scr.OQODDCQDQQ.isSideObject = hd;
-                    scr.OQODDCQDQQ.layer = he;
+                    scr.OQODDCQDQQ.isSideObject = tmpRoadSO;
+                    scr.OQODDCQDQQ.layer = tempLayer;
                     scr.OQODDCQDQQ.castShadow = castShadows;
-                    scr.OQODDCQDQQ.isCustomRoad = gz;
+                    scr.OQODDCQDQQ.isCustomRoad = tmpIsCustomRoad;
 
-                    myRoad.layer = he;
+                    myRoad.layer = tempLayer;
 
-                    if (hd)
+                    if (tmpRoadSO)
                     {
                         scr.OQODDCQDQQ.faceDistance = 1f;
                         scr.OQODDCQDQQ.snapToTerrain = true;
@@ -2264,17 +2264,17 @@ namespace EasyRoads3Dv3Editor
                         scr.OQODDCQDQQ.faceDistance = 2f;
                     }
 
-                    scr.OQODDCQDQQ.roadName = gj;
-                    scr.OQODDCQDQQ.roadType = gn;
-                    if (gl == 0) gl = 5;
-                    scr.OQODDCQDQQ.roadWidth = gl;
-                    scr.OQODDCQDQQ.subSegments = gy;
-                    if (scr.selectedNewRoadType > 0) scr.OQODDCQDQQ.faceDistance = gk;
-                    scr.OQODDCQDQQ.uvTiling = BGAAA;
-                    scr.OQODDCQDQQ.uv4Type = ha;
-                    scr.OQODDCQDQQ.detailDistance = hb;
-                    scr.OQODDCQDQQ.planarUVs = CGAA0;
-                    scr.OQODDCQDQQ.angleTreshold = gu;
+                    scr.OQODDCQDQQ.roadName = tmpNewRoadName;
+                    scr.OQODDCQDQQ.roadType = tmpRoadType;
+                    if (tmpNewRoadWidth == 0) tmpNewRoadWidth = 5;
+                    scr.OQODDCQDQQ.roadWidth = tmpNewRoadWidth;
+                    scr.OQODDCQDQQ.subSegments = tmpTris;
+                    if (scr.selectedNewRoadType > 0) scr.OQODDCQDQQ.faceDistance = tmpFaceCamera;
+                    scr.OQODDCQDQQ.uvTiling = tmpNewRoadUVTiling;
+                    scr.OQODDCQDQQ.uv4Type = tmpNewRoadUV4Type;
+                    scr.OQODDCQDQQ.detailDistance = tmpNewRoadUV4TileDistance;
+                    scr.OQODDCQDQQ.planarUVs = tmpNewPlanarUVRoad;
+                    scr.OQODDCQDQQ.angleTreshold = tmpNewRoadResolution;
                     if (mats == null && scr.selectedNewRoadType > 0 && tmpRoadMat2 == scr.roadTypes[scr.selectedNewRoadType - 1].roadMaterial) mats = scr.roadTypes[scr.selectedNewRoadType - 1].roadMaterials;
                     if (mats == null)
                     {
@@ -2293,36 +2293,36 @@ namespace EasyRoads3Dv3Editor
                     scr.OQODDCQDQQ.indent = scr.minIndent;
                     scr.OQODDCQDQQ.surrounding = scr.minSurrounding;
 
-                    scr.OQODDCQDQQ.splatMapActive = gp;
-                    scr.OQODDCQDQQ.splatIndex = gq;
-                    scr.OQODDCQDQQ.expandLevel = gr;
-                    scr.OQODDCQDQQ.smoothLevel = gs;
-                    scr.OQODDCQDQQ.splatOpacity = gt;
+                    scr.OQODDCQDQQ.splatMapActive = tmpRoadSplatMapActive;
+                    scr.OQODDCQDQQ.splatIndex = tmpSplatMapSplatIndex;
+                    scr.OQODDCQDQQ.expandLevel = tmpSplatMapExpandLevel;
+                    scr.OQODDCQDQQ.smoothLevel = tmpSplatMapSmoothLevel;
+                    scr.OQODDCQDQQ.splatOpacity = tmpSplatMapOpacity;
 
-                    scr.OQODDCQDQQ.roadShape = gv;
-                    scr.OQODDCQDQQ.doConnectionTri = gw;
+                    scr.OQODDCQDQQ.roadShape = tmpRoadShape;
+                    scr.OQODDCQDQQ.doConnectionTri = tmpdoConnectionTri;
 
-                    scr.OQODDCQDQQ.roadShapeUVs = BHAAA;
-                    scr.OQODDCQDQQ.roadShapeUVs2 = CHAA0;
-                    scr.OQODDCQDQQ.hardEdge = gx;
+                    scr.OQODDCQDQQ.roadShapeUVs = tmpRoadShapeUVs;
+                    scr.OQODDCQDQQ.roadShapeUVs2 = tmpRoadShapeUVs2;
+                    scr.OQODDCQDQQ.hardEdge = tmpHardEdge;
 
                     scr.OQODDCQDQQ.terrainDeformation = terrainDeformation;
 
-                    scr.OQODDCQDQQ.randomYPosition = hf;
-                    scr.OQODDCQDQQ.randomMinYPosition = hg;
+                    scr.OQODDCQDQQ.randomYPosition = tmpNewRandomYPosition;
+                    scr.OQODDCQDQQ.randomMinYPosition = tmpNewRandomMinYPosition;
                     scr.OQODDCQDQQ.randomMaxYPosition = BA0AA;
                     scr.OQODDCQDQQ.minRandomYPositionDistance = CA0A0;
-                    scr.OQODDCQDQQ.maxRandomYPositionDistance = hh;
-                    scr.OQODDCQDQQ.randomMinRotation = hi;
-                    scr.OQODDCQDQQ.randomMaxRotation = hj;
-                    scr.OQODDCQDQQ.minRandomRotationDistance = hk;
-                    scr.OQODDCQDQQ.maxRandomRotationDistance = hl;
+                    scr.OQODDCQDQQ.maxRandomYPositionDistance = tmpNewMaxRandomYPositionDistance;
+                    scr.OQODDCQDQQ.randomMinRotation = tmpNewRandomMinRotation;
+                    scr.OQODDCQDQQ.randomMaxRotation = tmpNewRandomMaxRotation;
+                    scr.OQODDCQDQQ.minRandomRotationDistance = tmpNewMinRandomRotationDistance;
+                    scr.OQODDCQDQQ.maxRandomRotationDistance = tmpNewMaxRandomRotationDistance;
 
-                    scr.OQODDCQDQQ.vegetationStudioGrassPerimeter = hm;
-                    scr.OQODDCQDQQ.vegetationStudioPlantPerimeter = hn;
-                    scr.OQODDCQDQQ.vegetationStudioTreePerimeter = ho;
-                    scr.OQODDCQDQQ.vegetationStudioObjectPerimeter = hp;
-                    scr.OQODDCQDQQ.vegetationStudioLargeObjectPerimeter = hq;
+                    scr.OQODDCQDQQ.vegetationStudioGrassPerimeter = tmpVegetationStudioGrassPerimeter;
+                    scr.OQODDCQDQQ.vegetationStudioPlantPerimeter = tmpVegetationStudioPlantPerimeter;
+                    scr.OQODDCQDQQ.vegetationStudioTreePerimeter = tmpVegetationStudioTreePerimeter;
+                    scr.OQODDCQDQQ.vegetationStudioObjectPerimeter = tmpVegetationStudioObjectPerimeter;
+                    scr.OQODDCQDQQ.vegetationStudioLargeObjectPerimeter = tmpVegetationStudioLargeObjectPerimeter;
 
                     scr.OQODDCQDQQ.doSurroundingSurfaces = true;
                     scr.OQODDCQDQQ.initPositionDone = true;
@@ -2342,23 +2342,23 @@ namespace EasyRoads3Dv3Editor
                         EREditorUtility.ResetSideObjectsOnRoad(scr, scr.OQODDCQDQQ);
                     }
 
-                    CFAA0 = true;
+                    newRoadItemFlag = true;
                     m_newRoadFlag.boolValue = true;
 
                     roadScripts.Add(scr.OQODDCQDQQ);
 
-                    gj = "";
+                    tmpNewRoadName = "";
                     m_toolbarInt.intValue = 0;
                     SetSerializedRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
 
                     // update the Custom Prefab Window - check for matching source prefabs
 
-                    OCCQQQODOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
-                    OCCQOOCQOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
+                    dynamicPrefabNamesTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, dynamicPrefabNames, ref dynamicPrefabsTmp, 0);
+                    customPrefabNamesTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, customPrefabNames, ref customPrefabsTmp, 1);
 
                     // inform the other sections that a new road has been added
 
-                    CFAA0 = true;
+                    newRoadItemFlag = true;
                     scr.newRoadFlag = true;
 
                     m_newRoadFlag.boolValue = true;
@@ -2381,7 +2381,7 @@ namespace EasyRoads3Dv3Editor
 
                 EditorGUILayout.Space();
 
-                OQCOQQCOOO(" Build Settings", "http://www.docs-site.example/EasyRoads3D/v3/html/terrain_control.html", scr.menuTexs[3]);
+                TopBanner(" Build Settings", "http://www.docs-site.example/EasyRoads3D/v3/html/terrain_control.html", scr.menuTexs[3]);
 
                 GUILayout.Space(20);
 
@@ -2599,15 +2599,15 @@ namespace EasyRoads3Dv3Editor
                         EditorGUILayout.HelpBox("\n  Selected Road:  " + scr.OQODDCQDQQ.gameObject.name + "       ( Total Length: " + scr.OQODDCQDQQ.totalDistanceString + " ) \n", MessageType.None, true);
                         EditorGUILayout.Space();
 
-                        ODQQDCDODO(e);
+                        RoadObjectPropertiesGUI(e);
 
                         bool tmpIsUpdated = m_roadUpdated.boolValue;
 
-                        ODDQCOQDQD(ref tmpIsUpdated, e);
+                        RoadObjectDefinitionsGUI(ref tmpIsUpdated, e);
 
                         m_roadUpdated.boolValue = tmpIsUpdated;
 
-                        OQODODCCCC(e);
+                        MarkerPositionGUI(e);
                     }
 
                 }
@@ -2628,7 +2628,7 @@ namespace EasyRoads3Dv3Editor
             else if (m_toolbarInt.intValue == 6)
             {
                 EditorGUILayout.Space();
-                OQCOQQCOOO(" Info", "", scr.menuTexs[6]);
+                TopBanner(" Info", "", scr.menuTexs[6]);
 
                 GUILayout.Space(20);
 
@@ -2698,15 +2698,15 @@ namespace EasyRoads3Dv3Editor
 
             // update rotation of the network
 
-            if (scr.transform.eulerAngles != OQDQCQDQDQ)
+            if (scr.transform.eulerAngles != networkRotation)
             {
-                scr.transform.eulerAngles = OQDQCQDQDQ;
+                scr.transform.eulerAngles = networkRotation;
             }
 
             // update scale of the network
-            if (scr.transform.localScale != OODCODQDCD)
+            if (scr.transform.localScale != networkScale)
             {
-                scr.transform.localScale = OODCODQDCD;
+                scr.transform.localScale = networkScale;
             }
 
             // update the scene
@@ -2784,7 +2784,7 @@ namespace EasyRoads3Dv3Editor
                 }
                 else if (showEditorTerrain)
                 {
-                    ODDQQDOCDC();
+                    SplitRoad();
                 }
                 else if (insertConnectorFlag)
                 {

@@ -156,9 +156,9 @@ namespace EasyRoads3Dv3Editor {
 					{gc = 0;gd = 0;}
 					else if(gc == 2){
 						gd = 0; gc = 0;
-						OQQODDQDOD = false;
+						showRoadSettings = false;
 						scr.selectedNewRoadType = 0;
-						BGAAA = 1;
+						tmpNewRoadUVTiling = 1;
 					}
 				}
 			
@@ -232,14 +232,14 @@ namespace EasyRoads3Dv3Editor {
 							Vector3 testTerrainRayHit = ERGridUtility.OQCDQQOOOQ(terrainCheckHit.point, terrainCheckScript, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref checkingMarkerNode);
 						
 							bool okToViewProbe = true;
-							if(testTerrainRayHit != Vector3.zero) okToViewProbe = ERConnectionsEditor.OOODCQOOQQ(scr, dynamicPrefabs, customPrefabs, OCCQQQODOQ, OCCQOOCQOQ, terrainCheckHit.transform.GetComponent<ERModularRoad>(), testTerrainRayHit, checkingMarkerNode, true, false);
+							if(testTerrainRayHit != Vector3.zero) okToViewProbe = ERConnectionsEditor.OOODCQOOQQ(scr, dynamicPrefabs, customPrefabs, dynamicPrefabNames, customPrefabNames, terrainCheckHit.transform.GetComponent<ERModularRoad>(), testTerrainRayHit, checkingMarkerNode, true, false);
 							if(okToViewProbe){												
 								Handles.color = new Color(.35f, .5f, .9f, .35f);
 								Handles.DrawSolidDisc(testTerrainRayHit, Vector3.up, terrainCheckScript.GetRoadWidth()*0.5f);
 								
 								if(e.type == EventType.MouseUp){
 									scr.transform.position = Vector3.zero;
-									ERConnectionsEditor.OOODCQOOQQ(scr, dynamicPrefabs, customPrefabs, OCCQQQODOQ, OCCQOOCQOQ, terrainCheckHit.transform.GetComponent<ERModularRoad>(), testTerrainRayHit, checkingMarkerNode, false, true);
+									ERConnectionsEditor.OOODCQOOQQ(scr, dynamicPrefabs, customPrefabs, dynamicPrefabNames, customPrefabNames, terrainCheckHit.transform.GetComponent<ERModularRoad>(), testTerrainRayHit, checkingMarkerNode, false, true);
 								}
 							}
 						}
@@ -391,7 +391,7 @@ namespace EasyRoads3Dv3Editor {
 			
 			markerChange = false;
 			
-			if(((e.type == EventType.MouseDown && e.button == 0) || e.keyCode == KeyCode.I) && !scr.newRoadFlag && !OQQODDQDOD){
+			if(((e.type == EventType.MouseDown && e.button == 0) || e.keyCode == KeyCode.I) && !scr.newRoadFlag && !showRoadSettings){
 				if(scr.OQODDCQDQQ != null && rayHit != Vector3.zero && (e.keyCode == KeyCode.I || e.shift) && !scr.terrainDone){//add markers to a road
 					
 					if(e.keyCode == KeyCode.I && !B00AA && !scr.terrainDone){//inserting a marker
@@ -490,11 +490,11 @@ namespace EasyRoads3Dv3Editor {
 					EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
 					
 					if(!scr.OQODDCQDQQ.closedTrack){
-						OCCQQQODOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
-						OCCQOOCQOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
+						dynamicPrefabNamesTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, dynamicPrefabNames, ref dynamicPrefabsTmp, 0);
+						customPrefabNamesTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, customPrefabNames, ref customPrefabsTmp, 1);
 					}else if(scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count - 1 && scr.OQODDCQDQQ.endPrefabScript == null){
-						OCCQQQODOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
-						OCCQOOCQOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
+						dynamicPrefabNamesTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, dynamicPrefabNames, ref dynamicPrefabsTmp, 0);
+						customPrefabNamesTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, customPrefabNames, ref customPrefabsTmp, 1);
 					}
 					
 					if(scr.OQODDCQDQQ != null && scr.OCQQOOQCDQ >= 0){
@@ -523,7 +523,7 @@ namespace EasyRoads3Dv3Editor {
 					scr.ODCDOCDCCOScript = ODCDOCDCCO.GetComponent<ERCrossingPrefabs>();
 					if(!scr.terrainDone) scr.toolbarInt = 0;
 				}
-			}else if(OQQODDQDOD && rayHit != Vector3.zero && e.type == EventType.MouseDown && (e.shift || e.control) && !scr.terrainDone){
+			}else if(showRoadSettings && rayHit != Vector3.zero && e.type == EventType.MouseDown && (e.shift || e.control) && !scr.terrainDone){
 				OQCOOCCQDQ = scr.OOCQDCQDDD(OQDOCODQOC, rayHit, ref ODCDOCDCCO, ref scr.ODCDOCDCCOScript, ref ODCDOCDCCOCrossingsScript);
 
 				if(OQCOOCCQDQ == null) return;
@@ -532,10 +532,10 @@ namespace EasyRoads3Dv3Editor {
 				lockPrefabSelection = true;
 				BFAAA = true;
 
-				if(ODQCDQCOQC){
-					OQQODDQDOD = false;
-					ODQCDQCOQC = false;
-					ga = true;
+				if(showMarkerSettings){
+					showRoadSettings = false;
+					showMarkerSettings = false;
+					returnFlag = true;
 					
                     OQCOOCCQDQ.GetComponent<ERCrossingPrefabs>().sourcePrefab = OQDOCODQOC;
 
@@ -569,7 +569,7 @@ namespace EasyRoads3Dv3Editor {
 				EditorUtility.SetDirty(target);
 			}
 
-			if(scr.OCQQOOQCDQ == -1 && OQDDCQDQDC != null && e.type == EventType.MouseDown && e.button == 0 && !scr.newRoadFlag && !OQQODDQDOD){
+			if(scr.OCQQOOQCDQ == -1 && OQDDCQDQDC != null && e.type == EventType.MouseDown && e.button == 0 && !scr.newRoadFlag && !showRoadSettings){
 				scr.OQDODCQDOOScript = OQDDCQDQDC;
 				OQDODCQDOOElement = OQDDCQDQDCElement;
 				prefabClicked = true;
@@ -617,7 +617,7 @@ namespace EasyRoads3Dv3Editor {
 					JoinSelectedRoads();
 				}else if(scr.OQODDCQDQQ != null && scr.OCQQOOQCDQ != -1 && e.type == EventType.KeyUp){
 					if(scr.OCQQOOQCDQ != 0 && scr.OCQQOOQCDQ != scr.OQODDCQDQQ.markersExt.Count-1){
-						ODDQQDOCDC();		
+						SplitRoad();		
 					}
 				}
 			}
@@ -628,7 +628,7 @@ namespace EasyRoads3Dv3Editor {
 				}
 			}else{
 				if(scr.newRoadFlag){
-					Debug.Log(" Reset New Road: " + CFAA0 + " " + scr.OQODDCQDQQ + " " + scr.terrainDone);
+					Debug.Log(" Reset New Road: " + newRoadItemFlag + " " + scr.OQODDCQDQQ + " " + scr.terrainDone);
 					scr.newRoadFlag = false;
 				}
 
@@ -713,7 +713,7 @@ namespace EasyRoads3Dv3Editor {
 			}
 			
 			//select scr object when no other object is selected
-			if(Selection.activeGameObject != scr.gameObject && !ga && !unselect && !hs){
+			if(Selection.activeGameObject != scr.gameObject && !returnFlag && !unselect && !hs){
 				Selection.activeGameObject = scr.gameObject;
 			}else{
 				if(gb != null){
@@ -721,7 +721,7 @@ namespace EasyRoads3Dv3Editor {
 					gb = null;
 				}
 			}
-			ga = false;
+			returnFlag = false;
 
 
 			//hide surface handles
@@ -1077,8 +1077,8 @@ namespace EasyRoads3Dv3Editor {
 						scr.OCQQOOQCDQ = scr.OQODDCQDQQ.HandleAddMarkerAtStart(rayHit, scr.OCQQOOQCDQ);
 					}
 					if(scr.OQODDCQDQQ.markersExt.Count == 2){
-						OCCQQQODOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQQQODOQ, ref dynamicPrefabsTmp, 0);
-						OCCQOOCQOQTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, OCCQOOCQOQ, ref customPrefabsTmp, 1);
+						dynamicPrefabNamesTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, dynamicPrefabNames, ref dynamicPrefabsTmp, 0);
+						customPrefabNamesTmp = ERNetworkToolsExt.GetMatchingPrefabs(scr.OQODDCQDQQ, customPrefabNames, ref customPrefabsTmp, 1);
 					}
 					scr.selectedObjects.Clear();
 					markersJoinedFlag = EREditorUtility.AddRoadToSelected(ref scr.selectedObjects, scr.OQODDCQDQQ, scr.OCQQOOQCDQ, ref joinRoadsFlag, ref alignMarkersFlag);
@@ -1512,8 +1512,8 @@ namespace EasyRoads3Dv3Editor {
 						scr.selectedMarkerNodes.Clear();
 					}
 					
-					OQQODDQDOD = false;
-					ODQCDQCOQC = false;
+					showRoadSettings = false;
+					showMarkerSettings = false;
 					
 					OQDCOQCDOQ = -1;
 					OQQCQCCDCD = -1;
@@ -1543,12 +1543,12 @@ namespace EasyRoads3Dv3Editor {
 				scr.transform.position = Vector3.zero;
 			}
 
-			if(scr.transform.eulerAngles != OQDQCQDQDQ){
-				scr.transform.eulerAngles = OQDQCQDQDQ;
+			if(scr.transform.eulerAngles != networkRotation){
+				scr.transform.eulerAngles = networkRotation;
 			}
 			
-			if(scr.transform.localScale != OODCODQDCD){
-				scr.transform.localScale = OODCODQDCD;
+			if(scr.transform.localScale != networkScale){
+				scr.transform.localScale = networkScale;
 			}
 			
 			if(scr.OQODDCQDQQ != null){

@@ -427,10 +427,10 @@ namespace EasyRoads3Dv3Editor
 			}
 		}
 
-		public void OQODODCCCC(Event cEvent)
+		public void MarkerPositionGUI(Event cEvent)
 		{ 
 			bool val = m_camFlyOver.boolValue;
-			m_camFlyOver.boolValue = ODOQOQODOO(m_camFlyOver.boolValue, " Cam Fly Over", "http://www.help-site.example/EasyRoads3D/v3/html/scene.html#camFlyOver");
+			m_camFlyOver.boolValue = DrawFoldout(m_camFlyOver.boolValue, " Cam Fly Over", "http://www.help-site.example/EasyRoads3D/v3/html/scene.html#camFlyOver");
 			if (val != m_camFlyOver.boolValue && val != false && cEvent.shift)
 			{
 				m_camFlyOver.boolValue = m_markerSOOptions.boolValue = m_roadTerrainOptions.boolValue = m_markerOptions.boolValue = m_showRoadSideObjects.boolValue = m_roadOptions.boolValue;

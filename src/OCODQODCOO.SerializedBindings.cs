@@ -38,44 +38,44 @@ namespace EasyRoads3Dv3Editor
 
 
                     m_SerRoad = new SerializedObject(roadScr);
-                    at = m_SerRoad.FindProperty("roadName");
+                    roadName = m_SerRoad.FindProperty("roadName");
                     r_locked = m_SerRoad.FindProperty("locked");
-                    au = m_SerRoad.FindProperty("roadWidth");
-                    av = m_SerRoad.FindProperty("subSegments");
-                    B1AAA = m_SerRoad.FindProperty("faceDistance");
-                    C1AA0 = m_SerRoad.FindProperty("angleTreshold");
-                    aw = m_SerRoad.FindProperty("followTerrainContours");
-                    ax = m_SerRoad.FindProperty("terrainContoursOffset");
-                    ay = m_SerRoad.FindProperty("uvTiling");
-                    az = m_SerRoad.FindProperty("flipNormals");
-                    ba = m_SerRoad.FindProperty("roadMaterial");
+                    roadWidth = m_SerRoad.FindProperty("roadWidth");
+                    subSegments = m_SerRoad.FindProperty("subSegments");
+                    resolution = m_SerRoad.FindProperty("faceDistance");
+                    angle = m_SerRoad.FindProperty("angleTreshold");
+                    followTerrainContours = m_SerRoad.FindProperty("followTerrainContours");
+                    contourThreshold = m_SerRoad.FindProperty("terrainContoursOffset");
+                    uvTiling = m_SerRoad.FindProperty("uvTiling");
+                    flipNormals = m_SerRoad.FindProperty("flipNormals");
+                    roadMat = m_SerRoad.FindProperty("roadMaterial");
                     bb = m_SerRoad.FindProperty("roadMaterials");
-                    bc = m_SerRoad.FindProperty("closedTrack");
-                    bd = m_SerRoad.FindProperty("terrainDeformation");
-                    be = m_SerRoad.FindProperty("castShadow");
-                    bf = m_SerRoad.FindProperty("splatMapActive");
-                    B2AAA = m_SerRoad.FindProperty("splatIndex");
-                    C2AA0 = m_SerRoad.FindProperty("expandLevel");
-                    bg = m_SerRoad.FindProperty("smoothLevel");
-                    bh = m_SerRoad.FindProperty("splatOpacity");
+                    closedTrack = m_SerRoad.FindProperty("closedTrack");
+                    roadTerrainDeformation = m_SerRoad.FindProperty("terrainDeformation");
+                    roadCastShadows = m_SerRoad.FindProperty("castShadow");
+                    splatActive = m_SerRoad.FindProperty("splatMapActive");
+                    splatIndex = m_SerRoad.FindProperty("splatIndex");
+                    expandLevel = m_SerRoad.FindProperty("expandLevel");
+                    smoothLevel = m_SerRoad.FindProperty("smoothLevel");
+                    opacity = m_SerRoad.FindProperty("splatOpacity");
                     bi = m_SerRoad.FindProperty("splinePos");
                     bj = m_SerRoad.FindProperty("camHeight");
-                    bk = m_SerRoad.FindProperty("fadeInDistance");
-                    bm = m_SerRoad.FindProperty("fadeOutDistance");
+                    FadeIn = m_SerRoad.FindProperty("fadeInDistance");
+                    FadeOut = m_SerRoad.FindProperty("fadeOutDistance");
                     bn = m_SerRoad.FindProperty("selectedSO");
-                    bo = m_SerRoad.FindProperty("randomnessFlag");
+                    showBanking = m_SerRoad.FindProperty("randomnessFlag");
                     bp = m_SerRoad.FindProperty("randomnessMarkerFlag");
                     bq = m_SerRoad.FindProperty("randomYPosition");
-                    B3AAA = m_SerRoad.FindProperty("randomMinYPosition");
-                    C3AA0 = m_SerRoad.FindProperty("randomMaxYPosition");
-                    bs = m_SerRoad.FindProperty("minRandomYPositionDistance");
-                    bt = m_SerRoad.FindProperty("maxRandomYPositionDistance");
-                    bu = m_SerRoad.FindProperty("randomMinRotation");
-                    bv = m_SerRoad.FindProperty("randomMaxRotation");
-                    bw = m_SerRoad.FindProperty("minRandomRotationDistance");
-                    bx = m_SerRoad.FindProperty("maxRandomRotationDistance");
-                    bz = m_SerRoad.FindProperty("uv4Type");
-                    ca = m_SerRoad.FindProperty("detailDistance");
+                    randomMinYPosition = m_SerRoad.FindProperty("randomMinYPosition");
+                    randomMaxYPosition = m_SerRoad.FindProperty("randomMaxYPosition");
+                    minRandomYPositionDistance = m_SerRoad.FindProperty("minRandomYPositionDistance");
+                    maxRandomYPositionDistance = m_SerRoad.FindProperty("maxRandomYPositionDistance");
+                    randomMinRotation = m_SerRoad.FindProperty("randomMinRotation");
+                    randomMaxRotation = m_SerRoad.FindProperty("randomMaxRotation");
+                    minRandomRotationDistance = m_SerRoad.FindProperty("minRandomRotationDistance");
+                    maxRandomRotationDistance = m_SerRoad.FindProperty("maxRandomRotationDistance");
+                    selUVScaleType = m_SerRoad.FindProperty("uv4Type");
+                    uv4TileDistance = m_SerRoad.FindProperty("detailDistance");
                 }
                 else
                 {
@@ -90,7 +90,7 @@ namespace EasyRoads3Dv3Editor
         {
             if (scr.selectedMarkerNode >= 0 && scr.selectedMarkerNode < scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].roadShape.Count)
             {
-                dv = du.GetArrayElementAtIndex(scr.selectedMarkerNode);
+                m_markerShapeNode = du.GetArrayElementAtIndex(scr.selectedMarkerNode);
             }
         }
 
@@ -109,45 +109,45 @@ namespace EasyRoads3Dv3Editor
             {
                 m_SerMarker = new SerializedObject(roadScr.markersExt[index]);
 
-                cy = m_SerMarker.FindProperty("position");
-                cz = m_SerMarker.FindProperty("rotation");
-                da = m_SerMarker.FindProperty("rotationCenter");
-                db = m_SerMarker.FindProperty("controlType");
-                dc = m_SerMarker.FindProperty("splineStrength");
-                dd = m_SerMarker.FindProperty("leftIndent");
-                de = m_SerMarker.FindProperty("leftIndentAlignment");
-                df = m_SerMarker.FindProperty("rightIndent");
-                dg = m_SerMarker.FindProperty("rightIndentAlignment");
-                dh = m_SerMarker.FindProperty("leftSurrounding");
-                B7AAA = m_SerMarker.FindProperty("rightSurrounding");
-                C7AA0 = m_SerMarker.FindProperty("followTerrainContours");
-                di = m_SerMarker.FindProperty("bridgeObject");
-                dj = m_SerMarker.FindProperty("bridgeStartLevelDistance");
-                dk = m_SerMarker.FindProperty("bridgeEndLevelDistance");
-                dl = m_SerMarker.FindProperty("attachExit");
-                dm = m_SerMarker.FindProperty("exitType");
-                dn = m_SerMarker.FindProperty("exitRoadType");
-                dp = m_SerMarker.FindProperty("exitGeometryType");
-                dq = m_SerMarker.FindProperty("startExitOffset");
-                dr = m_SerMarker.FindProperty("extrusionType");
-                ds = m_SerMarker.FindProperty("extrusionDistance");
-                B8AAA = m_SerMarker.FindProperty("fixedDistance");
-                C8AA0 = m_SerMarker.FindProperty("connectionAngle");
-                dt = m_SerMarker.FindProperty("connectionRadius");
+                slMarkPos = m_SerMarker.FindProperty("position");
+                slMarkTilt = m_SerMarker.FindProperty("rotation");
+                slMarkTiltCenter = m_SerMarker.FindProperty("rotationCenter");
+                spControlType = m_SerMarker.FindProperty("controlType");
+                spCurveStrength = m_SerMarker.FindProperty("splineStrength");
+                slLeftIndent = m_SerMarker.FindProperty("leftIndent");
+                slLeftIndentAlignment = m_SerMarker.FindProperty("leftIndentAlignment");
+                slRightIndent = m_SerMarker.FindProperty("rightIndent");
+                slRightIndentAlignment = m_SerMarker.FindProperty("rightIndentAlignment");
+                slLeftSurrounding = m_SerMarker.FindProperty("leftSurrounding");
+                slRightSurrounding = m_SerMarker.FindProperty("rightSurrounding");
+                slMarkFollowTerrainContours = m_SerMarker.FindProperty("followTerrainContours");
+                slNoTerrainDeformation = m_SerMarker.FindProperty("bridgeObject");
+                slStartDeform = m_SerMarker.FindProperty("bridgeStartLevelDistance");
+                slEndDeform = m_SerMarker.FindProperty("bridgeEndLevelDistance");
+                slMarkBridge = m_SerMarker.FindProperty("attachExit");
+                slBridgeExitType = m_SerMarker.FindProperty("exitType");
+                slBridgeDefaultRoadType = m_SerMarker.FindProperty("exitRoadType");
+                slBridgeGeometry = m_SerMarker.FindProperty("exitGeometryType");
+                slBridgeOffset = m_SerMarker.FindProperty("startExitOffset");
+                slBridgeExtrusionType = m_SerMarker.FindProperty("extrusionType");
+                slBridgeExtrusionDistance = m_SerMarker.FindProperty("extrusionDistance");
+                slFixedTurnDistance = m_SerMarker.FindProperty("fixedDistance");
+                slFinalTurnAngle = m_SerMarker.FindProperty("connectionAngle");
+                slFinalTurnDistance = m_SerMarker.FindProperty("connectionRadius");
                 du = m_SerMarker.FindProperty("roadShape");
-                dw = m_SerMarker.FindProperty("randomnessFlag");
+                showMarkerSmoothness = m_SerMarker.FindProperty("randomnessFlag");
                 dx = m_SerMarker.FindProperty("randomYPosition");
-                dy = m_SerMarker.FindProperty("randomMinYPosition");
-                dz = m_SerMarker.FindProperty("randomMaxYPosition");
-                ea = m_SerMarker.FindProperty("minRandomYPositionDistance");
-                eb = m_SerMarker.FindProperty("maxRandomYPositionDistance");
-                ec = m_SerMarker.FindProperty("randomMinRotation");
-                B9AAA = m_SerMarker.FindProperty("randomMaxRotation");
-                C9AA0 = m_SerMarker.FindProperty("minRandomRotationDistance");
-                ed = m_SerMarker.FindProperty("maxRandomRotationDistance");
-                ee = m_SerMarker.FindProperty("customColor");
-                ef = m_SerMarker.FindProperty("roadShapeDistanceMin");
-                eg = m_SerMarker.FindProperty("roadShapeDistanceMax");
+                slRandomMinYPosition = m_SerMarker.FindProperty("randomMinYPosition");
+                slRandomMaxYPosition = m_SerMarker.FindProperty("randomMaxYPosition");
+                slMinRandomYPositionDistance = m_SerMarker.FindProperty("minRandomYPositionDistance");
+                slMaxRandomYPositionDistance = m_SerMarker.FindProperty("maxRandomYPositionDistance");
+                slRandomMinRotation = m_SerMarker.FindProperty("randomMinRotation");
+                slRandomMaxRotation = m_SerMarker.FindProperty("randomMaxRotation");
+                slMinRandomRotationDistance = m_SerMarker.FindProperty("minRandomRotationDistance");
+                slMaxRandomRotationDistance = m_SerMarker.FindProperty("maxRandomRotationDistance");
+                selMarkerColor = m_SerMarker.FindProperty("customColor");
+                slEaseIn = m_SerMarker.FindProperty("roadShapeDistanceMin");
+                sl2EaseOut = m_SerMarker.FindProperty("roadShapeDistanceMax");
 
                 //SO
                 SetSerializedSOMarker(roadScr, index, roadScr.selectedSO);
@@ -197,8 +197,8 @@ namespace EasyRoads3Dv3Editor
                 fj = m_SerMarker2.FindProperty("minRandomRotationDistance");
                 fk = m_SerMarker2.FindProperty("maxRandomRotationDistance");
                 fl = m_SerMarker2.FindProperty("customColor");
-                fm = m_SerMarker2.FindProperty("roadShapeDistanceMin");
-                fn = m_SerMarker2.FindProperty("roadShapeDistanceMax");
+                slEaseOut = m_SerMarker2.FindProperty("roadShapeDistanceMin");
+                sl2EaseIn = m_SerMarker2.FindProperty("roadShapeDistanceMax");
             }
         }
 

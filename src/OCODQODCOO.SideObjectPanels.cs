@@ -8,10 +8,10 @@ namespace EasyRoads3Dv3Editor
 {
     public partial class OCODQODCOO : Editor
     {
-        public void ODQQDCDODO(Event cEvent)
+        public void RoadObjectPropertiesGUI(Event cEvent)
         {
             bool previous_active = m_showRoadSideObjects.boolValue;
-            m_showRoadSideObjects.boolValue = ODOQOQODOO (m_showRoadSideObjects.boolValue, " Side Objects", "http://www.roaddocs.example/EasyRoads3D/v3/html/scene.html#QOQDQOOQDDQOOQ");
+            m_showRoadSideObjects.boolValue = DrawFoldout (m_showRoadSideObjects.boolValue, " Side Objects", "http://www.roaddocs.example/EasyRoads3D/v3/html/scene.html#QOQDQOOQDDQOOQ");
             if (cEvent.shift && previous_active != m_showRoadSideObjects.boolValue &&
                 previous_active == true) {
                 m_camFlyOver.boolValue = m_roadOptions.boolValue;
@@ -148,7 +148,7 @@ namespace EasyRoads3Dv3Editor
             }
         }
 
-        public bool ODDQCOQDQD(ref bool roadUpdate, Event cEvent)
+        public bool RoadObjectDefinitionsGUI(ref bool roadUpdate, Event cEvent)
         {
             if (scr.OQODDCQDQQ == null || scr.OCQQOOQCDQ == -1) {
                 return roadUpdate;
@@ -186,7 +186,7 @@ namespace EasyRoads3Dv3Editor
                     }
 
                     bool prev_exp = m_markerSOOptions.boolValue;
-                    m_markerSOOptions.boolValue = ODOQOQODOO (m_markerSOOptions.boolValue, " Marker Side Object Settings", "http://www.roaddocs.example/EasyRoads3D/v3/html/scene.html#markerSideObjectSettings");
+                    m_markerSOOptions.boolValue = DrawFoldout (m_markerSOOptions.boolValue, " Marker Side Object Settings", "http://www.roaddocs.example/EasyRoads3D/v3/html/scene.html#markerSideObjectSettings");
                     if (cEvent.shift && prev_exp != m_markerSOOptions.boolValue &&
                         prev_exp == true) {
                         m_camFlyOver.boolValue = m_roadOptions.boolValue;
@@ -250,31 +250,31 @@ namespace EasyRoads3Dv3Editor
                                     tempMarker.prevRightIndent = tempMarker.rightIndent;
                                     tempMarker.prevLeftSurrounding = tempMarker.leftSurrounding;
                                     tempMarker.prevRightSurrounding = tempMarker.rightSurrounding;
-                                    db.intValue = sideObj.markerSplineController;
+                                    spControlType.intValue = sideObj.markerSplineController;
                                     tempMarker.controlType = tempMarker.prevControlType;
 
                                     if (sideObj.markerIndent != 0) {
-                                        dd.floatValue = sideObj.markerIndent;
-                                        df.floatValue = sideObj.markerIndent;
+                                        slLeftIndent.floatValue = sideObj.markerIndent;
+                                        slRightIndent.floatValue = sideObj.markerIndent;
                                     }
                                     if (sideObj.markerSurrounding != 0) {
-                                        dh.floatValue = sideObj.markerSurrounding;
-                                        B7AAA.floatValue = sideObj.markerSurrounding;
+                                        slLeftSurrounding.floatValue = sideObj.markerSurrounding;
+                                        slRightSurrounding.floatValue = sideObj.markerSurrounding;
                                     }
                                 }
 
-                                dj.floatValue = sideObj.deformationOffset;
-                                dk.floatValue = sideObj.deformationOffset;
+                                slStartDeform.floatValue = sideObj.deformationOffset;
+                                slEndDeform.floatValue = sideObj.deformationOffset;
 
-                                dy.floatValue = 0f;
-                                dz.floatValue = 0f;
-                                ea.floatValue = 0f;
-                                eb.floatValue = 0f;
-                                ec.floatValue = 0f;
-                                B9AAA.floatValue = 0f;
-                                C9AA0.floatValue = 0f;
-                                ed.floatValue = 0f;
-                                di.boolValue = true;
+                                slRandomMinYPosition.floatValue = 0f;
+                                slRandomMaxYPosition.floatValue = 0f;
+                                slMinRandomYPositionDistance.floatValue = 0f;
+                                slMaxRandomYPositionDistance.floatValue = 0f;
+                                slRandomMinRotation.floatValue = 0f;
+                                slRandomMaxRotation.floatValue = 0f;
+                                slMinRandomRotationDistance.floatValue = 0f;
+                                slMaxRandomRotationDistance.floatValue = 0f;
+                                slNoTerrainDeformation.boolValue = true;
 
                                 if (scr.OQODDCQDQQ.markersExt.Count > scr.OCQQOOQCDQ + 1) {
                                     tempMarker = scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ + 1];
@@ -303,22 +303,22 @@ namespace EasyRoads3Dv3Editor
                                 Undo.RecordObject (tempMarker, "Road Changes");
 
                                 if (sideObj.objectType == SideObject.objTypes.UnityGameObject) {
-                                    db.intValue = tempMarker.prevControlType;
-                                    dd.floatValue = tempMarker.prevLeftIndent;
-                                    df.floatValue = tempMarker.prevRightIndent;
-                                    dh.floatValue = tempMarker.prevLeftSurrounding;
-                                    B7AAA.floatValue = tempMarker.prevRightSurrounding;
+                                    spControlType.intValue = tempMarker.prevControlType;
+                                    slLeftIndent.floatValue = tempMarker.prevLeftIndent;
+                                    slRightIndent.floatValue = tempMarker.prevRightIndent;
+                                    slLeftSurrounding.floatValue = tempMarker.prevLeftSurrounding;
+                                    slRightSurrounding.floatValue = tempMarker.prevRightSurrounding;
                                 }
 
-                                dy.floatValue = B3AAA.floatValue;
-                                dz.floatValue = C3AA0.floatValue;
-                                ea.floatValue = bs.floatValue;
-                                eb.floatValue = bt.floatValue;
-                                ec.floatValue = bu.floatValue;
-                                B9AAA.floatValue = bv.floatValue;
-                                C9AA0.floatValue = bw.floatValue;
-                                ed.floatValue = bx.floatValue;
-                                di.boolValue = false;
+                                slRandomMinYPosition.floatValue = randomMinYPosition.floatValue;
+                                slRandomMaxYPosition.floatValue = randomMaxYPosition.floatValue;
+                                slMinRandomYPositionDistance.floatValue = minRandomYPositionDistance.floatValue;
+                                slMaxRandomYPositionDistance.floatValue = maxRandomYPositionDistance.floatValue;
+                                slRandomMinRotation.floatValue = randomMinRotation.floatValue;
+                                slRandomMaxRotation.floatValue = randomMaxRotation.floatValue;
+                                slMinRandomRotationDistance.floatValue = minRandomRotationDistance.floatValue;
+                                slMaxRandomRotationDistance.floatValue = maxRandomRotationDistance.floatValue;
+                                slNoTerrainDeformation.boolValue = false;
 
                                 if (scr.OQODDCQDQQ.markersExt.Count > scr.OCQQOOQCDQ + 1) {
                                     tempMarker = scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ + 1];
@@ -344,7 +344,7 @@ namespace EasyRoads3Dv3Editor
                                         fz.boolValue = fo.boolValue;
                                         SetSerializedMarker2(scr.selectedObjects[0].roadScr, scr.selectedObjects[0].markers[i]);
                                         m_SerMarker2.Update ();
-                                        es.boolValue = di.boolValue;
+                                        es.boolValue = slNoTerrainDeformation.boolValue;
                                         if(m_SerMarker2.targetObject!= null )
                                             m_SerMarker2.ApplyModifiedProperties();
 
@@ -537,10 +537,10 @@ namespace EasyRoads3Dv3Editor
                                     if (scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].soData [scr.OQODDCQDQQ.selectedSO].sideObject.bridgeObject) {
                                         if (!prevActive) {
                                             scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].bridgeObject = true;
-                                            di.boolValue = true;
+                                            slNoTerrainDeformation.boolValue = true;
                                         } else {
                                             scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].bridgeObject = false;
-                                            di.boolValue = false;
+                                            slNoTerrainDeformation.boolValue = false;
 
                                         }
                                     }

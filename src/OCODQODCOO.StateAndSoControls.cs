@@ -9,8 +9,8 @@ namespace EasyRoads3Dv3Editor
 {
     public partial class OCODQODCOO : Editor
     {
-        public Vector3 OQDQCQDQDQ = Vector3.zero;
-        public Vector3 OODCODQDCD = new Vector3(1f, 1f, 1f);
+        public Vector3 networkRotation = Vector3.zero;
+        public Vector3 networkScale = new Vector3(1f, 1f, 1f);
 
         public string[] ODQCOQOOCQ = new string[]
         {
@@ -25,7 +25,7 @@ namespace EasyRoads3Dv3Editor
             "Align with the surrounding position"
         };
 
-        public string[] OQOQQOQDCO = new string[]
+        public string[] controlTypeStrings = new string[]
         {
             "Spline Controller",
             "Straight XZ",
@@ -79,54 +79,54 @@ namespace EasyRoads3Dv3Editor
             "Smooth",
             "Lineair"
         };
-        private bool ga = false;
+        private bool returnFlag = false;
         private GameObject gb = null;
         private bool BFAAA = false;
-        private bool CFAA0 = false;
+        private bool newRoadItemFlag = false;
         private int gc = 0;
         private float gd = 0f;
         private float ge = 0.25f;
         private bool gf = false;
         private bool gg = false;
         private List<Vector3> gh = new List<Vector3>();
-        private string gj = "";
-        private float gk = 2f;
-        private float gl = 5f;
-        private float BGAAA = 1f;
-        private bool CGAA0 = false;
-        private bool gm = false;
-        private double gn = 0.0;
-        private bool gp = false;
-        private int gq = 0;
-        private int gr = 0;
-        private int gs = 1;
-        private float gt = 1f;
-        private float gu = 45f;
-        private List<Vector2> gv = new List<Vector2>();
-        private List<bool> gw = new List<bool>();
-        private List<float> BHAAA = new List<float>();
-        private List<float> CHAA0 = new List<float>();
-        private List<bool> gx = new List<bool>();
-        private int gy = 1;
-        private bool gz = false;
-        private int ha = 0;
-        private float hb = 50f;
-        private bool hd = false;
-        private int he = 0;
-        private float hf = 0f;
-        private float hg = 0f;
+        private string tmpNewRoadName = "";
+        private float tmpFaceCamera = 2f;
+        private float tmpNewRoadWidth = 5f;
+        private float tmpNewRoadUVTiling = 1f;
+        private bool tmpNewPlanarUVRoad = false;
+        private bool showRoadTypeUVTilingButton = false;
+        private double tmpRoadType = 0.0;
+        private bool tmpRoadSplatMapActive = false;
+        private int tmpSplatMapSplatIndex = 0;
+        private int tmpSplatMapExpandLevel = 0;
+        private int tmpSplatMapSmoothLevel = 1;
+        private float tmpSplatMapOpacity = 1f;
+        private float tmpNewRoadResolution = 45f;
+        private List<Vector2> tmpRoadShape = new List<Vector2>();
+        private List<bool> tmpdoConnectionTri = new List<bool>();
+        private List<float> tmpRoadShapeUVs = new List<float>();
+        private List<float> tmpRoadShapeUVs2 = new List<float>();
+        private List<bool> tmpHardEdge = new List<bool>();
+        private int tmpTris = 1;
+        private bool tmpIsCustomRoad = false;
+        private int tmpNewRoadUV4Type = 0;
+        private float tmpNewRoadUV4TileDistance = 50f;
+        private bool tmpRoadSO = false;
+        private int tempLayer = 0;
+        private float tmpNewRandomYPosition = 0f;
+        private float tmpNewRandomMinYPosition = 0f;
         private float BA0AA = 0f;
         private float CA0A0 = 0f;
-        private float hh = 0f;
-        private float hi = 0f;
-        private float hj = 0f;
-        private float hk = 0f;
-        private float hl = 0f;
-        private float hm = 2f;
-        private float hn = 3f;
-        private float ho = 4f;
-        private float hp = 3f;
-        private float hq = 4f;
+        private float tmpNewMaxRandomYPositionDistance = 0f;
+        private float tmpNewRandomMinRotation = 0f;
+        private float tmpNewRandomMaxRotation = 0f;
+        private float tmpNewMinRandomRotationDistance = 0f;
+        private float tmpNewMaxRandomRotationDistance = 0f;
+        private float tmpVegetationStudioGrassPerimeter = 2f;
+        private float tmpVegetationStudioPlantPerimeter = 3f;
+        private float tmpVegetationStudioTreePerimeter = 4f;
+        private float tmpVegetationStudioObjectPerimeter = 3f;
+        private float tmpVegetationStudioLargeObjectPerimeter = 4f;
         private bool B00AA = false;
 
         public static Vector3 rayStart = Vector3.zero;
@@ -163,9 +163,9 @@ namespace EasyRoads3Dv3Editor
 
         public static Quaternion positionHandleQuat = Quaternion.identity;
 
-        public static bool OQQODDQDOD = false;
+        public static bool showRoadSettings = false;
 
-        public static bool ODQCDQCOQC = false;
+        public static bool showMarkerSettings = false;
 
         public static string OOQODODODC = "";
 
@@ -189,11 +189,11 @@ namespace EasyRoads3Dv3Editor
 
         public static ERCrossingPrefabs[] dynamicPrefabs = new ERCrossingPrefabs[0];
 
-        public static string[] OCCQQQODOQ = new string[0];
+        public static string[] dynamicPrefabNames = new string[0];
 
         public static ERCrossingPrefabs[] customPrefabsTmp = new ERCrossingPrefabs[0];
 
-        public static string[] OCCQOOCQOQ = new string[0];
+        public static string[] customPrefabNames = new string[0];
 
         public static Texture2D[] OCOODDOOOQ = new Texture2D[0];
 
@@ -201,9 +201,9 @@ namespace EasyRoads3Dv3Editor
 
         public static int textureCounter = 0;
 
-        public static string[] OCCQQQODOQTmp = new string[0];
+        public static string[] dynamicPrefabNamesTmp = new string[0];
 
-        public static string[] OCCQOOCQOQTmp = new string[0];
+        public static string[] customPrefabNamesTmp = new string[0];
 
         public static ERCrossingPrefabs[] dynamicPrefabsTmp = new ERCrossingPrefabs[0];
 
@@ -562,7 +562,7 @@ namespace EasyRoads3Dv3Editor
         }
 
 
-        public ERModularRoad ODDQQDOCDC()
+        public ERModularRoad SplitRoad()
         {
             Undo.RegisterCompleteObjectUndo(scr.OQODDCQDQQ, "Split Road");
             if (scr.OQODDCQDQQ.endPrefabScript != null)
@@ -604,7 +604,7 @@ namespace EasyRoads3Dv3Editor
             ERModularRoad newMod = null;
 
             if (scr.OCQQOOQCDQ != 0 && scr.OCQQOOQCDQ != (scr.OQODDCQDQQ.markersExt.Count - 1))
-                newMod = ODDQQDOCDC();
+                newMod = SplitRoad();
 
             var component =
                 scr.AttachConnector(ERMODROAD, intMnung);
@@ -623,7 +623,7 @@ namespace EasyRoads3Dv3Editor
             EREditorUtility.UpdateSideObjectsInScene(scr);
         }
 
-        public void OQCOQQCOOO(string text, string url, Texture tex)
+        public void TopBanner(string text, string url, Texture tex)
         {
             EditorGUILayout.HelpBox("\n   \n", MessageType.None, true);
             GUILayout.Space(-34f);
@@ -644,7 +644,7 @@ namespace EasyRoads3Dv3Editor
             EditorGUILayout.EndHorizontal();
         }
 
-        public bool ODOQOQODOO(bool status, string text, string url)
+        public bool DrawFoldout(bool status, string text, string url)
         {
             EditorGUILayout.HelpBox("\n   \n", MessageType.None, true);
             GUILayout.Space(-32f);

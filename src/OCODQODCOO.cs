@@ -208,17 +208,17 @@ namespace EasyRoads3Dv3Editor
                 activatedFlag = true;
 
                 scr.newRoadFlag = false;
-                terrainTreeCheck = OCDDQOQOCO = gm = false;
+                terrainTreeCheck = OCDDQOQOCO = showRoadTypeUVTilingButton = false;
                 textureCounter = 0;
                 scr.ODCCOOOQOO();
 
                 EROperations.OQQDQCCDCC(MonoScript.FromScriptableObject(this));
 
 
-                OCCQQQODOQ = new string[0];
-                OCCQOOCQOQ = new string[0];
-                EROperations.OODCCDCQQQ("dynamic prefabs", ref OCCQQQODOQ, ref dynamicPrefabs);
-                EROperations.OODCCDCQQQ("custom prefabs", ref OCCQOOCQOQ, ref customPrefabs);
+                dynamicPrefabNames = new string[0];
+                customPrefabNames = new string[0];
+                EROperations.OODCCDCQQQ("dynamic prefabs", ref dynamicPrefabNames, ref dynamicPrefabs);
+                EROperations.OODCCDCQQQ("custom prefabs", ref customPrefabNames, ref customPrefabs);
 
                 scr.OOQCDQOODQ();
 
@@ -342,7 +342,7 @@ namespace EasyRoads3Dv3Editor
                     {
                         if (sideObjectLogPrefab.GetComponent<ERSideObjectLog>().updateInt < 2)
                         {
-                            ERConnectionsEditor.SetRoadShapeMatchCount(OCCQQQODOQ, OCCQOOCQOQ);
+                            ERConnectionsEditor.SetRoadShapeMatchCount(dynamicPrefabNames, customPrefabNames);
                             scr.updateInt = 2;
                             sideObjectLogPrefab.GetComponent<ERSideObjectLog>().updateInt = 2;
                         }
@@ -406,19 +406,19 @@ namespace EasyRoads3Dv3Editor
 
                 Transform child3 = scr.transform.Find("Connection Objects");
                 if (child3.position != scr.baseVector) child3.position = scr.baseVector;
-                if (child3.eulerAngles != OQDQCQDQDQ) child3.eulerAngles = OQDQCQDQDQ;
-                if (child3.localScale != OODCODQDCD) child3.localScale = OODCODQDCD;
+                if (child3.eulerAngles != networkRotation) child3.eulerAngles = networkRotation;
+                if (child3.localScale != networkScale) child3.localScale = networkScale;
 
                 child3 = scr.transform.Find("Road Objects");
                 if (child3.position != scr.baseVector) child3.position = scr.baseVector;
-                if (child3.eulerAngles != OQDQCQDQDQ) child3.eulerAngles = OQDQCQDQDQ;
-                if (child3.localScale != OODCODQDCD) child3.localScale = OODCODQDCD;
+                if (child3.eulerAngles != networkRotation) child3.eulerAngles = networkRotation;
+                if (child3.localScale != networkScale) child3.localScale = networkScale;
 
                 scr.transform.position = Vector3.zero;
 
-                OQQODDQDOD = false; ;
+                showRoadSettings = false; ;
                 scr.selectedNewRoadType = 0;
-                BGAAA = 1f;
+                tmpNewRoadUVTiling = 1f;
 
                 roadScripts = EREditorUtility.GetActiveRoads(scr.gameObject.GetComponentsInChildren<ERModularRoad>(), scr.hideLockedObjects, null, false);
                 prefabScripts = new List<ERCrossingPrefabs>(scr.gameObject.GetComponentsInChildren<ERCrossingPrefabs>());
