@@ -31,7 +31,7 @@ namespace EasyRoads3Dv3
                     changed = true;
                 }
             }
-            if (changed && (rebuild || refresh)) prefab.ODOQODCODD(true);
+            if (changed && (rebuild || refresh)) prefab.UpdateObject(true);
             return changed;
         }
     }

@@ -90,7 +90,7 @@ namespace EasyRoads3Dv3
             if (road == null || road.markersExt.Count == 0) return;
             Vector3 target = startOrEnd == 0 ? road.markersExt[0].position : road.markersExt[road.markersExt.Count - 1].position;
             transform.position += target - GetConnectionPosition(index);
-            ODOQODCODD(true, road);
+            UpdateObject(true, road);
             ERIConnector ic = GetComponent<ERIConnector>();
             if (ic != null) ic.RefreshConnections(road);
         }
@@ -103,21 +103,21 @@ namespace EasyRoads3Dv3
         }
 
         // the prefab moved or changed: rebuild its own geometry and refresh the attached roads
-        public void ODOQODCODD()
+        public void UpdateObject()
         {
-            ODOQODCODD(false, null);
+            UpdateObject(false, null);
         }
 
-        public void ODOQODCODD(bool updateRoads)
+        public void UpdateObject(bool updateRoads)
         {
-            ODOQODCODD(updateRoads, null);
+            UpdateObject(updateRoads, null);
         }
 
-        public void ODOQODCODD(bool updateRoads, ERModularRoad skipRoad)
+        public void UpdateObject(bool updateRoads, ERModularRoad skipRoad)
         {
             if (crossingsScript == null) crossingsScript = GetComponent<ERCrossings>();
             if (roundaboutScript == null) roundaboutScript = GetComponent<ERRoundabouts>();
-            if (crossingsScript != null) crossingsScript.OCQCQDQDDO(false, false);
+            if (crossingsScript != null) crossingsScript.UpdateTerrainSplatmap(false, false);
             if (roundaboutScript != null)
             {
                 roundaboutScript.CalcBounds();
@@ -138,7 +138,7 @@ namespace EasyRoads3Dv3
                 el.connectedMarker = marker;
                 // the road end follows the connection
                 road.markersExt[marker].position = GetConnectionPosition(i);
-                if (updateRoads) road.ODDQOOCQDC(false, false);
+                if (updateRoads) road.UpdateRoad(false, false);
             }
         }
 
@@ -153,7 +153,7 @@ namespace EasyRoads3Dv3
                     el.connectedRoadGO = null;
                 }
             }
-            if (refresh) ODOQODCODD(true, null);
+            if (refresh) UpdateObject(true, null);
         }
     }
 }

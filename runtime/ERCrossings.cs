@@ -61,7 +61,7 @@ namespace EasyRoads3Dv3
         }
 
         // rebuilds the crossing: surface mesh, connection edges and sidewalk control points
-        public void OCQCQDQDDO(bool updateTerrain, bool updateRoads)
+        public void UpdateTerrainSplatmap(bool updateTerrain, bool updateRoads)
         {
             ERCrossingPrefabs pr = Prefab();
             startConnectionV3.Clear(); endConnectionV3.Clear(); leftConnectionV3.Clear(); rightConnectionV3.Clear();
@@ -225,7 +225,7 @@ namespace EasyRoads3Dv3
                 TakeRoadType(el, roadType);
                 if (el.connectedRoad != null && !otherRoads.Contains(el.connectedRoad)) otherRoads.Add(el.connectedRoad);
             }
-            if (changed) OCQCQDQDDO(false, true);
+            if (changed) UpdateTerrainSplatmap(false, true);
         }
 
         // copies the crossing settings of another crossing

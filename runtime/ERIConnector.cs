@@ -149,7 +149,7 @@ namespace EasyRoads3Dv3
                 // a road with a preset at its connection takes it; the road ends follow the connection points
                 if (road1 != null && roadType1ID != 0) road1.ODODODCDDQ(pr, 0, true, true);
                 if (road2 != null && roadType2ID != 0) road2.ODODODCDDQ(pr, 1, true, true);
-                pr.ODOQODCODD(true, null);
+                pr.UpdateObject(true, null);
             }
         }
 

@@ -415,7 +415,7 @@ namespace EasyRoads3Dv3
         }
 
         // puts pos on the ground: the mesh terrain when one is set, else the terrain under pos
-        public void ODOOCODDCC(ref Vector3 pos)
+        public void FloatMarkerToGround(ref Vector3 pos)
         {
             if (meshSurface != null && meshTerrainCollider != null)
             {
@@ -459,25 +459,25 @@ namespace EasyRoads3Dv3
         // reset the marker positions of the selected road onto the ground (build tab, alt + control click)
         public void OQODODQCCO(ref Vector3 hit, bool allMarkers)
         {
-            ODOOCODDCC(ref hit);
+            FloatMarkerToGround(ref hit);
             if (OQODDCQDQQ == null) return;
             for (int i = 0; i < OQODDCQDQQ.markersExt.Count; i++)
             {
                 if (!allMarkers && i != OCQQOOQCDQ) continue;
                 Vector3 p = OQODDCQDQQ.markersExt[i].position;
-                ODOOCODDCC(ref p);
+                FloatMarkerToGround(ref p);
                 OQODDCQDQQ.markersExt[i].position = p;
             }
-            OQODDCQDQQ.ODDQOOCQDC();
+            OQODDCQDQQ.UpdateRoad();
         }
 
         // close / open the road (O key): a closed road runs from its last marker back to the first
-        public void OCQODODOCC(ERModularRoad road, int marker)
+        public void RotateConnections(ERModularRoad road, int marker)
         {
             if (road == null) return;
             if (!road.closedTrack && (road.markersExt.Count < 3 || road.startPrefabScript != null || road.endPrefabScript != null)) return;
             road.closedTrack = !road.closedTrack;
-            road.ODDQOOCQDC();
+            road.UpdateRoad();
         }
 
         // places a new connection prefab (a copy of prefab) at pos under "Connection Objects"
@@ -495,7 +495,7 @@ namespace EasyRoads3Dv3
             if (prefabScript != null)
             {
                 prefabScript.sourcePrefab = prefab;
-                prefabScript.ODOQODCODD(false, null);
+                prefabScript.UpdateObject(false, null);
             }
             return go;
         }
@@ -539,8 +539,8 @@ namespace EasyRoads3Dv3
             Vector3 inner = road.markersExt[atStart ? 1 : m - 1].position;
             script.OCDCDQQCQC(pos, inner, index, road);
             ConnectRoadEnd(road, atStart, script, index);
-            script.ODOQODCODD(false, null);
-            road.ODDQOOCQDC(false, false);
+            script.UpdateObject(false, null);
+            road.UpdateRoad(false, false);
             return script;
         }
 

@@ -142,12 +142,12 @@ namespace EasyRoads3Dv3
         }
 
         // rebuild the road: spline through the markers, mesh, collider and the side data lists
-        public void ODDQOOCQDC()
+        public void UpdateRoad()
         {
-            ODDQOOCQDC(false, false);
+            UpdateRoad(false, false);
         }
 
-        public void ODDQOOCQDC(bool updateTerrain, bool updateConnections)
+        public void UpdateRoad(bool updateTerrain, bool updateConnections)
         {
             FindBase();
             markersExt.RemoveAll(m => m == null);
@@ -187,7 +187,7 @@ namespace EasyRoads3Dv3
             for (int k = 0; snapToTerrain && baseScript != null && k < pts.Count; k++)
             {
                 Vector3 p = pts[k];
-                baseScript.ODOOCODDCC(ref p);
+                baseScript.FloatMarkerToGround(ref p);
                 pts[k] = p;
             }
             splinePoints = new List<Vector3>(pts);
@@ -385,7 +385,7 @@ namespace EasyRoads3Dv3
             foreach (Vector3 p in splinePoints)
             {
                 Vector3 g = p;
-                baseScript.ODOOCODDCC(ref g);
+                baseScript.FloatMarkerToGround(ref g);
                 if (p.y < g.y) vecsBelowTerrain.Add(p);
             }
         }
@@ -430,14 +430,14 @@ namespace EasyRoads3Dv3
                 markersExt.Insert(index + 1, m);
                 newIndex = index + 1;
             }
-            ODDQOOCQDC(false, false);
+            UpdateRoad(false, false);
             return newIndex;
         }
 
         public int HandleAddMarkerAtStart(Vector3 pos, int index)
         {
             markersExt.Insert(0, NewMarker(pos, 0));
-            ODDQOOCQDC(false, false);
+            UpdateRoad(false, false);
             return 0;
         }
 
@@ -471,7 +471,7 @@ namespace EasyRoads3Dv3
             int index = ClosestSegmentEnd(pos, -1);
             if (index <= 0) index = 1;
             markersExt.Insert(index, NewMarker(pos, index - 1));
-            ODDQOOCQDC(false, false);
+            UpdateRoad(false, false);
             return index;
         }
 
@@ -494,7 +494,7 @@ namespace EasyRoads3Dv3
             {
                 if (m != null && (m.roadShape == null || m.roadShape.Count != shape.Count)) m.roadShape = new List<Vector2>(shape);
             }
-            if (rebuild) ODDQOOCQDC(false, false);
+            if (rebuild) UpdateRoad(false, false);
         }
 
         // camera path for the fly over: the spline points, smoothed

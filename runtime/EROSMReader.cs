@@ -78,7 +78,7 @@ namespace EasyRoads3Dv3
                         if (ll.lat < minLat || ll.lat > maxLat || ll.lon < minLon || ll.lon > maxLon) continue;
                         Vector3 p = new Vector3(min.x + (float)((ll.lon - minLon) / (maxLon - minLon)) * (max.x - min.x), 0f,
                             min.y + (float)((ll.lat - minLat) / (maxLat - minLat)) * (max.y - min.y));
-                        scr.ODOOCODDCC(ref p);
+                        scr.FloatMarkerToGround(ref p);
                         if (pts.Count == 0 || Vector3.Distance(pts[pts.Count - 1], p) > 0.01f) pts.Add(p);
                     }
                 }
@@ -102,7 +102,7 @@ namespace EasyRoads3Dv3
                 }
                 if (roadType > 0 && roadType <= scr.roadTypes.Count)
                     ERRoadTypes.OCDQCQCQDQ(scr.roadTypes[roadType - 1], road, true, 1, false);
-                road.ODDQOOCQDC(false, false);
+                road.UpdateRoad(false, false);
                 count++;
             }
             Debug.Log("OSM import: " + count + " roads created");

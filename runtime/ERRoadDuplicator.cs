@@ -51,7 +51,7 @@ namespace EasyRoads3Dv3
             r.endPrefabScript = null;
             r.startConnectionSegment = -1;
             r.endConnectionSegment = -1;
-            r.ODDQOOCQDC(false, false);
+            r.UpdateRoad(false, false);
             if (r.baseScript != null) ERSideObjectBuilder.ODQDCQQCDD(r.baseScript, r, false);
             return r;
         }

@@ -270,7 +270,7 @@ namespace EasyRoads3Dv3
                 int index = GetRoadTypeByID(road.baseScript.roadTypes, rt.id);
                 if (index > 0) AssignSideObjects(road.baseScript, index, road);
             }
-            if (rebuild) road.ODDQOOCQDC(false, false);
+            if (rebuild) road.UpdateRoad(false, false);
         }
 
         // update a road in the scene after its road type changed

@@ -36,27 +36,27 @@ namespace EasyRoads3Dv3
             }
             ERNetworkToolsExt.OCOQQDQCCO(prefab, road, marker, element);
             road.nodeWithinRange = -1;
-            road.ODDQOOCQDC(false, false);
+            road.UpdateRoad(false, false);
         }
 
         // Detaches the road start from its connection prefab (U + shift at the first marker).
-        public static void OCQDDCCDOQ(ERModularBase scr, ERModularRoad road, int nextMarker, int marker, int selected)
+        public static void UndoStartConnection(ERModularBase scr, ERModularRoad road, int nextMarker, int marker, int selected)
         {
             if (road == null || road.startPrefabScript == null) return;
             OQCQDOCOQO(road.startPrefabScript, road, road.startConnectionSegment);
             road.startPrefabScript = null;
             road.startConnectionSegment = -1;
-            road.ODDQOOCQDC(false, false);
+            road.UpdateRoad(false, false);
         }
 
         // Detaches the road end from its connection prefab (U + shift at the last marker).
-        public static void OCDCODQOCC(ERModularBase scr, ERModularRoad road, int prevMarker, int marker, int selected)
+        public static void UndoEndConnection(ERModularBase scr, ERModularRoad road, int prevMarker, int marker, int selected)
         {
             if (road == null || road.endPrefabScript == null) return;
             OQCQDOCOQO(road.endPrefabScript, road, road.endConnectionSegment);
             road.endPrefabScript = null;
             road.endConnectionSegment = -1;
-            road.ODDQOOCQDC(false, false);
+            road.UpdateRoad(false, false);
         }
 
         // Joins the two selected roads at their selected end markers: the second road's markers are appended to
@@ -84,14 +84,14 @@ namespace EasyRoads3Dv3
             if (r1.endPrefabScript != null) ERNetworkToolsExt.OCOQQDQCCO(r1.endPrefabScript, r1, r1.markersExt.Count - 1, r1.endConnectionSegment);
             r2.endPrefabScript = null;
             r2.startPrefabScript = null;
-            r1.ODDQOOCQDC(false, false);
+            r1.UpdateRoad(false, false);
             firstRoad = r1;
             return r2.gameObject;
         }
 
         // Splits the road at marker; the new road (a copy of the road's object) holds the markers from marker on
         // and takes the end connection; the road keeps the markers up to marker.
-        public static ERModularRoad ODDQQDOCDC(ERModularRoad road, int marker)
+        public static ERModularRoad SplitRoad(ERModularRoad road, int marker)
         {
             if (road == null || marker <= 0 || marker >= road.markersExt.Count - 1) return null;
             GameObject copy = (GameObject)Object.Instantiate(road.gameObject);
@@ -127,8 +127,8 @@ namespace EasyRoads3Dv3
             road.endPrefabScript = null;
             road.endConnectionSegment = -1;
 
-            road.ODDQOOCQDC(false, false);
-            newRoad.ODDQOOCQDC(false, false);
+            road.UpdateRoad(false, false);
+            newRoad.UpdateRoad(false, false);
             return newRoad;
         }
 

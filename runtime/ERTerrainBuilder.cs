@@ -151,7 +151,7 @@ namespace EasyRoads3Dv3
         }
 
         // Reapplies the road heights of the last build under the roads and their indent (after smoothing).
-        public static void OCQODDDQCD(ERTerrain middleMan, Terrain terrain)
+        public static void ReapplyCriticalRoadHeights(ERTerrain middleMan, Terrain terrain)
         {
             TerrainData td = terrain.terrainData;
             if (td == null) return;
@@ -159,7 +159,7 @@ namespace EasyRoads3Dv3
         }
 
         // Preserve Terrain Contours: shapes the surrounding again with value (0..1) of the original contours.
-        public static void OQOCOCOCOC(ERTerrain middleMan, Terrain terrain, float value)
+        public static void PreserveTerrainContours(ERTerrain middleMan, Terrain terrain, float value)
         {
             TerrainData td = terrain.terrainData;
             if (td == null) return;

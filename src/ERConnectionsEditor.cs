@@ -314,7 +314,7 @@ namespace EasyRoads3Dv3Editor
 			float relCenterOffset = Vector3.Distance(Vector3.zero,prefab.crossingElements[index1].tmpCenterPoint);
 			Vector3 pos1 = road.markersExt[marker].position + -dirV3*relCenterOffset;
 			ERModularRoad r2 = null;
-			if(createEnd) r2 = ERRoadUtility.ODDQQDOCDC(road,marker);
+			if(createEnd) r2 = ERRoadUtility.SplitRoad(road,marker);
 			if(r2 != null) scr.RoadObjectsSoUpdates.Add(r2);
 			if(r2 != null) Undo.RegisterCreatedObjectUndo(r2.gameObject,"Split Road");
 			ODQCQQCDOC(road,ref marker,pos1);
@@ -328,7 +328,7 @@ namespace EasyRoads3Dv3Editor
 			pScript = scr.ODDQCQCQOO(prefab.gameObject,road,marker,index1);
 			if(pScript == null) return;
 			pScript.OCDCDQQCQC(pos1,pos1 + -dirV3,index1,road);
-			road.ODDQOOCQDC(false,false);
+			road.UpdateRoad(false,false);
 			if(r2 != null){
 				Vector3 endPos2 = pScript.crossingElements[index2].tmpCenterPoint;
 				endPos2 = pScript.transform.TransformPoint(endPos2);
@@ -377,7 +377,7 @@ namespace EasyRoads3Dv3Editor
 								if(scr.crossingsScript != null){
 									if(scr.crossingsScript.tCrossing && scr.crossingsScript.tStraightBending){
 										if(i <= 1) {
-											scr.crossingsScript.OCQCQDQDDO(false,true);
+											scr.crossingsScript.UpdateTerrainSplatmap(false,true);
 											Debug.Log("---------");
 										}
 									}
@@ -452,9 +452,9 @@ namespace EasyRoads3Dv3Editor
 					}
 				} else {
 					ERCrossings crossingScr = scr.gameObject.GetComponent(typeof(ERCrossings)) as ERCrossings; 
-					crossingScr.OCQCQDQDDO(false,true);
+					crossingScr.UpdateTerrainSplatmap(false,true);
 				}
-				scr.ODOQODCODD(true,null);
+				scr.UpdateObject(true,null);
 				EREditorUtility.UpdateSideObjectsInScene(baseScript);
 			}
 
@@ -563,7 +563,7 @@ namespace EasyRoads3Dv3Editor
 				lockPrefabSelection = true;
 				scr.sidewalkControlStatus[selectedSidewalkControlPoints] = !scr.sidewalkControlStatus[selectedSidewalkControlPoints];
 				scr.OOODDCQQCQ(selectedSidewalkControlPoints);
-				scr.OCQCQDQDDO(false,true);
+				scr.UpdateTerrainSplatmap(false,true);
 			}
 			if(scr == null) return;
 			if(scr.sidewalkControlPoints == null) return;
@@ -634,7 +634,7 @@ namespace EasyRoads3Dv3Editor
 				if(!newPrefab){
 					List<ERModularRoad> tmp = new List<ERModularRoad>();
 					crossings.UpdateToRoadType(roadType,ref tmp);
-					crossings.OCQCQDQDDO(true,false);
+					crossings.UpdateTerrainSplatmap(true,false);
 				}
 			}
 			prefab2.name = prefabname;
@@ -760,7 +760,7 @@ namespace EasyRoads3Dv3Editor
 			Debug.Log("EasyRoads3Dv3: Roads and crossings prefabs have been updated to beta 6.3 changes");
 		}
 
-		public static void ODQCDCDQQC(ERModularBase scr){
+		public static void CheckConnections(ERModularBase scr){
 			prefab = scr.ODCDOCDCCOScript;
 			int connectionCounter = 0;
 			connectionMatches = false;
@@ -801,7 +801,7 @@ namespace EasyRoads3Dv3Editor
 			}
 		}
 
-		public static void OCQODODOCC(ERModularBase scr){
+		public static void RotateConnections(ERModularBase scr){
 			Vector3 pos;
 			Vector3 dir;
 			int connectionCounter = 0;

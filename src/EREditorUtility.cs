@@ -34,7 +34,7 @@ namespace EasyRoads3Dv3Editor
         /**
 		 * Update the terrain object
 		 * */
-        public static void OODOQDQOOQ(EasyRoads3Dv3.ERModularBase scr, OCODQODCOO eScr)
+        public static void BuildTerrain(EasyRoads3Dv3.ERModularBase scr, OCODQODCOO eScr)
         {
             List<Terrain> terrainArray = new List<Terrain>();
             if (scr.selectedTerrain != 0)
@@ -597,7 +597,7 @@ namespace EasyRoads3Dv3Editor
             }
 
          
-            OQOCOCOCOC(scr);
+            PreserveTerrainContours(scr);
 
             if (scr.doHeightmap && scr.vegetationStudio && scr.vegetationStudioActive)
             {
@@ -634,7 +634,7 @@ namespace EasyRoads3Dv3Editor
         /**
          * Update the road networks terrain objects
          * */
-        public static void OCQODDDQCD(EasyRoads3Dv3.ERModularBase scr)
+        public static void ReapplyCriticalRoadHeights(EasyRoads3Dv3.ERModularBase scr)
         {
             List<Terrain> terrainArray = new List<Terrain>();
 
@@ -665,7 +665,7 @@ namespace EasyRoads3Dv3Editor
                     EditorUtility.DisplayProgressBar("Updating Terrain Object(s)",
                         "Processing Terrain " + i + " of " + terrainArray.Count,
                         (0) * 1.0f);
-                    ERTerrainBuilder.OCQODDDQCD(middleScript, terrain);
+                    ERTerrainBuilder.ReapplyCriticalRoadHeights(middleScript, terrain);
                 }
                 else
                 {
@@ -679,7 +679,7 @@ namespace EasyRoads3Dv3Editor
         /**
 		 * Update the terrain vecotr points on all the terrain objects in this project
 		 * */
-        public static void OQOCOCOCOC(EasyRoads3Dv3.ERModularBase scr)
+        public static void PreserveTerrainContours(EasyRoads3Dv3.ERModularBase scr)
         {
             List<Terrain> terrainArray = new List<Terrain>();
 
@@ -712,7 +712,7 @@ namespace EasyRoads3Dv3Editor
                 {
                     terrainFloatValue = scr.preserveTerrainFloat;
                     if (terrainFloatValue == 0) terrainFloatValue = 0.001f;
-                    ERTerrainBuilder.OQOCOCOCOC(middleMan, terrain, terrainFloatValue);
+                    ERTerrainBuilder.PreserveTerrainContours(middleMan, terrain, terrainFloatValue);
                 }
                 i++;
             }
@@ -794,7 +794,7 @@ namespace EasyRoads3Dv3Editor
         /**
 		 * EXPORTING
 		 * */
-        public static void ODCCDDQOQC(GameObject road)
+        public static void ExportObject(GameObject road)
         {
             int choice = 0;
             choice = EditorUtility.DisplayDialogComplex("Export Road",
@@ -1946,7 +1946,7 @@ namespace EasyRoads3Dv3Editor
                                              (counter * 1.0f) / ((erScrsCrossing.Length) * 1.0f));
                 try
                 {
-                    if (!ERConnectionUtility.CheckRoadTypeChanges(scr, scr1.prefabScript, true, false)) scr1.OCQCQDQDDO(false, true);
+                    if (!ERConnectionUtility.CheckRoadTypeChanges(scr, scr1.prefabScript, true, false)) scr1.UpdateTerrainSplatmap(false, true);
                 }
                 catch
                 {
@@ -2013,7 +2013,7 @@ namespace EasyRoads3Dv3Editor
                         UnityEngine.Object.DestroyImmediate(scr1.gameObject);
                         continue;
                     }
-                    scr1.ODDQOOCQDC(false, false);
+                    scr1.UpdateRoad(false, false);
                     Transform trees = ((Component)scr1).transform.Find("treesERMesh");
 
                     while (trees != null)
@@ -2173,7 +2173,7 @@ namespace EasyRoads3Dv3Editor
                 if (index == 2) scr.markersExt[i].leftSurrounding = scr.markersExt[marker].leftSurrounding;
                 if (index == 3) scr.markersExt[i].rightSurrounding = scr.markersExt[marker].rightSurrounding;
             }
-            scr.ODDQOOCQDC(false, false);
+            scr.UpdateRoad(false, false);
             UpdateSideObjectsInScene(scr.baseScript);
         }
 
@@ -2600,8 +2600,8 @@ namespace EasyRoads3Dv3Editor
             if (length) OQDDDQCCCQ(scr, selectedObjects, target, road1, road2, m1_1, m1_2, m2_1, m2_2, m1_int, so);
             if (secondary) OOQQOQDOOO(scr, selectedObjects, target, road1, road2, m1_1, m1_2, m2_1, m2_2, m1_int, so);
 
-            road1.ODDQOOCQDC(false, false);
-            if (road2 != null) road2.ODDQOOCQDC(false, false);
+            road1.UpdateRoad(false, false);
+            if (road2 != null) road2.UpdateRoad(false, false);
             UpdateSideObjectsInScene(scr);
         }
 
@@ -2631,7 +2631,7 @@ namespace EasyRoads3Dv3Editor
             else
             {
                 Vector3 t_vec = m1_1.position;
-                scr.ODOOCODDCC(ref t_vec);
+                scr.FloatMarkerToGround(ref t_vec);
                 Vector3 t_terpos = scr.activeTerrain.transform.position;
 
                 if (m1_1.position.y < t_terpos.y + so.bridgeHeight)
@@ -2640,7 +2640,7 @@ namespace EasyRoads3Dv3Editor
                 }
 
                 t_vec = m1_2.position;
-                scr.ODOOCODDCC(ref t_vec);
+                scr.FloatMarkerToGround(ref t_vec);
                 if (m1_2.position.y < t_terpos.y + so.bridgeHeight)
                 {
                     m1_2.position.y = t_terpos.y + so.bridgeHeight + 0.5f;

@@ -160,7 +160,7 @@ namespace EasyRoads3Dv3Editor
 					
 					lPos = rPos + dir2 * j * scr.globalGridSize;
 		
-					scr.ODOOCODDCC(ref lPos);
+					scr.FloatMarkerToGround(ref lPos);
 					
 					hLines.Add (lPos);
 					
@@ -168,7 +168,7 @@ namespace EasyRoads3Dv3Editor
 					
 					lPos = rPos + dir1 * j * scr.globalGridSize;
 
-					scr.ODOOCODDCC(ref lPos);
+					scr.FloatMarkerToGround(ref lPos);
 					
 					vLines.Add (lPos);
 					
@@ -241,7 +241,7 @@ namespace EasyRoads3Dv3Editor
 					
 					lPos = rPos + dir2 * j * grid.gridSize;
 			
-					scr.ODOOCODDCC(ref lPos);
+					scr.FloatMarkerToGround(ref lPos);
 					
 					hLines.Add (lPos);
 					
@@ -249,7 +249,7 @@ namespace EasyRoads3Dv3Editor
 					
 					lPos = rPos + dir1 * j * grid.gridSize;
 					
-					scr.ODOOCODDCC(ref lPos);
+					scr.FloatMarkerToGround(ref lPos);
 					
 					vLines.Add (lPos);
 					
@@ -442,7 +442,7 @@ namespace EasyRoads3Dv3Editor
 		
 		output = vIntercept2 + dir2*mag1;
 		
-		scr.ODOOCODDCC(ref output);
+		scr.FloatMarkerToGround(ref output);
 
 	    output.y = sy;
 		

@@ -488,8 +488,8 @@ namespace EasyRoads3Dv3Editor
           if(road2Changed) scr.UpdateERTexture(2);
           scr.ODDQOOCQDC(null);
           
-          if(scr.road1 != null) scr.road1.ODDQOOCQDC(true, false);
-          if(scr.road2 != null) scr.road2.ODDQOOCQDC(true, false);
+          if(scr.road1 != null) scr.road1.UpdateRoad(true, false);
+          if(scr.road2 != null) scr.road2.UpdateRoad(true, false);
 
           if (scr.proceduralMaterialIndex >= 0 &&  baseScript.materials.Count > scr.proceduralMaterialIndex)
           {

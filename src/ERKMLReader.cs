@@ -313,7 +313,7 @@ namespace EasyRoads3Dv3Editor
 							foreach (ERModularRoad road in roadScripts)
 							{
 								ERModularRoad newRoad = road as ERModularRoad;
-								newRoad.ODDQOOCQDC(false,false);
+								newRoad.UpdateRoad(false,false);
 							}
 							EREditorUtility.UpdateSideObjectsInScene(baseScript);
 						}
@@ -338,7 +338,7 @@ namespace EasyRoads3Dv3Editor
 			              	currentHit.x = minsize.x+((y-minlon)/(maxlon - minlon) * tb.x);
 							currentHit.y = wp.height;
 							if(!baseScript.useOSMHeights)
-								baseScript.ODOOCODDCC(ref currentHit);
+								baseScript.FloatMarkerToGround(ref currentHit);
 							roadPoints.Add(currentHit);
 						}
 						else
@@ -399,7 +399,7 @@ namespace EasyRoads3Dv3Editor
 				{
 					ERModularRoad newRoad = road as ERModularRoad;
 					EditorUtility.DisplayProgressBar("EasyRoads3D", "Building Road "+(all2+1)+" of "+all1, .5f + .5f * (float) all2*1/((float)(all1 * 1)));
-					newRoad.ODDQOOCQDC(false,false);
+					newRoad.UpdateRoad(false,false);
 					all2++;
 				}
 				EditorUtility.ClearProgressBar();

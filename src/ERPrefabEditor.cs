@@ -758,7 +758,7 @@ namespace EasyRoads3Dv3Editor
 															
 															if(bRebuild){
 
-																r.ODDQOOCQDC(false, false);
+																r.UpdateRoad(false, false);
 
 															}
 

@@ -792,7 +792,7 @@ namespace EasyRoads3Dv3Editor{
 						
 						// Afterwards the owning crossing or roundabout script is told to refresh;
 						// crossingscr takes precedence when both are set.
-						if(crossingscr != null)crossingscr.OCQCQDQDDO(false,false);
+						if(crossingscr != null)crossingscr.UpdateTerrainSplatmap(false,false);
 						else if(roundaboutscr != null)
 						{
 							roundaboutscr.ODQQDDOQDD();
@@ -1875,7 +1875,7 @@ namespace EasyRoads3Dv3Editor{
 			}
 			
 			// crossingscr is called without a null check, so this method needs a crossing script.
-			crossingscr.OCQCQDQDDO(false,false);
+			crossingscr.UpdateTerrainSplatmap(false,false);
 		}
 		
 		//Convert to planar UVs the given UV's from the crossing elements road shape vertices

@@ -368,7 +368,7 @@ namespace EasyRoads3Dv3Editor
                                 EREditorUtility.ResetSideObjectsOnRoad(baseScript, ODOOQDDQQD);
                             }
 
-                            ODOOQDDQQD.ODDQOOCQDC(false, false);
+                            ODOOQDDQQD.UpdateRoad(false, false);
 
                             roadScripts.Add(ODOOQDDQQD);
 
@@ -403,7 +403,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         ODOOQDDQQD.markersExt[1].position = pos;
-                        ODOOQDDQQD.ODDQOOCQDC(false, false);
+                        ODOOQDDQQD.UpdateRoad(false, false);
                     }
                 }
             }
@@ -443,7 +443,7 @@ namespace EasyRoads3Dv3Editor
                 OCQOOOCDDQElement = -1;
 
                 ODOOQDDQQD.doSurroundingSurfaces = true;
-                ODOOQDDQQD.ODDQOOCQDC(false, false);
+                ODOOQDDQQD.UpdateRoad(false, false);
 
                 scr.OQODDCQDQQ = ODOOQDDQQD;
                 scr.OCQQOOQCDQ = scr.OQODDCQDQQ.markersExt.Count - 1;

@@ -238,7 +238,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         ERRoadTools.AlignMarkers(scr.selectedObjects, 0);
-                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                         EREditorUtility.UpdateSideObjectsInScene(scr);
                         scr.OQODDCQDQQ = null;
                         scr.OCQQOOQCDQ = -1;
@@ -255,7 +255,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         ERRoadTools.AlignMarkers(scr.selectedObjects, 1);
-                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                         EREditorUtility.UpdateSideObjectsInScene(scr);
                         scr.OQODDCQDQQ = null;
                         scr.OCQQOOQCDQ = -1;
@@ -272,7 +272,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         ERRoadTools.AlignMarkers(scr.selectedObjects, 2);
-                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                         EREditorUtility.UpdateSideObjectsInScene(scr);
                         scr.OQODDCQDQQ = null;
                         scr.OCQQOOQCDQ = -1;
@@ -685,7 +685,7 @@ namespace EasyRoads3Dv3Editor
                                     {
                                         // snap road to terrain
                                         Vector3 tmpV3 = scr.OQODDCQDQQ.markersExt[i].position;
-                                        scr.ODOOCODDCC(ref tmpV3);
+                                        scr.FloatMarkerToGround(ref tmpV3);
                                         scr.OQODDCQDQQ.markersExt[i].position = tmpV3;
                                     }
                                 }
@@ -833,7 +833,7 @@ namespace EasyRoads3Dv3Editor
                                         ERRoadUtility.ReverseUVs(ref scr.OQODDCQDQQ.roadShapeUVs, ref scr.OQODDCQDQQ.roadShapeUVs2);
                                     }
 
-                                    scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                    scr.OQODDCQDQQ.UpdateRoad(false, false);
                                     EREditorUtility.UpdateSideObjectsInScene(scr);
 
                                 }
@@ -862,7 +862,7 @@ namespace EasyRoads3Dv3Editor
 
                             if (tempToggle != scr.OQODDCQDQQ.snapToTerrain)
                             {
-                                scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                scr.OQODDCQDQQ.UpdateRoad(false, false);
                             }
 
 
@@ -972,7 +972,7 @@ namespace EasyRoads3Dv3Editor
 
                             if (GUILayout.Button("Export Object"))
                             {
-                                EREditorUtility.ODCCDDQOQC(scr.OQODDCQDQQ.gameObject);
+                                EREditorUtility.ExportObject(scr.OQODDCQDQQ.gameObject);
                             }
 
 
@@ -1270,7 +1270,7 @@ namespace EasyRoads3Dv3Editor
                                 if (tmpSelMarkerFollowTerrainContours != slMarkFollowTerrainContours.boolValue)
                                 {
                                     Vector3 tmpV3 = slMarkPos.vector3Value;
-                                    scr.ODOOCODDCC(ref tmpV3);
+                                    scr.FloatMarkerToGround(ref tmpV3);
                                     slMarkPos.vector3Value = tmpV3;
                                     UpdateSelectedObjects(scr, 12, Vector3.zero, 0, slMarkFollowTerrainContours.boolValue, 0, Color.black);
                                 }
@@ -1335,7 +1335,7 @@ namespace EasyRoads3Dv3Editor
                                     slBridgeExitType.intValue = EditorGUILayout.Popup("   Lane Type", slBridgeExitType.intValue, exitTypeStrings);
                                     if (tmpSlBridgeExitType != slBridgeExitType.intValue)
                                     {
-                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
@@ -1348,7 +1348,7 @@ namespace EasyRoads3Dv3Editor
                                     slBridgeDefaultRoadType.intValue = EditorGUILayout.Popup("   Road Type", slBridgeDefaultRoadType.intValue, ERRoadTypes.RoadNames(scr.roadTypes));
                                     if (tmpSlBridgeDefaultRoadType != slBridgeDefaultRoadType.intValue)
                                     {
-                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
@@ -1356,7 +1356,7 @@ namespace EasyRoads3Dv3Editor
                                     slBridgeGeometry.intValue = EditorGUILayout.Popup("   Geometry Type", slBridgeGeometry.intValue, exitGeometryStrings);
                                     if (tmpSlBridgeExitType != slBridgeGeometry.intValue)
                                     {
-                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
@@ -1365,7 +1365,7 @@ namespace EasyRoads3Dv3Editor
                                     slBridgeOffset.floatValue = EditorGUILayout.FloatField("   Start Offset", slBridgeOffset.floatValue);
                                     if (temp != slBridgeOffset.floatValue)
                                     {
-                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
@@ -1373,7 +1373,7 @@ namespace EasyRoads3Dv3Editor
                                     slBridgeExtrusionType.intValue = EditorGUILayout.Popup("   Extrusion Type", slBridgeExtrusionType.intValue, extrusionTypeStrings);
                                     if (tmpSlBridgeExitType != slBridgeExtrusionType.intValue)
                                     {
-                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
@@ -1381,7 +1381,7 @@ namespace EasyRoads3Dv3Editor
                                     slBridgeExtrusionDistance.floatValue = EditorGUILayout.FloatField("   Extrusion Distance", slBridgeExtrusionDistance.floatValue);
                                     if (temp != slBridgeExtrusionDistance.floatValue)
                                     {
-                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
@@ -1389,7 +1389,7 @@ namespace EasyRoads3Dv3Editor
                                     slFixedTurnDistance.floatValue = EditorGUILayout.FloatField("   Fixed Distance", slFixedTurnDistance.floatValue);
                                     if (temp != slFixedTurnDistance.floatValue)
                                     {
-                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
@@ -1399,7 +1399,7 @@ namespace EasyRoads3Dv3Editor
                                     {
                                         if (slFinalTurnAngle.floatValue < 10f) slFinalTurnAngle.floatValue = 10f;
                                         if (slFinalTurnAngle.floatValue > 180f) slFinalTurnAngle.floatValue = 180f;
-                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
@@ -1407,7 +1407,7 @@ namespace EasyRoads3Dv3Editor
                                     slFinalTurnDistance.floatValue = EditorGUILayout.FloatField("   Connection Radius", slFinalTurnDistance.floatValue);
                                     if (temp != slFinalTurnDistance.floatValue)
                                     {
-                                        scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                        scr.OQODDCQDQQ.UpdateRoad(false, false);
                                         EREditorUtility.UpdateSideObjectsInScene(scr);
                                     }
 
@@ -1426,7 +1426,7 @@ namespace EasyRoads3Dv3Editor
                                         if (oldIn != FadeIn.floatValue)
                                         {
                                             Debug.Log("updated......");
-                                            scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                            scr.OQODDCQDQQ.UpdateRoad(false, false);
                                             EREditorUtility.UpdateSideObjectsInScene(scr);
                                         }
                                     }
@@ -1438,7 +1438,7 @@ namespace EasyRoads3Dv3Editor
                                         FadeOut.floatValue = EditorGUILayout.Slider("Fade Out Distance", FadeOut.floatValue, 0, 30);
                                         if (oldOut != FadeOut.floatValue)
                                         {
-                                            scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                                            scr.OQODDCQDQQ.UpdateRoad(false, false);
                                             EREditorUtility.UpdateSideObjectsInScene(scr);
                                         }
 
@@ -1631,7 +1631,7 @@ namespace EasyRoads3Dv3Editor
                                 {
 
                                     Undo.RecordObject(scr.OQODDCQDQQ, " Undo Connection");
-                                    ERRoadUtility.OCQDDCCDOQ(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ + 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
+                                    ERRoadUtility.UndoStartConnection(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ + 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
                                     EREditorUtility.UpdateSideObjectsInScene(scr);
                                 }
 
@@ -1658,7 +1658,7 @@ namespace EasyRoads3Dv3Editor
                                 EditorGUILayout.Space();
                                 if (GUILayout.Button("Undo Connection"))
                                 {
-                                    ERRoadUtility.OCDCODQOCC(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ - 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
+                                    ERRoadUtility.UndoEndConnection(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ - 1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
                                     EREditorUtility.UpdateSideObjectsInScene(scr);
                                 }
 
@@ -1784,7 +1784,7 @@ namespace EasyRoads3Dv3Editor
                         Undo.RecordObject(scr.ODCDOCDCCOScript.transform, "Position Change");
                         scr.ODCDOCDCCOScript.transform.position = tmpV;
                         // update connection
-                        scr.ODCDOCDCCOScript.ODOQODCODD(true, null);
+                        scr.ODCDOCDCCOScript.UpdateObject(true, null);
                         if (scr.ODCDOCDCCOScript.isIConnector)
                         {
                             ERIConnector tmpConnect = scr.ODCDOCDCCOScript.gameObject.GetComponent<ERIConnector>();
@@ -1805,7 +1805,7 @@ namespace EasyRoads3Dv3Editor
                         {
                             Undo.RecordObject(scr.ODCDOCDCCOScript.transform, "Rotation Change");
                             scr.ODCDOCDCCOScript.transform.eulerAngles = tmpV;
-                            scr.ODCDOCDCCOScript.ODOQODCODD(true, null);
+                            scr.ODCDOCDCCOScript.UpdateObject(true, null);
 
                             EREditorUtility.UpdateSideObjectsInScene(scr);
                         }
@@ -1814,12 +1814,12 @@ namespace EasyRoads3Dv3Editor
                     GUI.enabled = true;
                     EditorGUILayout.Space();
 
-                    ERConnectionsEditor.ODQCDCDQQC(scr);
+                    ERConnectionsEditor.CheckConnections(scr);
 
                     if (!ERConnectionsEditor.connectionMatches) GUI.enabled = false;
                     if (GUILayout.Button("Rotate Connections"))
                     {
-                        ERConnectionsEditor.OCQODODOCC(scr);
+                        ERConnectionsEditor.RotateConnections(scr);
                     }
 
                     GUI.enabled = true;
@@ -1855,7 +1855,7 @@ namespace EasyRoads3Dv3Editor
                             if (scr.ODCDOCDCCOScript.crossingElements[2].connectedRoad == null) scr.ODCDOCDCCOScript.crossingsScript.tCrossingLeftRight = 1;
                             else scr.ODCDOCDCCOScript.crossingsScript.tCrossingLeftRight = 0;
 
-                            scr.ODCDOCDCCOScript.crossingsScript.OCQCQDQDDO(false, true);
+                            scr.ODCDOCDCCOScript.crossingsScript.UpdateTerrainSplatmap(false, true);
 
                             EREditorUtility.UpdateSideObjectsInScene(scr);
                         }
@@ -1915,8 +1915,8 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         ERCrossings tmpSOScript = scr.ODCDOCDCCOScript.GetComponent<ERCrossings>();
-                        tmpSOScript.OCQCQDQDDO(false, true);
-                        scr.ODCDOCDCCOScript.ODOQODCODD(true, null);
+                        tmpSOScript.UpdateTerrainSplatmap(false, true);
+                        scr.ODCDOCDCCOScript.UpdateObject(true, null);
 
                         EREditorUtility.UpdateSideObjectsInScene(scr);
                     }
@@ -2424,7 +2424,7 @@ namespace EasyRoads3Dv3Editor
                         }
 
                         EditorUtility.DisplayProgressBar("Updating Terrain & Building Final Road Network...", "Preparing mesh data...", 0);
-                        EREditorUtility.OODOQDQOOQ(scr, this);
+                        EREditorUtility.BuildTerrain(scr, this);
                         m_terrainDone.boolValue = true;
                         EditorUtility.ClearProgressBar();
                         terrainsUpdated = true;
@@ -2548,7 +2548,7 @@ namespace EasyRoads3Dv3Editor
 
                     if (GUILayout.Button("Reapply Critical Road Heights"))
                     {
-                        EREditorUtility.OCQODDDQCD(scr);
+                        EREditorUtility.ReapplyCriticalRoadHeights(scr);
                         EditorUtility.ClearProgressBar();
                     }
 
@@ -2556,7 +2556,7 @@ namespace EasyRoads3Dv3Editor
                     scr.preserveTerrainFloat = EditorGUILayout.Slider("Preserve Terrain Contours", scr.preserveTerrainFloat, 0, 1);
                     if (oldYOffset != scr.preserveTerrainFloat)
                     {
-                        EREditorUtility.OQOCOCOCOC(scr);
+                        EREditorUtility.PreserveTerrainContours(scr);
                         EditorUtility.ClearProgressBar();
                     }
 
@@ -2774,7 +2774,7 @@ namespace EasyRoads3Dv3Editor
                         }
                     }
 
-                    scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+                    scr.OQODDCQDQQ.UpdateRoad(false, false);
                     EREditorUtility.UpdateSideObjectsInScene(scr);
                 }
 

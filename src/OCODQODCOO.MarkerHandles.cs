@@ -44,7 +44,7 @@ namespace EasyRoads3Dv3Editor
 						ODDOCQOCQD = OCCDCOODQD;
 						
 						
-						if(OCQOOOCDDQ.isIConnector) scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+						if(OCQOOOCDDQ.isIConnector) scr.OQODDCQDQQ.UpdateRoad(false, false);
 						scr.OQODDCQDQQ = null;
 						scr.OCQQOOQCDQ = scr.selectedRoadSOMarker = -1; 
 						scr.selectedObjects.Clear();
@@ -61,7 +61,7 @@ namespace EasyRoads3Dv3Editor
 						
 						ODDOCQOCQD = OCCDCOODQD;
 						
-						if(OCQOOOCDDQ.isIConnector) scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+						if(OCQOOOCDDQ.isIConnector) scr.OQODDCQDQQ.UpdateRoad(false, false);
 						scr.OQODDCQDQQ = null;
 						scr.OCQQOOQCDQ = scr.selectedRoadSOMarker = -1; 
 						scr.selectedObjects.Clear();
@@ -429,7 +429,7 @@ namespace EasyRoads3Dv3Editor
 										}
 									}
 									
-									scr.OQODDCQDQQ.ODDQOOCQDC(false, false);
+									scr.OQODDCQDQQ.UpdateRoad(false, false);
 									EREditorUtility.UpdateSideObjectsInScene(scr);
 								}
 							}
@@ -438,7 +438,7 @@ namespace EasyRoads3Dv3Editor
 					}
 					if(ODDOCQOCQD!=selectedMarkerPos && OOODODOQOD.snapToTerrain)
 					{
-						scr.ODOOCODDCC(ref ODDOCQOCQD);
+						scr.FloatMarkerToGround(ref ODDOCQOCQD);
 					}
 					
 				}
@@ -497,7 +497,7 @@ namespace EasyRoads3Dv3Editor
 								if(prefabObj.GetComponent<ERCrossings>())
 								{
 									ERCrossings tempCrossing = prefabObj.GetComponent<ERCrossings>(); 
-									if(tempCrossing.tCrossing && tempCrossing.tStraightBending) tempCrossing.OCQCQDQDDO(false, true);
+									if(tempCrossing.tCrossing && tempCrossing.tStraightBending) tempCrossing.UpdateTerrainSplatmap(false, true);
 								}
 							}
 							tempOne = true; 
@@ -534,7 +534,7 @@ namespace EasyRoads3Dv3Editor
 								if(prefabObj.GetComponent<ERCrossings>())
 								{
 									ERCrossings tempCrossing = prefabObj.GetComponent<ERCrossings>(); 
-									if(tempCrossing.tCrossing && tempCrossing.tStraightBending) tempCrossing.OCQCQDQDDO(false, true);
+									if(tempCrossing.tCrossing && tempCrossing.tStraightBending) tempCrossing.UpdateTerrainSplatmap(false, true);
 								}
 							}
 							tempTwo = true; 
@@ -558,7 +558,7 @@ namespace EasyRoads3Dv3Editor
                                         if (cEvent.control || scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].followTerrainContours)
                                         {
                                             Vector3 localPos = scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position;
-                                            scr.ODOOCODDCC(ref localPos);
+                                            scr.FloatMarkerToGround(ref localPos);
                                                 scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position = ODDOCQOCQD = localPos;
                                             hitPos = localPos;
                                         }
@@ -598,7 +598,7 @@ namespace EasyRoads3Dv3Editor
                                                     }
                                                 }
                                                 scr.selectedObjects[i].roadScr.ODOQOQODDQ(false, scr.OCQQOOQCDQ); 
-                                                scr.selectedObjects[i].roadScr.ODDQOOCQDC(false,false);
+                                                scr.selectedObjects[i].roadScr.UpdateRoad(false,false);
                                             }
                                         }
 				}	

@@ -124,11 +124,11 @@ namespace EasyRoads3Dv3Editor {
 					if(scr.OQODDCQDQQ != null && scr.OCQQOOQCDQ >= 0){
 						Vector3 tmpPos = scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position;
 						scr.OQODDCQDQQ.markersExt[scr.OCQQOOQCDQ].position = ERGridUtility.OCDCQCDCOO(scr, tmpPos, gridKPress);
-						scr.OQODDCQDQQ.ODDQOOCQDC();
+						scr.OQODDCQDQQ.UpdateRoad();
 					}else if(scr.ODCDOCDCCOScript != null){
 						Vector3 tmpPos = scr.ODCDOCDCCOScript.transform.position;
 						scr.ODCDOCDCCOScript.transform.position = ERGridUtility.OQDDDOOCDQ(scr, tmpPos, scr.ODCDOCDCCOScript.transform, e);
-						scr.ODCDOCDCCOScript.ODOQODCODD(true);
+						scr.ODCDOCDCCOScript.UpdateObject(true);
 					}
 				}
 				
@@ -326,7 +326,7 @@ namespace EasyRoads3Dv3Editor {
 			//perform terrain correction on mouse down and drag
 			if(!rayWasSetByKey && (e.type == EventType.MouseDown || e.type == EventType.MouseDrag)){
 				if(scr.ODCDOCDCCOScript == null){
-					scr.ODOOCODDCC(ref rayHit);
+					scr.FloatMarkerToGround(ref rayHit);
 				}
 			}
 			
@@ -589,11 +589,11 @@ namespace EasyRoads3Dv3Editor {
 			if(e.keyCode == KeyCode.U && e.shift && e.type != EventType.MouseDown){
 				if(scr.OQODDCQDQQ != null){
 					if(scr.OCQQOOQCDQ == 0 && scr.OQODDCQDQQ.startPrefabScript != null){
-						ERRoadUtility.OCQDDCCDOQ(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ+1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
+						ERRoadUtility.UndoStartConnection(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ+1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
 						EREditorUtility.UpdateSideObjectsInScene(scr);
 					}
 					if(scr.OCQQOOQCDQ == scr.OQODDCQDQQ.markersExt.Count-1 && scr.OQODDCQDQQ.endPrefabScript != null){
-						ERRoadUtility.OCDCODQOCC(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ-1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
+						ERRoadUtility.UndoEndConnection(scr, scr.OQODDCQDQQ, scr.OCQQOOQCDQ-1, scr.OCQQOOQCDQ, scr.OCQQOOQCDQ);
 						EREditorUtility.UpdateSideObjectsInScene(scr);
 					}
 				}
@@ -707,7 +707,7 @@ namespace EasyRoads3Dv3Editor {
 			
 			if(!lockMarkerShortcut && UnityEngine.Event.current.type == UnityEngine.EventType.KeyDown && e.keyCode == KeyCode.O && !oKeyDown){ //close/open road network
 				if(scr.OQODDCQDQQ != null && !oKeyDown){
-					scr.OCQODODOCC(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
+					scr.RotateConnections(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
 				}
 				oKeyDown = true;
 			}
@@ -845,12 +845,12 @@ namespace EasyRoads3Dv3Editor {
                         
                         Undo.RecordObject(scr.ODCDOCDCCOScript.transform, "Position Change");
 						if(e.control){
-							scr.ODOOCODDCC(ref pos);
+							scr.FloatMarkerToGround(ref pos);
 						}else{
 							if(pos.y < scr.terrainY) pos.y = scr.terrainY;
 						}
 						scr.ODCDOCDCCOScript.transform.position = pos;
-						scr.ODCDOCDCCOScript.ODOQODCODD(true);
+						scr.ODCDOCDCCOScript.UpdateObject(true);
 						
 						//align to road
 						if(scr.ODCDOCDCCOScript.isIConnector){
@@ -873,7 +873,7 @@ namespace EasyRoads3Dv3Editor {
 						}
 						Undo.RecordObject(scr.ODCDOCDCCOScript.transform, "Rotation Change");
 						scr.ODCDOCDCCOScript.transform.rotation = rot;
-						scr.ODCDOCDCCOScript.ODOQODCODD(true);
+						scr.ODCDOCDCCOScript.UpdateObject(true);
 						scr.dirtyOnSceneBool = true;
 					}
 				}			
@@ -1060,7 +1060,7 @@ namespace EasyRoads3Dv3Editor {
 					Undo.RegisterCompleteObjectUndo(scr.OQODDCQDQQ, "Add Marker");
 					scr.OQODDCQDQQ.markersExt.Add(ERMarkerExt.CreateInstance(rayHit, scr.OQODDCQDQQ, 0));
 					if(scr.OQODDCQDQQ.markersExt.Count >= 2){
-						scr.OQODDCQDQQ.ODDQOOCQDC();
+						scr.OQODDCQDQQ.UpdateRoad();
 						scr.newRoadFlag = false;
 						scr.OCQQOOQCDQ = 1;
 						scr.selectedObjects.Clear();
@@ -1329,7 +1329,7 @@ namespace EasyRoads3Dv3Editor {
 							UpdateShapeNodesSelectedObjects(scr, dragDistance, OQQDDCOODC);
 							
 							
-							scr.OQODDCQDQQ.ODDQOOCQDC();
+							scr.OQODDCQDQQ.UpdateRoad();
 							EREditorUtility.UpdateSideObjectsInScene(scr);
 							wasDraggedFlag = true;
 							markerWasClicked = true;
@@ -1478,7 +1478,7 @@ namespace EasyRoads3Dv3Editor {
 										
 										UpdateSoShapeNodesSelectedObjects(scr, dragDistance, OQQDDCOODC);
 										
-										scr.OQODDCQDQQ.ODDQOOCQDC();
+										scr.OQODDCQDQQ.UpdateRoad();
 										EREditorUtility.UpdateSideObjectsInScene(scr);
 										wasDraggedFlag = true;
 										soMarkerWasClicked = true;

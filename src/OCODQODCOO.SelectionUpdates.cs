@@ -75,7 +75,7 @@ namespace EasyRoads3Dv3Editor
                             {
                                 er.boolValue = boolValue;
                                 Vector3 pos = scr.selectedObjects[sobj].roadScr.markersExt[scr.selectedObjects[sobj].markers[smark]].position;
-                                scr.selectedObjects[sobj].roadScr.baseScript.ODOOCODDCC(ref pos);
+                                scr.selectedObjects[sobj].roadScr.baseScript.FloatMarkerToGround(ref pos);
                                 eh.vector3Value = pos;
                             }
                             else if (updateType == 13)
@@ -91,7 +91,7 @@ namespace EasyRoads3Dv3Editor
                     }
                     m_SerMarker.ApplyModifiedProperties();
 					scr.selectedObjects[sobj].roadScr.ODOQOQODDQ(false, scr.OCQQOOQCDQ);
-					scr.selectedObjects[sobj].roadScr.ODDQOOCQDC(false, false);	
+					scr.selectedObjects[sobj].roadScr.UpdateRoad(false, false);	
                     EREditorUtility.UpdateSideObjectsInScene(scr.selectedObjects[sobj].roadScr.baseScript);
 				}
 			}
@@ -168,7 +168,7 @@ namespace EasyRoads3Dv3Editor
                             {
                                 scr.selectedObjects[sobj].roadScr.markersExt[scr.selectedObjects[sobj].markers[smark]].followTerrainContours = boolValue;
                                 Vector3 pos = scr.selectedObjects[sobj].roadScr.markersExt[scr.selectedObjects[sobj].markers[smark]].position;
-                                scr.selectedObjects[sobj].roadScr.baseScript.ODOOCODDCC(ref pos);
+                                scr.selectedObjects[sobj].roadScr.baseScript.FloatMarkerToGround(ref pos);
                                 scr.selectedObjects[sobj].roadScr.markersExt[scr.selectedObjects[sobj].markers[smark]].position = pos;
                             }
                             else if (updateType == 13)
@@ -182,7 +182,7 @@ namespace EasyRoads3Dv3Editor
                         }
                     }
                     scr.selectedObjects[sobj].roadScr.ODOQOQODDQ(false, scr.OCQQOOQCDQ);
-                    scr.selectedObjects[sobj].roadScr.ODDQOOCQDC(false, false);
+                    scr.selectedObjects[sobj].roadScr.UpdateRoad(false, false);
                     EREditorUtility.UpdateSideObjectsInScene(scr.selectedObjects[sobj].roadScr.baseScript);
                 }
             }
@@ -233,7 +233,7 @@ namespace EasyRoads3Dv3Editor
 					if (scr.selectedObjects[sObj].roadScr != scr.OQODDCQDQQ)
 					{
 						scr.selectedObjects[sObj].roadScr.ODOQOQODDQ(false, scr.OCQQOOQCDQ);
-						scr.selectedObjects[sObj].roadScr.ODDQOOCQDC(false, false);
+						scr.selectedObjects[sObj].roadScr.UpdateRoad(false, false);
 					}
 				}
 			}
@@ -280,7 +280,7 @@ namespace EasyRoads3Dv3Editor
                     if (scr.selectedObjects[sObj].roadScr != scr.OQODDCQDQQ)
                     {
                         scr.selectedObjects[sObj].roadScr.ODOQOQODDQ(false, scr.OCQQOOQCDQ);
-                        scr.selectedObjects[sObj].roadScr.ODDQOOCQDC(false, false);
+                        scr.selectedObjects[sObj].roadScr.UpdateRoad(false, false);
                     }
                 }
             }
@@ -350,7 +350,7 @@ namespace EasyRoads3Dv3Editor
                     }
 					if (scr.selectedObjects[i].roadScr.markersExt[0].controlType == 3) scr.selectedObjects[i].roadScr.markersExt[0].controlType = 0;
 					if (scr.selectedObjects[i].roadScr.markersExt[scr.selectedObjects[i].roadScr.markersExt.Count - 1].controlType == 3) scr.selectedObjects[i].roadScr.markersExt[scr.selectedObjects[i].roadScr.markersExt.Count - 1].controlType = 0;
-					scr.selectedObjects[i].roadScr.ODDQOOCQDC(false, false);
+					scr.selectedObjects[i].roadScr.UpdateRoad(false, false);
                     EREditorUtility.UpdateSideObjectsInScene(scr);
                 }
                 else

@@ -545,7 +545,7 @@ namespace EasyRoads3Dv3Editor
                                         }
                                     }
 
-                                    scr.OQODDCQDQQ.ODDQOOCQDC(false,false);
+                                    scr.OQODDCQDQQ.UpdateRoad(false,false);
                                     EREditorUtility.UpdateSideObjectsInScene (scr);
 
                                 }

@@ -573,7 +573,7 @@ namespace EasyRoads3Dv3Editor
             if (scr.OQODDCQDQQ.closedTrack)
                 Debug.LogWarning(
                     "EasyRoads3Dv3: This road was closed. This has been undo because the road is spliy. You may want to join the two new road segments");
-            var newRoad = ERRoadUtility.ODDQQDOCDC(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
+            var newRoad = ERRoadUtility.SplitRoad(scr.OQODDCQDQQ, scr.OCQQOOQCDQ);
             Undo.RegisterCreatedObjectUndo(newRoad.gameObject, "Split Road");
 
 
@@ -619,7 +619,7 @@ namespace EasyRoads3Dv3Editor
 
             prefabScripts.Add(component);
             Undo.RegisterCreatedObjectUndo(component.gameObject, "Attach Connection");
-            ERMODROAD.ODDQOOCQDC(false, false);
+            ERMODROAD.UpdateRoad(false, false);
             EREditorUtility.UpdateSideObjectsInScene(scr);
         }
 

@@ -511,7 +511,7 @@ namespace EasyRoads3Dv3Editor
                             selectedRoad.roadScr.endPrefabScript.crossingElements[selectedRoad.roadScr.endConnectionSegment].connectedMarker = selectedRoad.roadScr.markersExt.Count - 1;
                         }
 
-                        selectedRoad.roadScr.ODDQOOCQDC(false, false);
+                        selectedRoad.roadScr.UpdateRoad(false, false);
                         EREditorUtility.UpdateSideObjectsInScene(scr);
                     }
                     else
@@ -542,9 +542,9 @@ namespace EasyRoads3Dv3Editor
 
                 if (scr.ODCDOCDCCOScript.GetComponent<ERCrossings>())
                 {
-                    scr.ODCDOCDCCOScript.GetComponent<ERCrossings>().OCQCQDQDDO(false, true);
+                    scr.ODCDOCDCCOScript.GetComponent<ERCrossings>().UpdateTerrainSplatmap(false, true);
                 }
-                scr.ODCDOCDCCOScript.ODOQODCODD();
+                scr.ODCDOCDCCOScript.UpdateObject();
                 EREditorUtility.UpdateSideObjectsInScene(scr);
             }
 

@@ -121,7 +121,7 @@ namespace Tests
             Assert.Equal(new[] { -4.5f, 0f, 4.5f, 0f, 0.2f, 0f }, lane.roadShape.Select(v => v.x).Concat(lane.roadShape.Select(v => v.y)));
             // placed (rebuilt in the scene), the Lane connection prefab is as wide as the road type (the X crossing template: 5 m)
             ERCrossingPrefabs placed = Object.Instantiate((GameObject)Resources.Load("dynamic prefabs/Connection - Lane")).GetComponent<ERCrossingPrefabs>();
-            placed.ODOQODCODD();
+            placed.UpdateObject();
             Assert.All(placed.crossingElements, e => Assert.Equal(4.5f, ERCrossings.HalfWidth(e)));
             // no rounding (radius 0): the corner is the point where the road edge meets the ring
             host.Run(new[] { "select Roundabout", "set Left Rounding Radius: = 0", "click Refresh Roundabout" });
