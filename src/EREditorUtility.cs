@@ -864,7 +864,7 @@ namespace EasyRoads3Dv3Editor
 
             if (materialArray.Count > 0)
             {
-                OOCDODOOQQ(((UnityEngine.Object)road).name, objectNames, materialArray, vertices, uvs, normals, tris, totalObjects, choice);
+                ExportRoadNetwork(((UnityEngine.Object)road).name, objectNames, materialArray, vertices, uvs, normals, tris, totalObjects, choice);
             }
         }
 
@@ -980,14 +980,14 @@ namespace EasyRoads3Dv3Editor
             EditorUtility.ClearProgressBar();
             if (materialArray.Count > 0 && road != null)
             {
-                OOCDODOOQQ(((UnityEngine.Object)road).name, objectNames, materialArray, vertices, uvs, normals, tris, totalObjects, choice);
+                ExportRoadNetwork(((UnityEngine.Object)road).name, objectNames, materialArray, vertices, uvs, normals, tris, totalObjects, choice);
             }
         }
 
         /**
         * EXPORTING
         * */
-        public static void OOCDODOOQQ()
+        public static void ExportRoadNetwork()
         {
             int choice = 0;
             bool doSideObjects = false;
@@ -1161,7 +1161,7 @@ namespace EasyRoads3Dv3Editor
             EditorUtility.ClearProgressBar();
             if (materialArray.Count > 0)
             {
-                OOCDODOOQQ(UnityEditor.EditorApplication.currentScene, objectNames, materialArray, vertices, uvs, normals, tris, totalObjects, choice);
+                ExportRoadNetwork(UnityEditor.EditorApplication.currentScene, objectNames, materialArray, vertices, uvs, normals, tris, totalObjects, choice);
             }
         }
 
@@ -1206,7 +1206,7 @@ namespace EasyRoads3Dv3Editor
             cTris.AddRange(t_tris);
         }
 
-        public static void OOCDODOOQQ(string scene, List<string> objectNames, List<Material> materialArray, List<List<Vector3>> vertices, List<List<Vector2>> uvs, List<List<Vector3>> normals, List<List<int>> tris, int totalObjects, int exportType)
+        public static void ExportRoadNetwork(string scene, List<string> objectNames, List<Material> materialArray, List<List<Vector3>> vertices, List<List<Vector2>> uvs, List<List<Vector3>> normals, List<List<int>> tris, int totalObjects, int exportType)
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             System.Text.StringBuilder sbVecs = new System.Text.StringBuilder();

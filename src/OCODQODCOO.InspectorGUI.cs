@@ -2470,7 +2470,7 @@ namespace EasyRoads3Dv3Editor
 
                     if (GUILayout.Button("Export Road Network Geometry"))
                     {
-                        EREditorUtility.OOCDODOOQQ();
+                        EREditorUtility.ExportRoadNetwork();
 
                     }
 
