@@ -2353,10 +2353,9 @@ namespace EasyRoads3Dv3Editor{
 			int nodeOffSet = pointsArr.Count;
 			
 			//Get the vertices
-			Vector3[] prevV3 = meshVecsV3;
-			meshVecsV3 = new Vector3[nodeOffSet + mesh.vertices.Length];
-			System.Array.Copy(prevV3, meshVecsV3, Mathf.Min(nodeOffSet, prevV3.Length));
-			System.Array.Copy(mesh.vertices, 0, meshVecsV3, nodeOffSet, mesh.vertices.Length);
+			Vector3[] meshVerts = mesh.vertices;
+			System.Array.Resize(ref meshVecsV3, nodeOffSet + meshVerts.Length);
+			meshVerts.CopyTo(meshVecsV3, nodeOffSet);
 			
 			//Indicate global center point
 			Vector3 globalPos1 = mainPos;

@@ -1038,10 +1038,9 @@ namespace EasyRoads3Dv3Editor
 			
 			int midPt = pointsArr.Count;
 			
-			Vector3[] prevV3 = meshVecsV3;
-			meshVecsV3 = new Vector3[midPt + m.vertices.Length];
-			if (midPt > 0 && prevV3 != null) System.Array.Copy(prevV3, meshVecsV3, Mathf.Min(midPt, prevV3.Length));
-			System.Array.Copy(m.vertices, 0, meshVecsV3, midPt, m.vertices.Length);
+			Vector3[] meshVerts = m.vertices;
+			System.Array.Resize(ref meshVecsV3, midPt + meshVerts.Length);
+			meshVerts.CopyTo(meshVecsV3, midPt);
 			Vector3 mPos = mainPos;
 			int[] ledges = new int[m.vertices.Length];
 			

@@ -1323,10 +1323,9 @@ namespace EasyRoads3Dv3Editor{
 			// points already added.
 			int offset = pointsArr.Count;
 			
-			Vector3[] prevV3 = meshVecsV3;
-			meshVecsV3 = new Vector3[offset + mesh.vertices.Length];
-			System.Array.Copy(prevV3, meshVecsV3, Mathf.Min(offset, prevV3.Length));
-			System.Array.Copy(mesh.vertices, 0, meshVecsV3, offset, mesh.vertices.Length);
+			Vector3[] meshVerts = mesh.vertices;
+			System.Array.Resize(ref meshVecsV3, offset + meshVerts.Length);
+			meshVerts.CopyTo(meshVecsV3, offset);
 			Vector3 zeroPos = mainPos;
 			int[] indCount = new int[mesh.vertices.Length];
 			int[] indices = mesh.triangles;
