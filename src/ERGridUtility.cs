@@ -15,13 +15,8 @@ namespace EasyRoads3Dv3Editor
 
 		static Vector3 OQQDQOQCQD_LastValue;
 		static Vector3 GetLocalLines_LastValue;
-		static float OQQDQOQCQD_LastSize;
-		static float OQQDQOQCQD_LastRotation;
-		static int GetLocalLines_LastGrid;
-		static float GetLocalLines_LastSize;
-		static float GetLocalLines_LastRotation;
-		static float GetLocalLines_LastXOffset;
-		static float GetLocalLines_LastYOffset;
+		static (float, float) OQQDQOQCQD_LastSettings;
+		static (int, float, float, float, float) GetLocalLines_LastSettings;
 		public static void ODOQOCCDDD (ERModularBase scr, Vector3 pos)
 		{
 			if (pos == Vector3.zero)
@@ -81,7 +76,7 @@ namespace EasyRoads3Dv3Editor
 		
 		public static void OOCCDDDQQC (ERModularBase scr, Vector3 pos)
 		{
-			if (OQQDQOQCQD_LastValue != pos || OQQDQOQCQD_LastSize != scr.globalGridSize || OQQDQOQCQD_LastRotation != scr.globalGridRotation)
+			if (OQQDQOQCQD_LastValue != pos || OQQDQOQCQD_LastSettings != (scr.globalGridSize, scr.globalGridRotation))
 				OQQDQOQCQD (scr, pos);
 
 			Handles.color = scr.globalGridColor;
@@ -96,8 +91,7 @@ namespace EasyRoads3Dv3Editor
 		public static void DrawLocalGrid (ERModularBase scr, Vector3 pos)
 		{
 			ERLocalGrid lGrid = scr.localGrids [scr.selectedLocalGrid];
-			if (GetLocalLines_LastValue != pos || GetLocalLines_LastGrid != scr.selectedLocalGrid || GetLocalLines_LastSize != lGrid.gridSize
-				|| GetLocalLines_LastRotation != lGrid.gridRotation || GetLocalLines_LastXOffset != lGrid.xOffset || GetLocalLines_LastYOffset != lGrid.yOffset)
+			if (GetLocalLines_LastValue != pos || GetLocalLines_LastSettings != (scr.selectedLocalGrid, lGrid.gridSize, lGrid.gridRotation, lGrid.xOffset, lGrid.yOffset))
 				GetLocalLines (scr, pos);
 			
 			Handles.color = scr.localGrids[scr.selectedLocalGrid].gridColor;
@@ -182,8 +176,7 @@ namespace EasyRoads3Dv3Editor
 			}
 			
 			OQQDQOQCQD_LastValue = pos;
-			OQQDQOQCQD_LastSize = scr.globalGridSize;
-			OQQDQOQCQD_LastRotation = scr.globalGridRotation;
+			OQQDQOQCQD_LastSettings = (scr.globalGridSize, scr.globalGridRotation);
 		}
 		
 		public static void GetLocalLines (ERModularBase scr, Vector3 pos)
@@ -265,11 +258,7 @@ namespace EasyRoads3Dv3Editor
 			}
 			
 			GetLocalLines_LastValue = pos;
-			GetLocalLines_LastGrid = scr.selectedLocalGrid;
-			GetLocalLines_LastSize = grid.gridSize;
-			GetLocalLines_LastRotation = grid.gridRotation;
-			GetLocalLines_LastXOffset = grid.xOffset;
-			GetLocalLines_LastYOffset = grid.yOffset;
+			GetLocalLines_LastSettings = (scr.selectedLocalGrid, grid.gridSize, grid.gridRotation, grid.xOffset, grid.yOffset);
 		}
 
 		public static void OCOQQDQQOQ (ERModularBase scr)

@@ -14,9 +14,8 @@ public class ODCCDDOCQD : MonoBehaviour {
 	private static Vector3 oldCamPos;
 	private static Vector3 oldPos;
 	private static Vector3 oldLocalPos;
-	private static float oldSize, oldRotation;
-	private static int oldLocalGrid;
-	private static float oldLocalSize, oldLocalRotation, oldLocalXOffset, oldLocalYOffset;
+	private static (float, float) oldSettings;
+	private static (int, float, float, float, float) oldLocalSettings;
 	
 	
 	public static void DrawProjectGrid (ERModularBase scr, Vector3 pos) {
@@ -70,7 +69,7 @@ public class ODCCDDOCQD : MonoBehaviour {
 	
 	public static void DrawGlobalGrid (ERModularBase scr, Vector3 pos) {
 
-		if (oldPos != pos || oldSize != scr.globalGridSize || oldRotation != scr.globalGridRotation) GetGlobalLines (scr, pos);
+		if (oldPos != pos || oldSettings != (scr.globalGridSize, scr.globalGridRotation)) GetGlobalLines (scr, pos);
 		
 		Handles.color = scr.globalGridColor;
 		
@@ -82,8 +81,7 @@ public class ODCCDDOCQD : MonoBehaviour {
 	public static void DrawLocalGrid (ERModularBase scr, Vector3 pos) {
 		
 		ERLocalGrid lGrid = scr.localGrids[scr.selectedLocalGrid];
-		if (oldLocalPos != pos || oldLocalGrid != scr.selectedLocalGrid || oldLocalSize != lGrid.gridSize || oldLocalRotation != lGrid.gridRotation
-			|| oldLocalXOffset != lGrid.xOffset || oldLocalYOffset != lGrid.yOffset) GetLocalLines (scr, pos);
+		if (oldLocalPos != pos || oldLocalSettings != (scr.selectedLocalGrid, lGrid.gridSize, lGrid.gridRotation, lGrid.xOffset, lGrid.yOffset)) GetLocalLines (scr, pos);
 		
 		Handles.color = scr.localGrids[scr.selectedLocalGrid].gridColor;
 		
@@ -156,8 +154,7 @@ public class ODCCDDOCQD : MonoBehaviour {
 		}
 		
 		oldPos = pos;
-		oldSize = scr.globalGridSize;
-		oldRotation = scr.globalGridRotation;
+		oldSettings = (scr.globalGridSize, scr.globalGridRotation);
 	}
 	
 	public static void GetLocalLines (ERModularBase scr, Vector3 pos) {
@@ -225,11 +222,7 @@ public class ODCCDDOCQD : MonoBehaviour {
 		}
 		
 		oldLocalPos = pos;
-		oldLocalGrid = scr.selectedLocalGrid;
-		oldLocalSize = lGrid.gridSize;
-		oldLocalRotation = lGrid.gridRotation;
-		oldLocalXOffset = lGrid.xOffset;
-		oldLocalYOffset = lGrid.yOffset;
+		oldLocalSettings = (scr.selectedLocalGrid, lGrid.gridSize, lGrid.gridRotation, lGrid.xOffset, lGrid.yOffset);
 	}
 	
 	

@@ -7,9 +7,8 @@ namespace EasyRoads3Dv3Editor {
 
         private static Vector3 prevPos;
         private static Vector3 prevLocalPos;
-        private static float prevSize, prevRotation, prevRadius;
-        private static int prevLocalGrid;
-        private static float prevLocalSize, prevLocalRotation, prevLocalRadius, prevLocalXOffset, prevLocalYOffset;
+        private static (float, float, float) prevSettings;
+        private static (int, float, float, float, float, float) prevLocalSettings;
         private static List<Vector3[]> Lines = new List<Vector3[]>();
         private static List<Vector3[]> localLines = new List<Vector3[]>();
 
@@ -50,7 +49,7 @@ namespace EasyRoads3Dv3Editor {
         }
         
         public static void OCDCQQQOCC(ERModularBase scr, Vector3 pos) {
-            if(prevPos != pos || prevSize != scr.globalGridSize || prevRotation != scr.globalGridRotation || prevRadius != scr.globalGridRadius) OQDODCOCDC(scr, pos);
+            if(prevPos != pos || prevSettings != (scr.globalGridSize, scr.globalGridRotation, scr.globalGridRadius)) OQDODCOCDC(scr, pos);
                 Handles.color = scr.globalGridColor;
             for(int i=0;i<Lines.Count; i++) {
                 Handles.DrawPolyLine(Lines[i]);
@@ -60,8 +59,7 @@ namespace EasyRoads3Dv3Editor {
         
         public static void DrawLocalGrid(ERModularBase scr, Vector3 pos) {
             ERLocalGrid localGrid = scr.localGrids[scr.selectedLocalGrid];
-            if(prevLocalPos != pos || prevLocalGrid != scr.selectedLocalGrid || prevLocalSize != localGrid.gridSize || prevLocalRotation != localGrid.gridRotation
-                || prevLocalRadius != localGrid.gridRadius || prevLocalXOffset != localGrid.xOffset || prevLocalYOffset != localGrid.yOffset) GetLocalLines(scr, pos);
+            if(prevLocalPos != pos || prevLocalSettings != (scr.selectedLocalGrid, localGrid.gridSize, localGrid.gridRotation, localGrid.gridRadius, localGrid.xOffset, localGrid.yOffset)) GetLocalLines(scr, pos);
                 Handles.color = scr.localGrids[scr.selectedLocalGrid].gridColor;
             for(int i=0;i<localLines.Count; i++) {
                 Handles.DrawPolyLine(localLines[i]);
@@ -116,9 +114,7 @@ namespace EasyRoads3Dv3Editor {
                 _linesX.Clear();
             }
             prevPos = pos;
-            prevSize = scr.globalGridSize;
-            prevRotation = scr.globalGridRotation;
-            prevRadius = scr.globalGridRadius;
+            prevSettings = (scr.globalGridSize, scr.globalGridRotation, scr.globalGridRadius);
         }
         
         public static void GetLocalLines(ERModularBase scr, Vector3 pos) {
@@ -169,12 +165,7 @@ namespace EasyRoads3Dv3Editor {
                 _linesX.Clear();
             }
             prevLocalPos = pos;
-            prevLocalGrid = scr.selectedLocalGrid;
-            prevLocalSize = localGrid.gridSize;
-            prevLocalRotation = localGrid.gridRotation;
-            prevLocalRadius = localGrid.gridRadius;
-            prevLocalXOffset = localGrid.xOffset;
-            prevLocalYOffset = localGrid.yOffset;
+            prevLocalSettings = (scr.selectedLocalGrid, localGrid.gridSize, localGrid.gridRotation, localGrid.gridRadius, localGrid.xOffset, localGrid.yOffset);
         }
 
         public static void OCOQCDQDCQ(ERModularBase scr) {
