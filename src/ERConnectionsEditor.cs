@@ -1020,7 +1020,7 @@ namespace EasyRoads3Dv3Editor
 				distToPos = Vector3.Distance(pos,targetPos);
 				stopSearching = false;
 				index = index + 1;
-				while(index < road.markersExt.Count && !stopSearching){
+				while(index < road.markersExt.Count - 1 && !stopSearching){
 					float newDist = Vector3.Distance(road.markersExt[index].position,targetPos);
 					float dist = Vector3.Distance(road.markersExt[index].position,pos);
 					if(newDist < distToPos || dist < 5){

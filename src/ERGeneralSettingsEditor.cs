@@ -309,7 +309,7 @@ namespace EasyRoads3Dv3Editor
 						if (GUILayout.Button ("Set Local Grid Rotation")) {
 							Vector3 markerVec3 = Vector3.zero;
 							if (scr.OQODDCQDQQ != null) {
-								markerVec3 = scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].position;
+								markerVec3 = scr.OQODDCQDQQ.markersExt [scr.OCQQOOQCDQ].direction;
 							} else {
 								markerVec3 = scr.ODCDOCDCCOScript.transform.forward;
 							}
@@ -471,203 +471,206 @@ namespace EasyRoads3Dv3Editor
 				// change tracking outside this section is not lost.
 				bool GUIBool = GUI.changed;
 				GUI.changed = false;
-				scr.roadTypes [intRoadtype].roadTypeName = EditorGUILayout.TextField ("Road Name", scr.roadTypes [intRoadtype].roadTypeName);
-				GUILayout.Space (15.0f);
-				scr.roadTypes [intRoadtype].faceDistance = EditorGUILayout.FloatField ("Resolution", scr.roadTypes [intRoadtype].faceDistance);
-				// A resolution of zero or less is replaced with 2 on the same pass.
-				if (scr.roadTypes [intRoadtype].faceDistance <= 0)
-					scr.roadTypes [intRoadtype].faceDistance = 2.0f;
-				//randomMinYPosition
-				float randomMinY = scr.roadTypes [intRoadtype].randomMinYPosition;
-				float randomMaxY = scr.roadTypes [intRoadtype].randomMaxYPosition;
-				// The min-max sliders work on local copies and write back only when either end
-				// moved. The ranges are -1 to 1 for bump height, 1 to 100 for bump distance, -10
-				// to 10 for tilt angle and 0 to 100 for tilt distance.
-				EREditorUtility.ERMinMaxSlider ("Bumpiness Y Offset", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, -1.0f, 1.0f);
-				if (randomMinY != scr.roadTypes [intRoadtype].randomMinYPosition || scr.roadTypes [intRoadtype].randomMaxYPosition != randomMaxY) {
-					scr.roadTypes [intRoadtype].randomMinYPosition = randomMinY;
-					scr.roadTypes [intRoadtype].randomMaxYPosition = randomMaxY;
-				}
-				//minRandomYPositionDistance
-				randomMinY = scr.roadTypes [intRoadtype].minRandomYPositionDistance;
-				randomMaxY = scr.roadTypes [intRoadtype].maxRandomYPositionDistance;
-				EREditorUtility.ERMinMaxSlider ("Bumpiness Distance", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, 1.0f, 100.0f);
-				if (randomMinY != scr.roadTypes [intRoadtype].minRandomYPositionDistance || scr.roadTypes [intRoadtype].maxRandomYPositionDistance != randomMaxY) {
-					scr.roadTypes [intRoadtype].minRandomYPositionDistance = randomMinY;
-					scr.roadTypes [intRoadtype].maxRandomYPositionDistance = randomMaxY;
-				}
-				randomMinY = scr.roadTypes [intRoadtype].randomMinRotation;
-				randomMaxY = scr.roadTypes [intRoadtype].randomMaxRotation;
-				EREditorUtility.ERMinMaxSlider ("Random Tilting Angle", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, -10.0f, 10.0f);
-				if (randomMinY != scr.roadTypes [intRoadtype].randomMinRotation || scr.roadTypes [intRoadtype].randomMaxRotation != randomMaxY) {
-					scr.roadTypes [intRoadtype].randomMinRotation = randomMinY;
-					scr.roadTypes [intRoadtype].randomMaxRotation = randomMaxY;
-				}
-				randomMinY = scr.roadTypes [intRoadtype].minRandomRotationDistance;
-				randomMaxY = scr.roadTypes [intRoadtype].maxRandomRotationDistance;
-				EREditorUtility.ERMinMaxSlider ("Tilting Distance", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, 0.0f, 100.0f);
-				if (randomMinY != scr.roadTypes [intRoadtype].minRandomRotationDistance || scr.roadTypes [intRoadtype].maxRandomRotationDistance != randomMaxY) {
-					scr.roadTypes [intRoadtype].minRandomRotationDistance = randomMinY;
-					scr.roadTypes [intRoadtype].maxRandomRotationDistance = randomMaxY;
-				}
-				scr.roadTypes [intRoadtype].angleTreshold = EditorGUILayout.FloatField ("Angle Threshold", scr.roadTypes [intRoadtype].angleTreshold);
-				scr.roadTypes [intRoadtype].layer = EditorGUILayout.IntField ("Layer", scr.roadTypes [intRoadtype].layer);
-				scr.roadTypes [intRoadtype].castShadow = EditorGUILayout.Toggle ("Cast Shadows", scr.roadTypes [intRoadtype].castShadow);
-				// Width and sub segments are read-only for side object road types, and sub
-				// segments alone for custom roads. GUI.enabled is restored only when a road type
-				// is selected, so the disabled state for no selection carries on.
-				scr.roadTypes [intRoadtype].isSideObject = EditorGUILayout.Toggle ("Side Object", scr.roadTypes [intRoadtype].isSideObject);
-				if (scr.roadTypes [intRoadtype].isSideObject)
-					GUI.enabled = false;
-				float float_temp = scr.roadTypes [intRoadtype].roadWidth;
-				scr.roadTypes [intRoadtype].roadWidth = EditorGUILayout.FloatField ("Road Width", scr.roadTypes [intRoadtype].roadWidth);
-				// A width of zero or less becomes 6. Any width change regenerates the cross
-				// section through ERRoadTools.GetRoadShape with the current sub segment count,
-				// which replaces roadShape and both UV lists.
-				if (scr.roadTypes [intRoadtype].roadWidth <= 0)
-					scr.roadTypes [intRoadtype].roadWidth = 6.0f;
-				if (float_temp != scr.roadTypes [intRoadtype].roadWidth) {
-					ERRoadTools.GetRoadShape (scr.roadTypes [intRoadtype].roadWidth, scr.roadTypes [intRoadtype].subSegments, ref scr.roadTypes [intRoadtype].roadShape, ref scr.roadTypes [intRoadtype].roadShapeUVs, ref scr.roadTypes [intRoadtype].roadShapeUVs2, 1.0f);
-				}
-				if (scr.roadTypes [intRoadtype].isCustomRoad)
-					GUI.enabled = false;
-				int int_temp = scr.roadTypes [intRoadtype].subSegments;
-				scr.roadTypes [intRoadtype].subSegments = EditorGUILayout.IntField ("Sub Segments", scr.roadTypes [intRoadtype].subSegments);
-				if (int_temp != scr.roadTypes [intRoadtype].subSegments) {
-					// Sub segment counts below 1 are rejected by restoring the previous value. A
-					// valid change regenerates the cross section in the same way as a width
-					// change.
-					if (scr.roadTypes [intRoadtype].subSegments < 1) {
-						scr.roadTypes [intRoadtype].subSegments = int_temp;
-					} else {
+				// With no road types left (the last one deleted) there is nothing to bind the fields to.
+				if (scr.roadTypes.Count > 0) {
+					scr.roadTypes [intRoadtype].roadTypeName = EditorGUILayout.TextField ("Road Name", scr.roadTypes [intRoadtype].roadTypeName);
+					GUILayout.Space (15.0f);
+					scr.roadTypes [intRoadtype].faceDistance = EditorGUILayout.FloatField ("Resolution", scr.roadTypes [intRoadtype].faceDistance);
+					// A resolution of zero or less is replaced with 2 on the same pass.
+					if (scr.roadTypes [intRoadtype].faceDistance <= 0)
+						scr.roadTypes [intRoadtype].faceDistance = 2.0f;
+					//randomMinYPosition
+					float randomMinY = scr.roadTypes [intRoadtype].randomMinYPosition;
+					float randomMaxY = scr.roadTypes [intRoadtype].randomMaxYPosition;
+					// The min-max sliders work on local copies and write back only when either end
+					// moved. The ranges are -1 to 1 for bump height, 1 to 100 for bump distance, -10
+					// to 10 for tilt angle and 0 to 100 for tilt distance.
+					EREditorUtility.ERMinMaxSlider ("Bumpiness Y Offset", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, -1.0f, 1.0f);
+					if (randomMinY != scr.roadTypes [intRoadtype].randomMinYPosition || scr.roadTypes [intRoadtype].randomMaxYPosition != randomMaxY) {
+						scr.roadTypes [intRoadtype].randomMinYPosition = randomMinY;
+						scr.roadTypes [intRoadtype].randomMaxYPosition = randomMaxY;
+					}
+					//minRandomYPositionDistance
+					randomMinY = scr.roadTypes [intRoadtype].minRandomYPositionDistance;
+					randomMaxY = scr.roadTypes [intRoadtype].maxRandomYPositionDistance;
+					EREditorUtility.ERMinMaxSlider ("Bumpiness Distance", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, 1.0f, 100.0f);
+					if (randomMinY != scr.roadTypes [intRoadtype].minRandomYPositionDistance || scr.roadTypes [intRoadtype].maxRandomYPositionDistance != randomMaxY) {
+						scr.roadTypes [intRoadtype].minRandomYPositionDistance = randomMinY;
+						scr.roadTypes [intRoadtype].maxRandomYPositionDistance = randomMaxY;
+					}
+					randomMinY = scr.roadTypes [intRoadtype].randomMinRotation;
+					randomMaxY = scr.roadTypes [intRoadtype].randomMaxRotation;
+					EREditorUtility.ERMinMaxSlider ("Random Tilting Angle", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, -10.0f, 10.0f);
+					if (randomMinY != scr.roadTypes [intRoadtype].randomMinRotation || scr.roadTypes [intRoadtype].randomMaxRotation != randomMaxY) {
+						scr.roadTypes [intRoadtype].randomMinRotation = randomMinY;
+						scr.roadTypes [intRoadtype].randomMaxRotation = randomMaxY;
+					}
+					randomMinY = scr.roadTypes [intRoadtype].minRandomRotationDistance;
+					randomMaxY = scr.roadTypes [intRoadtype].maxRandomRotationDistance;
+					EREditorUtility.ERMinMaxSlider ("Tilting Distance", OCODQODCOO.currentViewWidth, ref randomMinY, ref randomMaxY, 0.0f, 100.0f);
+					if (randomMinY != scr.roadTypes [intRoadtype].minRandomRotationDistance || scr.roadTypes [intRoadtype].maxRandomRotationDistance != randomMaxY) {
+						scr.roadTypes [intRoadtype].minRandomRotationDistance = randomMinY;
+						scr.roadTypes [intRoadtype].maxRandomRotationDistance = randomMaxY;
+					}
+					scr.roadTypes [intRoadtype].angleTreshold = EditorGUILayout.FloatField ("Angle Threshold", scr.roadTypes [intRoadtype].angleTreshold);
+					scr.roadTypes [intRoadtype].layer = EditorGUILayout.IntField ("Layer", scr.roadTypes [intRoadtype].layer);
+					scr.roadTypes [intRoadtype].castShadow = EditorGUILayout.Toggle ("Cast Shadows", scr.roadTypes [intRoadtype].castShadow);
+					// Width and sub segments are read-only for side object road types, and sub
+					// segments alone for custom roads. GUI.enabled is restored only when a road type
+					// is selected, so the disabled state for no selection carries on.
+					scr.roadTypes [intRoadtype].isSideObject = EditorGUILayout.Toggle ("Side Object", scr.roadTypes [intRoadtype].isSideObject);
+					if (scr.roadTypes [intRoadtype].isSideObject)
+						GUI.enabled = false;
+					float float_temp = scr.roadTypes [intRoadtype].roadWidth;
+					scr.roadTypes [intRoadtype].roadWidth = EditorGUILayout.FloatField ("Road Width", scr.roadTypes [intRoadtype].roadWidth);
+					// A width of zero or less becomes 6. Any width change regenerates the cross
+					// section through ERRoadTools.GetRoadShape with the current sub segment count,
+					// which replaces roadShape and both UV lists.
+					if (scr.roadTypes [intRoadtype].roadWidth <= 0)
+						scr.roadTypes [intRoadtype].roadWidth = 6.0f;
+					if (float_temp != scr.roadTypes [intRoadtype].roadWidth) {
 						ERRoadTools.GetRoadShape (scr.roadTypes [intRoadtype].roadWidth, scr.roadTypes [intRoadtype].subSegments, ref scr.roadTypes [intRoadtype].roadShape, ref scr.roadTypes [intRoadtype].roadShapeUVs, ref scr.roadTypes [intRoadtype].roadShapeUVs2, 1.0f);
 					}
-				}
-				if (scr.selectedRoadType != 0)
-					GUI.enabled = true;
-				scr.roadTypes [intRoadtype].uvTiling = EditorGUILayout.FloatField ("UV Tiling", scr.roadTypes [intRoadtype].uvTiling);
-				scr.roadTypes [intRoadtype].uv4Type = EditorGUILayout.Popup ("Additional UV data", scr.roadTypes [intRoadtype].uv4Type, eScr.uv4Strings);
-				// The tile distance field appears only for additional UV data option 1.
-				if (scr.roadTypes [intRoadtype].uv4Type == 1) {
-					float_temp = scr.roadTypes [intRoadtype].detailDistance;
-					scr.roadTypes [intRoadtype].detailDistance = EditorGUILayout.FloatField ("   Tile Distance: ", scr.roadTypes [intRoadtype].detailDistance);
-				}
+					if (scr.roadTypes [intRoadtype].isCustomRoad)
+						GUI.enabled = false;
+					int int_temp = scr.roadTypes [intRoadtype].subSegments;
+					scr.roadTypes [intRoadtype].subSegments = EditorGUILayout.IntField ("Sub Segments", scr.roadTypes [intRoadtype].subSegments);
+					if (int_temp != scr.roadTypes [intRoadtype].subSegments) {
+						// Sub segment counts below 1 are rejected by restoring the previous value. A
+						// valid change regenerates the cross section in the same way as a width
+						// change.
+						if (scr.roadTypes [intRoadtype].subSegments < 1) {
+							scr.roadTypes [intRoadtype].subSegments = int_temp;
+						} else {
+							ERRoadTools.GetRoadShape (scr.roadTypes [intRoadtype].roadWidth, scr.roadTypes [intRoadtype].subSegments, ref scr.roadTypes [intRoadtype].roadShape, ref scr.roadTypes [intRoadtype].roadShapeUVs, ref scr.roadTypes [intRoadtype].roadShapeUVs2, 1.0f);
+						}
+					}
+					if (scr.selectedRoadType != 0)
+						GUI.enabled = true;
+					scr.roadTypes [intRoadtype].uvTiling = EditorGUILayout.FloatField ("UV Tiling", scr.roadTypes [intRoadtype].uvTiling);
+					scr.roadTypes [intRoadtype].uv4Type = EditorGUILayout.Popup ("Additional UV data", scr.roadTypes [intRoadtype].uv4Type, eScr.uv4Strings);
+					// The tile distance field appears only for additional UV data option 1.
+					if (scr.roadTypes [intRoadtype].uv4Type == 1) {
+						float_temp = scr.roadTypes [intRoadtype].detailDistance;
+						scr.roadTypes [intRoadtype].detailDistance = EditorGUILayout.FloatField ("   Tile Distance: ", scr.roadTypes [intRoadtype].detailDistance);
+					}
 				
-				// Picking a name loads that material from Resources under Materials/roads, and the
-				// object field right after it can replace the material with any other. The popup
-				// index itself is stored on scr, not per road type. Connection materials work the
-				// same way from Materials/crossings.
-				int materialTemp = scr.selectedMaterial;
-				scr.selectedMaterial = EditorGUILayout.Popup ("Road Material", scr.selectedMaterial, scr.roadMaterials);
-				if (materialTemp != scr.selectedMaterial) {
-					scr.roadTypes [intRoadtype].roadMaterial = Resources.Load ("Materials/roads/" + scr.roadMaterials [scr.selectedMaterial]) as Material;
-				}
-				scr.roadTypes [intRoadtype].roadMaterial = (Material)EditorGUILayout.ObjectField (" ", scr.roadTypes [intRoadtype].roadMaterial, typeof(Material), true);
+					// Picking a name loads that material from Resources under Materials/roads, and the
+					// object field right after it can replace the material with any other. The popup
+					// index itself is stored on scr, not per road type. Connection materials work the
+					// same way from Materials/crossings.
+					int materialTemp = scr.selectedMaterial;
+					scr.selectedMaterial = EditorGUILayout.Popup ("Road Material", scr.selectedMaterial, scr.roadMaterials);
+					if (materialTemp != scr.selectedMaterial) {
+						scr.roadTypes [intRoadtype].roadMaterial = Resources.Load ("Materials/roads/" + scr.roadMaterials [scr.selectedMaterial]) as Material;
+					}
+					scr.roadTypes [intRoadtype].roadMaterial = (Material)EditorGUILayout.ObjectField (" ", scr.roadTypes [intRoadtype].roadMaterial, typeof(Material), true);
 				
-				materialTemp = scr.selectedConnectionMaterial;
-				scr.selectedConnectionMaterial = EditorGUILayout.Popup ("Connection Material", scr.selectedConnectionMaterial, scr.connectionMaterials);
-				if (materialTemp != scr.selectedConnectionMaterial) {
-					scr.roadTypes [intRoadtype].connectionMaterial = Resources.Load ("Materials/crossings/" + scr.connectionMaterials [scr.selectedConnectionMaterial]) as Material;
-				}
-				scr.roadTypes [intRoadtype].connectionMaterial = (Material)EditorGUILayout.ObjectField (" ", scr.roadTypes [intRoadtype].connectionMaterial, typeof(Material), true);
-				scr.roadTypes [intRoadtype].terrainDeformation = EditorGUILayout.Toggle ("Terrain Deformation", scr.roadTypes [intRoadtype].terrainDeformation);
+					materialTemp = scr.selectedConnectionMaterial;
+					scr.selectedConnectionMaterial = EditorGUILayout.Popup ("Connection Material", scr.selectedConnectionMaterial, scr.connectionMaterials);
+					if (materialTemp != scr.selectedConnectionMaterial) {
+						scr.roadTypes [intRoadtype].connectionMaterial = Resources.Load ("Materials/crossings/" + scr.connectionMaterials [scr.selectedConnectionMaterial]) as Material;
+					}
+					scr.roadTypes [intRoadtype].connectionMaterial = (Material)EditorGUILayout.ObjectField (" ", scr.roadTypes [intRoadtype].connectionMaterial, typeof(Material), true);
+					scr.roadTypes [intRoadtype].terrainDeformation = EditorGUILayout.Toggle ("Terrain Deformation", scr.roadTypes [intRoadtype].terrainDeformation);
 				
-				EditorGUILayout.Space ();
-				GUILayout.Label ("Terrain Splatmap Settings", EditorStyles.boldLabel);
-				scr.roadTypes [intRoadtype].splatMapActive = EditorGUILayout.Toggle ("Activate", scr.roadTypes [intRoadtype].splatMapActive);
-				// With splatmap painting off, the texture, expand, smooth and opacity fields are
-				// disabled until the re-enable below. Expand and smooth are clamped to 0 to 3 and
-				// opacity to 0 to 1; for example, an expand of 5 is stored as 3.
-				if (!scr.roadTypes [intRoadtype].splatMapActive)
-					GUI.enabled = false;
-				
-				
-				scr.roadTypes [intRoadtype].splatIndex = EditorGUILayout.Popup ("Splatmap Texture", scr.roadTypes [intRoadtype].splatIndex, scr.terrainSplatTextures);
-				scr.roadTypes [intRoadtype].expandLevel = EditorGUILayout.IntField ("Expand", scr.roadTypes [intRoadtype].expandLevel);
-				
-				if (scr.roadTypes [intRoadtype].expandLevel > 3)
-					scr.roadTypes [intRoadtype].expandLevel = 3;
-				else if (scr.roadTypes [intRoadtype].expandLevel < 0)
-					scr.roadTypes [intRoadtype].expandLevel = 0;
-				
-				scr.roadTypes [intRoadtype].smoothLevel = EditorGUILayout.IntField ("Smooth Level", scr.roadTypes [intRoadtype].smoothLevel);
-				if (scr.roadTypes [intRoadtype].smoothLevel > 3)
-					scr.roadTypes [intRoadtype].smoothLevel = 3;
-				else if (scr.roadTypes [intRoadtype].smoothLevel < 0)
-					scr.roadTypes [intRoadtype].smoothLevel = 0;
-				
-				scr.roadTypes [intRoadtype].splatOpacity = EditorGUILayout.FloatField ("Opacity", scr.roadTypes [intRoadtype].splatOpacity);
-				if (scr.roadTypes [intRoadtype].splatOpacity > 1.0f)
-					scr.roadTypes [intRoadtype].splatOpacity = 1.0f;
-				else if (scr.roadTypes [intRoadtype].splatOpacity < 0)
-					scr.roadTypes [intRoadtype].splatOpacity = 0;
-				
-				EditorGUILayout.Space ();
-				if (scr.selectedRoadType != 0)
-					GUI.enabled = true;
-				
-				// The per-type perimeter fields appear only when both scr.vegetationStudio and
-				// scr.vegetationStudioActive are set. New road types copy their starting values
-				// from the scene-wide fields.
-				if (scr.vegetationStudio && scr.vegetationStudioActive) {
-					GUILayout.Label (" Vegetation Studio", EditorStyles.boldLabel);
-					scr.roadTypes [intRoadtype].vegetationStudioGrassPerimeter = EditorGUILayout.FloatField (" Grass Perimeter: ", scr.roadTypes [intRoadtype].vegetationStudioGrassPerimeter);
-					scr.roadTypes [intRoadtype].vegetationStudioPlantPerimeter = EditorGUILayout.FloatField (" Plant Perimeter: ", scr.roadTypes [intRoadtype].vegetationStudioPlantPerimeter);
-					scr.roadTypes [intRoadtype].vegetationStudioTreePerimeter = EditorGUILayout.FloatField (" Tree Perimeter: ", scr.roadTypes [intRoadtype].vegetationStudioTreePerimeter);
-					scr.roadTypes [intRoadtype].vegetationStudioObjectPerimeter = EditorGUILayout.FloatField (" Object Perimeter: ", scr.roadTypes [intRoadtype].vegetationStudioObjectPerimeter);
-					scr.roadTypes [intRoadtype].vegetationStudioLargeObjectPerimeter = EditorGUILayout.FloatField (" Large Object Perimeter: ", scr.roadTypes [intRoadtype].vegetationStudioLargeObjectPerimeter);
 					EditorGUILayout.Space ();
-				}
+					GUILayout.Label ("Terrain Splatmap Settings", EditorStyles.boldLabel);
+					scr.roadTypes [intRoadtype].splatMapActive = EditorGUILayout.Toggle ("Activate", scr.roadTypes [intRoadtype].splatMapActive);
+					// With splatmap painting off, the texture, expand, smooth and opacity fields are
+					// disabled until the re-enable below. Expand and smooth are clamped to 0 to 3 and
+					// opacity to 0 to 1; for example, an expand of 5 is stored as 3.
+					if (!scr.roadTypes [intRoadtype].splatMapActive)
+						GUI.enabled = false;
 				
 				
-				GUILayout.Label ("Active Side Objects", EditorStyles.boldLabel);
-				// Lists each side object slot of the road type with an active toggle. Inactive
-				// entries show a plain label, and active ones show a foldout. Opening the foldout,
-				// a change from false to true, first synchronises the entry through
-				// ERSideObjectUtility.SynchSoData. An open, active entry is edited through eScr's
-				// serialized wrapper: it is bound, updated, drawn, and then applied only if it
-				// still has a target. A null slot logs a message naming the road type instead of
-				// drawing.
-				if (scr.QOQDQOOQDDQOOQ.Count == 0) {
-					GUILayout.Label ("No Side Objects available");
-				} else if (scr.selectedRoadType == 0) {
-					GUILayout.Label ("No road type selected");
-				} else {
-					bool reportErrorFlag = false;
-					bool switchFold;
-					for (int i = 0; i < scr.roadTypes [intRoadtype].soDataExt.Count; i++) {
-						if (scr.roadTypes [intRoadtype].soDataExt [i] != null) {
-							EditorGUILayout.BeginHorizontal ();
-							if (scr.roadTypes [intRoadtype].soDataExt [i].active) {
-								scr.roadTypes [intRoadtype].soDataExt [i].active = EditorGUILayout.Toggle (scr.roadTypes [intRoadtype].soDataExt [i].active, GUILayout.Width (15.0f));
-								string activeToggle = "";
-								GUILayout.Label (activeToggle, GUILayout.Width (15.0f));
-								switchFold = scr.roadTypes [intRoadtype].soDataExt [i].toggleActive;
-								scr.roadTypes [intRoadtype].soDataExt [i].toggleActive = EditorGUILayout.Foldout (scr.roadTypes [intRoadtype].soDataExt [i].toggleActive, scr.roadTypes [intRoadtype].soDataExt [i].sideObject.name);
-								if (switchFold != scr.roadTypes [intRoadtype].soDataExt [i].toggleActive && scr.roadTypes [intRoadtype].soDataExt [i].toggleActive) {
-									ERSideObjectUtility.SynchSoData (scr.roadTypes [intRoadtype].soDataExt [i], false);
+					scr.roadTypes [intRoadtype].splatIndex = EditorGUILayout.Popup ("Splatmap Texture", scr.roadTypes [intRoadtype].splatIndex, scr.terrainSplatTextures);
+					scr.roadTypes [intRoadtype].expandLevel = EditorGUILayout.IntField ("Expand", scr.roadTypes [intRoadtype].expandLevel);
+				
+					if (scr.roadTypes [intRoadtype].expandLevel > 3)
+						scr.roadTypes [intRoadtype].expandLevel = 3;
+					else if (scr.roadTypes [intRoadtype].expandLevel < 0)
+						scr.roadTypes [intRoadtype].expandLevel = 0;
+				
+					scr.roadTypes [intRoadtype].smoothLevel = EditorGUILayout.IntField ("Smooth Level", scr.roadTypes [intRoadtype].smoothLevel);
+					if (scr.roadTypes [intRoadtype].smoothLevel > 3)
+						scr.roadTypes [intRoadtype].smoothLevel = 3;
+					else if (scr.roadTypes [intRoadtype].smoothLevel < 0)
+						scr.roadTypes [intRoadtype].smoothLevel = 0;
+				
+					scr.roadTypes [intRoadtype].splatOpacity = EditorGUILayout.FloatField ("Opacity", scr.roadTypes [intRoadtype].splatOpacity);
+					if (scr.roadTypes [intRoadtype].splatOpacity > 1.0f)
+						scr.roadTypes [intRoadtype].splatOpacity = 1.0f;
+					else if (scr.roadTypes [intRoadtype].splatOpacity < 0)
+						scr.roadTypes [intRoadtype].splatOpacity = 0;
+				
+					EditorGUILayout.Space ();
+					if (scr.selectedRoadType != 0)
+						GUI.enabled = true;
+				
+					// The per-type perimeter fields appear only when both scr.vegetationStudio and
+					// scr.vegetationStudioActive are set. New road types copy their starting values
+					// from the scene-wide fields.
+					if (scr.vegetationStudio && scr.vegetationStudioActive) {
+						GUILayout.Label (" Vegetation Studio", EditorStyles.boldLabel);
+						scr.roadTypes [intRoadtype].vegetationStudioGrassPerimeter = EditorGUILayout.FloatField (" Grass Perimeter: ", scr.roadTypes [intRoadtype].vegetationStudioGrassPerimeter);
+						scr.roadTypes [intRoadtype].vegetationStudioPlantPerimeter = EditorGUILayout.FloatField (" Plant Perimeter: ", scr.roadTypes [intRoadtype].vegetationStudioPlantPerimeter);
+						scr.roadTypes [intRoadtype].vegetationStudioTreePerimeter = EditorGUILayout.FloatField (" Tree Perimeter: ", scr.roadTypes [intRoadtype].vegetationStudioTreePerimeter);
+						scr.roadTypes [intRoadtype].vegetationStudioObjectPerimeter = EditorGUILayout.FloatField (" Object Perimeter: ", scr.roadTypes [intRoadtype].vegetationStudioObjectPerimeter);
+						scr.roadTypes [intRoadtype].vegetationStudioLargeObjectPerimeter = EditorGUILayout.FloatField (" Large Object Perimeter: ", scr.roadTypes [intRoadtype].vegetationStudioLargeObjectPerimeter);
+						EditorGUILayout.Space ();
+					}
+				
+				
+					GUILayout.Label ("Active Side Objects", EditorStyles.boldLabel);
+					// Lists each side object slot of the road type with an active toggle. Inactive
+					// entries show a plain label, and active ones show a foldout. Opening the foldout,
+					// a change from false to true, first synchronises the entry through
+					// ERSideObjectUtility.SynchSoData. An open, active entry is edited through eScr's
+					// serialized wrapper: it is bound, updated, drawn, and then applied only if it
+					// still has a target. A null slot logs a message naming the road type instead of
+					// drawing.
+					if (scr.QOQDQOOQDDQOOQ.Count == 0) {
+						GUILayout.Label ("No Side Objects available");
+					} else if (scr.selectedRoadType == 0) {
+						GUILayout.Label ("No road type selected");
+					} else {
+						bool reportErrorFlag = false;
+						bool switchFold;
+						for (int i = 0; i < scr.roadTypes [intRoadtype].soDataExt.Count; i++) {
+							if (scr.roadTypes [intRoadtype].soDataExt [i] != null) {
+								EditorGUILayout.BeginHorizontal ();
+								if (scr.roadTypes [intRoadtype].soDataExt [i].active) {
+									scr.roadTypes [intRoadtype].soDataExt [i].active = EditorGUILayout.Toggle (scr.roadTypes [intRoadtype].soDataExt [i].active, GUILayout.Width (15.0f));
+									string activeToggle = "";
+									GUILayout.Label (activeToggle, GUILayout.Width (15.0f));
+									switchFold = scr.roadTypes [intRoadtype].soDataExt [i].toggleActive;
+									scr.roadTypes [intRoadtype].soDataExt [i].toggleActive = EditorGUILayout.Foldout (scr.roadTypes [intRoadtype].soDataExt [i].toggleActive, scr.roadTypes [intRoadtype].soDataExt [i].sideObject.name);
+									if (switchFold != scr.roadTypes [intRoadtype].soDataExt [i].toggleActive && scr.roadTypes [intRoadtype].soDataExt [i].toggleActive) {
+										ERSideObjectUtility.SynchSoData (scr.roadTypes [intRoadtype].soDataExt [i], false);
+									}
+								} else {
+									scr.roadTypes [intRoadtype].soDataExt [i].active = EditorGUILayout.Toggle (scr.roadTypes [intRoadtype].soDataExt [i].active, GUILayout.Width (15.0f));
+									GUILayout.Label ("  " + scr.roadTypes [intRoadtype].soDataExt [i].sideObject.name);
+								}
+							
+								EditorGUILayout.EndHorizontal ();
+								if (scr.roadTypes [intRoadtype].soDataExt [i].active) {
+									if (scr.roadTypes [intRoadtype].soDataExt [i].toggleActive) {
+										bool refresh = false;
+										eScr.SetSerializedRoadSO (i, false, scr.roadTypes [intRoadtype].soDataExt [i]);
+										eScr.m_serSORoad.Update ();
+									
+										eScr.DisplayRoadSoControls (scr.roadTypes [intRoadtype].soDataExt [i], null, i, ref refresh, false);
+										if (eScr.m_serSORoad.targetObject != null)
+											eScr.m_serSORoad.ApplyModifiedProperties ();
+									}
 								}
 							} else {
-								scr.roadTypes [intRoadtype].soDataExt [i].active = EditorGUILayout.Toggle (scr.roadTypes [intRoadtype].soDataExt [i].active, GUILayout.Width (15.0f));
-								GUILayout.Label ("  " + scr.roadTypes [intRoadtype].soDataExt [i].sideObject.name);
+								if (!reportErrorFlag)
+									Debug.Log ("Missing side object for road type " + scr.roadTypes [intRoadtype].roadTypeName + ", please report this");
+								reportErrorFlag = true;
 							}
-							
-							EditorGUILayout.EndHorizontal ();
-							if (scr.roadTypes [intRoadtype].soDataExt [i].active) {
-								if (scr.roadTypes [intRoadtype].soDataExt [i].toggleActive) {
-									bool refresh = false;
-									eScr.SetSerializedRoadSO (i, false, scr.roadTypes [intRoadtype].soDataExt [i]);
-									eScr.m_serSORoad.Update ();
-									
-									eScr.DisplayRoadSoControls (scr.roadTypes [intRoadtype].soDataExt [i], null, i, ref refresh, false);
-									if (eScr.m_serSORoad.targetObject != null)
-										eScr.m_serSORoad.ApplyModifiedProperties ();
-								}
-							}
-						} else {
-							if (!reportErrorFlag)
-								Debug.Log ("Missing side object for road type " + scr.roadTypes [intRoadtype].roadTypeName + ", please report this");
-							reportErrorFlag = true;
 						}
 					}
 				}
@@ -1062,7 +1065,7 @@ namespace EasyRoads3Dv3Editor
 					if (i == 0) {
 						min = 0;
 						max = 1.0f;
-						minRes = scr.LODLevelResolution [1];
+						minRes = scr.LODLevels > 1 ? scr.LODLevelResolution [1] : 0.0f;
 						maxRes = 1.0f;
 					} else if (i == scr.LODLevels - 1) {
 						min = 0.0f;

@@ -293,7 +293,7 @@ namespace EasyRoads3Dv3Editor
 							Vector3 pos;
 							if( scr.OCQDDODOQO != null )
 							{
-								pos = scr.OCQDDODOQO.markersExt[ scr.OCCDCQCOQC ].position;
+								pos = scr.OCQDDODOQO.markersExt[ scr.OCCDCQCOQC ].direction;
 							}
 							else
 							{
@@ -958,7 +958,7 @@ namespace EasyRoads3Dv3Editor
 					{
 						qMin = 0;
 						qMax = 1;
-						qRmin = scr.LODLevelResolution[1];
+						qRmin = scr.LODLevels > 1 ? scr.LODLevelResolution[1] : 0;
 						qRmax = 1;
 					}
 					else if( i == scr.LODLevels-1 )

@@ -70,6 +70,11 @@ namespace Tests
                 "scene shift-click 100 100", "tab 0", "scene click 100 100", "scene click 100 100", "click Insert I Connector",
                 "scene click 20 100", "scene click 20 100", "click Delete Object", "scene drag 98 100 60 100" });
             Assert.False(Roads().Single(r => r.startPrefabScript != null).terrainDeformation);
+
+            // at a marker with the rest of the road within the crossing's reach: the road is split and runs on from the crossing
+            host = NetworkWithRoad("0", "20 40", "50 40", "53 40", "55 40", "57 40");
+            host.Run(new[] { "scene click 50 40", "scene click 50 40", "tab 2", "click X Crossing" });
+            Assert.Equal(2, Roads().Count(r => r.startPrefabScript != null || r.endPrefabScript != null));
         }
 
         static Vector2 Heights()

@@ -44,6 +44,21 @@ namespace Tests
             Assert.Empty(scr.localGrids);
         }
 
+        // the local grid turned to a selected marker's direction; one LOD level; every road type deleted: the tab still draws
+        [Fact]
+        public void GridRotationFollowsTheMarkerAndTheTabDrawsWithOneLodLevelAndNoRoadTypes()
+        {
+            Host host = NetworkTests.NewHost();
+            host.Run(new[] { "terrain 200 200 5", "menu GameObject/3D Object/EasyRoads3D/New Road Network", "select Road Network", "tab 1", "click Add New Object",
+                "scene shift-click 20 100", "scene shift-click 50 130", "scene shift-click 80 160", "scene click 50 130", "scene click 50 130",
+                "tab 4", "click Scene Settings", "click Grid Control", "click Add Local Grid", "click Set Local Grid Rotation" });
+            ERModularBase scr = Object.FindObjectOfType<ERModularBase>();
+            Assert.Equal(45f, scr.localGrids[0].gridRotation, 2);
+            host.Run(new[] { "click LOD Groups", "click Active", "set LOD Levels = 1", "click Road Types", "click Road Type 1", "click Delete Selected Road Type", "gui" });
+            Assert.Equal(1, scr.LODLevels);
+            Assert.Empty(scr.roadTypes);
+        }
+
         // KML roads under a comma-decimal locale (coordinates set), and from lon,lat tuples laid out by their extremes
         [Fact]
         public void KmlImportReadsAnyLocaleAndTuplesWithoutAltitudeToTheExtremePoints()
