@@ -1666,7 +1666,7 @@ namespace EasyRoads3Dv3Editor
 			}
 
 			oqdWindow.OODODODDCQ(0, null, uvX, tmpMat.mainTexture, null, null, vecs2, null, null, null, null, null, roadType);
-			oqdWindow.OQCQQCODOD.lockedTexture = scr.lockedTexture;
+			if(scr != null) oqdWindow.OQCQQCODOD.lockedTexture = scr.lockedTexture;
 			oqdWindow.OQCQQCODOD.decal = decal;
 			oqdWindow.OQCQQCODOD.points2 = decal.uvBreakPoints;
 			oqdWindow.OQCQQCODOD.uvIndex = uvIndex;

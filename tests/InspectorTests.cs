@@ -119,6 +119,12 @@ namespace Tests
             lane.roadShape = new List<Vector2> { new Vector2(-3, 0), new Vector2(0, 0.2f), new Vector2(3, 0) };
             host.Step("set Road Width = 9");
             Assert.Equal(new[] { -4.5f, 0f, 4.5f, 0f, 0.2f, 0f }, lane.roadShape.Select(v => v.x).Concat(lane.roadShape.Select(v => v.y)));
+            // a blob decal of the road type opens in the UV editor from the prefab inspector
+            host.Step("click Add New Decal Object");
+            ERDecal blob = lane.decalPresets.Last();
+            (blob.type, blob.material) = (ERDecalType.blob, new Material((Material)Resources.Load("Materials/roads/road material")));
+            host.Run(new[] { "click Name", "click UV Editor" });
+            Assert.Equal(blob, SidewalkUVEditor.instance.OQCQQCODOD.decal);
             // placed (rebuilt in the scene), the Lane connection prefab is as wide as the road type (the X crossing template: 5 m)
             ERCrossingPrefabs placed = Object.Instantiate((GameObject)Resources.Load("dynamic prefabs/Connection - Lane")).GetComponent<ERCrossingPrefabs>();
             placed.UpdateObject();
