@@ -1294,12 +1294,13 @@ namespace EasyRoads3Dv3Editor
 					
 					for(int i=0; i<roadTypes[selectedRoadType-1].roadShapeData.lanes.Count; i++){
 						
+						Vector3 laneStart, laneEnd;
 						if(roadTypes[selectedRoadType-1].roadShapeData.lanes[i].position < 0){
-							v3LeftStart = Vector3.Lerp(v3MidStart, v3LeftStart, (-1)*roadTypes[selectedRoadType-1].roadShapeData.lanes[i].position);
-							v3RightStart = Vector3.Lerp(v3MidEnd, v3RightStart, (-1)*roadTypes[selectedRoadType-1].roadShapeData.lanes[i].position);
+							laneStart = Vector3.Lerp(v3MidStart, v3LeftStart, (-1)*roadTypes[selectedRoadType-1].roadShapeData.lanes[i].position);
+							laneEnd = Vector3.Lerp(v3MidEnd, v3RightStart, (-1)*roadTypes[selectedRoadType-1].roadShapeData.lanes[i].position);
 						}else{
-							v3LeftStart = Vector3.Lerp(v3MidStart, v3LeftEnd, roadTypes[selectedRoadType-1].roadShapeData.lanes[i].position);
-							v3RightStart = Vector3.Lerp(v3MidEnd, v3RightEnd, roadTypes[selectedRoadType-1].roadShapeData.lanes[i].position);
+							laneStart = Vector3.Lerp(v3MidStart, v3LeftEnd, roadTypes[selectedRoadType-1].roadShapeData.lanes[i].position);
+							laneEnd = Vector3.Lerp(v3MidEnd, v3RightEnd, roadTypes[selectedRoadType-1].roadShapeData.lanes[i].position);
 						}
 						
 						if(i == roadTypes[selectedRoadType-1].roadShapeData.selectedLaneNode) cM = col3;
@@ -1311,9 +1312,9 @@ namespace EasyRoads3Dv3Editor
 						
 						Handles.color = cM;
 						
-						Handles.DrawDottedLine(v3LeftStart, v3RightStart, 5);	
+						Handles.DrawDottedLine(laneStart, laneEnd, 5);	
 						
-						v3 = v3LeftStart;
+						v3 = laneStart;
 						
 						Vector3 v3T = v3;
 						
@@ -1333,7 +1334,7 @@ namespace EasyRoads3Dv3Editor
 							float dif = Vector3.Distance(v3T, v3LeftStart);
 
 							if(dif < width) {
-								tmpLane.position = (-1) * (dif/width);							
+								tmpLane.position = dif/width - 1;							
 							} else {
 								dif = Vector3.Distance(v3T, v3MidStart);
 								tmpLane.position = dif/width;						
