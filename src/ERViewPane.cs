@@ -2001,6 +2001,8 @@ namespace EasyRoads3Dv3Editor{
 				// When no shared triangle is found, n1 and n2 keep the values from the previous
 				// step.
 				ProcessMatches(matches1,matches2,mesh,ref n1, ref n2);
+				// A first pair with no shared triangle has no UVs to read: the first pass's copy stands.
+				if(n1 == -1) return;
 				
 				// uvs2 collects the start vertex of each pair and uvs22 the end vertex plus the
 				// very first start, so positions that carry different UVs on either side of a pair

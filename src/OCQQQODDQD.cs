@@ -810,6 +810,7 @@ namespace EasyRoads3Dv3Editor
 					}
 				}
 				FindSharedEdge(edges1,edges2,m,ref n1,ref n2);
+				if (n1==-1) return;
 				uvs.Add(m.uv[n1].x);
 				if (i==0) uvs2.Add(m.uv[n1].x);
 				uvs2.Add(m.uv[n2].x);

@@ -1051,6 +1051,7 @@ namespace EasyRoads3Dv3Editor{
 					}
 				}
 				GetMatches(matches1,matches2,thisMesh,ref n1,ref n2);
+				if(n1 == -1) return;
 				
 				// xLengths takes each vertex's U from the copy starting the next edge (plus the
 				// last end), and xLengths2 from the copy ending the previous edge (plus the first
